@@ -1,0 +1,5 @@
+namespace AuthoringConfiguration {
+    public class Configuration {
+        public unsafe PConfigFeatures* pfa;
+    }
+}

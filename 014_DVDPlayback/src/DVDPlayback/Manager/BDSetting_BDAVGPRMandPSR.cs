@@ -1,0 +1,12 @@
+using System;
+
+namespace DVDPlayback
+{
+    public class BDAVNavDisableException : Exception
+    {
+        public BDAVNavDisableException()
+            : base()
+        {
+        }
+    }   
+}

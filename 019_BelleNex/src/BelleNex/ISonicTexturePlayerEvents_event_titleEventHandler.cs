@@ -1,0 +1,7 @@
+namespace BelleNex {
+using System.Runtime.InteropServices;
+
+[ComVisible(false)]
+public delegate void ISonicTexturePlayerEvents_event_titleEventHandler([In] int nTitle);
+
+}

@@ -1,0 +1,18 @@
+namespace BelleNex {
+public enum PLAY_RATE {
+    Rate_Unknown = -1,
+    RateStop = 0,
+    RatePause = 1,
+    RatePlay = 2,
+    RateFF1 = 3,
+    RateFF2 = 4,
+    RateFF3 = 5,
+    RateRewind1 = 6,
+    RateRewind2 = 7,
+    RateRewind3 = 8,
+    RateSlowMotion1 = 9,
+    RateSlowMotion2 = 10,
+    RateSlowMotion3 = 11,
+}
+
+}

@@ -1,0 +1,9 @@
+namespace BelleNex {
+public enum SMP_AUDIO_ENVIRONMENT {
+    ENVIRONMENT_NOT_AVAILABLE = 0,
+    ENVIRONMENT_QUIET = 1,
+    ENVIRONMENT_NORMAL = 2,
+    ENVIRONMENT_NOISY = 4,
+}
+
+}

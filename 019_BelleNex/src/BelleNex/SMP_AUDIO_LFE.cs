@@ -1,0 +1,8 @@
+namespace BelleNex {
+public enum SMP_AUDIO_LFE {
+    LFE_NOT_AVAILABLE = 0,
+    LFE_OFF = 1,
+    LFE_ON = 2,
+}
+
+}

@@ -1,0 +1,9 @@
+namespace BelleNex {
+public enum SMP_HEADPHONE_TYPE {
+    HEADPHONE_NOT_AVAILABLE = 0,
+    HEADPHONE_DOLBY = 1,
+    HEADPHONE_SONIC = 2,
+    HEADPHONE_SOUND_CARD = 4,
+}
+
+}

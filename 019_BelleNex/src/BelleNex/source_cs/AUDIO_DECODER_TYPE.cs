@@ -1,0 +1,9 @@
+namespace BelleNex
+{
+	public enum AUDIO_DECODER_TYPE
+	{
+		eStandardAudioDecoder,
+		eAdvancedAudioPack
+	};
+
+}

@@ -1,0 +1,9 @@
+namespace BelleNex
+{
+	public enum AUDIO_ENVIRONMENT
+	{
+		QUITE = 1,
+		NORMAL,
+		NOISY
+	};
+}

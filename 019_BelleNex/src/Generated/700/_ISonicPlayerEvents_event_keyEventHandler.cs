@@ -1,0 +1,10 @@
+namespace BelleNex
+{
+    using System.Runtime.InteropServices;
+
+    [ComVisible(false)]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    public delegate void _ISonicPlayerEvents_event_keyEventHandler(
+        [In] int keyValue,
+        out int bHandled);
+}

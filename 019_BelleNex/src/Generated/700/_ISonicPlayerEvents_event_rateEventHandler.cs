@@ -1,0 +1,8 @@
+namespace BelleNex
+{
+    using System.Runtime.InteropServices;
+
+    [ComVisible(false)]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    public delegate void _ISonicPlayerEvents_event_rateEventHandler([In] PLAY_RATE newRate);
+}

@@ -1,0 +1,7 @@
+namespace SimpleBurnEngineManaged
+{
+    unsafe public class LibLoader
+    {
+        private WinLibLoader * m_WinLibLoader;
+    }
+};

@@ -1,0 +1,29 @@
+using System;
+
+using CommonUIManaged;
+
+namespace VelmeNix
+{
+    // Forwards enhanced content requests to the IA manager of the view
+    public class Content_Detect
+    {
+        public Content_Detect()
+        {
+        }
+
+        public void SetEnchancedDrive( string szLocalDrive )
+        {
+            if (szLocalDrive.EndsWith("\\"))
+            {
+                szLocalDrive = szLocalDrive.Substring(0, szLocalDrive.Length - 1);
+            }
+            D3DApp.theApp.View.IAManagerHandler.SetEnhancedDrive(szLocalDrive);
+        }
+
+        public string EnhancedURL( ref int nHeight, ref int nWidth )
+        {
+            string szNewURL = D3DApp.theApp.View.IAManagerHandler.EnhancedURL(ref nHeight, ref nWidth);
+            return szNewURL;
+        }
+    }
+}

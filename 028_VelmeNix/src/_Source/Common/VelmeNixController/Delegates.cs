@@ -1,0 +1,5 @@
+public delegate void AudioDelegate();
+
+public delegate void MessageDelegate(byte message);
+
+public delegate void PeerCloseCallback();

@@ -1,0 +1,21 @@
+using System.Xml;
+using System.Windows.Forms;
+namespace CommonUIManaged.UIObjects
+{
+	public class ListScrDB : ScrollPageDownButton
+	{
+		public ListScrDB(UIObject parent, XmlNode node,int iAssembly) : base(parent,node, iAssembly)
+		{
+		}
+		protected override void OnMouseDown(object sender, MouseEventArgs e)
+		{
+			base.OnMouseDown(sender, e);
+			// set firstVisibleRow
+			ListScr parentObj = this.UIParent as ListScr;
+			int scrPos = parentObj.ScrollPos;
+			ListBoxWS wsParent = parentObj.UIParent as ListBoxWS;
+			wsParent.FirstVisibleRow = scrPos;
+		}
+
+	}
+}
