@@ -8,6 +8,8 @@ using CommonUIManaged.PlugIn;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
 using Microsoft.DirectX.Direct3D;
+using View = CommonUIManaged.UIObjects.View;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CommonUIManaged
 {
@@ -131,6 +133,32 @@ namespace CommonUIManaged
 		public Text TooltipTip { get; set; }
 		public ColorRect TooltipBg { get; set; }
 		public Text VideoInfo { get; set; }
+		/// <summary>TV standards of the video discs the program makes.</summary>
+		public enum TV_TYPE
+		{
+			NTSC = 0,
+			PAL = 1
+		}
+
+		private static readonly string[] s_ntscRegions = { "US", "CA", "MX", "JP", "KR", "TW", "PH", "CO", "CL", "PE", "VE", "EC", "BO", "CR", "DO", "GT", "HN", "NI", "PA", "SV", "PR", "MM" };
+
+		/// <summary>The TV standard of the user's country (NTSC in the Americas, Japan, Korea, Taiwan...; PAL elsewhere).</summary>
+		public TV_TYPE ProjectType
+		{
+			get
+			{
+				try
+				{
+					string region = System.Globalization.RegionInfo.CurrentRegion.TwoLetterISORegionName;
+					return Array.IndexOf(s_ntscRegions, region) >= 0 ? TV_TYPE.NTSC : TV_TYPE.PAL;
+				}
+				catch (ArgumentException)
+				{
+					return TV_TYPE.NTSC;
+				}
+			}
+		}
+
 		public bool RunningInVISTA { get { return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6; } }
 
 		public bool InProgress
@@ -293,16 +321,14 @@ namespace CommonUIManaged
 		#endregion
 
 		#region Panes
-		public void SetActivePane(string szXmlFile)
+		public Pane SetActivePane(string szXmlFile)
 		{
-			if (m_view != null)
-				m_view.SetActivePane(szXmlFile);
+			return m_view != null ? m_view.SetActivePane(szXmlFile) : null;
 		}
 
-		public void SetActivePanePlugin(string szXmlFile, int iAssembly)
+		public Pane SetActivePanePlugin(string szXmlFile, int iAssembly)
 		{
-			if (m_view != null)
-				m_view.SetActivePanePlugin(szXmlFile, iAssembly);
+			return m_view != null ? m_view.SetActivePanePlugin(szXmlFile, iAssembly) : null;
 		}
 
 		public void ShowPreviousPane()

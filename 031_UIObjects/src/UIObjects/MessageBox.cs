@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using CommonUIManaged.Engine;
-using Share;
 
 namespace CommonUIManaged.UIObjects
 {

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Text;
 using System.Xml;
 
-using CommonUIManaged.Common;
-using CommonUIManaged.Interface;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
 

@@ -9,6 +9,10 @@ namespace CommonUIManaged.UIObjects
 {
 	public class ColorRect : UIObject
 	{
+		public ColorRect(UIObject parent, System.Xml.XmlNode node, int iAssembly) : base(parent, node, iAssembly)
+		{
+		}
+
         public override bool Enabled
 		{
 			set

@@ -13,9 +13,7 @@ using System.Security.Principal;
 
 
 using CommonUIManaged.UIObjects;
-using MediaPlayer.ProductConsts;
 
-using _RuntimeConfig;
 
 namespace CommonUIManaged.Utility
 {
@@ -2981,7 +2979,7 @@ namespace CommonUIManaged.Utility
 		private static bool m_bNeedSaveCache = false; 
 		private static ThumbCache m_cache = new ThumbCache();
 
-		private static void AddCacheThumb(string szStyleset ,string szStyle, Bitmap bmp)
+		private static void AddCacheThumb(string szStyleset ,string szStyle, System.Drawing.Bitmap bmp)
 		{
 			if( m_cache == null )
 				return ;
@@ -2991,12 +2989,12 @@ namespace CommonUIManaged.Utility
 				m_bNeedSaveCache = true;
 		}
 
-		private static Bitmap GetCacheThumb( string szStyleset ,string szStyle )
+		private static System.Drawing.Bitmap GetCacheThumb( string szStyleset ,string szStyle )
 		{
 			if( m_cache == null )
 				return null;
 			string szKey = szStyleset + "\\" + szStyle;
-			Bitmap bmp = m_cache.GetCacheThumb(szKey);
+			System.Drawing.Bitmap bmp = m_cache.GetCacheThumb(szKey);
 			return bmp;
 		}
 

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
-using RemoteCtrlLib;
 using DirectUI = CommonUIManaged.Engine;
 
 

@@ -8,7 +8,6 @@ using DirectUI = CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
 using CommonUIManaged.Engine;
 using System.Xml.XPath;
-using Sonic.Psn.Video;
 namespace CommonUIManaged.UIObjects
 {
 	public class Pane
