@@ -9,6 +9,7 @@ namespace UIBind
     public enum eMode
     {
         M_SIMPLE = 0,
+        M_CONVERT = M_SIMPLE,
         M_FOLDER,
         M_DEVICE,
 

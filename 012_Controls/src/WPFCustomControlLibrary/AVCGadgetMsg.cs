@@ -440,6 +440,7 @@ namespace AVCGMsgBox
         Transfer_Now    = 0x80,
         Cancel_Transfer = 0x100,
         Skip            = 0x200,
+        AVCGButton_Cancel = Cancel,
     }
 
     public enum AVCGMsgDesc
