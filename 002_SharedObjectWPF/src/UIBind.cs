@@ -178,7 +178,7 @@ namespace UIBind
                         }
                         else
                         {
-                            ParentList._IMiddlelayer.GetTargetFolder(out str);
+                            ParentList._IMiddlelayer.GetTargetFolder(ref str);
                         }
                         TargetPath = str;
                     }
@@ -459,9 +459,9 @@ namespace UIBind
                     if (IsActive)
                     {
                         string str = "";
-                        ParentList._IMiddlelayer.GetTargetFolder(out str);
+                        ParentList._IMiddlelayer.GetTargetFolder(ref str);
                         VideoTargetPath = str;
-                        ParentList._IMiddlelayer.GetAudioTargetFolder(out str);
+                        ParentList._IMiddlelayer.GetAudioTargetFolder(ref str);
                         AudioTargetPath = str;
                     }
                 }

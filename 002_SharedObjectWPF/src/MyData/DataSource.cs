@@ -10,6 +10,7 @@ namespace UIBind
     public enum eMode :int
     {
         M_SIMPLE,
+        M_FLIP = M_SIMPLE,
         M_FOLDER,
         M_DEVICE,
         M_INVALID

@@ -5,6 +5,8 @@ namespace User32Space
 {
     class User32
     {
+        public enum SystemMetrics { SM_CXSCREEN = 0 }
+
         public delegate bool EnumChildWindowsProc(IntPtr hwnd,
                                 ref IntPtr lParam);
 
