@@ -89,7 +89,7 @@ namespace Microsoft.DirectX.Direct3D
 		private Bitmap m_backBuffer;
 		private Graphics m_graphics;
 		private Viewport m_viewport;
-		private readonly BaseTexture[] m_textures = new BaseTexture[8];
+		private readonly Texture[] m_textures = new Texture[8];
 		private VertexBuffer m_stream;
 		private GCHandle m_handle;
 		internal readonly object Sync = new object();
@@ -257,7 +257,7 @@ namespace Microsoft.DirectX.Direct3D
 			return GCHandle.ToIntPtr(m_handle);
 		}
 
-		public void SetTexture(int stage, BaseTexture texture) { m_textures[stage] = texture; }
+		public void SetTexture(int stage, Texture texture) { m_textures[stage] = texture; }
 
 		public void SetTextureStageState(int stage, TextureStageStates state, int value)
 		{
@@ -306,7 +306,7 @@ namespace Microsoft.DirectX.Direct3D
 			}
 		}
 
-		internal BaseTexture Texture0 { get { return m_textures[0]; } }
+		internal Texture Texture0 { get { return m_textures[0]; } }
 
 		private void CheckDisposed()
 		{

@@ -30,7 +30,7 @@ namespace Microsoft.DirectX.Direct3D
 			List<int[]> shapes = Shapes(type, verts.Length, start, count);
 			if (shapes.Count == 0)
 				return;
-			BaseTexture texture = hasTexture ? device.Texture0 : null;
+			Texture texture = hasTexture ? device.Texture0 : null;
 			if (texture != null && (texture.Disposed || texture.Image == null))
 				texture = null;
 			device.Paint(g =>

@@ -9,30 +9,6 @@ using System.Runtime.InteropServices;
 
 namespace Microsoft.DirectX.Direct3D
 {
-	public abstract class Resource : IDisposable
-	{
-		public bool Disposed { get; private set; }
-		public event EventHandler Disposing;
-
-		public void Dispose()
-		{
-			if (Disposed)
-				return;
-			if (Disposing != null)
-				Disposing(this, EventArgs.Empty);
-			Disposed = true;
-			Release();
-			GC.SuppressFinalize(this);
-		}
-
-		protected virtual void Release() { }
-	}
-
-	public abstract class BaseTexture : Resource
-	{
-		internal Bitmap Image;
-	}
-
 	public struct SurfaceDescription
 	{
 		public int Width { get; set; }
@@ -40,8 +16,18 @@ namespace Microsoft.DirectX.Direct3D
 		public Format Format { get; set; }
 	}
 
-	public sealed class Surface : Resource
+	public sealed class Surface : IDisposable
 	{
+		public bool Disposed { get; private set; }
+
+		public void Dispose()
+		{
+			if (Disposed)
+				return;
+			Disposed = true;
+			Release();
+		}
+
 		internal Bitmap Image;
 		private readonly bool m_ownsImage;
 		private Graphics m_graphics;
@@ -81,7 +67,7 @@ namespace Microsoft.DirectX.Direct3D
 			m_graphics = null;
 		}
 
-		protected override void Release()
+		private void Release()
 		{
 			ReleaseGraphics();
 			if (m_ownsImage)
@@ -89,8 +75,20 @@ namespace Microsoft.DirectX.Direct3D
 		}
 	}
 
-	public sealed class Texture : BaseTexture
+	public sealed class Texture : IDisposable
 	{
+		internal Bitmap Image;
+
+		public bool Disposed { get; private set; }
+
+		public void Dispose()
+		{
+			if (Disposed)
+				return;
+			Disposed = true;
+			Release();
+		}
+
 		// A blank (transparent) texture of the given size.
 		public Texture(Device device, int width, int height, int numLevels, Usage usage, Format format, Pool pool)
 		{
@@ -112,7 +110,7 @@ namespace Microsoft.DirectX.Direct3D
 			if (unmanagedObject == IntPtr.Zero)
 				throw new ArgumentNullException("unmanagedObject");
 			object target = GCHandle.FromIntPtr(unmanagedObject).Target;
-			BaseTexture texture = target as BaseTexture;
+			Texture texture = target as Texture;
 			Bitmap bitmap = texture != null ? texture.Image : target as Bitmap;
 			if (bitmap == null)
 				throw new ArgumentException("The pointer holds no picture.", "unmanagedObject");
@@ -128,7 +126,7 @@ namespace Microsoft.DirectX.Direct3D
 			return new Surface(Image, false);
 		}
 
-		protected override void Release() { Image.Dispose(); }
+		private void Release() { Image.Dispose(); }
 	}
 
 	public static class SurfaceLoader
@@ -161,15 +159,25 @@ namespace Microsoft.DirectX.Direct3D
 				return new Texture(Bitmaps.Load(fs));
 		}
 
-		public static void Save(string destFile, ImageFileFormat destFormat, BaseTexture srcTexture)
+		public static void Save(string destFile, ImageFileFormat destFormat, Texture srcTexture)
 		{
 			ImageFormat format = destFormat == ImageFileFormat.Png ? ImageFormat.Png : destFormat == ImageFileFormat.Jpg ? ImageFormat.Jpeg : ImageFormat.Bmp;
 			srcTexture.Image.Save(destFile, format);
 		}
 	}
 
-	public sealed class VertexBuffer : Resource
+	public sealed class VertexBuffer : IDisposable
 	{
+		public bool Disposed { get; private set; }
+
+		public void Dispose()
+		{
+			if (Disposed)
+				return;
+			Disposed = true;
+			Release();
+		}
+
 		internal Array Data;
 		internal readonly Type VertexType;
 		private readonly Device m_device;
@@ -213,7 +221,7 @@ namespace Microsoft.DirectX.Direct3D
 			Array.Copy(source, 0, Data, lockAtOffset, Math.Min(source.Length, Data.Length - lockAtOffset));
 		}
 
-		protected override void Release()
+		private void Release()
 		{
 			if (m_device != null)
 				m_device.ResetInternal -= OnDeviceReset;
