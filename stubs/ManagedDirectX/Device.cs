@@ -243,6 +243,13 @@ namespace Microsoft.DirectX.Direct3D
 			}
 		}
 
+		// The back buffer as a surface (a view of it, not a copy): what the frame drew before Present.
+		public Surface GetBackBuffer(int swapChain, int backBuffer, BackBufferType type)
+		{
+			CheckDisposed();
+			return new Surface(m_backBuffer, false);
+		}
+
 		public Surface CreateRenderTarget(int width, int height, Format format, MultiSampleType multiSample, int multiSampleQuality, bool lockable)
 		{
 			return new Surface(new Bitmap(width, height, PixelFormat.Format32bppArgb), true);

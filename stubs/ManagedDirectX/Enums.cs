@@ -51,6 +51,7 @@ namespace Microsoft.DirectX.Direct3D
 
 	public enum MultiSampleType { None = 0 }
 
+	public enum BackBufferType { Mono = 0, Left = 1, Right = 2 }
 	public enum ImageFileFormat { Bmp = 0, Jpg = 1, Tga = 2, Png = 3 }
 
 	[Flags]

@@ -131,6 +131,12 @@ namespace Microsoft.DirectX.Direct3D
 
 	public static class SurfaceLoader
 	{
+		public static void Save(string destFile, ImageFileFormat destFormat, Surface srcSurface)
+		{
+			ImageFormat format = destFormat == ImageFileFormat.Png ? ImageFormat.Png : destFormat == ImageFileFormat.Jpg ? ImageFormat.Jpeg : ImageFormat.Bmp;
+			srcSurface.Image.Save(destFile, format);
+		}
+
 		// Copies (stretching if the rectangles differ) the source rectangle onto the destination rectangle.
 		public static void FromSurface(Surface destSurface, Rectangle destRectangle, Surface sourceSurface, Rectangle sourceRectangle, Filter filter, int colorKey)
 		{

@@ -60,6 +60,7 @@ namespace CommonUIManaged
 		{
 			s_theApp = this;
 			c_bFirstTimeDeviceCreate = true;
+			CurrentState = new DMXState();
 			InitializeComponent();
 			m_timer.Interval = 40;
 			m_timer.Enabled = true;

@@ -585,7 +585,7 @@ namespace CommonUIManaged.Utility
             {
                 if (mHighContrast.Equals("") == true)
                 {
-                    mHighContrast = "noraml";
+                    mHighContrast = "normal";
                     if (SystemInformation.HighContrast == true)
                     {
                         if (SystemColors.Window.R == 0 && SystemColors.Window.G == 0 && SystemColors.Window.B == 0)
