@@ -12,9 +12,7 @@ using System.Windows.Forms;
 
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
-using CommonUIManaged.Video;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Control;
 
 using CommonUIManaged.PlugIn;
 
