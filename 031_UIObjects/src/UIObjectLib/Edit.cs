@@ -6,7 +6,6 @@ using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 using RemoteCtrl;
 
-using WindowCtrl;
 using CommonUIManaged.Engine;
 using System.Windows.Forms;
 

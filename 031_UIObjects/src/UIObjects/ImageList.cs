@@ -3,7 +3,6 @@ using System.Xml;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
-using Share;
 using CommonUIManaged.Utility;
 using CommonUIManaged.Engine;
 using Microsoft.DirectX.Direct3D;

@@ -33,7 +33,8 @@ namespace CommonUIManaged.UIObjects
 
 	/// <summary>
 	/// The window form of the program's message box: shown modeless over the main window while
-	/// MessageBox pumps the program's frames until Result is set by a button, the timeout, or a cancel.
+	/// MessageBox pumps the program's frames until Result is set by a button (an EventLabel carrying
+	/// its DialogResultValue), the keyboard, the timeout, or a cancel.
 	/// </summary>
 	public class MessageBoxEx : Form
 	{
@@ -52,6 +53,7 @@ namespace CommonUIManaged.UIObjects
 			ShowInTaskbar = false;
 			MinimizeBox = false;
 			MaximizeBox = false;
+			KeyPreview = true;
 			ClientSize = new Size(420, 160);
 			if (MessageBoxExParam.m_background != null)
 				BackgroundImage = MessageBoxExParam.m_background;
@@ -67,7 +69,8 @@ namespace CommonUIManaged.UIObjects
 
 		public DialogResult Result { get { return m_result; } set { m_result = value; } }
 
-		public bool Checked { get { return m_check.Checked; } }
+		/// <summary>Whether "do not show this again" was ticked.</summary>
+		public bool Checked { get { return m_check.Selected; } }
 
 		/// <summary>Shows the text with the buttons the flags name (and the custom ones), and returns at once.</summary>
 		public void Show(string text, string caption, MessageBox.DMXMessageBoxButtons buttons, string[] customButtons, ref bool bCheck)
@@ -76,24 +79,25 @@ namespace CommonUIManaged.UIObjects
 			m_label.Text = text;
 			if ((buttons & MessageBox.DMXMessageBoxButtons.Check) != 0)
 			{
-				m_check.Text = MessageBoxExParam.m_doNotShowAgain;
-				m_check.Checked = bCheck;
+				m_check.Content = MessageBoxExParam.m_doNotShowAgain;
+				m_check.Selected = bCheck;
 				m_check.Visible = true;
 			}
-			// right to left: the last added stands leftmost
+			// right to left: the last added stands leftmost; the tab order runs left to right
+			int tab = 100;
 			if (customButtons != null)
 			{
 				for (int i = customButtons.Length - 1; i >= 0; i--)
-					AddButton(customButtons[i], (DialogResult)(CUSTOM_BUTTON_VALUE + i));
+					AddButton(customButtons[i], (DialogResult)(CUSTOM_BUTTON_VALUE + i), tab--);
 			}
 			if ((buttons & MessageBox.DMXMessageBoxButtons.Cancel) != 0)
-				AddButton(MessageBoxExParam.m_cancel, DialogResult.Cancel);
+				AddButton(MessageBoxExParam.m_cancel, DialogResult.Cancel, tab--);
 			if ((buttons & MessageBox.DMXMessageBoxButtons.No) != 0)
-				AddButton(MessageBoxExParam.m_no, DialogResult.No);
+				AddButton(MessageBoxExParam.m_no, DialogResult.No, tab--);
 			if ((buttons & MessageBox.DMXMessageBoxButtons.Yes) != 0)
-				AddButton(MessageBoxExParam.m_yes, DialogResult.Yes);
+				AddButton(MessageBoxExParam.m_yes, DialogResult.Yes, tab--);
 			if ((buttons & MessageBox.DMXMessageBoxButtons.OK) != 0)
-				AddButton(MessageBoxExParam.m_ok, DialogResult.OK);
+				AddButton(MessageBoxExParam.m_ok, DialogResult.OK, tab--);
 			if (MessageBoxExParam.m_timeout > 0)
 			{
 				m_timer = new Timer();
@@ -104,13 +108,39 @@ namespace CommonUIManaged.UIObjects
 			Show(D3DApp.theApp);
 		}
 
-		private void AddButton(string caption, DialogResult result)
+		private void AddButton(string caption, DialogResult result, int tabIndex)
 		{
-			System.Windows.Forms.Button button = new System.Windows.Forms.Button();
+			EventLabel button = new EventLabel();
 			button.Text = caption;
 			button.AutoSize = true;
-			button.Click += delegate(object sender, EventArgs e) { m_result = result; };
+			button.TextAlign = ContentAlignment.MiddleCenter;
+			button.BorderStyle = BorderStyle.FixedSingle;
+			button.TabIndex = tabIndex;
+			button.DialogResultValue = result;
+			button.OnLableSelectedByMouse += delegate(object sender, EventArgs e) { m_result = ((EventLabel)sender).DialogResultValue; };
 			m_buttons.Controls.Add(button);
+		}
+
+		private EventLabel AnyButton()
+		{
+			return m_buttons.Controls.Count > 0 ? m_buttons.Controls[0] as EventLabel : null;
+		}
+
+		/// <summary>Left/Right move between the buttons, Enter presses the focused one, Escape cancels.</summary>
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			EventLabel any = AnyButton();
+			if (e.KeyCode == Keys.Escape)
+				m_result = DialogResult.Cancel;
+			else if (any != null && (e.KeyCode == Keys.Left || e.KeyCode == Keys.Right))
+				any.SwitchToNextLabel(e.KeyCode == Keys.Left);
+			else if (any != null && e.KeyCode == Keys.Enter)
+			{
+				EventLabel focused = any.GetFocusedLabel();
+				focused.PressLabel();
+				m_result = focused.DialogResultValue;
+			}
+			base.OnKeyDown(e);
 		}
 
 		protected override void OnFormClosing(FormClosingEventArgs e)

@@ -7,7 +7,6 @@ using Microsoft.Win32;
 using System.Threading;
 
 using CommonUIManaged.Engine;
-using CommonUIManaged.Misc;
 using RemoteCtrl;
 
 namespace CommonUIManaged.UIObjects

@@ -287,7 +287,7 @@ namespace CommonUIManaged.UIObjects
 		public UIObject Parent { get { return m_parent; } }
 		public ListDictionary Children { get { return m_children; } }
 		public int ChildrenCount { get { return m_children.Count; } }
-		public UIObject this[string szID] { get { return m_children[szID] as UIObject; } }
+		public UIObject this[string szID] { get { return m_children[szID] as UIObject; } set { m_children[szID] = value; } }
 		public XmlNode Node { get { return m_node; } }
 		public string XMLFileName { get { return m_xmlFileName; } set { m_xmlFileName = value; } }
 

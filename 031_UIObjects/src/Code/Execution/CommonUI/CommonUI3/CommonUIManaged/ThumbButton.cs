@@ -7,7 +7,7 @@ using System.Collections.Specialized ;
 using System.Windows.Forms;
 using CommonUIManaged.Engine ;
 using CommonUIManaged.Utility ;
-using SupportedImages ;
+
 
 namespace CommonUIManaged.UIObjects {
 	public class ThumbButton : Button {

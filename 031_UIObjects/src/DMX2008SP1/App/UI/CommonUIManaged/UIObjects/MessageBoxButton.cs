@@ -8,7 +8,7 @@ namespace CommonUIManaged.UIObjects
 	/// <summary>
 	/// Summary description for MessageBoxButton.
 	/// </summary>
-	public class MessageBoxButton : Button
+	public class MessageBoxButton : System.Windows.Forms.Button
 	{
 		//this is the local event that we expose to clients!
         public delegate void SelectLabelEvent(object sender, EventArgs e);
@@ -225,34 +225,34 @@ namespace CommonUIManaged.UIObjects
 		protected void MessageBoxButton_MouseEnter(object sender, EventArgs e)
 		{
 			if(_enterImage!=null)
-				((Button)(sender as Button)).Image = _enterImage;
+				((System.Windows.Forms.Button)(sender as System.Windows.Forms.Button)).Image = _enterImage;
 		}
 
 		protected void MessageBoxButton_MouseLeave(object sender, EventArgs e)
 		{
 			if(IsFocusedLable && _hoverImage != null)
-				((Button)(sender as Button)).Image = _hoverImage;
+				((System.Windows.Forms.Button)(sender as System.Windows.Forms.Button)).Image = _hoverImage;
 			else if(_leaveImage!=null)
-				((Button)(sender as Button)).Image = _leaveImage;
+				((System.Windows.Forms.Button)(sender as System.Windows.Forms.Button)).Image = _leaveImage;
 		}
 
 		protected void MessageBoxButton_MouseHover(object sender, EventArgs e)
 		{
 			if(_hoverImage != null)
-				((Button)(sender as Button)).Image = _hoverImage;
+				((System.Windows.Forms.Button)(sender as System.Windows.Forms.Button)).Image = _hoverImage;
 		}
 
         protected void MessageBoxButton_MouseUp(object sender, MouseEventArgs e)
         {
             if (_upImage != null)
-                ((Button)(sender as Button)).Image = _upImage;
+                ((System.Windows.Forms.Button)(sender as System.Windows.Forms.Button)).Image = _upImage;
         }
 
 		
 		protected void MessageBoxButton_MouseDown(object sender, MouseEventArgs e)
 		{
 			if(_downImage!=null)
-				((Button)(sender as Button)).Image = _downImage;
+				((System.Windows.Forms.Button)(sender as System.Windows.Forms.Button)).Image = _downImage;
 			IsFocusedLable = true;
 			if(OnLableSelectedByMouse != null)
 				OnLableSelectedByMouse(sender,e);
