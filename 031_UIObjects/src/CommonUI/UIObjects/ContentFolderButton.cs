@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Text;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Common;
 using CommonUIManaged.Utility;
 using Microsoft.DirectX.Direct3D;
 using Microsoft.DirectX;

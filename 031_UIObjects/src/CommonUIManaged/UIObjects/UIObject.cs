@@ -498,6 +498,11 @@ namespace CommonUIManaged.UIObjects
 		{
 		}
 
+		/// <summary>Lists that make their buttons' pictures reload a button's picture after the device was lost.</summary>
+		public virtual void GetBtnResource(ThumbButton button)
+		{
+		}
+
 		public virtual void AttemptRecovery()
 		{
 			ReleaseAllResource();
