@@ -103,6 +103,7 @@ namespace CommonUIManaged
 		public PluginApp PluginApp { get; protected set; }
 		public ConnectionManager RemoteConnection { get; protected set; }
 		public DriverControl DriverControl { get; protected set; }
+		public RemoteCtrl.Remote RemoteControl { get; protected set; }
 		public Category CurrentCat { get; set; }
 		public LocationKey CurrentLocation { get; set; }
 		public string Language { get { return m_language; } protected set { m_language = value; } }

@@ -34,10 +34,10 @@ namespace CommonUIManaged.UIObjects
 			{
 				return Count;
 			}
-			Bitmap bmp = null;
-			Bitmap highlightBmp = null;
+			System.Drawing.Bitmap bmp = null;
+			System.Drawing.Bitmap highlightBmp = null;
 			try{
-				bmp = Bitmap.FromHbitmap(hBmp);
+				bmp = System.Drawing.Bitmap.FromHbitmap(hBmp);
 				highlightBmp = GDIUtil.GetHighlightedImage(bmp);
 			} catch(System.Exception e){Trace.WriteLine(e.Message); return -1;}
 			DirectUITexture normaltex = new DirectUITexture("thumbnail.normal", bmp);

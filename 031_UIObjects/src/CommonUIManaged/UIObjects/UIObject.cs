@@ -413,6 +413,18 @@ namespace CommonUIManaged.UIObjects
 					bmp.AcquireUIResource();
 			}
 		}
+
+		/// <summary>Gives the child Bitmap of that id a texture made elsewhere (it then keeps it when the device comes back).</summary>
+		public void SetTextureOfBitmap(string szID, DirectUITexture texture, string szFileName, int iAssembly, bool bChanged)
+		{
+			Bitmap bmp = m_children[szID] as Bitmap;
+			if (bmp == null || texture == null)
+				return;
+			texture.FileName = szFileName;
+			bmp.Texture = texture;
+			bmp.Assembly = iAssembly;
+			bmp.TextureHasBeenChanged = bChanged;
+		}
 		#endregion
 
 		#region Size

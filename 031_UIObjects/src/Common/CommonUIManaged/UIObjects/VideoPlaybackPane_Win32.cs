@@ -26,9 +26,9 @@ namespace CommonUIManaged.UIObjects
 	{
 		protected Bitmap m_surface;
 		protected string m_szPath;
-		protected Bitmap m_bitmap;
+		protected System.Drawing.Bitmap m_bitmap;
 
-		public RenderThumbArgments(Bitmap surface, string szPath,Bitmap hBitmap)
+		public RenderThumbArgments(Bitmap surface, string szPath,System.Drawing.Bitmap hBitmap)
 		{
 			m_surface = surface;
 			m_szPath = szPath;

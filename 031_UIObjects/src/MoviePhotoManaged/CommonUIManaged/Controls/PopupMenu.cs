@@ -9,8 +9,8 @@ namespace CommonUIManaged.UIObjects
 {
 	public class PopupMenu
 	{
-		Bitmap				normalBMP  = null;
-		Bitmap				selectBMP  = null;
+		System.Drawing.Bitmap				normalBMP  = null;
+		System.Drawing.Bitmap				selectBMP  = null;
 		ContextMenu			topMenu    = new ContextMenu();
 		Font				txtFont    = new Font(new FontFamily("Arial"),12,FontStyle.Bold,GraphicsUnit.Pixel);      // the font for item's text
 
@@ -25,11 +25,11 @@ namespace CommonUIManaged.UIObjects
 
 			ZipEntry entry = zip.GetEntry("Images/menu/MenuBtnUp.png");
 			System.IO.Stream stream = zip.GetDecompressedFile(entry); 
-			normalBMP = (Bitmap) Image.FromStream(stream);
+			normalBMP = (System.Drawing.Bitmap) Image.FromStream(stream);
 
 			entry = zip.GetEntry("Images/menu/MenuBtnFocus.png");
 			stream = zip.GetDecompressedFile(entry); 
-			selectBMP = (Bitmap) Image.FromStream(stream);
+			selectBMP = (System.Drawing.Bitmap) Image.FromStream(stream);
 
 			entry = null;
 			zip.Close();

@@ -119,7 +119,7 @@ namespace CommonUIManaged.UIObjects
 				int oriMousePos = movionarea.Top + halfHeight;
 				int movableScrollRange = movionarea.Height - OriginalRect.Height;
 				int heightChange = HeightReduction * (curMousePos - oriMousePos) / movableScrollRange;
-				sb.ScrollPos = ( OriginalRect.Top + heightChange - movionarea.Top ) / sb.PerStepSize;
+				sb.ScrollPos = (int)(( OriginalRect.Top + heightChange - movionarea.Top ) / sb.PerStepSize);
 			}
 		}
 

@@ -977,8 +977,8 @@ namespace CommonUIManaged.UIObjects
 				if (tmpChild == null)
 					return;
 
-				ListScr scrollBar			= tmpChild as ListScr;
-				if (scrollBar == null)
+				ListScr listScr			= tmpChild as ListScr;
+				if (listScr == null)
 				{
 					int nTargetRow		= i%this.m_nRows;
 					int targetColumn			= i/this.m_nRows;
@@ -1001,8 +1001,8 @@ namespace CommonUIManaged.UIObjects
 				}
 				else
 				{
-					Rectangle rect1				= scrollBar.OriginalRect;
-					scrollBar.OriginalRect		= rect1;
+					Rectangle rect1				= listScr.OriginalRect;
+					listScr.OriginalRect		= rect1;
 				}
 			}
 		}

@@ -162,6 +162,10 @@ namespace CommonUIManaged.UIObjects
 	/// </summary>
 	public class HorzScrollWell : Pane
 	{
+		public HorzScrollWell(UIObject parent, System.Xml.XmlNode node, int iAssembly) : base(parent, node, iAssembly)
+		{
+		}
+
 		/// <summary>
 		/// records the positon which a user click
 		/// </summary>

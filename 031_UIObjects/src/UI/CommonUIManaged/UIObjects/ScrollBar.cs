@@ -658,6 +658,10 @@ namespace CommonUIManaged.UIObjects
 	}
 	public class ScrollWell : Pane
 	{
+		public ScrollWell(UIObject parent, System.Xml.XmlNode node, int iAssembly) : base(parent, node, iAssembly)
+		{
+		}
+
 		Point pClick;
 		private bool m_bStartScroll;
 		private Timer stateTimer;

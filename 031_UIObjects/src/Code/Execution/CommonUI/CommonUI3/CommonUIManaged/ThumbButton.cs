@@ -126,7 +126,7 @@ namespace CommonUIManaged.UIObjects {
 
 			thumb = this["thumb"] as Bitmap ;
 			if (thumb != null) {
-				Texture texture = thumb.Texture;
+				DirectUITexture texture = thumb.Texture;
 				if(texture != null)
 				{
 					if(texture.D3D_Texture == null || texture.D3D_Texture.Disposed)
@@ -151,7 +151,7 @@ namespace CommonUIManaged.UIObjects {
 					Bitmap bitmap = btnlist[i]  as Bitmap;
 					if(bitmap != null)
 					{
-						Texture texture = bitmap.Texture;
+						DirectUITexture texture = bitmap.Texture;
 						if(texture != null)
 						{
 							if(texture.D3D_Texture == null || texture.D3D_Texture.Disposed)
