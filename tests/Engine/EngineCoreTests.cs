@@ -1,12 +1,8 @@
-using System;
+using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
-using System.Windows.Forms;
 using CommonUIManaged;
-using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.DirectX.Direct3D;
 using Xunit;
 using Bitmap = CommonUIManaged.UIObjects.Bitmap;
@@ -15,73 +11,26 @@ using Button = CommonUIManaged.UIObjects.Button;
 namespace Program.Tests.Engine
 {
 	/// <summary>A skin made the way the program's skins are (plain files zipped into a .skn) becomes a drawn, clickable tree.</summary>
+	[Collection("DMX engine")]
 	public class EngineCoreTests
 	{
-		private class TestApp : D3DApp
-		{
-			public void ClickAt(Point pt)
-			{
-				Cursor.Position = PointToScreen(pt);
-				OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
-				OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
-			}
-		}
-
-		private static string BuildSkin(string dir)
-		{
-			string src = Path.Combine(dir, "DMX");
-			Directory.CreateDirectory(Path.Combine(src, "Images"));
-			using (System.Drawing.Bitmap red = new System.Drawing.Bitmap(8, 8))
-			{
-				using (Graphics g = Graphics.FromImage(red))
-					g.Clear(Color.FromArgb(255, 255, 0, 0));
-				red.Save(Path.Combine(src, "Images", "red.png"), ImageFormat.Png);
-			}
-			File.WriteAllText(Path.Combine(src, "Skin.xml"),
-				"<Skin width=\"640\" height=\"480\">" +
-				"<Bitmaps><red.square file=\"Images/red.png\"/></Bitmaps>" +
-				"<Colors><text.normal R=\"255\" G=\"255\" B=\"255\"/></Colors>" +
-				"<Fonts><normal font=\"Sans\" size=\"14\" bold=\"false\"/></Fonts>" +
-				"<Controls><Buttons><Text id=\"text\" fillWidth=\"true\" fillHeight=\"true\" font=\"normal\" color=\"text.normal\"/></Buttons></Controls>" +
-				"</Skin>");
-			File.WriteAllText(Path.Combine(src, "Strings.ENU.xml"),
-				"<Strings><String id=\"greeting.text\">Hello</String><String id=\"button.ok\">OK</String></Strings>");
-			File.WriteAllText(Path.Combine(src, "View.xml"), "<View id=\"view\" width=\"640\" height=\"480\"/>");
-			File.WriteAllText(Path.Combine(src, "MsgBox.xml"),
-				"<MessageBoxPane id=\"msgbox\" offsetLeft=\"120\" offsetTop=\"140\" width=\"400\" height=\"200\" visible=\"false\">" +
-				"<Button id=\"ok.button\" offsetLeft=\"10\" offsetTop=\"150\" width=\"80\" height=\"30\"/>" +
-				"<Button id=\"cancel.button\" offsetLeft=\"110\" offsetTop=\"150\" width=\"80\" height=\"30\"/>" +
-				"<Button id=\"yes.button\" offsetLeft=\"210\" offsetTop=\"150\" width=\"80\" height=\"30\"/>" +
-				"<Button id=\"no.button\" offsetLeft=\"310\" offsetTop=\"150\" width=\"80\" height=\"30\"/>" +
-				"</MessageBoxPane>");
-			File.WriteAllText(Path.Combine(src, "Home.xml"),
-				"<Pane id=\"home\" width=\"640\" height=\"480\">" +
-				"<Bitmap id=\"picture\" offsetLeft=\"20\" offsetTop=\"20\" width=\"100\" height=\"100\" image=\"red.square\"/>" +
-				"<Text id=\"title\" offsetLeft=\"200\" offsetTop=\"20\" width=\"300\" height=\"30\" font=\"normal\" color=\"text.normal\" string=\"greeting.text\"/>" +
-				"<Button id=\"ok.button\" offsetLeft=\"200\" offsetTop=\"100\" width=\"120\" height=\"40\" string=\"button.ok\"/>" +
-				"<Button id=\"other.button\" offsetLeft=\"340\" offsetTop=\"100\" width=\"120\" height=\"40\"/>" +
-				"</Pane>");
-			string skn = Path.Combine(dir, "DMX.skn");
-			new FastZip().CreateZip(skn, src, true, null);
-			return skn;
-		}
+		private const string HomeXml =
+			"<Pane id=\"home\" width=\"640\" height=\"480\">" +
+			"<Bitmap id=\"picture\" offsetLeft=\"20\" offsetTop=\"20\" width=\"100\" height=\"100\" image=\"red.square\"/>" +
+			"<Text id=\"title\" offsetLeft=\"200\" offsetTop=\"20\" width=\"300\" height=\"30\" font=\"normal\" color=\"text.normal\" string=\"greeting.text\"/>" +
+			"<Button id=\"ok.button\" offsetLeft=\"200\" offsetTop=\"100\" width=\"120\" height=\"40\" string=\"button.ok\"/>" +
+			"<Button id=\"other.button\" offsetLeft=\"340\" offsetTop=\"100\" width=\"120\" height=\"40\"/>" +
+			"</Pane>";
 
 		[Fact]
 		public void SkinLayoutBecomesDrawnClickableTree()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			TestApp app = null;
-			try
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {
+				{ "Strings.ENU.xml", "<Strings><String id=\"greeting.text\">Hello</String><String id=\"button.ok\">OK</String></Strings>" },
+				{ "Home.xml", HomeXml } }))
 			{
-				ResourceManager rm = new ResourceManager(BuildSkin(dir), "ENU");
-				Assert.Equal("Hello", rm.GetString(0, "greeting.text"));
-
-				app = new TestApp();
-				app.ClientSize = new Size(640, 480);
-				app.Show();
-				Application.DoEvents();
-				Assert.True(app.InitializeGraphics());
+				Assert.Equal("Hello", skin.Resources.GetString(0, "greeting.text"));
+				TestSkin.App app = skin.Start();
 
 				Pane home = app.SetActivePane("Home.xml");
 				Assert.Same(home, app.View.CurrentPane);
@@ -100,7 +49,7 @@ namespace Program.Tests.Engine
 				Assert.Equal(0, otherClicks);
 
 				D3DApp.GoEvents();
-				string shot = Path.Combine(dir, "frame.png");
+				string shot = Path.Combine(skin.Dir, "frame.png");
 				using (Surface back = app.theDevice.GetBackBuffer(0, 0, BackBufferType.Mono))
 					SurfaceLoader.Save(shot, ImageFileFormat.Png, back);
 				using (System.Drawing.Bitmap frame = new System.Drawing.Bitmap(shot))
@@ -111,11 +60,26 @@ namespace Program.Tests.Engine
 					Assert.Equal(Color.Black.ToArgb(), frame.GetPixel(5, 470).ToArgb());
 				}
 			}
-			finally
+		}
+
+		[Fact]
+		public void BackReturnsToThePreviousPane()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {
+				{ "Home.xml", HomeXml },
+				{ "Second.xml", "<Pane id=\"second\" width=\"640\" height=\"480\"><Button id=\"go\" offsetLeft=\"10\" offsetTop=\"10\" width=\"50\" height=\"20\"/></Pane>" } }))
 			{
-				if (app != null)
-					app.Dispose();
-				Directory.Delete(dir, true);
+				TestSkin.App app = skin.Start();
+				Pane home = app.SetActivePane("Home.xml");
+				Pane second = app.SetActivePane("Second.xml");
+				Assert.Same(second, app.View.CurrentPane);
+				Assert.False(home.Visible);
+
+				app.ShowPreviousPane();
+
+				Assert.Same(home, app.View.CurrentPane);
+				Assert.True(home.Visible);
+				Assert.False(app.View.Children.Contains("second"));
 			}
 		}
 	}
