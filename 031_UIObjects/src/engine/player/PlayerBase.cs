@@ -9,7 +9,6 @@ using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 using CommonUIManaged.Utility;
 using System.Security.Permissions;
-using CommonUIManaged.Logger;
 using CommonUIManaged.UIObjects;
 
 namespace CommonUIManaged.Engine
