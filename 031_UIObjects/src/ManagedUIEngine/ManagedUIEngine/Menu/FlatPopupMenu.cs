@@ -14,7 +14,7 @@ namespace MenuControls
     /// <summary>
     /// This type of menu is a traditional popup menu.
     /// </summary>
-	public class FlatPopupMenu:FlatMenu
+	public partial class FlatPopupMenu:FlatMenu
 	{
         protected Point m_ptBase;
         protected FlatMenuAlignment m_xAlign = FlatMenuAlignment.LeftAlign;
@@ -184,7 +184,7 @@ namespace MenuControls
             }
 		}
 
-		void DrawMenuItemTextR(Graphics g, string text, Font font, Color color, Rectangle r)
+		void DrawMenuItemTextR(Graphics g, string text, System.Drawing.Font font, Color color, Rectangle r)
 		{
 			using ( Brush brush = new SolidBrush( color ) )
 			{
