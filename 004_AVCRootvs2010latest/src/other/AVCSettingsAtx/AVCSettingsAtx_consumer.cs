@@ -16,7 +16,7 @@ namespace AVCSettingsAtx {
         }
     }
 
-    internal sealed class _ISettingsActiveXEvents_EventProvider : _ISettingsActiveXEvents_Event, IDisposable {
+    internal sealed partial class _ISettingsActiveXEvents_EventProvider : _ISettingsActiveXEvents_Event, IDisposable {
         private IConnectionPointContainer m_ConnectionPointContainer;
         private ArrayList m_aEventSinkHelpers;
         private IConnectionPoint m_ConnectionPoint;
@@ -55,7 +55,7 @@ namespace AVCSettingsAtx {
         }
     }
 
-    internal sealed class _IDeviceProfileEvents_EventProvider : _IDeviceProfileEvents_Event, IDisposable {
+    internal sealed partial class _IDeviceProfileEvents_EventProvider : _IDeviceProfileEvents_Event, IDisposable {
         private IConnectionPointContainer m_ConnectionPointContainer;
         private ArrayList m_aEventSinkHelpers;
         private IConnectionPoint m_ConnectionPoint;
@@ -94,7 +94,7 @@ namespace AVCSettingsAtx {
         }
     }
 
-    internal sealed class _IDeviceBrowserEvents_EventProvider : _IDeviceBrowserEvents_Event, IDisposable {
+    internal sealed partial class _IDeviceBrowserEvents_EventProvider : _IDeviceBrowserEvents_Event, IDisposable {
         private IConnectionPointContainer m_ConnectionPointContainer;
         private ArrayList m_aEventSinkHelpers;
         private IConnectionPoint m_ConnectionPoint;
@@ -162,7 +162,7 @@ namespace AVCSettingsAtx {
         }
     }
 
-    internal sealed class _IShellFolderTreeEvents_EventProvider : _IShellFolderTreeEvents_Event, IDisposable {
+    internal sealed partial class _IShellFolderTreeEvents_EventProvider : _IShellFolderTreeEvents_Event, IDisposable {
         private IConnectionPointContainer m_ConnectionPointContainer;
         private ArrayList m_aEventSinkHelpers;
         private IConnectionPoint m_ConnectionPoint;
@@ -390,7 +390,7 @@ namespace AVCSettingsAtx {
         }
     }
 
-    internal sealed class _IDeviceFolderTreeEvents_EventProvider : _IDeviceFolderTreeEvents_Event, IDisposable {
+    internal sealed partial class _IDeviceFolderTreeEvents_EventProvider : _IDeviceFolderTreeEvents_Event, IDisposable {
         private IConnectionPointContainer m_ConnectionPointContainer;
         private ArrayList m_aEventSinkHelpers;
         private IConnectionPoint m_ConnectionPoint;
