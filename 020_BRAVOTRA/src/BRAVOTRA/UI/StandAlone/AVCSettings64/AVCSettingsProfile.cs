@@ -9,6 +9,7 @@ using Microsoft.Win32;
 
 namespace AVCSettings64
 {
+#if !APIS_IAVCSETTINGSPROFILE // built from APIS/AVCSettings64/IAVCSettingsProfile.cs
     public interface IAVCSettingsProfile
     {
         string GetVideoTypeList();
@@ -49,6 +50,7 @@ namespace AVCSettings64
 
         bool IsDefaultNTSC();
     }
+#endif
 
     // CAVCSettingsProfile
     [
