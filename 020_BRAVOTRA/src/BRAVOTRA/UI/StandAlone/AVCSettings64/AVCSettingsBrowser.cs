@@ -44,6 +44,7 @@ namespace AVCSettings64
             m_msgCreate = AVCSettingsBrowser.RegisterWindowMessage("AVCSettings_Create");
             m_msgDestroy = AVCSettingsBrowser.RegisterWindowMessage("AVCSettings_Destroy");
             m_msgMethod = AVCSettingsBrowser.RegisterWindowMessage("AVCSettings_Method");
+            m_msgLive = AVCSettingsBrowser.RegisterWindowMessage("AVCSettings_Check_Live_Browser");
 
         }
         #region user32 function imported
@@ -132,6 +133,11 @@ namespace AVCSettings64
 
                 m_hWndOutProc = System.IntPtr.Zero;
                 m_hWndControl = System.IntPtr.Zero;
+            }
+            else if (m.Msg == m_msgLive)
+            {
+                m.Result = new System.IntPtr(m_msgLive);
+                return;
             }
             else if (m.Msg == m_msgMethod && (int)m.WParam == (int)eMethodID.METHOD_ID_SHOWBROWSERDLG_ACK)
             {
@@ -291,6 +297,7 @@ namespace AVCSettings64
         int m_msgCreate;
         int m_msgDestroy;
         int m_msgMethod;
+        int m_msgLive;
 
         static IntPtr m_hWndOutProc = System.IntPtr.Zero;
         int m_nBrowserID = 0x01;
