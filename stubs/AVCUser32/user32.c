@@ -30,5 +30,5 @@ void *SetParent(void *hwnd, void *parent) { return NULL; }
 int MoveWindow(void *hwnd, int x, int y, int w, int h, int repaint) { return 0; }
 int EnableWindow(void *hwnd, int enable) { return 0; }
 void *FindWindow(const char *cls, const char *title) { return NULL; }
-/* no top-level window to offer the callback: the enumeration ends at once (TRUE) */
-int EnumWindows(void *proc, void *lParam) { return 1; }
+/* there is no native window list to enumerate here: the call fails (0) without calling back */
+int EnumWindows(void *proc, void *lParam) { return 0; }
