@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using AVCSettingService;
 using AVCSettings64;
+using Microsoft.Win32;
 using Xunit;
 
 namespace Program.Tests.AVCSettings
@@ -148,6 +149,24 @@ namespace Program.Tests.AVCSettings
         {
             using (Browser control = new Browser { Visible = false })
                 Assert.Equal((IntPtr)AVCSettingsBrowser.RegisterWindowMessage("AVCSettings_Check_Live_Browser"), control.Send("AVCSettings_Check_Live_Browser"));
+        }
+
+        // the older profile control (003) reads the gadget's current mode from the user's settings
+        [Fact]
+        public void OlderProfileControl_GetCurMode_ReadsTheGadgetMode()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Valletra\AVCGadget\Settings"))
+                key.SetValue("CurActiveMode", 3);
+            try
+            {
+                using (global::AVCSettings.AVCSettingsProfile control = new global::AVCSettings.AVCSettingsProfile { Visible = false })
+                    Assert.Equal(3, control.GetCurMode());
+            }
+            finally
+            {
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Valletra\AVCGadget\Settings", true))
+                    key.DeleteValue("CurActiveMode");
+            }
         }
     }
 }
