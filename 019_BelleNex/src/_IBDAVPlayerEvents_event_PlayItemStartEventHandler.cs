@@ -3,6 +3,5 @@ using System.Runtime.InteropServices;
 namespace BelleNex
 {
 	[ComVisible(false)]
-	[TypeLibType(TypeLibTypeFlags.FHidden)]
 	public delegate void _IBDAVPlayerEvents_event_PlayItemStartEventHandler([In] uint playlist);
 }

@@ -3,6 +3,5 @@ using System.Runtime.InteropServices;
 namespace BelleNex
 {
 	[ComVisible(false)]
-	[TypeLibType(TypeLibTypeFlags.FHidden)]
 	public delegate void _IDashVRPlayerEvents_event_CPRMErrorEventHandler([In] CPRM_ERROR error);
 }

@@ -13,6 +13,15 @@ public enum PLAY_RATE {
     RateSlowMotion1 = 9,
     RateSlowMotion2 = 10,
     RateSlowMotion3 = 11,
+    PR_STOP = RateStop,
+    PR_PAUSE = RatePause,
+    PR_PLAY = RatePlay,
+    PR_FASTFORWARD1 = RateFF1,
+    PR_FASTFORWARD2 = RateFF2,
+    PR_FASTFORWARD3 = RateFF3,
+    PR_FASTREVERSE1 = RateRewind1,
+    PR_FASTREVERSE2 = RateRewind2,
+    PR_FASTREVERSE3 = RateRewind3,
 }
 
 }

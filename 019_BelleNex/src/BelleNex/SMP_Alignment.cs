@@ -9,6 +9,7 @@ public enum SMP_Alignment {
     SMP_Alignment_BottomLeft = 6,
     SMP_Alignment_BottomCenter = 7,
     SMP_Alignment_BottomRight = 8,
+    SMP_ALIGN_CENTER = SMP_Alignment_MiddleCenter,
 }
 
 }

@@ -7,6 +7,8 @@ public enum SMP_AspectRatio {
     SMP_AspectRatio_WideScreen = 4,
     SMP_AspectRatio_SuperWideScreen = 5,
     SMP_AspectRatio_Custom = 6,
+    SMP_AR_ORIG1 = SMP_AspectRatio_Original,
+    SMP_AR_WIDE = SMP_AspectRatio_WideScreen,
 }
 
 }

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 [ClassInterface(ClassInterfaceType.None), ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("BelleNex.ISonicTexturePlayerEvents\0\0"), Guid("C11C8FDE-A62B-4758-A67D-557C2A63264E")]
-public class SlideshowPlayerClass : ISlideshowPlayer, SlideshowPlayer, ISonicTexturePlayerEvents_Event {
+public partial class SlideshowPlayerClass : ISlideshowPlayer, SlideshowPlayer, ISonicTexturePlayerEvents_Event {
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1)]
     public virtual extern void AddSlide([In, MarshalAs(UnmanagedType.Interface)] Slide pSlide);
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(2)]

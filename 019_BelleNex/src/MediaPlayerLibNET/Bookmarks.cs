@@ -5,7 +5,7 @@ using System;
 namespace BelleNex
 {
 	[ComImport, Guid("41AD5CBA-DFE0-4cd1-AEBC-CE44A691105E"), TypeLibType(2), ClassInterface(ClassInterfaceType.None), System.Reflection.DefaultMember("Item")]
-	public class BookmarksClass : IBookmarks, Bookmarks, IEnumerable
+	public partial class BookmarksClass : IBookmarks, Bookmarks, IEnumerable
 	{
 		[DispId(-4), MethodImpl(MethodImplOptions.InternalCall), TypeLibFunc((short)1)][return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
 		public virtual extern IEnumerator GetEnumerator();

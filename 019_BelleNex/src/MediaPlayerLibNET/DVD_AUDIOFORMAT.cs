@@ -11,5 +11,10 @@ namespace BelleNex
         DVD_AUDIOFORMAT_DTS = 6,
         DVD_AUDIOFORMAT_SDDS = 7,
         DVD_AUDIOFORMAT_Other = 8,
+        DVD_AudioFormat_AC3 = DVD_AUDIOFORMAT_AC3,
+        DVD_AudioFormat_MPEG1 = DVD_AUDIOFORMAT_MPEG1,
+        DVD_AudioFormat_MPEG2 = DVD_AUDIOFORMAT_MPEG2,
+        DVD_AudioFormat_LPCM = DVD_AUDIOFORMAT_LPCM,
+        DVD_AudioFormat_DTS = DVD_AUDIOFORMAT_DTS,
     }
 }

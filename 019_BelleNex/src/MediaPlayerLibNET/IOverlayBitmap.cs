@@ -10,5 +10,7 @@ namespace BelleNex
 		void SetBitmap([In][ComAliasNameAttribute("stdole.OLE_HANDLE")] int hBitmap);
 		[DispId(2), MethodImpl(MethodImplOptions.InternalCall)]
 		void SetPosition([In] int nTop, [In] int nLeft);
+		uint ColorKey { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+		bool Display { [MethodImpl(MethodImplOptions.InternalCall)] set; }
 	}
 }

@@ -12,5 +12,8 @@ namespace BelleNex
 		int GetAudioCapabilities([In] SMP_AUDIO_DECODER_CAPABILITY capability);
 		[DispId(6), MethodImpl(MethodImplOptions.InternalCall)]
 		int GetDecodeFormatOutput([In] SMP_AUDIO_DECODER_FORMAT audioFormat);
+		int AvailableAudioRender { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		int AudioRender { [MethodImpl(MethodImplOptions.InternalCall)] set; }
+		bool UseDXVA { [MethodImpl(MethodImplOptions.InternalCall)] set; }
 	}
 }

@@ -11,5 +11,10 @@ namespace BelleNex
 
 		[DispId(2), MethodImpl(MethodImplOptions.InternalCall)]
 		tagRECT GetVideoRect();
+		tagRECT OutputRect { [MethodImpl(MethodImplOptions.InternalCall)] set; }
+		SMP_AspectRatio AspectRatio { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+		SMP_AspectRatioType AspectRatioType { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+		SMP_Size size { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+		SMP_Alignment Alignment { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
 	}
 }

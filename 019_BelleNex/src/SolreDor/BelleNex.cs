@@ -81,9 +81,9 @@ namespace BelleNex
     public interface ISlideshowPlayer
     {
         [DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void AddSlide([In, MarshalAs(UnmanagedType.Interface)] slide slide);
+        void AddSlide([In, MarshalAs(UnmanagedType.Interface)] Slide slide);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(2)]
-        void RemoveSlide([In, MarshalAs(UnmanagedType.Interface)] slide slide);
+        void RemoveSlide([In, MarshalAs(UnmanagedType.BStr)] string szPath);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
         void RemoveAll();
     }

@@ -241,6 +241,8 @@ namespace BelleNex
         RenderLess = 4,
         
         HDRenderer = 5,
+        RENDER_MODE_VMR9 = RenderLess,
+        Direct3D_V9_VMR9 = RenderLess,
     }
     
     public enum ROOM_MODELING
@@ -300,6 +302,29 @@ namespace BelleNex
         EIGHT_SPEAKER = 0x100,
         
         USE_SYSTEM_AUDIO_SETTINGS = 0x200,
+        SMP_AUDIO_OUTPUT_STEREO = TWO_CHANNEL_STEREO,
+        SMP_AUDIOOUTPUT_SPEAKER_2 = TWO_CHANNEL_STEREO,
+        AUDIO_OUTPUT_2CH_PCM = TWO_CHANNEL_STEREO,
+        SMP_AUDIO_OUTPUT_STEREO_LFE = TWO_CHANNEL_SUBWOOFER,
+        SMP_AUDIO_OUTPUT_QUAD = FOUR_SPEAKER,
+        SMP_AUDIOOUTPUT_SPEAKER_4 = FOUR_SPEAKER,
+        SMP_AUDIO_OUTPUT_QUAD_LFE = FOUR_SPEAKER_SUBWOOFER,
+        AUDIO_OUTPUT_41CH_PCM = FOUR_SPEAKER_SUBWOOFER,
+        SMP_AUDIO_OUTPUT_SPDIF = DIGITAL_S_PDIF,
+        SMP_AUDIOOUTPUT_SPDIF = DIGITAL_S_PDIF,
+        AUDIO_OUTPUT_SPDIF = DIGITAL_S_PDIF,
+        SMP_AUDIO_OUTPUT_5PT1_CHANNEL = SIX_SPEAKER,
+        SMP_AUDIOOUTPUT_SPEAKER_51 = SIX_SPEAKER,
+        AUDIO_OUTPUT_6CH_PCM = SIX_SPEAKER,
+        SMP_AUDIO_OUTPUT_PHONE = HEADPHONES,
+        SMP_AUDIOOUTPUT_HEADPHONE = HEADPHONES,
+        SMP_AUDIO_OUTPUT_7PT1_CHANNEL = EIGHT_SPEAKER,
+        SMP_AUDIOOUTPUT_SPEAKER_71 = EIGHT_SPEAKER,
+        AUDIO_OUTPUT_AUDIOTOOLS = USE_SYSTEM_AUDIO_SETTINGS,
+        SMP_AUDIO_OUTPUT_RSP = 0x400,
+        SMP_AUDIOOUTPUT_SPEAKER_61 = 0x800,
+        SMP_AUDIO_OUTPUT_SPDIF_ANALOG = 0x1000,
+        AUDIO_OUTPUT_DTS_DECODE = 0x2000,
     }
     
     public enum SMP_BDAV_AudioChannels
@@ -411,6 +436,7 @@ namespace BelleNex
         SMP_BDAV_MarkType_ClipMark_Begin = 0x40,
         
         SMP_BDAV_MarkType_ClipMark_End = 0x7f,
+        SMP_BDAV_MARK_TYPE_ENTRY = SMP_BDAV_MarkType_ChapterMark,
     }
     
     public enum SMP_BDAV_PlayList_Type
@@ -459,6 +485,10 @@ namespace BelleNex
 		SMP_BDAV_StreamCodingType_AC3Audio = 0x81,
         
 		SMP_BDAV_StreamCodingType_Tip = 0xc3,
+        MPEG1_AUDIO = SMP_BDAV_StreamCodingType_MPEG1Audio,
+        MPEG2_AUDIO = SMP_BDAV_StreamCodingType_MPEG2Audio,
+        AC3_AUDIO = SMP_BDAV_StreamCodingType_AC3Audio,
+        LPCM_AUDIO = SMP_BDAV_StreamCodingType_LPCMAudio,
     }
     
     public enum SMP_BDAV_VideoAspectRatio
@@ -564,6 +594,10 @@ namespace BelleNex
         DVD_DOMAIN_TITLE = 3,
                 
 		DVD_DOMAIN_STOP = 4,
+        DvdDomain_TitleMenu = DVD_DOMAIN_VIDEOMANAGERMENU,
+        DvdDomain_VideoMenu = DVD_DOMAIN_VIDEOTITLESETMENU,
+        DvdDomain_VideoTitle = DVD_DOMAIN_TITLE,
+        DvdDomain_Stop = DVD_DOMAIN_STOP,
     }
 
     public enum SMP_DVD_MENU

@@ -108,7 +108,6 @@ namespace BelleNex
 
 		public void Dispose()
 		{
-			this.Finalize();
 			GC.SuppressFinalize(this);
 		}
 
@@ -219,7 +218,6 @@ namespace BelleNex
 
 		public void Dispose()
 		{
-			this.Finalize();
 			GC.SuppressFinalize(this);
 		}
 
@@ -398,7 +396,6 @@ namespace BelleNex
 
 		public void Dispose()
 		{
-			this.Finalize();
 			GC.SuppressFinalize(this);
 		}
 
@@ -577,7 +574,6 @@ namespace BelleNex
 
 		public void Dispose()
 		{
-			this.Finalize();
 			GC.SuppressFinalize(this);
 		}
 
@@ -688,7 +684,6 @@ namespace BelleNex
 
 		public void Dispose()
 		{
-			this.Finalize();
 			GC.SuppressFinalize(this);
 		}
 

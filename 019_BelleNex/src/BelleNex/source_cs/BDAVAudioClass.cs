@@ -8,7 +8,7 @@ namespace BelleNex
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ComImport]
 	[ClassInterface(ClassInterfaceType.None)]
-	public class BDAVAudioClass : IBDAVAudio,BDAVAudio
+	public partial class BDAVAudioClass : IBDAVAudio,BDAVAudio
 	{
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
 		[DispId(6)]

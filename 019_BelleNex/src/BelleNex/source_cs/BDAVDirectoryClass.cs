@@ -8,7 +8,7 @@ namespace BelleNex
     [ClassInterface(ClassInterfaceType.None)]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [Guid("2BD78901-327A-412B-A6DB-07DA831585F1")]
-    public class BDAVDirectoryClass : IBDAVDirectory, BDAVDirectory
+    public partial class BDAVDirectoryClass : IBDAVDirectory, BDAVDirectory
 	{
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
 		[DispId(10)]

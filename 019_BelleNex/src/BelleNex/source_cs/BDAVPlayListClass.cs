@@ -8,7 +8,7 @@ namespace BelleNex
 	[Guid("3B918570-3F5B-4152-BA1A-20A96F38DFD5")]
 	[ClassInterface(ClassInterfaceType.None)]
 	[ComImport]
-	public class BDAVPlayListClass : IBDAVPlayList,BDAVPlayList
+	public partial class BDAVPlayListClass : IBDAVPlayList,BDAVPlayList
 	{
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
 		[DispId(12)]

@@ -171,7 +171,6 @@ namespace BelleNex
 
 		public void Dispose()
 		{
-			this.Finalize();
 			GC.SuppressFinalize(this);
 		}
 	}

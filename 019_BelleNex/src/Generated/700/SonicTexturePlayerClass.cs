@@ -9,7 +9,7 @@ namespace BelleNex
     [ComSourceInterfaces("BelleNex.ISonicTexturePlayerEvents\0\0")]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-    public class SonicTexturePlayerClass : ISonicTexturePlayer, SonicTexturePlayer, ISonicTexturePlayerEvents_Event, 
+    public partial class SonicTexturePlayerClass : ISonicTexturePlayer, SonicTexturePlayer, ISonicTexturePlayerEvents_Event, 
         IPlayerBuilder, IDashVRPlayer, IBDAVPlayer, IScreenControl, IOverlayBitmap
     {
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]

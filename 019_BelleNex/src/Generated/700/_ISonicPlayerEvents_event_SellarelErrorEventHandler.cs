@@ -3,7 +3,6 @@ namespace BelleNex
     using System.Runtime.InteropServices;
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _ISonicPlayerEvents_event_SellarelErrorEventHandler(
         [In, MarshalAs(UnmanagedType.Error)] int error);
 }

@@ -3,7 +3,6 @@ namespace BelleNex
     using System.Runtime.InteropServices;
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _ISonicPlayerEvents_event_drm_acquire_licenseEventHandler(
         [In, MarshalAs(UnmanagedType.BStr)] string url,
         [In, MarshalAs(UnmanagedType.Struct)] ref object postData,

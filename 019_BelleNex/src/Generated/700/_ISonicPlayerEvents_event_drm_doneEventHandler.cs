@@ -3,6 +3,5 @@ namespace BelleNex
     using System.Runtime.InteropServices;
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _ISonicPlayerEvents_event_drm_doneEventHandler([In] bool isOkToPlay);
 }

@@ -3,7 +3,6 @@ namespace BelleNex
     using System.Runtime.InteropServices;
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _ISonicPlayerEvents_event_user_actionEventHandler(
         [In, MarshalAs(UnmanagedType.Error)] int event_error,
         ref USER_ACTION pAction);
