@@ -877,7 +877,7 @@ namespace AxAudioPlayerLib {
             if ((this.ocx == null)) {
                 throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("get_CDCollection", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            return this.ocx.CDCollection;
+            return this.ocx.get_CDCollection();
         }
         
         public virtual AudioPlayerLib.MediaList get_Media(string pCategory, string pColl) {

@@ -9,7 +9,7 @@ namespace AudioPlayerLib
 	[Guid("14E86BCC-F492-4FED-B108-597E0D22189B")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	[ComSourceInterfaces("AudioPlayerLib.ISonicAudioPlayerEvents\0\0")]
-	public class SonicAudioPlayerClass : ISonicAudioPlayer, SonicAudioPlayer, ISonicAudioPlayerEvents_Event
+	public partial class SonicAudioPlayerClass : ISonicAudioPlayer, SonicAudioPlayer, ISonicAudioPlayerEvents_Event
 	{
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(1)]

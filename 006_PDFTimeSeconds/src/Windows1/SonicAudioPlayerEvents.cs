@@ -102,6 +102,5 @@ namespace AudioPlayerLib
         void TimeEvent([In] int time, [In] int totalTime);
     }
     [ComVisible(false)]
-    [TypeLibType(0x10)]
     public delegate void ISonicAudioPlayerEvents_AudioLanguageChangeEventHandler([In] int LangID);
 }

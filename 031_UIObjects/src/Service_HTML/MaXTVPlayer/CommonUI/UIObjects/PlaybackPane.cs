@@ -498,7 +498,7 @@ namespace CommonUIManaged.UIObjects
 #region File: WelranoAudioPlayer.cs
 namespace CommonUIManaged.UIObjects
 {
-	public class WelranoAudioPlayer : AxWelranoAudioPlayer
+	public class WelranoAudioPlayer : AxSonicAudioPlayer
 	{
 		public void CreateImmediately()
 		{
