@@ -87,7 +87,6 @@ namespace AldeNex
 
         public void Dispose()
         {
-            this.Finalize();
             GC.SuppressFinalize(this);
         }
     }

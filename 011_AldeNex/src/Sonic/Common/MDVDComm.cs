@@ -6,7 +6,7 @@ namespace AldeNex
 {
     [ComSourceInterfaces("AldeNex.IMyDVDEvents")]
     [ClassInterface(ClassInterfaceType.None), ComImport(), Guid("59803D7B-D6E4-4B89-864E-626EBB587BF4"), TypeLibType(TypeLibTypeFlags.FCanCreate)] 
-    public class MyDVDCommClass : IMyDVDComm, MyDVDComm, IMyDVDEvents_Event, IMyDVDComm2, IMyDVDComm3, IMyDVD_DDRecording, IMyDVD_Slideshow, IMyDVD_LauncherOptions
+    public partial class MyDVDCommClass : IMyDVDComm, MyDVDComm, IMyDVDEvents_Event, IMyDVDComm2, IMyDVDComm3, IMyDVD_DDRecording, IMyDVD_Slideshow, IMyDVD_LauncherOptions
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(1)]
