@@ -28,7 +28,7 @@ namespace WiaLib
     }
 
     [ComImport, Guid("EEFBC225-589A-442F-8586-3C82DA653886"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("WiaLib._IGetImageEvents\0\0")]
-    public class GetImageClass : IGetImage, GetImage, _IGetImageEvents_Event
+    public partial class GetImageClass : IGetImage, GetImage, _IGetImageEvents_Event
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(1)]
         public virtual extern void GetDeviceNum(ref int pulDeviceNum);
