@@ -60,7 +60,7 @@ namespace BelleNex
 		int lastSecond = -1;
 		Timer timer;
 		readonly SynchronizationContext context = SynchronizationContext.Current;
-		readonly object sync = new object();
+		readonly object sync = new object(), step = new object();
 		uint volume = 100;
 		int audio, subpicture;
 		BookmarksClass bookmarks;
@@ -125,6 +125,7 @@ namespace BelleNex
 				return false;
 			}
 			Raise(() => { if (event_domain != null) event_domain((int)SMP_DVD_DOMAIN.DVD_DOMAIN_FIRSTPLAY); });
+			Raise(() => { if (event_uops != null) event_uops(0); });   // a disc folder prohibits no user operation
 			BookmarkClass resume = ResumeMark();
 			if (resume != null)
 			{
@@ -160,6 +161,12 @@ namespace BelleNex
 
 		void Tick(object o)
 		{
+			lock (step) Step();
+		}
+
+		// moves to the next title or ends the disc when the position passes the end of the title
+		void Step()
+		{
 			DiscTitle t = Current;
 			if (t == null || speed == 0) return;
 			double now = Now;
@@ -181,6 +188,11 @@ namespace BelleNex
 
 		internal void JumpTo(int titleIndex, double seconds)
 		{
+			lock (step) Jump(titleIndex, seconds);
+		}
+
+		void Jump(int titleIndex, double seconds)
+		{
 			if (!Open()) return;
 			bool changed = titleIndex != title;
 			title = Math.Max(0, Math.Min(titleIndex, disc.Titles.Count - 1));
@@ -191,7 +203,12 @@ namespace BelleNex
 
 		// ---- transport ----
 
-		public void Init() { Open(); }
+		// the texture player renders into the caller's Direct3D texture (renderless)
+		public void Init()
+		{
+			Raise(() => { if (event_render_mode_determined != null) event_render_mode_determined(RENDER_MODE.RenderLess); });
+			Open();
+		}
 
 		public void Play()
 		{
