@@ -67,10 +67,11 @@ namespace SimpleBurnEngine
             File.WriteAllLines(path, lines.ToArray());
         }
     }
+}
 
-    public class WinLibLoader
-    {
-    }
+// Native module loader of the engine (nothing to load here).
+public class WinLibLoader
+{
 }
 
 // Native engine message: an id with its English text; SetLanguage picks <folder>\<language>.txt ("id=text" lines).

@@ -1,6 +1,6 @@
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class AudioCDBurner : DiscBurner
+    unsafe public partial class AudioCDBurner : DiscBurner
     {
         public class TrackInfo
         {
@@ -20,9 +20,9 @@ namespace SimpleBurnEngineManaged
             private double m_PreGap;
         };
 
-        private SimpleBurnEngine.AudioCDBurner * GetAudioCDBurner()
+        private SimpleBurnEngine.AudioCDBurner GetAudioCDBurner()
         {
-            return (SimpleBurnEngine.AudioCDBurner *) GetDiscBurner();
+            return (SimpleBurnEngine.AudioCDBurner) GetDiscBurner();
         }
     };
 }

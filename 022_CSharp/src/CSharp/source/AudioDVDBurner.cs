@@ -1,11 +1,12 @@
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class AudioDVDBurner : DiscBurner
+    unsafe public partial class AudioDVDBurner : DiscBurner
     {
         public enum DiscType
         {
             kDVDVideoAndSlideshow,
-            kVCDVideoAndSlideshow
+            kVCDVideoAndSlideshow,
+            DVDAudio = kDVDVideoAndSlideshow
         };
 
         public enum SortMethod
@@ -19,12 +20,14 @@ namespace SimpleBurnEngineManaged
         public enum VideoStandard
         {
             kNTSC,
-            kPAL
+            kPAL,
+            NTSC = kNTSC,
+            PAL = kPAL
         };
 
-        private SimpleBurnEngine.AudioDVDBurner* GetAudioDVDBurner()
+        private SimpleBurnEngine.AudioDVDBurner GetAudioDVDBurner()
         {
-            return (SimpleBurnEngine.AudioDVDBurner *) GetDiscBurner();
+            return (SimpleBurnEngine.AudioDVDBurner) GetDiscBurner();
         }
 
         public class TrackInfo

@@ -2,9 +2,9 @@ using System;
 
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class BurnDevice
+    unsafe public partial class BurnDevice
     {
-        private SimpleBurnEngine.BurnDevice * m_BurnDevice;
+        private SimpleBurnEngine.BurnDevice m_BurnDevice;
 
         public enum Type
         {
@@ -19,6 +19,11 @@ namespace SimpleBurnEngineManaged
             kTypeDVDPlusRW      = 8,
 
             kTypeUnknown        = 9,
+
+            kTypeCDR            = kTypeCDMinusR,
+            kTypeCDRW           = kTypeCDMinusRW,
+            kTypeDVDR           = kTypeDVDMinusR,
+            kTypeDVDRW          = kTypeDVDMinusRW,
         };
 
         public enum State
@@ -29,14 +34,17 @@ namespace SimpleBurnEngineManaged
            kStateReady             = 3,
 
            kStateUnknown           = 4,
+
+           kStateInUseByOthers     = kStateInUse,
+           kStateNoReady           = kStateNoMedia,
         };
 
-        public BurnDevice(SimpleBurnEngine.BurnDevice* burnDevice)
+        public BurnDevice(SimpleBurnEngine.BurnDevice burnDevice)
         {
             m_BurnDevice = burnDevice;
         }
 
-        public SimpleBurnEngine.BurnDevice* GetBurnDevice()
+        public SimpleBurnEngine.BurnDevice GetBurnDevice()
         {
             return m_BurnDevice;
         }

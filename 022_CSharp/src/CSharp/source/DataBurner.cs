@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class DataBurner : DiscBurner
+    unsafe public partial class DataBurner : DiscBurner
     {
         public class FileInfo
         {
@@ -27,13 +27,13 @@ namespace SimpleBurnEngineManaged
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                GetDataBurner()->m_Append = value;
+                GetDataBurner().m_Append = value;
             }
         }
 
-        private SimpleBurnEngine.DataBurner * GetDataBurner()
+        private SimpleBurnEngine.DataBurner GetDataBurner()
         {
-            return (SimpleBurnEngine.DataBurner *)GetDiscBurner();
+            return (SimpleBurnEngine.DataBurner)GetDiscBurner();
         }
     };
 }

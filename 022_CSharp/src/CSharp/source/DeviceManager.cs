@@ -2,7 +2,7 @@ using System.Collections;
 
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class DeviceManager
+    unsafe public partial class DeviceManager
     {
         public abstract class DeviceStatusHandler
         {

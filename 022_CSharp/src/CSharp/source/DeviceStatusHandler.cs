@@ -2,14 +2,14 @@ namespace SimpleBurnEngineManaged
 {
     unsafe internal class LocalDeviceStatusHandlerContainer
     {
-        private LocalDeviceStatusHandler* m_Handler;
+        private LocalDeviceStatusHandler m_Handler;
 
-        public LocalDeviceStatusHandlerContainer(LocalDeviceStatusHandler* handler)
+        public LocalDeviceStatusHandlerContainer(LocalDeviceStatusHandler handler)
         {
             m_Handler = handler;
         }
 
-        public LocalDeviceStatusHandler* GetHandler()
+        public LocalDeviceStatusHandler GetHandler()
         {
             return m_Handler;
         }

@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class DiscBurner
+    unsafe public partial class DiscBurner
     {
         public abstract class BurnProgressHandler
         {
@@ -20,12 +20,12 @@ namespace SimpleBurnEngineManaged
             public abstract void OnCancelEnabled([MarshalAs(UnmanagedType.U1)]bool bEnable);
         };
 
-        private SimpleBurnEngine.DiscBurner * m_DiscBurner;
-        private LocalDeviceStatusHandler * m_DeviceStatusHandler;
-        private LocalBurnProgressHandler * m_BurnProgressHandler;
+        private SimpleBurnEngine.DiscBurner m_DiscBurner;
+        private LocalDeviceStatusHandler m_DeviceStatusHandler;
+        private LocalBurnProgressHandler m_BurnProgressHandler;
         private BurnDevice m_BurnDevice;
 
-        public DiscBurner(SimpleBurnEngine.DiscBurner * discBurner)
+        public DiscBurner(SimpleBurnEngine.DiscBurner discBurner)
         {
             m_DiscBurner = discBurner;
             m_DeviceStatusHandler = null;
@@ -33,7 +33,7 @@ namespace SimpleBurnEngineManaged
             m_BurnDevice = null;
         }
 
-        protected SimpleBurnEngine.DiscBurner * GetDiscBurner()
+        protected SimpleBurnEngine.DiscBurner GetDiscBurner()
         {
             return m_DiscBurner;
         }

@@ -1,6 +1,6 @@
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class DiscReader
+    unsafe public partial class DiscReader
     {
         public class CDTrackInfo
         {
@@ -47,11 +47,13 @@ namespace SimpleBurnEngineManaged
         {
             kMP3,
             kWMA,
-            kWAV
+            kWAV,
+            MP3 = kMP3,
+            WMA = kWMA
         };
 
-        private SimpleBurnEngine.DiscReader* m_DiscReader;
-        private LocalReadProgressHandler * m_ReadProgressHandler;
+        private SimpleBurnEngine.DiscReader m_DiscReader;
+        private LocalReadProgressHandler m_ReadProgressHandler;
         private BurnDevice m_BurnDevice;
 
         public DiscReader()

@@ -2,6 +2,6 @@ namespace SimpleBurnEngineManaged
 {
     unsafe public class LibLoader
     {
-        private WinLibLoader * m_WinLibLoader;
+        private WinLibLoader m_WinLibLoader;
     }
 };

@@ -1,12 +1,15 @@
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class MP3CDBurner : DiscBurner
+    unsafe public partial class MP3CDBurner : DiscBurner
     {
         public enum FormatType
         {
             kFormatMixed,
             kFormatMP3Only,
-            kFormatWMAOnly
+            kFormatWMAOnly,
+            kNone = kFormatMixed,
+            kMP3 = kFormatMP3Only,
+            kWMA = kFormatWMAOnly
         };
 
         public class MP3Info
@@ -41,9 +44,9 @@ namespace SimpleBurnEngineManaged
             private string m_Album;
         };
 
-        private SimpleBurnEngine.MP3CDBurner * GetMP3CDBurner()
+        private SimpleBurnEngine.MP3CDBurner GetMP3CDBurner()
         {
-            return (SimpleBurnEngine.MP3CDBurner *) GetDiscBurner();
+            return (SimpleBurnEngine.MP3CDBurner) GetDiscBurner();
         }
     };
 }

@@ -1,6 +1,6 @@
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class PortableAudioPlayer
+    unsafe public partial class PortableAudioPlayer
     {
         public enum State
         {
@@ -9,14 +9,14 @@ namespace SimpleBurnEngineManaged
            kStateUnknown           = 2,
         };
 
-        private SimpleBurnEngine.PortableAudioPlayer * m_Device;
+        private SimpleBurnEngine.PortableAudioPlayer m_Device;
 
-        public PortableAudioPlayer(SimpleBurnEngine.PortableAudioPlayer * PortableAudioPlayer)
+        public PortableAudioPlayer(SimpleBurnEngine.PortableAudioPlayer PortableAudioPlayer)
         {
             m_Device = PortableAudioPlayer;
         }
 
-        public SimpleBurnEngine.PortableAudioPlayer * GetDevice()
+        public SimpleBurnEngine.PortableAudioPlayer GetDevice()
         {
             return m_Device;
         }

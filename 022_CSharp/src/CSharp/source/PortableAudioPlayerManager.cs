@@ -2,7 +2,7 @@ using System.Collections;
 
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class PortableAudioPlayerManager
+    unsafe public partial class PortableAudioPlayerManager
     {
         public abstract class ProgressHandler
         {
@@ -63,11 +63,15 @@ namespace SimpleBurnEngineManaged
             kAll,
             kAlbum,
             kArtist,
-            kGenre
+            kGenre,
+            All = kAll,
+            Album = kAlbum,
+            Artist = kArtist,
+            Genre = kGenre
         };
 
-        private SimpleBurnEngine.PortableAudioPlayerManager* m_PortableAudioPlayerManager;
-        private LocalProgressHandler* m_ProgressHandler;
+        private SimpleBurnEngine.PortableAudioPlayerManager m_PortableAudioPlayerManager;
+        private LocalProgressHandler m_ProgressHandler;
         private PortableAudioPlayer m_Device;
         private ArrayList m_DeviceStatusHandlers;
         

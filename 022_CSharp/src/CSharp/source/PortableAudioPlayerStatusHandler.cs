@@ -2,14 +2,14 @@ namespace SimpleBurnEngineManaged
 {
     unsafe internal class PortableAudioPlayerStatusHandlerContainer
     {
-        private PortableAudioPlayerStatusHandler * m_Handler;  
+        private PortableAudioPlayerStatusHandler m_Handler;  
 
-        public PortableAudioPlayerStatusHandlerContainer(PortableAudioPlayerStatusHandler * handler)
+        public PortableAudioPlayerStatusHandlerContainer(PortableAudioPlayerStatusHandler handler)
         {
             m_Handler = handler;
         }
 
-        public PortableAudioPlayerStatusHandler * GetHandler()
+        public PortableAudioPlayerStatusHandler GetHandler()
         {
             return m_Handler;
         }

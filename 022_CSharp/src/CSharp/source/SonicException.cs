@@ -3,8 +3,8 @@ using System;
 namespace SimpleBurnEngineManaged
 {
     [Serializable]
-    unsafe public class SonicException : Exception
+    unsafe public partial class SonicException : Exception
     {
-        private global::SonicException* m_SonicException;
+        private global::SonicException m_SonicException;
     }
 }

@@ -1,6 +1,6 @@
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class SonicText
+    unsafe public partial class SonicText
     {
         public enum Language
         {
@@ -25,11 +25,30 @@ namespace SimpleBurnEngineManaged
 
             // This should always be the last
             Total,
+
+            CHINESE_SIMPLIFIED = ChineseSimplified,
+            CHINESE_TRADITIONAL = ChineseTraditional,
+            DANISH = Danish,
+            DUTCH = Dutch,
+            ENGLISH_US = English,
+            FINNISH = Finnish,
+            FRENCH = French,
+            GERMAN = German,
+            ITALIAN = Italian,
+            JAPANESE = Japanese,
+            KOREAN = Korean,
+            NORWEGIAN = Norwegian,
+            PORTUGUESE = Portuguese,
+            BRAZILIAN_PORTUGUESE = PortugueseBrazil,
+            SPANISH = Spanish,
+            SWEDISH = Swedish,
+            THAI = Thai,
+            DEFAULT = Default,
         };
 
-        private global::SonicText * m_SonicText;
+        private global::SonicText m_SonicText;
         
-        public SonicText(global::SonicText * sonicText)
+        public SonicText(global::SonicText sonicText)
         {
             m_SonicText = sonicText;
         }

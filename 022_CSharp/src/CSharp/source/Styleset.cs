@@ -1,10 +1,10 @@
 namespace SimpleBurnEngineManaged
 {
-    unsafe public class Styleset
+    unsafe public partial class Styleset
     {
-        private SimpleBurnEngine.Styleset * m_Styleset;
+        private SimpleBurnEngine.Styleset m_Styleset;
 
-        public Styleset(SimpleBurnEngine.Styleset * styleset)
+        public Styleset(SimpleBurnEngine.Styleset styleset)
         {
             m_Styleset = styleset;
         }

@@ -7,7 +7,12 @@ namespace SimpleBurnEngineManaged
         public enum DiscType
         {
             kDVDVideoAndSlideshow,
-            kVCDVideoAndSlideshow
+            kVCDVideoAndSlideshow,
+            BurnOnTheFly,
+            DVD = kDVDVideoAndSlideshow,
+            VCD = kVCDVideoAndSlideshow,
+            CDMedia = kVCDVideoAndSlideshow,
+            DiscType_CD = kVCDVideoAndSlideshow
         };
 
         public enum AuthorScriptAppType
@@ -25,7 +30,10 @@ namespace SimpleBurnEngineManaged
         public enum VideoStandard
         {
             kNTSC,
-            kPAL
+            kPAL,
+            NTSC = kNTSC,
+            PAL = kPAL,
+            VideoStandard_NTSC = kNTSC
         };
 
         public class PiRGBColor
@@ -173,9 +181,9 @@ namespace SimpleBurnEngineManaged
             }
         }
 
-        private SimpleBurnEngine.VideoAndSlideshowBurner * GetVideoAndSlideshowBurner()
+        private SimpleBurnEngine.VideoAndSlideshowBurner GetVideoAndSlideshowBurner()
         {
-            return (SimpleBurnEngine.VideoAndSlideshowBurner *) GetDiscBurner();
+            return (SimpleBurnEngine.VideoAndSlideshowBurner) GetDiscBurner();
         }
     };
 }

@@ -1,0 +1,9 @@
+namespace SimpleBurnEngineManaged
+{
+    public partial class DataBurner
+    {
+        public DataBurner() : base(new SimpleBurnEngine.DataBurner())
+        {
+        }
+    };
+}
