@@ -39,7 +39,8 @@ namespace SimpleBurnEngine
         {
             ulong used = 0;
             foreach (string file in Directory.GetFiles(m_Folder, "*", SearchOption.AllDirectories))
-                used += (ulong)new FileInfo(file).Length;
+                if (Path.GetFileName(file) != "player.txt")
+                    used += (ulong)new FileInfo(file).Length;
             ulong total = GetTotalSpace();
             return used >= total ? 0 : total - used;
         }
