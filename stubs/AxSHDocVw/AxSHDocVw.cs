@@ -10,6 +10,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Net;
+using System.Reflection;
+using System.Runtime.Remoting.Proxies;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -102,7 +104,7 @@ namespace AxSHDocVw
 		/// <summary>The browser's automation object: the control itself (a NewWindow2 handler hands it back as ppDisp).</summary>
 		public object Application { get { return this; } }
 		public object GetOcx() { return this; }
-		public object Document { get { return m_document; } }
+		public object Document { get { return m_document == null ? null : AsComObject(m_document); } }
 		public string LocationURL { get { return m_url; } }
 		public string LocationName { get { return m_document != null && m_document.title.Length > 0 ? m_document.title : m_url; } }
 		public tagREADYSTATE ReadyState { get { return m_readyState; } }
@@ -234,6 +236,18 @@ namespace AxSHDocVw
 			if (DocumentComplete != null) DocumentComplete(this, new DWebBrowserEvents2_DocumentCompleteEvent(this, url));
 		}
 
+		/// <summary>
+		/// The document as IE hands it out: a COM object (so Marshal.ReleaseComObject takes it). Under Mono a COM
+		/// callable wrapper of the plain document, seen through Mono's COM proxy; elsewhere the plain document.
+		/// </summary>
+		private static object AsComObject(object o)
+		{
+			Type proxy = typeof(object).Assembly.GetType("Mono.Interop.ComInteropProxy");
+			ConstructorInfo wrap = proxy == null ? null : proxy.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(IntPtr) }, null);
+			if (wrap == null) return o;
+			return ((RealProxy)wrap.Invoke(new object[] { Marshal.GetIUnknownForObject(o) })).GetTransparentProxy();
+		}
+
 		private static bool IsLocal(string url)
 		{
 			return url.StartsWith("file:", StringComparison.OrdinalIgnoreCase) || url.IndexOf("://") < 0;
@@ -303,7 +317,7 @@ namespace AxSHDocVw
 			m_title = title.Success ? Text(title.Groups[1].Value) : "";
 			Match body = Regex.Match(text, @"<body([^>]*)>(.*?)(</body\s*>|$)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			string attributes = body.Success ? body.Groups[1].Value : "";
-			string inner = body.Success ? body.Groups[2].Value : Regex.Replace(text, @"<head[^>]*>.*?</head\s*>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+			string inner = body.Success ? body.Groups[2].Value : Regex.Replace(text, @"<head[^>]*>.*?</head\s*>|<title[^>]*>.*?</title\s*>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			Match scroll = Regex.Match(attributes, @"\bscroll\s*=\s*[""']?([^""'\s>]*)", RegexOptions.IgnoreCase);
 			m_body = new HtmlBody(browser, Text(inner), scroll.Success ? scroll.Groups[1].Value : "");
 			m_active = m_body;
@@ -324,7 +338,7 @@ namespace AxSHDocVw
 		public string url { get { return m_url; } }
 		public IHTMLElement body { get { return m_body; } }
 		public IHTMLElement activeElement { get { return m_active; } }
-		public IHTMLWindow2 parentWindow { get { return this; } }
+		public IHTMLWindow2 parentWindow { get { return WindowObject.Create(this); } }
 
 		public void focus()
 		{
@@ -388,6 +402,81 @@ namespace AxSHDocVw
 		{
 			get { return m_left; }
 			set { m_left = Math.Max(0, Math.Min(value, scrollWidth - clientWidth)); }
+		}
+	}
+
+	/// <summary>
+	/// The document's window as a COM object of its own (IUnknown + IHTMLWindow2.scrollBy over the plain document), as
+	/// IE hands it out: callers release it with Marshal.ReleaseComObject. It answers no other interface (no IDispatch:
+	/// no script to call).
+	/// </summary>
+	internal static class WindowObject
+	{
+		[UnmanagedFunctionPointer(CallingConvention.StdCall)] delegate int QueryInterfaceFn(IntPtr self, ref Guid iid, out IntPtr ppv);
+		[UnmanagedFunctionPointer(CallingConvention.StdCall)] delegate int RefFn(IntPtr self);
+		[UnmanagedFunctionPointer(CallingConvention.StdCall)] delegate int ScrollByFn(IntPtr self, int x, int y);
+
+		static readonly QueryInterfaceFn s_queryInterface = QueryInterface;
+		static readonly RefFn s_addRef = AddRef, s_release = Release;
+		static readonly ScrollByFn s_scrollBy = ScrollBy;
+		static readonly IntPtr s_vtable = VTable();
+		static readonly Guid IID_IUnknown = new Guid("00000000-0000-0000-C000-000000000046");
+		static readonly Guid IID_IHTMLWindow2 = typeof(IHTMLWindow2).GUID;
+
+		// object layout: vtable, GC handle of the window, reference count
+		internal static IHTMLWindow2 Create(IHTMLWindow2 window)
+		{
+			IntPtr self = Marshal.AllocHGlobal(3 * IntPtr.Size);
+			Marshal.WriteIntPtr(self, 0, s_vtable);
+			Marshal.WriteIntPtr(self, IntPtr.Size, GCHandle.ToIntPtr(GCHandle.Alloc(window)));
+			Marshal.WriteIntPtr(self, 2 * IntPtr.Size, new IntPtr(1));
+			object com = Marshal.GetObjectForIUnknown(self);
+			Release(self);
+			return (IHTMLWindow2)com;
+		}
+
+		static IntPtr VTable()
+		{
+			IntPtr v = Marshal.AllocHGlobal(4 * IntPtr.Size);
+			Marshal.WriteIntPtr(v, 0, Marshal.GetFunctionPointerForDelegate(s_queryInterface));
+			Marshal.WriteIntPtr(v, IntPtr.Size, Marshal.GetFunctionPointerForDelegate(s_addRef));
+			Marshal.WriteIntPtr(v, 2 * IntPtr.Size, Marshal.GetFunctionPointerForDelegate(s_release));
+			Marshal.WriteIntPtr(v, 3 * IntPtr.Size, Marshal.GetFunctionPointerForDelegate(s_scrollBy));
+			return v;
+		}
+
+		static int QueryInterface(IntPtr self, ref Guid iid, out IntPtr ppv)
+		{
+			ppv = IntPtr.Zero;
+			if (iid != IID_IUnknown && iid != IID_IHTMLWindow2) return unchecked((int)0x80004002);	// E_NOINTERFACE
+			AddRef(self);
+			ppv = self;
+			return 0;
+		}
+
+		static int AddRef(IntPtr self)
+		{
+			int count = (int)Marshal.ReadIntPtr(self, 2 * IntPtr.Size) + 1;
+			Marshal.WriteIntPtr(self, 2 * IntPtr.Size, new IntPtr(count));
+			return count;
+		}
+
+		static int Release(IntPtr self)
+		{
+			int count = (int)Marshal.ReadIntPtr(self, 2 * IntPtr.Size) - 1;
+			Marshal.WriteIntPtr(self, 2 * IntPtr.Size, new IntPtr(count));
+			if (count == 0)
+			{
+				GCHandle.FromIntPtr(Marshal.ReadIntPtr(self, IntPtr.Size)).Free();
+				Marshal.FreeHGlobal(self);
+			}
+			return count;
+		}
+
+		static int ScrollBy(IntPtr self, int x, int y)
+		{
+			((IHTMLWindow2)GCHandle.FromIntPtr(Marshal.ReadIntPtr(self, IntPtr.Size)).Target).scrollBy(x, y);
+			return 0;
 		}
 	}
 }
