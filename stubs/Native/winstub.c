@@ -43,6 +43,9 @@ static __thread uint32_t last_error;
 
 static void set_error(uint32_t e) { last_error = e; }
 
+static uint32_t rd32(const unsigned char *p) { return p[0] | p[1] << 8 | p[2] << 16 | (uint32_t)p[3] << 24; }
+static uint16_t rd16(const unsigned char *p) { return (uint16_t)(p[0] | p[1] << 8); }
+
 EXPORT uint32_t GetLastError(void) { return last_error; }
 
 /* ---------------------------------------------------------------- paths */
@@ -363,6 +366,54 @@ EXPORT void *GetSystemMenu(void *window, BOOL revert) { return NULL; }
 
 EXPORT int EnableMenuItem(void *menu, uint32_t item, uint32_t enable) { return -1; }
 
+/* The X display's size (screen 0 of $DISPLAY), through libX11 as WinForms itself uses it; 0 if there is no display. */
+static int display_size(int *width, int *height)
+{
+	static void *x11;
+	void *(*open_display)(const char *);
+	int (*close_display)(void *), (*default_screen)(void *), (*display_width)(void *, int), (*display_height)(void *, int);
+	void *display;
+	if (!x11)
+		x11 = dlopen("libX11.so.6", RTLD_NOW | RTLD_LOCAL);
+	if (!x11)
+		return 0;
+	open_display = dlsym(x11, "XOpenDisplay");
+	close_display = dlsym(x11, "XCloseDisplay");
+	default_screen = dlsym(x11, "XDefaultScreen");
+	display_width = dlsym(x11, "XDisplayWidth");
+	display_height = dlsym(x11, "XDisplayHeight");
+	if (!open_display || !close_display || !default_screen || !display_width || !display_height)
+		return 0;
+	display = open_display(NULL);
+	if (!display)
+		return 0;
+	*width = display_width(display, default_screen(display));
+	*height = display_height(display, default_screen(display));
+	close_display(display);
+	return 1;
+}
+
+/* The display mode cannot be switched from here: a mode of the display's own size is what the display already shows
+ * (DISP_CHANGE_SUCCESSFUL); another size is refused (DISP_CHANGE_BADMODE). The DEVMODE is the CharSet.Auto (= Ansi
+ * under Mono) layout: dmFields at 40, dmPelsWidth at 108, dmPelsHeight at 112. */
+EXPORT int ChangeDisplaySettings(const unsigned char *devMode, uint32_t flags)
+{
+	const int DISP_CHANGE_SUCCESSFUL = 0, DISP_CHANGE_FAILED = -1, DISP_CHANGE_BADMODE = -2;
+	const uint32_t DM_PELSWIDTH = 0x80000, DM_PELSHEIGHT = 0x100000;
+	int width, height;
+	uint32_t fields;
+	if (!devMode)
+		return DISP_CHANGE_SUCCESSFUL; /* back to the registry's mode: the one shown */
+	if (!display_size(&width, &height))
+		return DISP_CHANGE_FAILED;
+	fields = rd32(devMode + 40);
+	if ((fields & DM_PELSWIDTH) && (int)rd32(devMode + 108) != width)
+		return DISP_CHANGE_BADMODE;
+	if ((fields & DM_PELSHEIGHT) && (int)rd32(devMode + 112) != height)
+		return DISP_CHANGE_BADMODE;
+	return DISP_CHANGE_SUCCESSFUL;
+}
+
 /* Messages go to the program's own WinForms windows through Mono's WinForms driver (XplatUI), called through the Mono
  * runtime this library is loaded in. */
 typedef void MonoObject;
@@ -437,9 +488,6 @@ EXPORT intptr_t SendMessage(void *window, uint32_t msg, uint32_t wParam, uint32_
 }
 
 /* ---------------------------------------------------------------- file versions (version) */
-
-static uint32_t rd32(const unsigned char *p) { return p[0] | p[1] << 8 | p[2] << 16 | (uint32_t)p[3] << 24; }
-static uint16_t rd16(const unsigned char *p) { return (uint16_t)(p[0] | p[1] << 8); }
 
 /* Reads the file's version resource (RT_VERSION in the PE resource section): the block and its size. */
 static unsigned char *read_version_block(const char *fileName, uint32_t *size)
