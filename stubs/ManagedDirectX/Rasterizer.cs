@@ -123,6 +123,23 @@ namespace Microsoft.DirectX.Direct3D
 			return pts;
 		}
 
+		// Whether the outline is an axis-aligned rectangle (clipping to a rectangle is much cheaper than to a path).
+		private static bool IsRectangle(PointF[] pts, out RectangleF box)
+		{
+			float l = float.MaxValue, t = float.MaxValue, r = float.MinValue, b = float.MinValue;
+			foreach (PointF p in pts)
+			{
+				l = Math.Min(l, p.X); t = Math.Min(t, p.Y); r = Math.Max(r, p.X); b = Math.Max(b, p.Y);
+			}
+			box = RectangleF.FromLTRB(l, t, r, b);
+			if (pts.Length != 4)
+				return false;
+			foreach (PointF p in pts)
+				if ((p.X != l && p.X != r) || (p.Y != t && p.Y != b))
+					return false;
+			return true;
+		}
+
 		private static Color Average(int[] shape, Vertex[] verts)
 		{
 			int a = 0, r = 0, g = 0, b = 0;
@@ -203,6 +220,14 @@ namespace Microsoft.DirectX.Direct3D
 			return m;
 		}
 
+		private static bool IsIdentity(ColorMatrix m)
+		{
+			for (int c = 0; c < 4; c++)
+				if (m[c, c] != 1 || m[4, c] != 0)
+					return false;
+			return true;
+		}
+
 		// The colour stage 0 gives where the texture is white (drawing without a texture).
 		private static Color StageColor(Device device, Color diffuse, bool opaque)
 		{
@@ -266,13 +291,22 @@ namespace Microsoft.DirectX.Direct3D
 			using (GraphicsPath path = new GraphicsPath())
 			using (ImageAttributes attr = new ImageAttributes())
 			{
-				path.AddPolygon(Outline(shape, verts));
+				PointF[] outline = Outline(shape, verts);
 				GraphicsState saved = g.Save();
-				g.SetClip(path, CombineMode.Intersect);
+				RectangleF box;
+				if (IsRectangle(outline, out box))
+					g.SetClip(box, CombineMode.Intersect);
+				else
+				{
+					path.AddPolygon(outline);
+					g.SetClip(path, CombineMode.Intersect);
+				}
 				g.InterpolationMode = sampler.MagFilter == TextureFilter.Point && sampler.MinFilter == TextureFilter.Point
 					? InterpolationMode.NearestNeighbor : InterpolationMode.Bilinear;
 				attr.SetWrapMode(WrapMode.Tile);
-				attr.SetColorMatrix(StageMatrix(device, diffuse, opaque));
+				ColorMatrix matrix = StageMatrix(device, diffuse, opaque);
+				if (!IsIdentity(matrix))
+					attr.SetColorMatrix(matrix);
 				g.DrawImage(image, dest, new RectangleF(0, 0, w, h), GraphicsUnit.Pixel, attr);
 				g.Restore(saved);
 			}
