@@ -41,7 +41,12 @@ typedef int BOOL;
 
 static __thread uint32_t last_error;
 
-static void set_error(uint32_t e) { last_error = e; }
+/* Also in errno: Mono keeps errno as the last Win32 error of DllImports declared SetLastError=true. */
+static void set_error(uint32_t e)
+{
+	last_error = e;
+	errno = (int)e;
+}
 
 static uint32_t rd32(const unsigned char *p) { return p[0] | p[1] << 8 | p[2] << 16 | (uint32_t)p[3] << 24; }
 static uint16_t rd16(const unsigned char *p) { return (uint16_t)(p[0] | p[1] << 8); }
