@@ -127,21 +127,19 @@ namespace AxSHDocVw
 				}
 				return;	// without a host for the new window there is no window to open
 			}
-			Load(url, flags, target, PostData, Headers, true);
+			Load(url, flags, target, PostData, Headers, -1);
 		}
 
 		public void GoBack()
 		{
 			if (m_current <= 0) throw new COMException("No page to go back to", unchecked((int)0x80004005));
-			m_current--;
-			Load((string)m_history[m_current], 0, "", null, null, false);
+			Load((string)m_history[m_current - 1], 0, "", null, null, m_current - 1);
 		}
 
 		public void GoForward()
 		{
 			if (m_current >= m_history.Count - 1) throw new COMException("No page to go forward to", unchecked((int)0x80004005));
-			m_current++;
-			Load((string)m_history[m_current], 0, "", null, null, false);
+			Load((string)m_history[m_current + 1], 0, "", null, null, m_current + 1);
 		}
 
 		/// <summary>Reloads the current page; like IE, a refresh raises only DownloadBegin/DownloadComplete.</summary>
@@ -182,7 +180,8 @@ namespace AxSHDocVw
 			if (DownloadComplete != null) DownloadComplete(this, EventArgs.Empty);
 		}
 
-		private void Load(string url, int flags, string target, object postData, object headers, bool addToHistory)
+		/// <param name="historyIndex">the history entry navigated to (back/forward), or -1 for a new entry</param>
+		private void Load(string url, int flags, string target, object postData, object headers, int historyIndex)
 		{
 			int navigation = ++m_navigation;
 			DWebBrowserEvents2_BeforeNavigate2Event before = new DWebBrowserEvents2_BeforeNavigate2Event(this, url, flags, target, postData, headers, false);
@@ -213,12 +212,14 @@ namespace AxSHDocVw
 
 			m_document = new HtmlPage(this, url, text, m_document != null ? m_document.UIHandler : null);
 			m_url = url;
-			if (addToHistory)
+			if (historyIndex < 0)
 			{
 				if (m_current < m_history.Count - 1) m_history.RemoveRange(m_current + 1, m_history.Count - m_current - 1);
 				m_history.Add(url);
 				m_current = m_history.Count - 1;
 			}
+			else
+				m_current = historyIndex;
 			m_readyState = tagREADYSTATE.READYSTATE_INTERACTIVE;
 			if (NavigateComplete2 != null) NavigateComplete2(this, new DWebBrowserEvents2_NavigateComplete2Event(this, url));
 			if (navigation != m_navigation) return;
