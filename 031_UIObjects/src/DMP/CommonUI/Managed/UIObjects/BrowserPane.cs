@@ -10,7 +10,6 @@ using System.Collections.Specialized;
 using CommonUIManaged.Utility;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.D3D;
 using SHDocVw;
 using MsHtmHstInterop;
 using AxSHDocVw;
@@ -502,7 +501,7 @@ namespace CommonUIManaged.UIObjects
 			    axWebBrowser1.Region = region;
 		}
 		
-		protected Rectangle GetValidRect()
+		protected System.Drawing.Rectangle GetValidRect()
 		{
 			ResizeEngine resize = ResourceManager.theResourceManager.ResizeEngine;
 			Rectangle rect = new Rectangle(ItemRect.Location, ItemRect.Size);
@@ -702,7 +701,7 @@ namespace CommonUIManaged.UIObjects
 				BrowseTo(m_browsePath);
 		}
 
-		public override void Enlarge( Rectangle rect )
+		public override void Enlarge( System.Drawing.Rectangle rect )
 		{
 			if (IsLoadingPages())
 				return;
@@ -725,7 +724,7 @@ namespace CommonUIManaged.UIObjects
 			D3DApp.theApp.CurrentState.OnScaleEvent(0);
 		}
 
-		public override void Shrink( Rectangle rect )
+		public override void Shrink( System.Drawing.Rectangle rect )
 		{
 			if (IsLoadingPages())
 				return;
@@ -1611,7 +1610,7 @@ namespace CommonUIManaged.UIObjects
 				browser.Size = new Size(D3DApp.theApp.ClientRectangle.Width, D3DApp.theApp.ClientRectangle.Height);
 			}
 		}
-		private Rectangle GetRect(int idx)
+		private System.Drawing.Rectangle GetRect(int idx)
 		{
 			//idx starts from 1
 			Rectangle rectSnap = new Rectangle(
@@ -1621,7 +1620,7 @@ namespace CommonUIManaged.UIObjects
 				D3DApp.theApp.ClientRectangle.Height / (MAXTHUMBNAILNUMBER + 1));
 			return rectSnap;
 		}
-		private Rectangle GetListClientRect(int count)
+		private System.Drawing.Rectangle GetListClientRect(int count)
 		{
 			Rectangle rectSnap = Rectangle.Empty;
 			if (m_ListSize != Size.Empty && axWebBrowser1 != null)
@@ -1638,7 +1637,7 @@ namespace CommonUIManaged.UIObjects
 			}
 			return rectSnap;
 		}
-		private Rectangle GetListRect(int count)
+		private System.Drawing.Rectangle GetListRect(int count)
 		{
 			Rectangle rectSnap = new Rectangle(
 				axWebBrowser1.Left + MAXTHUMBNAILNUMBER * axWebBrowser1.Width / (MAXTHUMBNAILNUMBER + 1),
