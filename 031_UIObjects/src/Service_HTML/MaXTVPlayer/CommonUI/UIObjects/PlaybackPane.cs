@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using AxAudioPlayerLib;
-using CommonUIManaged.MenuControls;
+using MenuControls;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
 
