@@ -63,6 +63,29 @@ namespace Program.Tests.Engine
 		}
 
 		[Fact]
+		public void ArrowKeysMoveTheFocusToTheNeighbourOnThatSide()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {
+				{ "Strings.ENU.xml", "<Strings><String id=\"greeting.text\">Hello</String></Strings>" },
+				{ "Home.xml", HomeXml } }))
+			{
+				TestSkin.App app = skin.Start();
+				Pane home = app.SetActivePane("Home.xml");
+				UIObject ok = home["ok.button"], other = home["other.button"];
+				Assert.True(ok.HasFocus);
+
+				app.View.OnFormsKeyDown(app, new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Right));
+				Assert.True(other.HasFocus);
+				Assert.False(ok.HasFocus);
+				Assert.Equal("focus", other.m_szState);
+
+				app.View.OnFormsKeyDown(app, new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Left));
+				Assert.True(ok.HasFocus);
+				Assert.False(other.HasFocus);
+			}
+		}
+
+		[Fact]
 		public void BackReturnsToThePreviousPane()
 		{
 			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {

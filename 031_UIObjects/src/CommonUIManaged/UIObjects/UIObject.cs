@@ -61,6 +61,7 @@ namespace CommonUIManaged.UIObjects
 		private bool m_bRemoteButtons;
 
 		public UIAccessibleObject m_accessibleObject;
+		private NeighborInfo m_neighbors;
 		private string m_xmlFileName;
 		#endregion
 
@@ -624,6 +625,82 @@ namespace CommonUIManaged.UIObjects
 				m_parent.OnChildBroadcaseRegainFocus(this, initiator);
 		}
 
+		/// <summary>Makes the object the one the focus goes to from this object in that direction.</summary>
+		public void UpdateNeighborInfo(UIObject neighbor, NeighborInfo.Direction direction)
+		{
+			if (m_neighbors == null)
+				m_neighbors = new NeighborInfo();
+			switch (direction)
+			{
+				case NeighborInfo.Direction.left: m_neighbors.mLeftObject = neighbor; break;
+				case NeighborInfo.Direction.right: m_neighbors.mRightObject = neighbor; break;
+				case NeighborInfo.Direction.top: m_neighbors.mTopObject = neighbor; break;
+				case NeighborInfo.Direction.bottom: m_neighbors.mBottomObject = neighbor; break;
+			}
+		}
+
+		public bool MoveFocusObjectUp(UIObject from, UIObject initiator) { return MoveFocus(from, initiator, NeighborInfo.Direction.top); }
+		public bool MoveFocusObjectDown(UIObject from, UIObject initiator) { return MoveFocus(from, initiator, NeighborInfo.Direction.bottom); }
+		public bool MoveFocusObjectLeft(UIObject from, UIObject initiator) { return MoveFocus(from, initiator, NeighborInfo.Direction.left); }
+		public bool MoveFocusObjectRight(UIObject from, UIObject initiator) { return MoveFocus(from, initiator, NeighborInfo.Direction.right); }
+
+		/// <summary>
+		/// Moves the focus from a child to its neighbour in that direction: the one set by UpdateNeighborInfo, else the
+		/// nearest child that can take the focus on that side; with none, this object's parent looks beside this object.
+		/// </summary>
+		private bool MoveFocus(UIObject from, UIObject initiator, NeighborInfo.Direction direction)
+		{
+			UIObject target = from.m_neighbors != null ? from.m_neighbors.GetNeighbor(direction) : null;
+			if (target != null && !target.CanReceiveFocus())
+				target = null;
+			if (target == null)
+			{
+				Point c = Center(from.m_itemRect);
+				long best = long.MaxValue;
+				foreach (UIObject child in ChildList())
+				{
+					if (child == from || !child.CanReceiveFocus())
+						continue;
+					Point t = Center(child.m_itemRect);
+					long along, across;
+					switch (direction)
+					{
+						case NeighborInfo.Direction.left: along = c.X - t.X; across = t.Y - c.Y; break;
+						case NeighborInfo.Direction.right: along = t.X - c.X; across = t.Y - c.Y; break;
+						case NeighborInfo.Direction.top: along = c.Y - t.Y; across = t.X - c.X; break;
+						default: along = t.Y - c.Y; across = t.X - c.X; break;
+					}
+					if (along <= 0)
+						continue;
+					long distance = along * along + 4 * across * across;
+					if (distance < best)
+					{
+						best = distance;
+						target = child;
+					}
+				}
+			}
+			if (target == null)
+			{
+				switch (direction)
+				{
+					case NeighborInfo.Direction.left: return m_parent != null && m_parent.MoveFocusObjectLeft(this, initiator);
+					case NeighborInfo.Direction.right: return m_parent != null && m_parent.MoveFocusObjectRight(this, initiator);
+					case NeighborInfo.Direction.top: return m_parent != null && m_parent.MoveFocusObjectUp(this, initiator);
+					default: return m_parent != null && m_parent.MoveFocusObjectDown(this, initiator);
+				}
+			}
+			if (from.HasFocus)
+				from.KillFocus();
+			target.SetFocus();
+			return true;
+		}
+
+		private static Point Center(Rectangle r)
+		{
+			return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+		}
+
 		public virtual bool b_CanSelected()
 		{
 			return CanReceiveFocus();
@@ -843,10 +920,10 @@ namespace CommonUIManaged.UIObjects
 		public virtual void OnKeyUp(object sender, KeyEventArgs e) { }
 		public virtual void OnKeyPress(object sender, KeyPressEventArgs e) { }
 		public virtual void OnSelectionKey(object sender, KeyEventArgs e) { }
-		public virtual void OnUpArrow(object sender, KeyEventArgs e) { }
-		public virtual void OnDownArrow(object sender, KeyEventArgs e) { }
-		public virtual void OnLeftArrow(object sender, KeyEventArgs e) { }
-		public virtual void OnRightArrow(object sender, KeyEventArgs e) { }
+		public virtual void OnUpArrow(object sender, KeyEventArgs e) { if (m_parent != null) e.Handled = m_parent.MoveFocusObjectUp(this, this); }
+		public virtual void OnDownArrow(object sender, KeyEventArgs e) { if (m_parent != null) e.Handled = m_parent.MoveFocusObjectDown(this, this); }
+		public virtual void OnLeftArrow(object sender, KeyEventArgs e) { if (m_parent != null) e.Handled = m_parent.MoveFocusObjectLeft(this, this); }
+		public virtual void OnRightArrow(object sender, KeyEventArgs e) { if (m_parent != null) e.Handled = m_parent.MoveFocusObjectRight(this, this); }
 		public virtual void OnChannelUp(object sender, EventArgs e) { }
 		public virtual void OnChannelDown(object sender, EventArgs e) { }
 		public virtual void OnPlay(object sender, EventArgs e) { }
