@@ -2,7 +2,6 @@ using System;
 using VelmeNix.Panes;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.XMLPane;
 using MyMusic.Controls;
 using System.Xml;
 using MyMusic.Engine;

@@ -1,7 +1,6 @@
 using System;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.XMLPane;
 using MyMusic.Controls;
 using MyMusic.View;
 using MyMusic.Engine;

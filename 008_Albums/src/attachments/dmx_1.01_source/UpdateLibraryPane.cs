@@ -4,7 +4,6 @@ using System.Xml;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Forms;
 
 
 namespace MyMusic.Plugin

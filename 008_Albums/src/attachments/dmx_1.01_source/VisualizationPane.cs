@@ -9,6 +9,7 @@ using CommonUIManaged.Engine;
 using CommonUIManaged.HTML_SDK;
 using CommonUIManaged.UIObjects;
 using MessageBox = CommonUIManaged.UIObjects.MessageBox;
+using Rectangle = System.Drawing.Rectangle;
 namespace MyMusic.Plugin
 {
 	public class VisualizationPane : Pane, IDMXFollowMe

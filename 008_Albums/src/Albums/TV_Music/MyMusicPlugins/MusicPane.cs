@@ -7,11 +7,10 @@ using VelmeNix;
 using VelmeNix.App;
 using VelmeNix.Controls;
 using VelmeNix.Panes;
-using VelmeNix.RemoteControl;
 
 using CommonUIManaged;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;

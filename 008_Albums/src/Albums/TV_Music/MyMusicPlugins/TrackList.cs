@@ -34,7 +34,7 @@ namespace MyMusic.Controls
                                         0,
                                         ref info,
                                         (uint)Marshal.SizeOf( info ),
-                                        Win32Flags.SHGFI_TYPENAME);
+                                        Win32.SHGFI_TYPENAME);
      
             if( result != IntPtr.Zero )
             {

@@ -4,12 +4,10 @@ using System.Collections.Specialized;
 using System.Drawing;
 using Microsoft.Win32;
 
-using VelmeNix.Renderable;
 using VelmeNix.Panes;
 using CommonUIManaged;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
-using CommonUIManaged.Common;
 using CommonUIManaged.Engine;
 
 namespace MyMusic
@@ -346,7 +344,7 @@ namespace MyMusic
 
 			DMXApp.theDMXApp.DialogActived = true;
 			FileSelectorResult fileInfo = new FileSelectorResult();
-			FileFolderSelector10.BrowseForFolder( D3DApp.theApp, ref fileInfo );
+			FileFolderSelector10.BrowseForFolder( D3DApp.theApp, out fileInfo );
 			if(fileInfo.Result == 1)
 			{
 				HomePath = fileInfo.CurrentFolder;

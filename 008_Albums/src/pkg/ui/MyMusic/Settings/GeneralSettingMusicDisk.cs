@@ -8,7 +8,6 @@ namespace MyMusic
 	using VelmeNix;
 	using CommonUIManaged;
 	using CommonUIManaged.Utility;
-	using CommonUIManaged.Properties;
 	using CommonUIManaged.Engine;
 	using SimpleBurnEngineManaged;
     using System.Collections.Specialized;

@@ -6,7 +6,6 @@ using Microsoft.DirectX.Direct3D;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Animation.NavigationEffects;
 using CommonUIManaged.Utility;
 
 using MyMusic.Controls;

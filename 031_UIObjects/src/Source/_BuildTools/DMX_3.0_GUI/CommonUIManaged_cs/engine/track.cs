@@ -45,6 +45,8 @@ namespace CommonUIManaged.Engine
 		public string Duration { get { return m_media.durationString; } }
 		/// <summary>Length in seconds.</summary>
 		public double DurationTime { get { return m_media.duration; } }
+		/// <summary>Size of the track's file in bytes (0 when it is not there).</summary>
+		public long MediaSize { get { return File.Exists(FileName) ? new FileInfo(FileName).Length : 0; } }
 
 		public bool IsPlaylist()
 		{
