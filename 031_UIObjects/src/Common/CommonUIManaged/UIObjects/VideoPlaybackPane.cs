@@ -8,11 +8,8 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
-using Sonic.MMF;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
-using DvdGui_LibComLib;
-using DMXMessageBox;
 
 namespace CommonUIManaged.UIObjects
 {
