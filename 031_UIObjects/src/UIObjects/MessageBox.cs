@@ -4,7 +4,7 @@ using CommonUIManaged.Engine;
 
 namespace CommonUIManaged.UIObjects
 {
-    public class MessageBox
+    public partial class MessageBox
     {
         public enum DMXMessageBoxButtons
         {
@@ -24,7 +24,15 @@ namespace CommonUIManaged.UIObjects
             YesNoCancel = Yes + No + Cancel,
             OKYesNoCancel = OK + Yes + No + Cancel,
             Check = 0x0010,
-            YesNoCheck = Yes + No + Check
+            YesNoCheck = Yes + No + Check,
+            Ok = OK, Okay = OK, mbOK = OK, BUTTONS_OK = OK, ButtonOK = OK, DMX_MB_OK = OK, RegisterButton = OK,
+            ButtonCancel = Cancel, CancelButton = Cancel,
+            ButtonOKCancel = OKCancel, RegisterCancelButton = OKCancel, ReturnCancel = OKCancel, ButtonRetryCancel = OKCancel,
+            ButtonYES = Yes, DMX_MB_YES = Yes, Next = Yes,
+            YESNO = YesNo, ButtonYESNO = YesNo, DMX_MB_YESNO = YesNo, PrevNext = YesNo,
+            ButtonCheck = Check, CheckBox = Check, DMX_MB_CHECK = Check, RememberCheck = Check,
+            ButtonOKCheckCancel = OK + Check + Cancel,
+            DMX_MB_CUSTOMBUTTON = 0x0100, DMX_MB_CUSTOMBUTTON1 = DMX_MB_CUSTOMBUTTON
         };
 
         protected static bool m_bActive = false;
