@@ -35,5 +35,6 @@ namespace CommonUIManaged.Engine
         kSortByArtist,
         kSortByGenre,
         kSortByAlbum,
+        NONE = -1, ARTIST = kSortByArtist, GENRE = kSortByGenre, ALBUM = kSortByAlbum,
     }
 }

@@ -943,6 +943,8 @@ namespace CommonUIManaged.UIObjects
 		public virtual void OnDVDSubtitle(object sender, EventArgs e) { }
 		public virtual void OnDVDAngle(object sender, EventArgs e) { }
 		public virtual void OnEditOpenDVD(object sender, EventArgs e) { }
+		/// <summary>A child tells its ancestors of a change (playback started, slide show stopped...); each passes it up.</summary>
+		public virtual void OnNotify(UIObject sender, NotifyEvent notifyEvent) { if (m_parent != null) m_parent.OnNotify(sender, notifyEvent); }
 		protected void OnEnableStateChanged() { m_accessibleObject.SetState(m_enabled ? AccessibleStates.Focusable : AccessibleStates.Unavailable); }
 		#endregion
 	}
