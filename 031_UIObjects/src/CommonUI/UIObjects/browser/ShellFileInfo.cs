@@ -16,6 +16,12 @@ namespace CommonUIManaged.UIObjects
 		public string szTypeName;
 	}
 
+	/// <summary>SHGetFileInfo flags the music lists ask with.</summary>
+	public class Win32Flags
+	{
+		public const uint SHGFI_TYPENAME = 0x000000400;
+	}
+
 	/// <summary>SHGetFileInfo flags the file browser asks with.</summary>
 	public enum MISC : uint
 	{
