@@ -23,6 +23,17 @@ namespace CommonUIManaged.UIObjects
 
 		SlideshowPlayerClass	axSlideShow = null;
 
+		public SlidePlayer(UIObject parent, System.Xml.XmlNode node, int iAssembly) : base(parent, node, iAssembly)
+		{
+			c_bIsSlidePlayer = true;
+			axSlideShow = new SlideshowPlayerClass();
+			axSlideShow.event_state += new ISonicTexturePlayerEvents_event_stateEventHandler(StateHandler);
+			axSlideShow.event_error += new ISonicTexturePlayerEvents_event_errorEventHandler(ErrorHandler);
+			axSlideShow.event_render_mode_determined += new ISonicTexturePlayerEvents_event_render_mode_determinedEventHandler(OnRenderModeDetermined);
+			axSlideShow.event_slide_changed += new ISonicTexturePlayerEvents_event_slide_changedEventHandler(OnSlide);
+			axSlideShow.event_GetMonitorInfo += new ISonicTexturePlayerEvents_event_GetMonitorInfoEventHandler(Event_GetMonitorInfo);
+		}
+
 		public void AddSlide(SlideElement slide)
 		{
 			axSlideShow.AddSlide((Slide)slide.Native);
@@ -68,7 +79,7 @@ namespace CommonUIManaged.UIObjects
 			finally
 			{
 				StopRender();
-				CommonUIManaged.Engine.D3DApp.theApp.player = null;
+				CommonUIManaged.D3DApp.theApp.player = null;
 			}
 		}
 
@@ -107,8 +118,8 @@ namespace CommonUIManaged.UIObjects
 			}
 			catch(Exception)
 			{
-				CommonUIManaged.Engine.D3DApp.theApp.player = null;
-				CommonUIManaged.Engine.D3DApp.theApp.ShowPreviousPane(UIParent);
+				CommonUIManaged.D3DApp.theApp.player = null;
+				CommonUIManaged.D3DApp.theApp.ShowPreviousPane(UIParent);
 			}
 		}
 
@@ -143,7 +154,7 @@ namespace CommonUIManaged.UIObjects
 				GC.SuppressFinalize(this);
 				axSlideShow.Stop();
 				
-				Marshal.ReleaseComObject(axSlideShow);
+				if (Marshal.IsComObject(axSlideShow)) Marshal.ReleaseComObject(axSlideShow);
 				axSlideShow = null;
 			}
 			D3DApp.theApp.CurrentState.DMXExperience.SlideShowProcess = -1;

@@ -5,6 +5,7 @@ using System.IO;
 using System.Media;
 
 using Microsoft.DirectX.Direct3D;
+using Font = System.Drawing.Font;
 using System.Windows.Forms;
 using CommonUIManaged.Utility;
 using CommonUIManaged.Engine;
@@ -66,6 +67,32 @@ namespace CommonUIManaged.UIObjects
 		protected bool m_Menu = false;
 		private bool bBusy = false;
 		private Timer m_nOverlayTimer;
+
+		public BasicPlayer(UIObject parent, System.Xml.XmlNode node, int iAssembly) : base(parent, node, iAssembly)
+		{
+			m_bFirstRun = true;
+			m_nNextMovie = -1;
+			rateInfoClass = new RateInfoClass();
+			m_nOverlayTimer = new Timer();
+			m_nOverlayTimer.Interval = 2000;
+			m_nOverlayTimer.Tick += new EventHandler(m_nOverlayTimer_Tick);
+
+			axTexturePlayer = new BelleNex.SonicTexturePlayerClass();
+			axTexturePlayer.event_state += new BelleNex.ISonicTexturePlayerEvents_event_stateEventHandler(OnState);
+			axTexturePlayer.event_error += new BelleNex.ISonicTexturePlayerEvents_event_errorEventHandler(OnPlayerError);
+			axTexturePlayer.event_render_mode_determined += new BelleNex.ISonicTexturePlayerEvents_event_render_mode_determinedEventHandler(OnRenderModeDetermined);
+			axTexturePlayer.event_BeginActivation += new BelleNex.ISonicTexturePlayerEvents_event_BeginActivationEventHandler(OnBeginActivation);
+			axTexturePlayer.event_EndActivation += new BelleNex.ISonicTexturePlayerEvents_event_EndActivationEventHandler(OnEndActivation);
+			axTexturePlayer.event_uops += new BelleNex.ISonicTexturePlayerEvents_event_uopsEventHandler(OnUOPS);
+			axTexturePlayer.event_rate += new BelleNex.ISonicTexturePlayerEvents_event_rateEventHandler(OnRate);
+			axTexturePlayer.event_time += new BelleNex.ISonicTexturePlayerEvents_event_timeEventHandler(OnTime);
+			axTexturePlayer.event_key += new BelleNex.ISonicTexturePlayerEvents_event_keyEventHandler(axTexturePlayer_key);
+			axTexturePlayer.event_bookmark_restart += new BelleNex.ISonicTexturePlayerEvents_event_bookmark_restartEventHandler(OnBookmark);
+			axTexturePlayer.event_bookmark_title += new BelleNex.ISonicTexturePlayerEvents_event_bookmark_titleEventHandler(OnBookmark);
+			axTexturePlayer.event_GetMonitorInfo += new BelleNex.ISonicTexturePlayerEvents_event_GetMonitorInfoEventHandler(Event_GetMonitorInfo);
+			axTexturePlayer.event_domain += new BelleNex.ISonicTexturePlayerEvents_event_domainEventHandler(OnDomain);
+			axTexturePlayer.event_user_action += new BelleNex.ISonicTexturePlayerEvents_event_user_actionEventHandler(OnUSER_ACTION);
+		}
 
 		public BelleNex.DISC_TYPE CurrentDiscType
 		{
@@ -378,7 +405,7 @@ namespace CommonUIManaged.UIObjects
 				// release COM object when the movie playback completed
 				if (m_bFinished)
 				{
-					Marshal.ReleaseComObject(axTexturePlayer);
+					if (Marshal.IsComObject(axTexturePlayer)) Marshal.ReleaseComObject(axTexturePlayer);
 					axTexturePlayer = null;
 				}
 				StopRender();
@@ -802,7 +829,7 @@ namespace CommonUIManaged.UIObjects
 				System.GC.SuppressFinalize(this);
 
 				axTexturePlayer.Stop();
-				Marshal.ReleaseComObject(axTexturePlayer);
+				if (Marshal.IsComObject(axTexturePlayer)) Marshal.ReleaseComObject(axTexturePlayer);
 				axTexturePlayer = null;
 				bPrepared = false;
 			}
@@ -2365,11 +2392,11 @@ namespace CommonUIManaged.UIObjects
 
 				int videoHeight = 0;
 				int videoWidth = 300;
-				axTexturePlayer.GetVideoNativeSize(ref videoWidth, ref videoHeight);
+				axTexturePlayer.GetVideoNativeSize(out videoWidth, out videoHeight);
 				if (videoWidth > D3DApp.theApp.Width)
 					videoWidth = D3DApp.theApp.Width - 10;
 				Rectangle r = new Rectangle(0, 0, videoWidth, 50);
-				Bitmap bitmap = new Bitmap(r.Width, r.Height);
+				System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(r.Width, r.Height);
 				Graphics g = Graphics.FromImage(bitmap);
 				UInt32 colorKey = overlayBitmap.ColorKey;
 				UInt32 dColor = colorKey & 0xff00; // G

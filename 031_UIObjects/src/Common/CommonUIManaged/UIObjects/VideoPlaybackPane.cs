@@ -37,6 +37,10 @@ namespace CommonUIManaged.UIObjects
 		private Pane _caller;
 		private bool m_bIsPlayingBeforePaused = false;
 		#endregion
+		public VideoPlaybackPane(UIObject parent, System.Xml.XmlNode node, int iAssembly) : base(parent, node, iAssembly)
+		{
+		}
+
 		~VideoPlaybackPane()
 		{
 			D3DApp.theApp.View.DMXVideoPane = null;

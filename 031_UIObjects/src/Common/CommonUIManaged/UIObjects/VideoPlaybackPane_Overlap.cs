@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
+using Font = System.Drawing.Font;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
 
@@ -99,7 +100,7 @@ namespace CommonUIManaged.UIObjects
 			System.Drawing.Rectangle rect = new Rectangle((int)((OffsetLeft)*wFactor),(int)((OriginalRect.Top-UIParent.OriginalRect.Top)*hFactor),(int)(OriginalRect.Width*wFactor),(int)(OriginalRect.Height*hFactor));
 			if (this.m_bFocus)
 			{
-				Bitmap image = ResourceManager.theResourceManager.GetBitmappedImage(this.Assembly,"text.background");
+				System.Drawing.Bitmap image = ResourceManager.theResourceManager.GetBitmappedImage(this.Assembly,"text.background");
 				g.DrawImage(image,rect);
 				image.Dispose();
 			}

@@ -1126,7 +1126,7 @@ namespace CommonUIManaged.HTML_SDK
                 }
                 else
                 {
-                    m_SharedViewPort.CurrentRect = new Rectangle(20, 574, 238, 174);
+                    m_SharedViewPort.CurrentRect = new System.Drawing.Rectangle(20, 574, 238, 174);
                 }
 
                 if (m_SharedViewPort != null)

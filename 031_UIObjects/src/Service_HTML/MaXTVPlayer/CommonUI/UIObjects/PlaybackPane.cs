@@ -374,7 +374,7 @@ namespace CommonUIManaged.UIObjects
 			}
 			finally
 			{
-				if (dc != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(dc);
+				if (dc != null && System.Runtime.InteropServices.Marshal.IsComObject(dc)) System.Runtime.InteropServices.Marshal.ReleaseComObject(dc);
 			}
 		}
 
