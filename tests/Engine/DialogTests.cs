@@ -8,6 +8,7 @@ using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
 using Xunit;
 using Button = CommonUIManaged.UIObjects.Button;
+using ComboBox = CommonUIManaged.UIObjects.ComboBox;
 using MessageBox = CommonUIManaged.UIObjects.MessageBox;
 
 namespace Program.Tests.Engine
@@ -50,6 +51,39 @@ namespace Program.Tests.Engine
 				Assert.Equal(DialogResult.No, result);
 				Assert.Equal(new[] { "Cancel", "No", "Yes" }, shown);
 				Assert.Empty(Application.OpenForms.OfType<MessageBoxEx>());
+			}
+		}
+
+		[Fact]
+		public void ComboBoxStepsOverGrayedChoices()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {
+				{ "Home.xml", "<Pane id=\"home\" width=\"640\" height=\"480\">" +
+					"<ComboBox id=\"combo\" offsetLeft=\"10\" offsetTop=\"10\" width=\"300\" height=\"30\">" +
+					"<Button id=\"minus.button\" width=\"30\" height=\"30\"/>" +
+					"<Text id=\"combo.text\" offsetLeft=\"30\" width=\"240\" height=\"30\" font=\"normal\"/>" +
+					"<Button id=\"plus.button\" offsetLeft=\"270\" width=\"30\" height=\"30\"/>" +
+					"</ComboBox></Pane>" } }))
+			{
+				TestSkin.App app = skin.Start();
+				Pane home = app.SetActivePane("Home.xml");
+				ComboBox combo = (ComboBox)home["combo"];
+				combo.AddElement("480p");
+				combo.AddElement("720p");
+				combo.AddElement("1080p");
+				combo.GrayElement(1);
+				int changes = 0;
+				combo.SelectionChanged += delegate { changes++; };
+
+				TestSkin.Click(combo["plus.button"]);
+				Assert.Equal(2, combo.SelectedIndex);
+				Assert.Equal("1080p", ((Text)combo["combo.text"]).Name);
+
+				TestSkin.Click(combo["plus.button"]);
+				Assert.Equal(0, combo.SelectedIndex);
+				TestSkin.Click(combo["minus.button"]);
+				Assert.Equal("1080p", combo.SelectedItemText);
+				Assert.Equal(3, changes);
 			}
 		}
 
