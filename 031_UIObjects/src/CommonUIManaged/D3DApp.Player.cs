@@ -46,6 +46,7 @@ namespace CommonUIManaged
 		public PlaySourceControl PlaySource
 		{
 			get { return m_playSource ?? (m_playSource = new PlaySourceControl()); }
+			protected set { m_playSource = value; }
 		}
 
 		/// <summary>True when the program holds a video's play back until it runs full-screen exclusive (not while windowed).</summary>

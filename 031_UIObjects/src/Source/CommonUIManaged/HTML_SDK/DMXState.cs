@@ -1721,6 +1721,6 @@ namespace CommonUIManaged.HTML_SDK
         }
     #endregion IMediaCenter implementation
 	
-        private static HybridDictionary m_PluginCatMap = new HybridDictionary(20);
+        private HybridDictionary m_PluginCatMap = new HybridDictionary(20);
     }
 }
