@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using CommonUIManaged;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Transitions;
 using CommonUIManaged.Engine;
 using BelleNex;
 using VelmeNix;

@@ -4,7 +4,6 @@ using System.Xml;
 using System.Windows.Forms;
 using CommonUIManaged;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Transitions;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
 using VelmeNix;

@@ -5,16 +5,13 @@ using System.Collections;
 using System.Threading;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using SampleFramework;
 
+using CommonUIManaged;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
-using CommonUIManaged.UIObjects.ScrollBar;
-using CommonUIManaged.UIObjects.EventControl;
-using CommonUIManaged.UIObjects.EventControl.Common;
+using static CommonUIManaged.UIObjects.ScrollBar;
 using CommonUIManaged.Utility.InputToolKit;
-using CommonUIManaged.Managed;
 
 using VelmeNix.App;
 using VelmeNix.Panes;
@@ -52,6 +49,19 @@ public class DMXApp: CommonUIManaged.D3DApp
 			return app;
 		}
 	}//=====================================================
+
+	public DMXApp(string[] args)
+	{
+		app = this;
+		Language = DMXSystemUtils.GetLocaleFromLanguageID();
+		new ResourceManager(@".\Skin\DMX.skn", Language);
+		RemoteConnection = new ConnectionManager(SettingArgu.RegistryLocalMachinePath, string.Empty);
+		m_dmxPluginApp = new DMXPluginApp(args);
+		PluginApp = m_dmxPluginApp;
+		GetCommandLine(args);
+		screens = Screen.AllScreens;
+		cur_scr = screens[ScreenIndex];
+	}
 
 
 	public override bool DialogActived

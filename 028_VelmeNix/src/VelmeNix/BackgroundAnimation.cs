@@ -6,7 +6,6 @@ using CommonUIManaged.UIObjects;
 
 using CommonUIManaged.Utility;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Drawing;
 
 namespace VelmeNix.Controls
 {

@@ -9,7 +9,6 @@ using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
 
 using CommonUIManaged.Utility;
-using CommonUIManaged.Drawing;
 
 #pragma warning disable 108
 namespace VelmeNix.Controls

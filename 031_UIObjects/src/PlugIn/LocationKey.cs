@@ -17,6 +17,10 @@ namespace CommonUIManaged.PlugIn {
             SERVICES,
             CDRIPSHORTCUT,
             ADVANCED_EDIT,
+            None=NONE, Unknown=NONE, Acquire=ACQUIRE, Settings=SETTINGS, Help=HELP, Advanced=ADVANCED_EDIT,
+            Music, Pictures, Movies, Applications, Extras, Delete, OpenWith,
+            Go, New, Open, View, Create, Play, Burn, Convert, Show, Generic, Other,
+            Edit=EDIT, Reserved_Not_Set=RESERVED,
         }
 
         protected   Engine.Category.CategoryID   m_page = Engine.Category.CategoryID.NONE;

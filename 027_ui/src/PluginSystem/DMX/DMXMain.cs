@@ -7,7 +7,7 @@ using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 
 
-using CommonUIManaged.D3DApp;
+using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
 using CommonUIManaged.UIObjects;

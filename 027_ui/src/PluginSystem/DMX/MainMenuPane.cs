@@ -6,14 +6,14 @@ using Microsoft.Win32;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 
-using CommonUIManaged.D3DApp;
+using CommonUIManaged;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
 
 using DMX.Controls;
-using VelmeNix.PlugIn;
+using VelmeNix.Plugin;
 
 using Bitmap = CommonUIManaged.UIObjects.Bitmap;
 
@@ -217,43 +217,43 @@ namespace DMX
         }
 		public void OnPicturesClicked(object o, EventArgs e)
 		{
-			VelmeNix.App.DMXView.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView.DMXView;
+			VelmeNix.App.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView;
 			dmx_view.LaunchPictures();
 		}
 
 		public void OnMusicClicked(object o, EventArgs e)
 		{
-			VelmeNix.App.DMXView.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView.DMXView;
+			VelmeNix.App.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView;
 			dmx_view.LaunchMusic(null);
 		}
 
 		public void OnMoviesClicked(object o, EventArgs e)
 		{
-			VelmeNix.App.DMXView.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView.DMXView;
+			VelmeNix.App.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView;
 			dmx_view.LaunchMovies(null);
 		}
 
 		public void OnSettingsClicked(object o, EventArgs e)
 		{
-			VelmeNix.App.DMXView.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView.DMXView;
+			VelmeNix.App.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView;
 			dmx_view.LaunchSettings();
 		}
 
 		public void OnApplicationsClicked(object o, EventArgs e)
 		{
-			VelmeNix.App.DMXView.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView.DMXView;
+			VelmeNix.App.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView;
 			dmx_view.LaunchApplications();
 		}
 
 		public void OnExtrasClicked(object o, EventArgs e)
 		{
-			VelmeNix.App.DMXView.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView.DMXView;
+			VelmeNix.App.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView;
 			dmx_view.LaunchExtras();
 		}
 
 		public void OnHelpClicked(object o, EventArgs e)
 		{
-			VelmeNix.App.DMXView.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView.DMXView;
+			VelmeNix.App.DMXView dmx_view = DMXApp.theDMXApp.View as VelmeNix.App.DMXView;
 			dmx_view.LaunchHelp();
 		}
 

@@ -6,16 +6,12 @@ using System.Xml;
 
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Category;
-using CommonUIManaged.Common.TClass;
+using static CommonUIManaged.Engine.Category;
 using CommonUIManaged.PlugIn;
-using CommonUIManaged.Debug;
 
 using VelmeNix.Controls;
-using VelmeNix.File;
 using VelmeNix.App;
 using VelmeNix.View;
-using VelmeNix.Common;
 
 namespace VelmeNix.Panes
 {

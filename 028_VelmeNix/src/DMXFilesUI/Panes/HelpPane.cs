@@ -5,11 +5,10 @@ using System.Windows.Forms;
 
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
 using CommonUIManaged.PlugIn;
 using VelmeNix.Controls;
 using VelmeNix.App;
-using VelmeNix.Common;
 namespace VelmeNix.Panes
 {
     public class HelpPane:Pane

@@ -3,11 +3,9 @@ using System.Collections.Specialized;
 using System.Xml;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Category;
-using CommonUIManaged.Common.TClass;
+using static CommonUIManaged.Engine.Category;
 using CommonUIManaged.PlugIn;
 using VelmeNix.Controls;
-using VelmeNix.File;
 using VelmeNix.App;
 
 namespace VelmeNix.Panes

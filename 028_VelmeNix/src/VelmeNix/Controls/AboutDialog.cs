@@ -8,7 +8,6 @@ using CommonUIManaged;
 using CommonUIManaged.Engine;
 
 using CommonUIManaged.Utility;
-using CommonUIManaged.Drawing;
 
 namespace VelmeNix.Controls
 {

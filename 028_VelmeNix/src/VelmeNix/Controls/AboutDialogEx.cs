@@ -7,7 +7,6 @@ using CommonUIManaged.Engine;
 
 using CommonUIManaged.Utility;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Drawing;
 
 
 namespace VelmeNix.Controls

@@ -67,6 +67,13 @@ namespace VelmeNix.Panes
 
 		}
 		
+		public void FireButtonClick(string szButtonID)
+		{
+			UIObject btn = this[szButtonID];
+			if (btn != null && btn.Enabled)
+				RaiseClickEvent(btn, EventArgs.Empty);
+		}
+
 		public void SetPlayerButtonStatus(string strButtonID, bool bEnabled, bool bVisible)
 		{
 			CommonUIManaged.UIObjects.Button btn = this[strButtonID] as CommonUIManaged.UIObjects.Button;

@@ -8,13 +8,14 @@ namespace VelmeNix.Panes
     using CommonUIManaged.UIObjects;
 
     using DirectX = Microsoft.DirectX;
+    using Bitmap = System.Drawing.Bitmap;
     using System;
 
     public class VolumePane : Pane
     {
         private Bitmap[] mBitmappedImages = new Bitmap[4];
         private DirectUITexture[] mImages = new DirectUITexture[2];
-        private Bitmap mVolume;
+        private CommonUIManaged.UIObjects.Bitmap mVolume;
         private Text mVolumeLevelText;
 
         public VolumePane(UIObject parent, XmlNode node, int iAssembly)

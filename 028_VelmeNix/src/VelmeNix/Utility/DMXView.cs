@@ -14,7 +14,6 @@ using CommonUIManaged.Utility;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.Utility.InputToolKit;
-using MediaPlayerHelper;
 using VelmeNix.Panes;
 using Cursor = CommonUIManaged.Utility.InputToolKit.Cursor;
 
@@ -85,6 +84,7 @@ namespace VelmeNix.App
             Pane pane=CommonUIManaged.Engine.ResourceManager.theResourceManager[base.Assembly].CreateSingleObjectFromFile(this, "MusicFollowMePane.xml") as CommonUIManaged.UIObjects.Pane;
 		    if(pane!=null)
             {
+                followMePane = pane as MusicFollowMePane;
                 CommonUIManaged.Engine.DMXFollowMeManager.theManager.Add(pane as IDMXFollowMe);
             }
 

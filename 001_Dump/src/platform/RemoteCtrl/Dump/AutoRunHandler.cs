@@ -1,37 +1,48 @@
 namespace AutoRunHandler {
     public partial class AutoRunHandler {
         private static AutoRunHandler m_handler;
-        private unsafe AutoRunHandler.AutoRunCallback* m_AutoRunCallback;
-        private unsafe AutoPlayHandler* m_autoPlayHandler;
-        private unsafe HWND__* m_hWnd;
+        // The native AutoPlayHandler (shell AutoPlay hook) kept these; they are plain fields here (see the autoplay issue).
+        private System.IntPtr m_hWnd;
         private uint m_message;
+        private string m_path = "";
+        private string m_label = "";
+        private uint m_type;
+        private uint m_serialNumber;
+        private bool m_bSupportMusic;
+        private bool m_bSupportDVD;
+        /// <summary>The window that gets the message when a disc or device asks to auto-play; the message is WM_APP-based.</summary>
+        public AutoRunHandler(System.IntPtr hWnd) {
+            m_hWnd = hWnd;
+            m_message = 0x8000 + 0x0A70;
+            m_handler = this;
+        }
         public AutoRunHandler.AutoRunProc m_pProc;
         public static AutoRunHandler GetHandler() {
             return m_handler;
         }
-        public unsafe HWND__* Window {
+        public System.IntPtr Window {
             get {
                 return m_hWnd;
             }
         }
-        public unsafe string Path {
+        public string Path {
             get {
-                return new string((char*)Module.GetPath(m_autoPlayHandler));
+                return m_path;
             }
         }
-        public unsafe string Label {
+        public string Label {
             get {
-                return new string((char*)Module.GetLabel(m_autoPlayHandler));
+                return m_label;
             }
         }
-        public unsafe uint SerialNumber {
+        public uint SerialNumber {
             get {
-                return Module.GetSerialNumber(m_autoPlayHandler);
+                return m_serialNumber;
             }
         }
-        public unsafe uint Type {
+        public uint Type {
             get {
-                return Module.GetContentType(m_autoPlayHandler);
+                return m_type;
             }
         }
         public uint Message {
@@ -39,16 +50,16 @@ namespace AutoRunHandler {
                 return m_message;
             }
         }
-        public unsafe bool bSupportMusic {
+        public bool bSupportMusic {
             [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             set {
-                *(int*)((nint)m_autoPlayHandler + 88) = value ? 1 : 0;
+                m_bSupportMusic = value;
             }
         }
-        public unsafe bool bSupportDVD {
+        public bool bSupportDVD {
             [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             set {
-                *(int*)((nint)m_autoPlayHandler + 84) = value ? 1 : 0;
+                m_bSupportDVD = value;
             }
         }
         public delegate bool AutoRunProc(string path, int type, string label, int serialNo);

@@ -1,11 +1,11 @@
 using System;
 using System.Xml;
 using System.Collections;
-using CommonUIManaged.D3DApp;
+using CommonUIManaged;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.PlugIn;
 using DMX.Controls;
-using VelmeNix.PlugIn;
+using VelmeNix.Plugin;
 
 namespace DMX.Panes
 {
@@ -37,7 +37,7 @@ namespace DMX.Panes
 			{
 				LocationKey key = D3DApp.theApp.CurrentLocation;
 				ArrayList locationKeys = null;
-				listPlugins.Plugins = DMXApp.theDMXApp.DMXPluginApp.CheckForHandlingPlugins(key.Page, key.Action, ref locationKeys, DMXApp.theDMXApp.View.CurrentPane);
+				listPlugins.Plugins = DMXApp.theDMXApp.DMXPluginApp.CheckForHandlingPlugins(key.Page, key.Action, out locationKeys, DMXApp.theDMXApp.View.CurrentPane);
 				listPlugins.LocationKeys = locationKeys;
 			}
 			if (listPlugins != null)

@@ -1,6 +1,6 @@
 using System.Xml;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.D3DApp;
+using CommonUIManaged;
 
 
 namespace DMX.Panes

@@ -1,7 +1,7 @@
 using System;
 using System.Xml;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.D3DApp;
+using CommonUIManaged;
 using CommonUIManaged.Utility;
 
 namespace DMX.Panes

@@ -4,9 +4,6 @@ using VelmeNix.Plugin;
 using CommonUIManaged.Engine;
 using Category = CommonUIManaged.Engine.Category;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.UIObjects.Overlays;
-using CommonUIManaged.UIObjects.Overlays.ScreenDisplays;
-using CommonUIManaged.UIObjects.EventBasicControl;
 
 
 

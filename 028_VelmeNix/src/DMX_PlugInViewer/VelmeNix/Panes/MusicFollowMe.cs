@@ -36,6 +36,10 @@ namespace VelmeNix.Panes
 		public event System.EventHandler FollowMeMode;
 		public event System.EventHandler NormalMode;
 
+		public MusicFollowMePane(UIObject parent, System.Xml.XmlNode node, int iAssembly) : base(parent, node, iAssembly)
+		{
+		}
+
 		public override void Loaded()
         {
             base.Loaded();

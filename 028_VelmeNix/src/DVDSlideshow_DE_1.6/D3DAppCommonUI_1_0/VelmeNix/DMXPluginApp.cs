@@ -722,7 +722,7 @@ namespace VelmeNix.Plugin
 						if(valueNode != null)
 						{
 							useCat = null;
-							if(!MatchesNameExistingCategory(valueNode.Value,ref useCat))
+							if(!MatchesNameExistingCategory(valueNode.Value,out useCat))
 							{
 								string strLocalizedName = CommonUIManaged.Engine.ResourceManager.theResourceManager.GetString(ResourceManager.LANGUAGE_NEUTRAL,valueNode.Value);
 								Category cat;
@@ -856,7 +856,7 @@ namespace VelmeNix.Plugin
 				else
 				{
 					Category catCheck = null;
-					if(MatchesNameExistingCategory(strCatName, ref catCheck))
+					if(MatchesNameExistingCategory(strCatName, out catCheck))
 					{
 						if(bAuthorized)
 						{
@@ -1610,7 +1610,7 @@ namespace VelmeNix.Plugin
 				string strCompanyName = "";
 				string strMenuStr = "";
 
-				strFilePath = SettingArgu.CyberLink_InstallDir;
+				strFilePath = SettingArgu.NordeVel_InstallDir;
 				int iPlayer = SettingArgu.BuildSetting_Player;
 				switch(iPlayer)
 				{

@@ -39,7 +39,7 @@ namespace DMX.Panes
 			ArrayList listOfNavigablePlugins;
 			ArrayList failedBindingPlugins = null;
 
-			listOfNavigablePlugins = plugApp.CheckForHandlingPlugins(id, verb, ref failedBindingPlugins, null);
+			listOfNavigablePlugins = plugApp.CheckForHandlingPlugins(id, verb, out failedBindingPlugins, null);
 			if (listOfNavigablePlugins.Count > 0)
 			{
 				plugApp.LoadPlugin(listOfNavigablePlugins[0] as PlugInDll, null);

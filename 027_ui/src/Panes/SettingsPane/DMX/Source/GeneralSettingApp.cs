@@ -6,7 +6,6 @@ using Microsoft.DirectX.Direct3D;
 using CommonUIManaged;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Drives;
 using CommonUIManaged.Utility;
 using VelmeNix;
 using Microsoft.Win32;

@@ -9,7 +9,6 @@ using CommonUIManaged.PlugIn;
 using CommonUIManaged.Utility;
 using VelmeNix.Plugin;
 using VelmeNix.App;
-using VelmeNix.Remote;
 using Bitmap = CommonUIManaged.UIObjects.Bitmap;
 namespace DMX.Controls
 {

@@ -30,7 +30,7 @@ namespace DMX.Panes
 				LocationKey location = D3DApp.theApp.CurrentLocation;
 				ArrayList keys = null;
 				
-				list.Plugins = DMXApp.theDMXApp.DMXPluginApp.CheckForHandlingPlugins(location.Page,location.Action,ref keys,null);
+				list.Plugins = DMXApp.theDMXApp.DMXPluginApp.CheckForHandlingPlugins(location.Page,location.Action,out keys,null);
 				list.LocationKeys = keys;
 			}
 

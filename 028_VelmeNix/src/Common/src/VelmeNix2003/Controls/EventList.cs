@@ -6,7 +6,7 @@ using System.Xml;
 using System.Drawing;
 
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.UIObjects;
 

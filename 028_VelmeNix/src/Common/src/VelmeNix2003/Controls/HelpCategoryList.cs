@@ -6,7 +6,7 @@ using CommonUIManaged.UIObjects;
 using VelmeNix.App;
 
 using VelmeNix.Panes;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
 
 namespace VelmeNix.Controls
 {

@@ -5,7 +5,8 @@ using System.Windows.Forms;
 using System.Xml;
 
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
+using Button = CommonUIManaged.UIObjects.Button;
 using CommonUIManaged.UIObjects;
 
 using Microsoft.DirectX.Direct3D;

@@ -5,7 +5,6 @@ using System.Xml;
 
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Controllers;
 
 using VelmeNix.App;
 using VelmeNix.Panes;

@@ -4,7 +4,7 @@ using CommonUIManaged;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
 using System.Xml;
-using CommonUIManaged.PlugIn.LocationKey;
+using static CommonUIManaged.PlugIn.LocationKey;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.Utility;
 using System;

@@ -1,6 +1,6 @@
 using CommonUIManaged.UIObjects;
 using System.Xml;
-using CommonUIManaged.PlugIn.LocationKey;
+using static CommonUIManaged.PlugIn.LocationKey;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.Utility;
 using VelmeNix.Controls;
