@@ -538,7 +538,7 @@ namespace VelmeNix.Panes
             if ((e.State == State.Stopped) || (e.State == State.Ended))
             {
                 mTime.Name = ResourceManager.theResourceManager.GetString(Assembly, "transpane.time");
-				this.TransPane.label.Name = ResourceManager.theResourceManager.GetString(Assembly, "video.title");
+				TransPane.label.Name = ResourceManager.theResourceManager.GetString(Assembly, "video.title");
             }
         }
 

@@ -20,7 +20,7 @@ namespace CommonUIManaged.PlugIn {
             None=NONE, Unknown=NONE, Acquire=ACQUIRE, Settings=SETTINGS, Help=HELP, Advanced=ADVANCED_EDIT,
             Music, Pictures, Movies, Applications, Extras, Delete, OpenWith,
             Go, New, Open, View, Create, Play, Burn, Convert, Show, Generic, Other,
-            Edit=EDIT, Reserved_Not_Set=RESERVED,
+            Edit=EDIT, Reserved_Not_Set=RESERVED, PlayAll=PLAYALL, Export=EXPORT, Reserved=RESERVED, Services=SERVICES,
         }
 
         protected   Engine.Category.CategoryID   m_page = Engine.Category.CategoryID.NONE;

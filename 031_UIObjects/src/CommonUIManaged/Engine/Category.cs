@@ -11,6 +11,7 @@ namespace CommonUIManaged.Engine
 		/// <summary>Every name the code gives a category; names of the same category share a value (General, 0, is also the main skin's assembly number).</summary>
 		public enum CategoryID
 		{
+			OFF = -1,
 			General = 0,
 			NONE = 0, None = 0, Unknown = 0, Unfiled = 0,
 			HOME = 1, Home = 1, MainMenu = 1,

@@ -20,7 +20,7 @@ namespace DMX.Panes
 		}
 		public override int GetTypeIndex()
 		{
-			return (int) LocationKey.Page.Settings;
+			return (int) Category.CategoryID.Settings;
 		}
 		public override void Loaded()
 		{

@@ -5,6 +5,7 @@ using System.Xml;
 
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
+using Button = CommonUIManaged.UIObjects.Button;
 
 using VelmeNix.App;
 using VelmeNix.Panes;
