@@ -56,6 +56,8 @@ public class DMXApp: CommonUIManaged.D3DApp
 		Language = DMXSystemUtils.GetLocaleFromLanguageID();
 		new ResourceManager(@".\Skin\DMX.skn", Language);
 		RemoteConnection = new ConnectionManager(SettingArgu.RegistryLocalMachinePath, string.Empty);
+		PlaySource = new PlaySourceControl();
+		AudioPlayer = new AudioPlayer();
 		m_dmxPluginApp = new DMXPluginApp(args);
 		PluginApp = m_dmxPluginApp;
 		GetCommandLine(args);

@@ -9,6 +9,8 @@ using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
 
 using CommonUIManaged.Utility;
+using ComboBox = System.Windows.Forms.ComboBox;
+using Font = System.Drawing.Font;
 
 #pragma warning disable 108
 namespace VelmeNix.Controls

@@ -24,7 +24,8 @@ namespace CommonUIManaged.UIObjects
             YesNoCancel = Yes + No + Cancel,
             OKYesNoCancel = OK + Yes + No + Cancel,
             Check = 0x0010,
-            YesNoCheck = Yes + No + Check
+            YesNoCheck = Yes + No + Check,
+            mbOK = OK, RegisterButton = OK, CancelButton = Cancel, RegisterCancelButton = OKCancel
         };
 
         protected static bool m_bActive = false;
