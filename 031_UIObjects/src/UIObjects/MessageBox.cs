@@ -4,7 +4,7 @@ using CommonUIManaged.Engine;
 
 namespace CommonUIManaged.UIObjects
 {
-    public class MessageBox
+    public partial class MessageBox
     {
         public enum DMXMessageBoxButtons
         {
@@ -25,7 +25,14 @@ namespace CommonUIManaged.UIObjects
             OKYesNoCancel = OK + Yes + No + Cancel,
             Check = 0x0010,
             YesNoCheck = Yes + No + Check,
-            mbOK = OK, RegisterButton = OK, CancelButton = Cancel, RegisterCancelButton = OKCancel
+            Ok = OK, Okay = OK, mbOK = OK, BUTTONS_OK = OK, ButtonOK = OK, DMX_MB_OK = OK, RegisterButton = OK,
+            ButtonCancel = Cancel, CancelButton = Cancel,
+            ButtonOKCancel = OKCancel, RegisterCancelButton = OKCancel, ReturnCancel = OKCancel, ButtonRetryCancel = OKCancel,
+            ButtonYES = Yes, DMX_MB_YES = Yes, Next = Yes,
+            YESNO = YesNo, ButtonYESNO = YesNo, DMX_MB_YESNO = YesNo, PrevNext = YesNo,
+            ButtonCheck = Check, CheckBox = Check, DMX_MB_CHECK = Check, RememberCheck = Check,
+            ButtonOKCheckCancel = OK + Check + Cancel,
+            DMX_MB_CUSTOMBUTTON = 0x0100, DMX_MB_CUSTOMBUTTON1 = DMX_MB_CUSTOMBUTTON
         };
 
         protected static bool m_bActive = false;
