@@ -2,7 +2,7 @@ namespace CommonUIManaged.Utility.InputToolKit
 {
 	/// <summary>
 	/// The mouse cursor over the DMX window: hidden while the remote or the keyboard drives the view, shown again on
-	/// mouse activity or when a dialog comes up. Hide/Show calls are counted like the system's cursor display count.
+	/// mouse activity or when a dialog comes up.
 	/// </summary>
 	public class Cursor
 	{

@@ -662,33 +662,6 @@ namespace CommonUIManaged.Utility
         #endregion
 
         #region General For Buring PictureCD or video CD
-		/// <summary>The recorders known to the program (the first is each disc type's default).</summary>
-		public static StringCollection GetRecordDrivers()
-		{
-			StringCollection copy = new StringCollection();
-			foreach (string driver in Drivers)
-				copy.Add(driver);
-			return copy;
-		}
-
-		public static string GeneralSetting_MusicDisc_DiscDriver
-		{
-			get { return GetDiscDriver("\\General\\MusicDisc"); }
-			set { RegisterOperation.CurrentUser_SetRegisterValue(SettingArgu.RegistryParentPath + "\\General\\MusicDisc", "discdriver", value); }
-		}
-
-		public static string GeneralSetting_VideoDisc_DiscDriver
-		{
-			get { return GetDiscDriver("\\General\\VideoDisc"); }
-			set { RegisterOperation.CurrentUser_SetRegisterValue(SettingArgu.RegistryParentPath + "\\General\\VideoDisc", "discdriver", value); }
-		}
-
-		private static string GetDiscDriver(string szSubPath)
-		{
-			string szDefault = Drivers.Count > 0 ? Drivers[0] : "";
-			return (string)RegisterOperation.CurrentUser_GetRegisterValue(SettingArgu.RegistryParentPath + szSubPath, "discdriver", szDefault);
-		}
-
 		public static string GeneralSetting_PictureDisc_DiscDriver
 		{
 			get
