@@ -68,6 +68,16 @@ namespace VelmeNix.Panes
         {
 
         }
+        public override void Loaded()
+        {
+            m_Title = this[ "help.title" ] as Text;
+            m_defaultText = m_Title.Name;
+            m_HelpCatList = this[ "help.category.list" ] as HelpCategoryList;
+            m_HelpSubCatList = this[ "help.subcategory.list" ] as HelpSubCategoryList;
+            m_BrowserPane = this[ "help.browser" ] as HelpBrowserPane;
+            m_dmxHelp = new DMXHelp();
+            base.Loaded();
+        }
         protected override void Destroy()
         {
             base.Destroy();
