@@ -251,7 +251,9 @@ public class DMXApp: CommonUIManaged.D3DApp
 		
 		System.Collections.ArrayList alSettings = new ArrayList(); 
 
-		foreach(SettingItem si in DMXPluginApp.Settings)
+		foreach(SettingCategory sc in DMXPluginApp.Settings)
+		if(sc.SettingItems != null)
+		foreach(SettingItem si in sc.SettingItems)
 		{
 			if(si.CategoryID == category)
 			{
