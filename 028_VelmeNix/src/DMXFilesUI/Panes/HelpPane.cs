@@ -76,6 +76,7 @@ namespace VelmeNix.Panes
             m_HelpSubCatList = this[ "help.subcategory.list" ] as HelpSubCategoryList;
             m_BrowserPane = this[ "help.browser" ] as HelpBrowserPane;
             m_dmxHelp = new DMXHelp();
+            m_HelpCatList.Items = m_dmxHelp.HelpCategories;
             base.Loaded();
         }
         protected override void Destroy()
