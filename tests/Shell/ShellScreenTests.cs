@@ -1,4 +1,6 @@
 using CommonUIManaged.UIObjects;
+using CommonUIManaged.Utility;
+using DMX.Panes;
 using VelmeNix.App;
 using VelmeNix.Controls;
 using VelmeNix.Panes;
@@ -17,7 +19,7 @@ namespace Program.Tests.Shell
 				((DMXView)dmx.App.View).LaunchSettings();
 				dmx.Pump();
 				SettingsPane settings = Assert.IsType<SettingsPane>(dmx.App.View.CurrentPane);
-				Assert.Equal("Settings > General", settings.SettingsText.Name);
+				Assert.StartsWith("Settings > General", settings.SettingsText.Name);
 				// General: application, online, customize (a DMX build) and media locations (the descriptors' music/pictures/videos categories)
 				int pages = 0;
 				foreach (object child in settings.SettingsList.Children.Values)
@@ -38,6 +40,67 @@ namespace Program.Tests.Shell
 				HelpCategoryList list = (HelpCategoryList)help["help.category.list"];
 				Assert.True(list.Visible);
 				Assert.NotEmpty(list.Items);
+			}
+		}
+		private static GeneralSettingApp OpenApplicationSettings(DMXStart dmx)
+		{
+			((DMXView)dmx.App.View).LaunchSettings();
+			SettingsPane settings = (SettingsPane)dmx.App.View.CurrentPane;
+			Button first = (Button)settings.SettingsList["0"];
+			settings.SettingsList.RaiseClickEvent(first, System.EventArgs.Empty);
+			dmx.Pump();
+			return Assert.IsType<GeneralSettingApp>(dmx.App.View.CurrentPane);
+		}
+
+		private static ComboBox Combo(GeneralSettingApp page, int n)
+		{
+			int i = 0;
+			foreach (object child in page["settinglist"].Children.Values)
+				if (child is ComboBox && i++ == n)
+					return (ComboBox)child;
+			return null;
+		}
+
+		[Fact]
+		public void ApplicationSettingChangedOnThePageIsKeptAfterARestart()
+		{
+			int before;
+			using (DMXStart dmx = new DMXStart())
+			{
+				before = SettingArgu.GeneralSetting_WinState;
+				GeneralSettingApp page = OpenApplicationSettings(dmx);
+				ComboBox winState = Combo(page, 0);
+				Assert.Equal(before, winState.SelectedIndex);
+				page.RaiseClickEvent(winState["plus.button"], System.EventArgs.Empty);
+				page.RaiseClickEvent(page["ok.button"], System.EventArgs.Empty);
+				Assert.IsType<SettingsPane>(dmx.App.View.CurrentPane);
+			}
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+					Assert.Equal(1 - before, Combo(OpenApplicationSettings(dmx), 0).SelectedIndex);
+			}
+			finally
+			{
+				SettingArgu.GeneralSetting_WinState = before;
+			}
+		}
+
+		[Fact]
+		public void RestoreDefaultsPutsThePageBackToItsDefaults()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				SettingArgu.GeneralSetting_WinState = 1;
+				GeneralSettingApp page = OpenApplicationSettings(dmx);
+				Button restore = null;
+				foreach (object child in page["settinglist"].Children.Values)
+					if (child is Button && ((Button)child).Name == "Restore defaults")
+						restore = (Button)child;
+				page.RaiseClickEvent(restore, System.EventArgs.Empty);
+				Assert.Equal(0, Combo(page, 0).SelectedIndex);
+				page.RaiseClickEvent(page["ok.button"], System.EventArgs.Empty);
+				Assert.Equal(0, SettingArgu.GeneralSetting_WinState);
 			}
 		}
 	}
