@@ -9,7 +9,8 @@ using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
 
 using CommonUIManaged.Utility;
-using CommonUIManaged.Drawing;
+using ComboBox = System.Windows.Forms.ComboBox;
+using Font = System.Drawing.Font;
 
 #pragma warning disable 108
 namespace VelmeNix.Controls

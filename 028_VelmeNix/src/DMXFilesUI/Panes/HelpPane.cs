@@ -5,11 +5,10 @@ using System.Windows.Forms;
 
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
 using CommonUIManaged.PlugIn;
 using VelmeNix.Controls;
 using VelmeNix.App;
-using VelmeNix.Common;
 namespace VelmeNix.Panes
 {
     public class HelpPane:Pane
@@ -68,6 +67,17 @@ namespace VelmeNix.Panes
         public HelpPane( UIObject parent, XmlNode node, int iAssembly ):base( parent, node, iAssembly )
         {
 
+        }
+        public override void Loaded()
+        {
+            m_Title = this[ "help.title" ] as Text;
+            m_defaultText = m_Title.Name;
+            m_HelpCatList = this[ "help.category.list" ] as HelpCategoryList;
+            m_HelpSubCatList = this[ "help.subcategory.list" ] as HelpSubCategoryList;
+            m_BrowserPane = this[ "help.browser" ] as HelpBrowserPane;
+            m_dmxHelp = new DMXHelp();
+            m_HelpCatList.Items = m_dmxHelp.HelpCategories;
+            base.Loaded();
         }
         protected override void Destroy()
         {
