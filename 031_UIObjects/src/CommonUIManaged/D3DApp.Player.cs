@@ -17,7 +17,6 @@ namespace CommonUIManaged
 		}
 
 		private static AudioPlayer c_audioPlayer = null;
-		private VolumeControl m_volume = null;
 		private PlaySourceControl m_playSource = null;
 
 		/// <summary>The program's one audio player (created by whoever plays audio first).</summary>
@@ -36,10 +35,10 @@ namespace CommonUIManaged
 			get { return GetSettingValue.ForceCompatibilityMode; }
 		}
 
-		/// <summary>The sound level of the program.</summary>
+		/// <summary>The sound level of the program (the mixer the HTML applications change too).</summary>
 		public VolumeControl Volume
 		{
-			get { return m_volume ?? (m_volume = new VolumeControl()); }
+			get { return CurrentState.DMXAudioMixer; }
 		}
 
 		/// <summary>The sources the program plays from: disc drives, folders, files.</summary>

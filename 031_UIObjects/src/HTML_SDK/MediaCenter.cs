@@ -64,17 +64,19 @@ namespace CommonUIManaged.HTML_SDK
 	}
 
 	/// <summary>The sound level and mute the HTML application and the remote change.</summary>
-	public class AudioMixer
+	public class AudioMixer : CommonUIManaged.Engine.VolumeControl
 	{
 		private const int Step = 5;
-		private int m_volume = 50;
-		private bool m_mute;
 
-		public int Volume { get { return m_volume; } set { m_volume = Math.Max(0, Math.Min(100, value)); } }
-		public bool Mute { get { return m_mute; } set { m_mute = value; } }
-		public bool GetMute() { return m_mute; }
-		public void VolumeUp() { Volume = m_volume + Step; m_mute = false; }
-		public void VolumeDown() { Volume = m_volume - Step; }
+		/// <summary>The level in percent of the program's sound level (D3DApp.Volume is this mixer).</summary>
+		public int Volume
+		{
+			get { return (int)Math.Round(100.0 * (GetVolume() - GetMinVolume()) / (GetMaxVolume() - GetMinVolume())); }
+			set { SetVolumeValue(GetMinVolume() + (GetMaxVolume() - GetMinVolume()) * Math.Max(0, Math.Min(100, value)) / 100); }
+		}
+		public bool Mute { get { return GetMute(); } set { SetMute(value); } }
+		public void VolumeUp() { Volume = Volume + Step; SetMute(false); }
+		public void VolumeDown() { Volume = Volume - Step; }
 	}
 
 	/// <summary>What the host lets HTML applications do.</summary>

@@ -4,7 +4,7 @@ namespace CommonUIManaged.Engine
 {
 	/// <summary>
 	/// The program's sound level (D3DApp.Volume): the level between GetMinVolume and GetMaxVolume and the mute, kept by the
-	/// program and told to the volume display and the players when they change.
+	/// program and told to the volume display and the players when they change. The HTML applications' AudioMixer is one.
 	/// </summary>
 	public class VolumeControl
 	{
@@ -14,9 +14,9 @@ namespace CommonUIManaged.Engine
 		public event VolumeChangedHandler OnVolumeChanged;
 		public event VolumeMuteHandler OnVolumeMute;
 
-		private const uint MinVolume = 0;
-		private const uint MaxVolume = 0xFFFF;
-		private int m_volume = (int)MaxVolume / 2;
+		private const int MinVolume = 0;
+		private const int MaxVolume = 0xFFFF;
+		private int m_volume = MaxVolume / 2;
 		private bool m_mute = false;
 
 		/// <summary>The number of the mixer the level is kept on; 0 or less when there is no sound card.</summary>
@@ -25,19 +25,28 @@ namespace CommonUIManaged.Engine
 			get { return 1; }
 		}
 
-		public uint GetMaxVolume() { return MaxVolume; }
-		public uint GetMinVolume() { return MinVolume; }
+		public int GetMaxVolume() { return MaxVolume; }
+		public int GetMinVolume() { return MinVolume; }
 		public int GetVolume() { return m_volume; }
 		public bool GetMute() { return m_mute; }
 
 		public void SetVolumeValue(int volume)
 		{
-			volume = Math.Max((int)MinVolume, Math.Min((int)MaxVolume, volume));
+			volume = Math.Max(MinVolume, Math.Min(MaxVolume, volume));
 			if (volume == m_volume)
 				return;
 			m_volume = volume;
 			if (OnVolumeChanged != null)
 				OnVolumeChanged(m_volume);
+		}
+
+		protected void SetMute(bool mute)
+		{
+			if (mute == m_mute)
+				return;
+			m_mute = mute;
+			if (OnVolumeMute != null)
+				OnVolumeMute(m_mute);
 		}
 	}
 }

@@ -13,7 +13,6 @@ using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
-using CommonUI;
 using Microsoft.DirectX.Direct3D;
 using BelleNex;
 using MessageBox = CommonUIManaged.UIObjects.MessageBox;

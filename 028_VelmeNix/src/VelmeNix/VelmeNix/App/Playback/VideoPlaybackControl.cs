@@ -14,7 +14,6 @@ using Microsoft.DirectX.Direct3D;
 using AxSHDocVw;
 using SHDocVw;
 
-using MSHTML;
 
 using MessageBox = CommonUIManaged.UIObjects.MessageBox;
 
