@@ -159,10 +159,10 @@ namespace VelmeNix.Controls
                         strBookmarkNo = ResourceManager.theResourceManager.GetString(0, "bookmark.no");
                         strBookmarkCheck = ResourceManager.theResourceManager.GetString(this.Assembly, "check.no.ask");
                         
-                        MessageBox mb = new MessageBox(strBookmarkText, strBookmarkCaption, MessageBox.SOLDANEXMessageBoxButtons.YN_WITH_CHECK, null, 0);
-                        mb.SetButtonText(MessageBox.SOLDANEXMessageBoxButtons.YES, strBookmarkYes);
-                        mb.SetButtonText(MessageBox.SOLDANEXMessageBoxButtons.NO, strBookmarkNo);
-                        mb.SetButtonText(MessageBox.SOLDANEXMessageBoxButtons.CHECK, strBookmarkCheck);
+                        MessageBox mb = new MessageBox(strBookmarkText, strBookmarkCaption, MessageBox.DMXMessageBoxButtons.YN_WITH_CHECK, null, 0);
+                        mb.SetButtonText(MessageBox.DMXMessageBoxButtons.YES, strBookmarkYes);
+                        mb.SetButtonText(MessageBox.DMXMessageBoxButtons.NO, strBookmarkNo);
+                        mb.SetButtonText(MessageBox.DMXMessageBoxButtons.CHECK, strBookmarkCheck);
 
                         pAction = USER_ACTION.USER_ACTION_RESUME;
                         DialogResult bkResult = mb.Show();
@@ -226,7 +226,7 @@ namespace VelmeNix.Controls
                 if (TotalNumAudio() > 1)
                 {
                     string dtsError = ResourceManager.theResourceManager.GetString(this.Assembly, "DTS.error.option");
-                    DialogResult result = MessageBox.Show(dtsError, null, MessageBox.SOLDANEXMessageBoxButtons.YN_WITHOUTCANCEL, 0);
+                    DialogResult result = MessageBox.Show(dtsError, null, MessageBox.DMXMessageBoxButtons.YN_WITHOUTCANCEL, 0);
 
                     if (result == DialogResult.Yes)
                     {
@@ -237,7 +237,7 @@ namespace VelmeNix.Controls
                 else
                 {
                     string dtsError = ResourceManager.theResourceManager.GetString(this.Assembly, "DTS.error.only.one.audio");
-                    MessageBox.Show(dtsError, null, MessageBox.SOLDANEXMessageBoxButtons.OK, 0);
+                    MessageBox.Show(dtsError, null, MessageBox.DMXMessageBoxButtons.OK, 0);
                 }
 
                 // Reset the movie
@@ -262,9 +262,9 @@ namespace VelmeNix.Controls
             string yesText = ResourceManager.theResourceManager.GetString(this.Assembly, "region.change.text1");
             string cancelText = ResourceManager.theResourceManager.GetString(this.Assembly, "button.cancel");
 
-            MessageBox mb = new MessageBox(content, caption, MessageBox.SOLDANEXMessageBoxButtons.YES | MessageBox.SOLDANEXMessageBoxButtons.CANCEL);
-            mb.SetButtonText(MessageBox.SOLDANEXMessageBoxButtons.YES, yesText);
-            mb.SetButtonText(MessageBox.SOLDANEXMessageBoxButtons.CANCEL, cancelText);
+            MessageBox mb = new MessageBox(content, caption, MessageBox.DMXMessageBoxButtons.YES | MessageBox.DMXMessageBoxButtons.CANCEL);
+            mb.SetButtonText(MessageBox.DMXMessageBoxButtons.YES, yesText);
+            mb.SetButtonText(MessageBox.DMXMessageBoxButtons.CANCEL, cancelText);
             
             D3DApp.theApp.DialogActived = true;
             DialogResult result = mb.ShowEx();
@@ -298,7 +298,7 @@ namespace VelmeNix.Controls
                             string err_ttl = ResourceManager.theResourceManager.GetString(this.Assembly, "region.change.failed.title");
                             string err_txt = ResourceManager.theResourceManager.GetString(this.Assembly, "region.change.failed.text");
 
-                            MessageBox.Show(err_txt, err_ttl, MessageBox.SOLDANEXMessageBoxButtons.OK);
+                            MessageBox.Show(err_txt, err_ttl, MessageBox.DMXMessageBoxButtons.OK);
                         }
                         break;
 
@@ -324,10 +324,10 @@ namespace VelmeNix.Controls
             content = ResourceManager.theResourceManager.GetString(this.Assembly, "text.macrovision.failed.error");
             caption = ResourceManager.theResourceManager.GetString(this.Assembly, "title.macrovision.failed.error");
 
-            MessageBox mb = new MessageBox(content, caption, MessageBox.SOLDANEXMessageBoxButtons.OK, null, 10);
-            SOLDANEXApp.theSOLDANEXApp.DialogActived = true;
+            MessageBox mb = new MessageBox(content, caption, MessageBox.DMXMessageBoxButtons.OK, null, 10);
+            DMXApp.theDMXApp.DialogActived = true;
             mb.ShowEx();
-            SOLDANEXApp.theSOLDANEXApp.DialogActived = false;
+            DMXApp.theDMXApp.DialogActived = false;
             this.Notify();
         }
         
@@ -756,6 +756,13 @@ namespace VelmeNix.Controls
             AddDefaultPlayList();
         }
 
+        // the disc's default play list: its first play list played from the start
+        private void AddDefaultPlayList()
+        {
+            if (axTexturePlayer != null)
+                axTexturePlayer.PlayPlaylist(0);
+        }
+
         protected override void ShowErrorDialog()
         {
             string theErrorText = ResourceManager.theResourceManager.GetString(this.Assembly, "error.no.decoder.message");
@@ -764,9 +771,9 @@ namespace VelmeNix.Controls
             string messageBoxCancel = ResourceManager.theResourceManager.GetString(this.Assembly, "error.no.decoder.cancel");
             string gotoWebsite = ResourceManager.theResourceManager.GetString(this.Assembly, "error.no.decoder.ok.website");
 
-            MessageBox mb = new MessageBox(theErrorText, theErrorTitle, MessageBox.SOLDANEXMessageBoxButtons.OK_CANCEL);
-            mb.SetButtonText(MessageBox.SOLDANEXMessageBoxButtons.OK, messageBoxOK);
-            mb.SetButtonText(MessageBox.SOLDANEXMessageBoxButtons.CANCEL, messageBoxCancel);
+            MessageBox mb = new MessageBox(theErrorText, theErrorTitle, MessageBox.DMXMessageBoxButtons.OK_CANCEL);
+            mb.SetButtonText(MessageBox.DMXMessageBoxButtons.OK, messageBoxOK);
+            mb.SetButtonText(MessageBox.DMXMessageBoxButtons.CANCEL, messageBoxCancel);
             DialogResult dlg = mb.Show();
 
             if (dlg == DialogResult.OK)
