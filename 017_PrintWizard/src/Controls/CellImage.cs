@@ -18,6 +18,13 @@ namespace PrintWizard.Controls
 
         protected float m_nZoomedFactor;//the real Zoomed factor
 
+        public CellImage(RectangleF drawImageRect, bool crop, bool rotate)
+        {
+            m_nDrawImageRect = drawImageRect;
+            m_nIsCropped = crop;
+            m_nIsRotate = rotate;
+        }
+
         public bool IsRotateType
         {
             get

@@ -7,7 +7,7 @@ namespace MyPictures
     using System.Drawing.Imaging;
     using CommonUIManaged;
     using CommonUIManaged.Engine;
-    using CommonUIManaged.Engine.Category;
+    using static CommonUIManaged.Engine.Category;
     using CommonUIManaged.UIObjects;
     using CommonUIManaged.Utility;
 

@@ -38,6 +38,11 @@ namespace PrintWizard
 		protected PointF  m_nPrintOffset;
 		#endregion
 
+		public PrintWizardInformation()
+		{
+			printLayoutList = new LayoutItemList();
+		}
+
 		#region Public properties
 		public Stack StepPane
 		{

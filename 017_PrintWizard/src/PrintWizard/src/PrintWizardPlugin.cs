@@ -10,7 +10,6 @@ using CommonUIManaged;
 using CommonUIManaged.Utility;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.App;
 using CommonUIManaged.PlugIn;
 using System.Drawing.Printing;
 namespace PrintWizard

@@ -6,7 +6,6 @@ using System.IO;
 using System.Windows.Forms;
 using VelmeNix.Plugin;
 using VelmeNix.Panes;
-using VelmeNix.Utility ;
 using CommonUIManaged.Engine;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.UIObjects;

@@ -11,13 +11,9 @@ using Microsoft.DirectX.Direct3D;
 using CommonUIManaged;
 using CommonUIManaged.Utility;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.UIObjects.UITree;
 using VelmeNix.App;
 using VelmeNix.Panes;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Layout;
-using CommonUIManaged.Speech;
-using CommonUIManaged.TouchpadUI;
 using MyPictures.Controls;
 
 namespace MyPictures

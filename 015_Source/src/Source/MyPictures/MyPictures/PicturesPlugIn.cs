@@ -10,7 +10,6 @@ using CommonUIManaged.Engine;
 using VelmeNix.Plugin;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.PlugIn;
-using CommonUIManaged.Speech;
 using VelmeNix.App;
 using VelmeNix;
 

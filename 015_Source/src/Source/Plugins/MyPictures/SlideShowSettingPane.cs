@@ -194,13 +194,13 @@ namespace MyPictures
       FileFolderSelector10.FileSelectorSetting.SelectorTitle = title;
       FileFolderSelector10.FileSelectorSetting.DefaultDirectory = m_nMyMusicPath;
 
-      FileFolderSelector10.FileSelectorSetting.FileExtension_Custom = ht;
+      FileFolderSelector10.FileSelectorSetting.set_FileExtension_Custom(ht);
 
       FileFolderSelector10.FileSelectorSetting.DefaultFilterIndex = items[0];
 
       DMXApp.theDMXApp.DialogActived = true;
       FileSelectorResult result = new FileSelectorResult();
-      FileFolderSelector10.OpenFileDialog(D3DApp.theApp, ref result);
+      FileFolderSelector10.OpenFileDialog(D3DApp.theApp, out result);
 
       if (result.Result == 1) {
           folderName = result.SelectedFile;

@@ -5,7 +5,6 @@ using System.Text;
 using CommonUIManaged.Utility;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using CommonUIManaged.App;
 using VelmeNix.Panes;
 using VelmeNix.App;
 
@@ -47,7 +46,7 @@ namespace MyPictures
 			((DMXApp)(DMXApp.theDMXApp)).DialogActived = true;
 			CommonUIManaged.UIObjects.FileSelectorResult result = default(CommonUIManaged.UIObjects.FileSelectorResult);
 			CommonUIManaged.UIObjects.FileFolderSelector10.BrowseForFolder(
-				CommonUIManaged.D3DApp.theApp, ref result);
+				CommonUIManaged.D3DApp.theApp, out result);
 			if (result.Result == 1)
 			{				
 				this.HomePath = result.CurrentFolder;
