@@ -226,6 +226,18 @@ namespace MyPictures
 					DynamicAddNounButtons(currentkey, keys, "button.play.slideshow", "button.play.slideshow",
 						null, null, null, null, pluginLoad);
 				}
+
+				if (currentkey.Action == LocationKey.Verb.Settings)
+				{
+					pluginLoad = new LocationKey.PluginLoadDelegate(SlideShowSetting);
+					DynamicAddNounButtons(currentkey, keys, "Settings", "Settings", null, null, null, null, pluginLoad);
+				}
+
+				if (currentkey.Action == LocationKey.Verb.Help)
+				{
+					pluginLoad = new LocationKey.PluginLoadDelegate(PicturesHelp);
+					DynamicAddNounButtons(currentkey, keys, "Help", null, null, null, null, null, pluginLoad);
+				}
 			}
 		}
 
