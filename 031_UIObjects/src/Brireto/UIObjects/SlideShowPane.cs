@@ -28,8 +28,6 @@ namespace CommonUIManaged.UIObjects
 		{
 			base.Loaded();
 			m_player = this["slide.player"] as SlidePlayer;
-			if (m_bFollowMeEnabled)
-				DMXFollowMeManager.theManager.Add(this);
 		}
 
 		/// <summary>The user's own music goes on under the slides.</summary>
@@ -89,21 +87,9 @@ namespace CommonUIManaged.UIObjects
 				m_player.Pause();
 		}
 
-		public override void OnPlay(object sender, EventArgs e)
-		{
-			if (m_player != null)
-				m_player.Play();
-		}
-
 		public override void OnPause(object sender, EventArgs e)
 		{
 			Pause();
-		}
-
-		public override void OnStop(object sender, EventArgs e)
-		{
-			StopSlides();
-			base.OnStop(sender, e);
 		}
 
 		public override bool Previous()
