@@ -8,6 +8,7 @@
 #include <errno.h>
 #include <fcntl.h>
 #include <limits.h>
+#include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -491,6 +492,50 @@ EXPORT intptr_t SendMessage(void *window, uint32_t msg, uint32_t wParam, uint32_
 	r = call_xplatui(mono.send, window, msg, wParam, lParam);
 	return r ? *(intptr_t *)mono.unbox(r) : 0;
 }
+
+/* The AVC parts declare these with pointer-sized wParam/lParam (EntryPoint "SendMessageA"/"PostMessageA"). */
+EXPORT intptr_t SendMessageA(void *window, uint32_t msg, intptr_t wParam, intptr_t lParam)
+{
+	return SendMessage(window, msg, (uint32_t)wParam, (uint32_t)lParam);
+}
+
+EXPORT BOOL PostMessageA(void *window, uint32_t msg, intptr_t wParam, intptr_t lParam)
+{
+	return PostMessage(window, msg, (uint32_t)wParam, (uint32_t)lParam);
+}
+
+/* Registered window messages are numbered in this process as Windows numbers them: 0xC000 up, one number per name. */
+static char *message_names[0x4000];
+static int message_count;
+static pthread_mutex_t message_lock = PTHREAD_MUTEX_INITIALIZER;
+
+EXPORT uint32_t RegisterWindowMessage(const char *name)
+{
+	int i;
+	uint32_t id = 0;
+	if (name == NULL || *name == 0)
+		return 0;
+	pthread_mutex_lock(&message_lock);
+	for (i = 0; i < message_count && strcmp(message_names[i], name) != 0; i++)
+		;
+	if (i < message_count)
+		id = 0xC000 + i;
+	else if (message_count < 0x4000) {
+		message_names[message_count] = strdup(name);
+		id = 0xC000 + message_count++;
+	}
+	pthread_mutex_unlock(&message_lock);
+	return id;
+}
+
+/* Windows are WinForms windows here: the window manager owns their placement, and there is no native window list to
+   look up or enumerate, so these find nothing and change nothing. */
+EXPORT void *GetParent(void *window) { return NULL; }
+EXPORT void *SetParent(void *window, void *parent) { return NULL; }
+EXPORT BOOL MoveWindow(void *window, int x, int y, int width, int height, BOOL repaint) { return 0; }
+EXPORT BOOL EnableWindow(void *window, BOOL enable) { return 0; }
+EXPORT void *FindWindow(const char *className, const char *windowName) { return NULL; }
+EXPORT BOOL EnumWindows(void *proc, void *lParam) { return 0; }
 
 /* ---------------------------------------------------------------- file versions (version) */
 
