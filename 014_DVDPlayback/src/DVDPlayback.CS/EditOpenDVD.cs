@@ -5,10 +5,8 @@ using System.Windows.Forms;
 
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
 using CommonUIManaged.PlugIn;
-using CommonUIManaged.AppInterfaces;
-using CommonUIManaged.Highrez;
 
 
 namespace DVDPlayback

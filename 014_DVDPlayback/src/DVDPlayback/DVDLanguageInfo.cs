@@ -2,10 +2,7 @@ using System;
 using System.Security.Permissions;
 using System.Collections;
 
-using CommonUIManaged.Player.DVD;
-using CommonUIManaged.Player;
 using CommonUIManaged;
-using CommonUIManaged.Panes;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
 using CommonUIManaged.Engine;

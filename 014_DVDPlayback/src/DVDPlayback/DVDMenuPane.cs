@@ -6,15 +6,13 @@ using System.Windows.Forms;
 using System.Diagnostics;
 
 using CommonUIManaged;
-using CommonUIManaged.D3D;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
 using CommonUIManaged.Utility;
 
 
 using DVDPlayback.Utility;
-using VelmeNix.ShellServices;
 using DVDPlayback.Controls;
 
 using Button = CommonUIManaged.UIObjects.Button;
@@ -583,7 +581,7 @@ public class DVDMenuPane : VelmeNix.Panes.VerbAndNounPane {
         PlayDVD ( path );
     }
     public override void OnSetting () {
-        SettingDialog dlg = new SettingDialog ( Assembly );
+        VelmeNix.SettingDialog dlg = new VelmeNix.SettingDialog ( Assembly );
 
         D3DApp.theApp.DialogActived = true;
         dlg.ShowDialog ( D3DApp.theApp );

@@ -4,11 +4,9 @@ namespace DVDPlayback {
 
 
     using CommonUIManaged;
-    using CommonUIManaged.D3D;
     using CommonUIManaged.Utility;
     using CommonUIManaged.UIObjects;
     using CommonUIManaged.Engine;
-    using VelmeNix.ShellServices;
 
     public class DVDOptionSettingPane : VelmeNix.Panes.SettingItemPane {
 

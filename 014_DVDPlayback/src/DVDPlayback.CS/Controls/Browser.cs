@@ -4,10 +4,8 @@ using System.Reflection;
 
 using Microsoft.DirectX.Direct3D;
 using CommonUIManaged;
-using CommonUIManaged.Highrez;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.AppInterfaces;
 using CommonUIManaged.PlugIn;
 
 

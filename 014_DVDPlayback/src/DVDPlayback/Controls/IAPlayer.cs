@@ -13,7 +13,6 @@ using MsHtmHstInterop;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.HTML_SDK;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.ComponentFactory;
 using VelmeNix.App;
 using VelmeNix.Panes;
 

@@ -14,10 +14,10 @@ using System.Collections.Specialized;
 using BelleNex;
 using System.Drawing;
 using MessageBox = CommonUIManaged.UIObjects.MessageBox;
-using Utility = CommonUIManaged.Utility;
 
 namespace DVDPlayback.Controls
 {
+using Utility = CommonUIManaged.Utility;
 	public class DVDPlayer : VideoDiscPlayer
 	{
 		const int DTS_ERROR_CODE = (unchecked((int)0xE0000003));
@@ -941,7 +941,7 @@ namespace DVDPlayback.Controls
 		{
 			if (thumb != 0)
 			{
-				System.Drawing.Image bmpImage = Bitmap.FromHbitmap((IntPtr)thumb);
+				System.Drawing.Image bmpImage = System.Drawing.Bitmap.FromHbitmap((IntPtr)thumb);
                 bmpImage.Save(Utility.SettingArgu.BuildSetting_InstallDir + fileName);
                 DeleteObject((IntPtr)thumb);
 				bmpImage.Dispose();

@@ -1,6 +1,6 @@
 namespace DVDPlayback
 {
-    using CommonUIManaged.D3DApp;
+    using D3DApp = CommonUIManaged.D3DApp;
     using CommonUIManaged.Engine;
     using CommonUIManaged.UIObjects;
     using CommonUIManaged.Utility;

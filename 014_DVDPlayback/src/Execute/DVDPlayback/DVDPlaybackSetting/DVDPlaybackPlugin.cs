@@ -4,7 +4,7 @@ using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
 using VelmeNix.Plugin;
 using VelmeNix.App;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
 using CommonUIManaged.Utility;
 
 namespace DVDPlayback {

@@ -6,7 +6,6 @@ using Mtd3D = Microsoft.DirectX.Direct3D;
 
 using CommonUIManaged;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Language;
 using CommonUIManaged.Engine;
 
 namespace DVDPlayback.Controls

@@ -1,13 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
-using IA.Parser;
 
 using System.Xml;
 
 using CommonUIManaged;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.DriverInfo;
+using static CommonUIManaged.Engine.DriverInfo;
 using CommonUIManaged.Utility;
 
 using BelleNex;

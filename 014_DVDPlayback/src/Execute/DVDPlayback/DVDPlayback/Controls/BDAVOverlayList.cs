@@ -5,7 +5,7 @@ using CommonUIManaged.UIObjects;
 using System.Xml;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
 
 namespace DVDPlayback.Controls {
     public class SortedTitleList

@@ -5,7 +5,7 @@ using System.Threading;
 using CommonUIManaged.Engine;
 using System.Windows.Forms;
 using CommonUIManaged.Utility;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
 using System.Drawing;
 
 namespace DVDPlayback.Controls

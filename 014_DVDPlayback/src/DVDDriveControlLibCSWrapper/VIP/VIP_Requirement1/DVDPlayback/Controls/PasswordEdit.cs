@@ -1,6 +1,6 @@
 using System;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.D3DApp;
+using D3DApp = CommonUIManaged.D3DApp;
 using CommonUIManaged.Engine;
 using System.Windows.Forms;
 using System.Xml;
