@@ -505,6 +505,25 @@ using Utility = CommonUIManaged.Utility;
 
 		public void InitializePictureControls()
 		{
+			// the picture setting values (DVDPictureSettingPane sliders) go to the player's picture control
+			if (axTexturePlayer == null)
+			{
+				return;
+			}
+
+			try
+			{
+				PICTURE_CONTROL picture = axTexturePlayer.PictureControl;
+				picture.Gamma = Utility.SettingArgu.DVDSetting_PictureControls_Gamma;
+				picture.Brightness = Utility.SettingArgu.DVDSetting_PictureControls_Brightness;
+				picture.Contrast = Utility.SettingArgu.DVDSetting_PictureControls_Contrast;
+				picture.Hue = Utility.SettingArgu.DVDSetting_PictureControls_Hue;
+				picture.Saturation = Utility.SettingArgu.DVDSetting_PictureControls_Saturation;
+				axTexturePlayer.PictureControl = picture;
+			}
+			catch (Exception)
+			{
+			}
 		}
 
 		public void InitializeSPDIFOutputSetting()
@@ -901,10 +920,30 @@ using Utility = CommonUIManaged.Utility;
 
 		public void PlayBDAVPlayList(int playlist)
 		{
+			BDAVPlayList list = GetBDAVPlayList(playlist);
+			if (list != null)
+			{
+				list.Play();
+			}
         }
 		
 		public void PlayBDAVItemInPlayList(int playlist, int playitem)
 		{
+			BDAVPlayList list = GetBDAVPlayList(playlist);
+			if (list != null)
+			{
+				list.StartPlayItem((uint)(playitem - 1));
+			}
+		}
+
+		// playlist: 1-based, as the overlap list numbers them
+		private BDAVPlayList GetBDAVPlayList(int playlist)
+		{
+			if (m_nCurrentDir == null || playlist < 1 || playlist > m_BDAVPlayListCount)
+			{
+				return null;
+			}
+			return m_nCurrentDir.AllPlayLists.Item(playlist - 1) as BDAVPlayList;
 		}
 
 		public StringCollection GetBDAVPlayItems(int index)
@@ -952,6 +991,7 @@ using Utility = CommonUIManaged.Utility;
 		{			
 			IBDAVPlayer bdavplayer = axTexturePlayer as IBDAVPlayer;
 			m_nCurrentDir = bdavplayer.SelectDirectory(index);
+			m_BDAVPlayListCount = m_nCurrentDir.GetPlayListNumber(SMP_BDAV_PlayList_Type.SMP_BDAV_PlayListType_Any);
 
 			if (m_nCurrentDir.IsProtected)
 			{

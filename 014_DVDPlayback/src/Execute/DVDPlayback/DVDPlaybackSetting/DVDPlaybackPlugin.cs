@@ -132,6 +132,10 @@ namespace DVDPlayback {
             SettingItem videoPhotoSetting = new SettingItem( base.AssemblyID, "DVDVideoSetting.xml", str, "folder.jpg", null, CategoryID.DVDPlayback );
             phCategory.AddSettingItem( videoPhotoSetting );
 
+            str        = ResourceManager.theResourceManager.GetString( DVDPlayback.DVDPlaybackPlugin.theClass.AssemblyID, "setting.dvdplayer.picture.btn.setting" );
+            SettingItem pictureSetting = new SettingItem( base.AssemblyID, "DVDPictureSetting.xml", str, "folder.jpg", null, CategoryID.DVDPlayback );
+            phCategory.AddSettingItem( pictureSetting );
+
 			str        = ResourceManager.theResourceManager.GetString( DVDPlayback.DVDPlaybackPlugin.theClass.AssemblyID, "setting.dvdplayer.plackback.option.setting" );
             SettingItem optionPhotoSetting = new SettingItem( base.AssemblyID, "DVDOptionSetting.xml", str, "folder.jpg", null, CategoryID.DVDPlayback );
             phCategory.AddSettingItem( optionPhotoSetting );		
@@ -143,6 +147,10 @@ namespace DVDPlayback {
 			str        = ResourceManager.theResourceManager.GetString( DVDPlayback.DVDPlaybackPlugin.theClass.AssemblyID, "setting.dvdplayer.language.btn.setting" );
             SettingItem languagePhotoSetting = new SettingItem( base.AssemblyID, "DVDLanguageSetting.xml", str, "folder.jpg", null, CategoryID.DVDPlayback );
             phCategory.AddSettingItem( languagePhotoSetting );
+
+            str        = ResourceManager.theResourceManager.GetString( DVDPlayback.DVDPlaybackPlugin.theClass.AssemblyID, "setting.dvdplayer.parental.btn.setting" );
+            SettingItem parentalSetting = new SettingItem( base.AssemblyID, "DVDParentalControlSetting.xml", str, "folder.jpg", null, CategoryID.DVDPlayback );
+            phCategory.AddSettingItem( parentalSetting );
 			
 			settingCategories.Add( phCategory );
 		}
