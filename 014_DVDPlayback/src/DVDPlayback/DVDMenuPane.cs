@@ -343,7 +343,7 @@ public class DVDMenuPane : VelmeNix.Panes.VerbAndNounPane {
 
             BelleNex.SonicTexturePlayer player =new BelleNex.SonicTexturePlayer();
             player.Eject ( drive );
-            System.Runtime.InteropServices.Marshal.ReleaseComObject ( player );
+            if (System.Runtime.InteropServices.Marshal.IsComObject(player)) System.Runtime.InteropServices.Marshal.ReleaseComObject ( player );
             player = null;
         } catch {
             string text = ResourceManager.theResourceManager.GetString ( Assembly, "eject.error" );
@@ -372,7 +372,7 @@ public class DVDMenuPane : VelmeNix.Panes.VerbAndNounPane {
 
             BelleNex.SonicTexturePlayer player  = new BelleNex.SonicTexturePlayer();
             player.DiskType ( drive );
-            System.Runtime.InteropServices.Marshal.ReleaseComObject ( player );
+            if (System.Runtime.InteropServices.Marshal.IsComObject(player)) System.Runtime.InteropServices.Marshal.ReleaseComObject ( player );
             player = null;
 
             D3DApp.theApp.ForceDraw ();

@@ -876,7 +876,7 @@ namespace DVDPlayback.Controls
 
                 iaPlayer = new BelleNex.IAPlayerClass();
                 iaPlayer.IAParentWindow = base.BrowserHandle.ToInt32();
-                Marshal.ReleaseComObject(iaPlayer);
+                if (Marshal.IsComObject(iaPlayer)) Marshal.ReleaseComObject(iaPlayer);
                 iaPlayer = null;
             }
             catch (Exception ex)

@@ -146,7 +146,7 @@ namespace DVDPlayback
             {
                 if (drive != null)
                 {
-                    Marshal.ReleaseComObject(drive);
+                    if (Marshal.IsComObject(drive)) Marshal.ReleaseComObject(drive);
                 }
             }
             if (currentDriveRegion == 0)
@@ -187,7 +187,7 @@ namespace DVDPlayback
             {
                 if (drive != null)
                 {
-                    Marshal.ReleaseComObject(drive);
+                    if (Marshal.IsComObject(drive)) Marshal.ReleaseComObject(drive);
                 }
             }// END try
             

@@ -236,7 +236,7 @@ namespace DVDPlayback
 
 			if (player != null)
 			{
-				Marshal.ReleaseComObject(player);
+				if (Marshal.IsComObject(player)) Marshal.ReleaseComObject(player);
 				player = null;
 			}
 			
