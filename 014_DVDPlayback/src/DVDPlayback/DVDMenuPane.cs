@@ -6,15 +6,13 @@ using System.Windows.Forms;
 using System.Diagnostics;
 
 using CommonUIManaged;
-using CommonUIManaged.D3D;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Category;
+using static CommonUIManaged.Engine.Category;
 using CommonUIManaged.Utility;
 
 
 using DVDPlayback.Utility;
-using VelmeNix.ShellServices;
 using DVDPlayback.Controls;
 
 using Button = CommonUIManaged.UIObjects.Button;
@@ -345,7 +343,7 @@ public class DVDMenuPane : VelmeNix.Panes.VerbAndNounPane {
 
             BelleNex.SonicTexturePlayer player =new BelleNex.SonicTexturePlayer();
             player.Eject ( drive );
-            System.Runtime.InteropServices.Marshal.ReleaseComObject ( player );
+            if (System.Runtime.InteropServices.Marshal.IsComObject(player)) System.Runtime.InteropServices.Marshal.ReleaseComObject ( player );
             player = null;
         } catch {
             string text = ResourceManager.theResourceManager.GetString ( Assembly, "eject.error" );
@@ -374,7 +372,7 @@ public class DVDMenuPane : VelmeNix.Panes.VerbAndNounPane {
 
             BelleNex.SonicTexturePlayer player  = new BelleNex.SonicTexturePlayer();
             player.DiskType ( drive );
-            System.Runtime.InteropServices.Marshal.ReleaseComObject ( player );
+            if (System.Runtime.InteropServices.Marshal.IsComObject(player)) System.Runtime.InteropServices.Marshal.ReleaseComObject ( player );
             player = null;
 
             D3DApp.theApp.ForceDraw ();
@@ -583,7 +581,7 @@ public class DVDMenuPane : VelmeNix.Panes.VerbAndNounPane {
         PlayDVD ( path );
     }
     public override void OnSetting () {
-        SettingDialog dlg = new SettingDialog ( Assembly );
+        VelmeNix.SettingDialog dlg = new VelmeNix.SettingDialog ( Assembly );
 
         D3DApp.theApp.DialogActived = true;
         dlg.ShowDialog ( D3DApp.theApp );

@@ -13,7 +13,6 @@ using MsHtmHstInterop;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.HTML_SDK;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.ComponentFactory;
 using VelmeNix.App;
 using VelmeNix.Panes;
 
@@ -877,7 +876,7 @@ namespace DVDPlayback.Controls
 
                 iaPlayer = new BelleNex.IAPlayerClass();
                 iaPlayer.IAParentWindow = base.BrowserHandle.ToInt32();
-                Marshal.ReleaseComObject(iaPlayer);
+                if (Marshal.IsComObject(iaPlayer)) Marshal.ReleaseComObject(iaPlayer);
                 iaPlayer = null;
             }
             catch (Exception ex)
