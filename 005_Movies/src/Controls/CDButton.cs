@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Managed3DGraphics;
 using CommonUIManaged.Utility;
 using MyVideos.Panes;
 using System.Xml;

@@ -52,7 +52,7 @@ namespace MyVideos.Panes
             FileFolderSelector10.FileSelectorSetting.SelectorTitle = szPath;
             DMXApp.theDMXApp.DialogActived = true;
             FileSelectorResult result = default(FileSelectorResult);
-            FileFolderSelector10.BrowseForFolder(D3DApp.theApp, ref result);
+            FileFolderSelector10.BrowseForFolder(D3DApp.theApp, out result);
             if (result.Result == 1)
             {
                 this.HomePath = result.CurrentFolder;
