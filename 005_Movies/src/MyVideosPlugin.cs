@@ -136,6 +136,7 @@ namespace MyVideos
                             pluginDelegate = new LocationKey.PluginLoadDelegate(VideoSetting);
 
                             DynamicAddNounButtons(currentkey, keys, @"Settings", null, null, null, null, null, pluginDelegate);
+                            DynamicAddNounButtons(currentkey, keys, @"Edit", null, null, null, null, null, new LocationKey.PluginLoadDelegate(ModifyVideo));
                         } break;
                     case CommonUIManaged.PlugIn.LocationKey.Verb.Select:
                         {

@@ -180,6 +180,11 @@ namespace MyVideos.Panes
         protected override void RegisterButton()
         {
             base.RegisterButton();
+            if (this["rename.file"] != null) this["rename.file"].Click += new EventHandler(OnRenameVideo);
+            if (this["delete.file"] != null) this["delete.file"].Click += new EventHandler(OnDeleteVideo);
+            if (this["back.button"] != null) this["back.button"].Click += new EventHandler(OnBack);
+            m_list.ItemSelectChanged += new EventHandler(OnSetToolTips);
+            m_list.ItemRightClicked += new EventHandler(OnMovieRightClicked);
         }
 
         //comboBox operation
