@@ -9,6 +9,7 @@ using Xunit;
 namespace Program.Tests.Videos
 {
 	/// <summary>The file import copy session (029) as the wizard drives it: its strings come from the plug-in's own skin.</summary>
+	[Collection("DMX engine")]
 	public class FileImportSessionTests : IDisposable
 	{
 		private readonly string m_dir = Path.Combine(Path.GetTempPath(), "fileimport-" + Guid.NewGuid().ToString("N"));
