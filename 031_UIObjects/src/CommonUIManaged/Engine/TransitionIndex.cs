@@ -35,5 +35,9 @@ namespace CommonUIManaged.Engine
         kSortByArtist,
         kSortByGenre,
         kSortByAlbum,
+        NONE = kSortByTitle,
+        ARTIST = kSortByArtist,
+        GENRE = kSortByGenre,
+        ALBUM = kSortByAlbum,
     }
 }

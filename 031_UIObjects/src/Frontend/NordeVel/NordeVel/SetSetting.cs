@@ -17,7 +17,7 @@ using CommonUIManaged.UIObjects;
 
 namespace CommonUIManaged.Utility
 {
-	public class SettingArgu
+	public partial class SettingArgu
 	{
 		public const string _RegistryParentPath = "SoftWare\\Sonic\\CinePlayer\\3.9";
         public const string _CurrentRegistryParentPath = "SoftWare\\Sonic\\CinePlayer\\3.9"; 

@@ -96,7 +96,7 @@ namespace CommonUIManaged.Engine
                 if (burner == null)
                     return;
                 m_sort = value;
-                burner.Sort = m_sort;
+                burner.Sort = (AudioDVDBurner.SortMethod)m_sort;
             }
         }
 
@@ -2048,6 +2048,10 @@ namespace CommonUIManaged.Engine
             {
                 TITLE_FIRST = 0,
                 ARTIST_FIRST = 1,
+                TITLE = TITLE_FIRST,
+                ARTIST = ARTIST_FIRST,
+                TrackName = TITLE_FIRST,
+                Project = TITLE_FIRST,
             }
 
             private string m_fileInfo;
