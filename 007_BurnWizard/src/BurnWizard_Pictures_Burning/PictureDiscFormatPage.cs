@@ -7,15 +7,16 @@ using System.Collections.Specialized;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
+using UIObjects = CommonUIManaged.UIObjects;
 
 namespace BurnWizard.Pictures
 {
 	/// <summary>
 	/// Summary description for PictureDiscFormatPage.
 	/// </summary>
-	public class PictureDiscFormatPage : BurnWizard.Controls.DiscFormatPage
+	public class PictureDiscFormatPage : global::BurnWizard.Controls.DiscFormatPage
 	{
-		private BurnWizard.Controls.MyPicturesBurnOptions theSlideOptions;
+		private global::BurnWizard.Controls.MyPicturesBurnOptions theSlideOptions;
         private UIObjects.ComboBox  m_cbSound = null;
         private UIObjects.Button    m_btnSelect = null;
 

@@ -5,15 +5,16 @@ using System.Collections.Specialized;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
+using UIObjects = CommonUIManaged.UIObjects;
 
 namespace BurnWizard.Pictures
 {
 	/// <summary>
 	/// Summary description for ReviewSelectionPage.
 	/// </summary>
-	public class ReviewSelectionPage : BurnWizard.Controls.BurnReviewPage
+	public class ReviewSelectionPage : global::BurnWizard.Controls.BurnReviewPage
 	{
-        private BurnWizard.Controls.ReviewList	m_list      = null;
+        private global::BurnWizard.Controls.ReviewList	m_list      = null;
 		private UIObjects.ComboBox		        m_cbSort    = null;
         
         public ReviewSelectionPage(UIObjects.UIObject parent, XmlNode node, int iAssembly) : base( parent, node, iAssembly )
@@ -34,7 +35,7 @@ namespace BurnWizard.Pictures
                 m_cbSort.SelectionChanged   += new EventHandler(OnSortChanged);
             }
 
-            m_list              = (this["review.list"])        as BurnWizard.Controls.ReviewList;
+            m_list              = (this["review.list"])        as global::BurnWizard.Controls.ReviewList;
 		}
 
 		public override void Update()
@@ -190,7 +191,7 @@ namespace BurnWizard.Pictures
 
             theBurner.AddSlides(pathArray);
 
-            BurnWizard.Controls.MyPicturesBurnOptions option = Options as BurnWizard.Controls.MyPicturesBurnOptions;
+            global::BurnWizard.Controls.MyPicturesBurnOptions option = Options as global::BurnWizard.Controls.MyPicturesBurnOptions;
 
 			if( option != null )
 			{

@@ -4,13 +4,14 @@ using System.Xml;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
+using UIObjects = CommonUIManaged.UIObjects;
 
 namespace BurnWizard.Videos
 {
 	/// <summary>
 	/// Summary description for BurnMovieFinalPage.
 	/// </summary>
-	public class BurnMovieFinalPage : BurnWizard.Controls.BurnFinalPage
+	public class BurnMovieFinalPage : global::BurnWizard.Controls.BurnFinalPage
 	{
 		public BurnMovieFinalPage(UIObjects.UIObject parent, XmlNode node, int iAssembly) : base( parent, node, iAssembly )
 		{

@@ -5,13 +5,14 @@ using System.Collections.Specialized;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
+using UIObjects = CommonUIManaged.UIObjects;
 
 namespace BurnWizard.Videos
 {
 	/// <summary>
 	/// Summary description for MovieDiscFormatPage.
 	/// </summary>
-	public class MovieDiscFormatPage : BurnWizard.Controls.DiscFormatPage
+	public class MovieDiscFormatPage : global::BurnWizard.Controls.DiscFormatPage
 	{
 		//NTSC/PAL
 		private UIObjects.ComboBox				m_cbTypes			= null;

@@ -5,15 +5,16 @@ using System.Collections.Specialized;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
+using UIObjects = CommonUIManaged.UIObjects;
 
 namespace BurnWizard.Videos
 {
 	/// <summary>
 	/// Summary description for ReviewSelectionPage.
 	/// </summary>
-	public class ReviewSelectionPage : BurnWizard.Controls.BurnReviewPage
+	public class ReviewSelectionPage : global::BurnWizard.Controls.BurnReviewPage
 	{
-		private BurnWizard.Controls.ReviewList m_list = null;
+		private global::BurnWizard.Controls.ReviewList m_list = null;
 		private UIObjects.ComboBox		m_cbSort = null;
 		private bool m_bAddFinished = false;
 
@@ -39,7 +40,7 @@ namespace BurnWizard.Videos
 				m_cbSort.SelectionChanged   += new EventHandler(OnSortChanged);
 			}
 
-			m_list              = (this["review.list"])        as BurnWizard.Controls.ReviewList;
+			m_list              = (this["review.list"])        as global::BurnWizard.Controls.ReviewList;
 		}
 
 		public override void Update()

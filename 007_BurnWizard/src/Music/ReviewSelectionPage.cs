@@ -1,9 +1,7 @@
 using System;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Helpers;
 using BurnWizard.Controls;
-using BurnWizard.Helpers;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;

@@ -6,10 +6,9 @@ using System.Drawing;
 using System.Xml;
 
 using BurnWizard.Controls;
-using BurnWizard.Helpers;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.Burner;
+using static CommonUIManaged.Engine.Burner;
 using CommonUIManaged.UIObjects;
 
 namespace BurnWizard.Pictures

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml;
 
 using CommonUIManaged;
-using CommonUIManaged.D3DGraphics;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;

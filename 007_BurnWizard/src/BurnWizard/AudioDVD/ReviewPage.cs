@@ -2,7 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.Xml;
 
-using CommonUIManaged.D3DGraphics;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using MyMusic.XFS;
 
 namespace BurnWizard.Music
 {

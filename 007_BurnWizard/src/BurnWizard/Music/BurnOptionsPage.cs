@@ -3,7 +3,6 @@ using System.Xml;
 
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using MyMusic.XFS;
 using BurnWizard.Controls;
 
 

@@ -6,13 +6,12 @@ using System.Collections.Specialized;
 using CommonUIManaged;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
-using MyMusic.XFS;
 using BurnWizard.Controls;
 
 
 namespace BurnWizard.Music
 {
-	public class MusicDiscFormatPage : BurnWizard.Controls.DiscFormatPage
+	public class MusicDiscFormatPage : global::BurnWizard.Controls.DiscFormatPage
 	{
 		public static MusicDiscFormatPage theFirstPage;
 		

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Xml;
 
 using CommonUIManaged;
-using CommonUIManaged.D3DGraphics;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Threading;
 
 using CommonUIManaged;
-using CommonUIManaged.D3DGraphics;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
 using CommonUIManaged.Engine;

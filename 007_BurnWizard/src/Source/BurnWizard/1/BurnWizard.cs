@@ -5,14 +5,12 @@ using System.Xml;
 
 using CommonUIManaged;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Controls;
 using CommonUIManaged.PlugIn;
 using VelmeNix.Panes;
 using VelmeNix.Controls;
 
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
-using VelmeNix.Utility;
 using VelmeNix;
 using MyMusic.Plugin;
 

@@ -6,7 +6,6 @@ using System.IO;
 
 using CommonUIManaged;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Controls;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
