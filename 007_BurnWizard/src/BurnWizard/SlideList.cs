@@ -225,7 +225,7 @@ namespace BurnWizard.Controls
 					}
 				}
 			}
-            RecalcLayout(ResourceManager.theResourceManager.ResizeEngine);
+            RecalcLayout(ResourceManager.theResourceManager.ResizeEngine, -1, false);
 		}		
 		
 		
@@ -301,7 +301,7 @@ namespace BurnWizard.Controls
 				}
 			}
 			SelectedIndex = SelectedIndex;
-			RecalcLayout(ResourceManager.theResourceManager.ResizeEngine);
+			RecalcLayout(ResourceManager.theResourceManager.ResizeEngine, -1, false);
 		}
 
 		public override void SetFocus()
