@@ -66,7 +66,7 @@ namespace Program.Tests.BurnWizardPlugin
 			options.WizardType = type;
 			options.DiscType = disc;
 			options.PreferedDevice = device;
-			options.InstalledStylePath = Styles;
+			options.InstalledStylePath = type == BurnOptions.WIZARD_TYPE.AUDIO_CD ? null : Styles;	// as BurnMusicCD sets it
 			options.StyleName = "Plain";
 			return options;
 		}
