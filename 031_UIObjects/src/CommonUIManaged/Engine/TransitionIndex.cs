@@ -35,6 +35,9 @@ namespace CommonUIManaged.Engine
         kSortByArtist,
         kSortByGenre,
         kSortByAlbum,
-        NONE = -1, ARTIST = kSortByArtist, GENRE = kSortByGenre, ALBUM = kSortByAlbum,
+        NONE = kSortByTitle,
+        ARTIST = kSortByArtist,
+        GENRE = kSortByGenre,
+        ALBUM = kSortByAlbum,
     }
 }
