@@ -35,30 +35,9 @@ namespace Program.Tests.Music
 			Directory.Delete(dir, true);
 		}
 
-		// an MPEG-1 layer III file of the given seconds at 128 kbps, with an ID3v2.3 tag
 		string Mp3(string name, string title, string artist, string album, string genre, string track, int seconds)
 		{
-			MemoryStream tag = new MemoryStream();
-			foreach (KeyValuePair<string, string> f in new Dictionary<string, string> { { "TIT2", title }, { "TPE1", artist }, { "TALB", album }, { "TCON", genre }, { "TRCK", track } })
-			{
-				byte[] text = Encoding.GetEncoding(28591).GetBytes(f.Value);
-				tag.Write(Encoding.ASCII.GetBytes(f.Key), 0, 4);
-				int len = text.Length + 1;
-				tag.Write(new byte[] { (byte)(len >> 24), (byte)(len >> 16), (byte)(len >> 8), (byte)len, 0, 0, 0 }, 0, 7);
-				tag.Write(text, 0, text.Length);
-			}
-			byte[] frames = tag.ToArray();
-			string path = Path.Combine(dir, name + ".mp3");
-			using (FileStream fs = File.Create(path))
-			{
-				int size = frames.Length;
-				fs.Write(new byte[] { (byte)'I', (byte)'D', (byte)'3', 3, 0, 0, (byte)(size >> 21 & 0x7F), (byte)(size >> 14 & 0x7F), (byte)(size >> 7 & 0x7F), (byte)(size & 0x7F) }, 0, 10);
-				fs.Write(frames, 0, frames.Length);
-				byte[] audio = new byte[seconds * 16000];
-				audio[0] = 0xFF; audio[1] = 0xFB; audio[2] = 0x90;
-				fs.Write(audio, 0, audio.Length);
-			}
-			return path;
+			return MusicFiles.Mp3(dir, name, title, artist, album, genre, track, seconds);
 		}
 
 		// the player's events reach its listeners through the window's message loop
