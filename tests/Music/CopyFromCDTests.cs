@@ -75,6 +75,9 @@ namespace Program.Tests.Music
 			string[] files = Directory.GetFiles(album);
 			Array.Sort(files);
 			Assert.Equal(new[] { "Track 01.mp3", "Track 03.mp3" }, Array.ConvertAll(files, Path.GetFileName));
+			// the wizard asks for the copied files when it finishes, after the completion handlers have all run
+			for (int i = 0; i < 100 && session.GetCopiedFiles().Count == 0; i++)
+				Thread.Sleep(20);
 			Assert.Equal(2, session.GetCopiedFiles().Count);
 		}
 
