@@ -5,21 +5,21 @@ namespace EvreDex
   public partial class RouterFrameWorkHandler:IRouterReceivable
   {
 
-     protected unsafe CRouterFrameWork *  m_pFrameWork;
+     protected CRouterFrameWork  m_pFrameWork;
 
-     protected unsafe RouterHandler *  m_handlerRouter;
+     protected RouterHandler  m_handlerRouter;
 
      public unsafe RouterFrameWorkHandler() {
-        CRouterFrameWork * memory = (CRouterFrameWork *)Module.@new(48u);
+        CRouterFrameWork memory = new CRouterFrameWork();
         bool constructed = false;
-        CRouterFrameWork * frameWork;
+        CRouterFrameWork frameWork;
         try {
-           frameWork = memory != null ? Module.CRouterFrameWork_Construct(memory) : null;
+           frameWork = memory;
            constructed = true;
         }
         finally {
            if (!constructed) {
-              Module.delete((void *)memory);
+              memory = null; // Module.delete: managed, nothing to free
            }
         }
         this.m_pFrameWork = frameWork;
@@ -32,11 +32,11 @@ namespace EvreDex
 
 
      public unsafe void SetAudioLanguage(System.Int32 inLCID) {
-        Module.RouterHandler_SetAudioLanguage(this.m_handlerRouter, inLCID);
+        this.m_handlerRouter.SetAudioLanguage(inLCID);
      }
 
      public unsafe void SetSubpictureLanguage(System.Int32 inLCID) {
-        Module.RouterHandler_SetSubpictureLanguage(this.m_handlerRouter, inLCID);
+        this.m_handlerRouter.SetSubpictureLanguage(inLCID);
      }
 
      public System.Boolean ClosedCaption {
@@ -45,14 +45,15 @@ namespace EvreDex
         get {
            return true;
         }
+        set { this.m_handlerRouter.ClosedCaption = value; }
      }
 
      protected unsafe System.Int32 SubscribeToRouterEvents() {
-        return Module.CRouterFrameWork_SubscribeRouterEvents(this.m_pFrameWork);
+        return this.m_pFrameWork.SubscribeRouterEvents();
      }
 
      protected unsafe System.Int32 ReleaseRouterEvents() {
-        return Module.CRouterFrameWork_UnsubscribeRouterEvents(this.m_pFrameWork);
+        return this.m_pFrameWork.UnsubscribeRouterEvents();
      }
 
      public enum IA_PLAY_ERROR
@@ -83,6 +84,10 @@ namespace EvreDex
         IA_PLAY_PLAY = 1,
 
         IA_PLAY_NONE = 0,
+
+        // the names the callers use (IABrowserImpl)
+        IA_PLAY_STATE_PLAYING = IA_PLAY_PLAY, IA_PLAY_STATE_PAUSE = IA_PLAY_PAUSE, IA_PLAY_STATE_STOP = IA_PLAY_STOP,
+        IA_PLAY_STATE_FORWARD = IA_PLAY_SCAN_FORWARD, IA_PLAY_STATE_BACKWARD = IA_PLAY_SCAN_BACKWARD, IA_PLAY_STATE_PCF = 10,
      }
   }
 

@@ -2,9 +2,9 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-public class IRouterReceivable : IDisposable, IComparable
+public partial class IRouterReceivable : IDisposable, IComparable
 {
-    protected unsafe managed_router_receiver* m_receiver;
+    protected managed_router_receiver m_receiver;
 
     public delegate void __Delegate_RouterEvent(int dvdEvent, int parameter);
 
@@ -71,7 +71,7 @@ public class IRouterReceivable : IDisposable, IComparable
     private __Delegate_CurrentModeEvent m_currentModeEvent;
     private __Delegate_PlayNavigate m_playNavigate;
     
-    public unsafe managed_router_receiver* get_Receiver()
+    public managed_router_receiver get_Receiver()
     {
         return m_receiver;
     }
@@ -86,11 +86,11 @@ public class IRouterReceivable : IDisposable, IComparable
     {
         if (m_receiver != null)
         {
-            managed_router_receiver* h = m_receiver;
+            managed_router_receiver h = m_receiver;
             if (h != null)
             {
-                Module.dsl(h);
-                Module.delete(h);
+                h.dsl();
+                // Module.delete(h): managed, nothing to free
             }
             m_receiver = null;
         }

@@ -1,37 +1,37 @@
 namespace AutoRunHandler {
     public partial class AutoRunHandler {
         private static AutoRunHandler m_handler;
-        private unsafe AutoRunHandler.AutoRunCallback* m_AutoRunCallback;
-        private unsafe AutoPlayHandler* m_autoPlayHandler;
-        private unsafe HWND__* m_hWnd;
+        private AutoRunHandler.AutoRunCallback m_AutoRunCallback;
+        private AutoPlayHandler m_autoPlayHandler;
+        private System.IntPtr m_hWnd;
         private uint m_message;
         public AutoRunHandler.AutoRunProc m_pProc;
         public static AutoRunHandler GetHandler() {
             return m_handler;
         }
-        public unsafe HWND__* Window {
+        public System.IntPtr Window {
             get {
                 return m_hWnd;
             }
         }
         public unsafe string Path {
             get {
-                return new string((char*)Module.GetPath(m_autoPlayHandler));
+                return m_autoPlayHandler.Path;
             }
         }
         public unsafe string Label {
             get {
-                return new string((char*)Module.GetLabel(m_autoPlayHandler));
+                return m_autoPlayHandler.Label;
             }
         }
         public unsafe uint SerialNumber {
             get {
-                return Module.GetSerialNumber(m_autoPlayHandler);
+                return m_autoPlayHandler.SerialNumber;
             }
         }
         public unsafe uint Type {
             get {
-                return Module.GetContentType(m_autoPlayHandler);
+                return m_autoPlayHandler.ContentType;
             }
         }
         public uint Message {
@@ -42,13 +42,13 @@ namespace AutoRunHandler {
         public unsafe bool bSupportMusic {
             [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             set {
-                *(int*)((nint)m_autoPlayHandler + 88) = value ? 1 : 0;
+                m_autoPlayHandler.SupportMusic = value ? 1 : 0;
             }
         }
         public unsafe bool bSupportDVD {
             [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             set {
-                *(int*)((nint)m_autoPlayHandler + 84) = value ? 1 : 0;
+                m_autoPlayHandler.SupportDVD = value ? 1 : 0;
             }
         }
         public delegate bool AutoRunProc(string path, int type, string label, int serialNo);

@@ -1,20 +1,20 @@
 namespace RemoteCtrl {
     public class Entry : System.IDisposable {
         public Entry() {
-            Module.__crt_dll_initialize();
+            // Module.__crt_dll_initialize(): the native DLL's C runtime; nothing to start in managed code
         }
         public virtual void Dispose() {
-            Module.__crt_dll_terminate();
+            // Module.__crt_dll_terminate(): see the constructor
         }
     }
-    public class Remote : System.IDisposable {
+    public partial class Remote : System.IDisposable {
         private bool m_bRemotePressed;
         private string[] m_pRemotes;
         private int m_nRemoteCount;
         private int m_nSpecialKey;
-        private unsafe HINSTANCE__* hMOD;
+        private System.IntPtr hMOD;
         public virtual unsafe void Dispose() {
-            Module.FreeLibrary(hMOD);
+            FreeLibrary(hMOD);
         }
         public bool RemotePressed {
             [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Runtime.Remoting.Messaging;
+using System.Runtime.InteropServices.ComTypes;
 
 namespace EvreDex
 {
