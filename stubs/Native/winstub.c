@@ -797,3 +797,29 @@ EXPORT BOOL QueryCd(char driveLetter, char *applicationName)
 		snprintf(applicationName, 260, "%s", holder);
 	return 0;
 }
+
+/* ---------------------------------------------------------------- system parameters (user32) */
+
+#define SPI_GETSCREENSAVEACTIVE 0x0010
+#define SPI_SETSCREENSAVEACTIVE 0x0011
+
+static int screen_saver_active = 1;
+
+/* The screen saver's on/off setting (the one parameter a job reaches); other parameters are refused. */
+EXPORT BOOL SystemParametersInfo(uint32_t action, uint32_t param, void *pvParam, uint32_t winIni)
+{
+	switch (action) {
+	case SPI_GETSCREENSAVEACTIVE:
+		if (!pvParam) {
+			set_error(ERROR_INVALID_PARAMETER);
+			return 0;
+		}
+		*(BOOL *)pvParam = screen_saver_active;
+		return 1;
+	case SPI_SETSCREENSAVEACTIVE:
+		screen_saver_active = param != 0;
+		return 1;
+	}
+	set_error(ERROR_INVALID_PARAMETER);
+	return 0;
+}

@@ -61,6 +61,7 @@ namespace CommonUIManaged
 			s_theApp = this;
 			c_bFirstTimeDeviceCreate = true;
 			CurrentState = new DMXState();
+			RemoteControl = new RemoteCtrl.Remote();
 			InitializeComponent();
 			m_timer.Interval = 40;
 			m_timer.Enabled = true;
@@ -123,7 +124,10 @@ namespace CommonUIManaged
 		public bool IsIAInstalled { get; set; }
 		public bool IsIASupporting { get { return IsIAInstalled; } }
 		public bool MediaRemove { get; set; }
-		public bool EnableScreenSaver { get; set; }
+		private readonly SystemInfo.ScreenSaver m_screenSaver = new SystemInfo.ScreenSaver();
+		private bool m_enableScreenSaver = true;
+		/// <summary>Playback turns the screen saver off and back on (SystemInfo.ScreenSaver keeps the user's setting).</summary>
+		public bool EnableScreenSaver { get { return m_enableScreenSaver; } set { m_enableScreenSaver = value; m_screenSaver.Enable = value; } }
 		public bool bBlockDVDAutoLaunch { get; set; }
 		public bool bBlockF1Key { get; set; }
 		public string LaunchOnExitExe { get; set; }

@@ -1,17 +1,17 @@
 namespace SystemInfo {
     public class ScreenSaver {
-        private unsafe CScreenSaverCtl* m_ctrlScreenSaver;
+        private CScreenSaverCtl m_ctrlScreenSaver;
         public unsafe ScreenSaver() {
-            CScreenSaverCtl* control = (CScreenSaverCtl*)Module.@new(4u);
+            CScreenSaverCtl control = new CScreenSaverCtl();
             bool constructed = false;
             try {
                 if (control != null) {
-                    m_ctrlScreenSaver = Module.ScreenSaverCtlConstruct(control);
+                    m_ctrlScreenSaver = control;
                 }
                 constructed = true;
             } finally {
                 if (!constructed) {
-                    Module.delete((void*)control);
+                    control = null; // Module.delete: managed, nothing to free
                 }
             }
         }
@@ -19,9 +19,9 @@ namespace SystemInfo {
             [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             set {
                 if (value) {
-                    Module.ScreenSaverCtlEnable(m_ctrlScreenSaver);
+                    m_ctrlScreenSaver.Enable();
                 } else {
-                    Module.ScreenSaverCtlDisable(m_ctrlScreenSaver);
+                    m_ctrlScreenSaver.Disable();
                 }
             }
         }
