@@ -17,12 +17,12 @@ namespace CommonUIManaged
 	/// The program's window: it holds the Direct3D device drawn on its client area, the View (the tree of
 	/// the skin's layouts) and the program-wide state the panes share. DMXApp derives from it.
 	/// </summary>
-	public class D3DApp : Form
+	public partial class D3DApp : Form
 	{
 		public delegate void MediaRemovedHandler(string drive);
 		public delegate void NewMeidaArrivedHandler(string drive);
 		public delegate void InProgressChangedHandler(bool bInProgress);
-		public delegate void DeferNavigationHanlder();
+		public delegate void DeferNavigationHanlder(string url);
 		public delegate void IAEventHandlerAfterUpgrade();
 
 		private static D3DApp s_theApp;

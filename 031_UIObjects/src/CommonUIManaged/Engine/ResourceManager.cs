@@ -177,5 +177,13 @@ namespace CommonUIManaged.Engine
 			return font;
 		}
 		#endregion
+
+		/// <summary>The key codes the remote buttons reach an HTML page with (BrowserPane.HandleChar, DMXState.OnRemoteEvent).</summary>
+		public enum ButtonChar : uint
+		{
+			DMX_BACK = System.Windows.Forms.Keys.Back, DMX_SPACE = System.Windows.Forms.Keys.Space, DMX_PLAY = System.Windows.Forms.Keys.MediaPlayPause, DMX_STOP = System.Windows.Forms.Keys.MediaStop, DMX_PAUSE = System.Windows.Forms.Keys.Pause,
+			DMX_SKIP = System.Windows.Forms.Keys.MediaNextTrack, DMX_RESTART = System.Windows.Forms.Keys.MediaPreviousTrack, DMX_VOLUMEUP = System.Windows.Forms.Keys.VolumeUp,
+			DMX_VOLUMEDOWN = System.Windows.Forms.Keys.VolumeDown, DMX_MUTE = System.Windows.Forms.Keys.VolumeMute, DMX_CHANNELUP = System.Windows.Forms.Keys.PageUp, DMX_CHANNELDOWN = System.Windows.Forms.Keys.PageDown
+		}
 	}
 }

@@ -14,7 +14,7 @@ namespace CommonUIManaged.UIObjects
     // Summary:
 	//		DMXView normally takes most of the description portion of the main screen from <PREAMBLE>
 	//		down to <ENCODINGFORMAT>.
-    public class View : UIObject
+    public partial class View : UIObject
     {
 		//--------------------------------------------------------------------
 		// Function:	View

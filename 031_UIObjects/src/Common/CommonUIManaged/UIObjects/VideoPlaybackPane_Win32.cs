@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace CommonUIManaged.UIObjects
 {
-	public class Win32
+	public partial class Win32
 	{
 		[DllImport("shell32.dll", EntryPoint="SHGetFileInfoW", CharSet=CharSet.Unicode)]
 		public static extern IntPtr SHGetFileInfo(

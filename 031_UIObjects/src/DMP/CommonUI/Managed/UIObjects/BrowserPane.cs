@@ -15,6 +15,7 @@ using MsHtmHstInterop;
 using AxSHDocVw;
 using mshtml;
 using CommonUIManaged.HTML_SDK;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CommonUIManaged.UIObjects
 {

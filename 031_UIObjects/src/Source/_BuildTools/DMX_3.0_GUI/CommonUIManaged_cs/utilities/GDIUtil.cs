@@ -24,5 +24,41 @@ namespace CommonUIManaged.Utility
 			}
 			return result;
 		}
+
+		/// <summary>The rendering face of an HTML element (mshtml IHTMLElementRender): draws the element into a device context.</summary>
+		[System.Runtime.InteropServices.ComImport, System.Runtime.InteropServices.Guid("3050F669-98B5-11CF-BB82-00AA00BDCE0B"),
+		 System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+		public interface IHTMLElementRender
+		{
+			void DrawToDC(System.IntPtr hdc);
+		}
+
+		/// <summary>A thumbnail (width x height, an HBITMAP) of what a window of srcWidth x srcHeight shows in the graphics.</summary>
+		public static System.IntPtr GenerateThumbnail(Graphics graph, int srcWidth, int srcHeight, int width, int height)
+		{
+			using (System.Drawing.Bitmap page = new System.Drawing.Bitmap(srcWidth, srcHeight, graph))
+				return Scale(page, width, height);
+		}
+
+		/// <summary>A thumbnail (width x height, an HBITMAP) of an HTML element drawn at srcWidth x srcHeight.</summary>
+		public static System.IntPtr GenerateThumbnail(IHTMLElementRender render, int srcWidth, int srcHeight, int width, int height)
+		{
+			using (System.Drawing.Bitmap page = new System.Drawing.Bitmap(srcWidth, srcHeight))
+			{
+				using (Graphics g = Graphics.FromImage(page))
+				{
+					System.IntPtr hdc = g.GetHdc();
+					try { render.DrawToDC(hdc); }
+					finally { g.ReleaseHdc(hdc); }
+				}
+				return Scale(page, width, height);
+			}
+		}
+
+		private static System.IntPtr Scale(System.Drawing.Bitmap page, int width, int height)
+		{
+			using (System.Drawing.Bitmap thumb = new System.Drawing.Bitmap(page, width, height))
+				return thumb.GetHbitmap();
+		}
 	}
 }

@@ -1,0 +1,37 @@
+// Part of D3DApp (written, declared nowhere): what the browser panes ask of the program window.
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using CommonUIManaged.UIObjects;
+
+namespace CommonUIManaged
+{
+	public partial class D3DApp
+	{
+		/// <summary>The message hook a browser pane chains to (CallNextHookEx); 0 while none is set.</summary>
+		public int hMessageHook { get; set; }
+
+		public void RaiseKeyDownEvent(UIObject target, KeyEventArgs e) { if (View != null) View.RaiseKeyDownEvent(target, e); }
+		public void RaiseKeyUpEvent(UIObject target, KeyEventArgs e) { if (View != null) View.RaiseKeyUpEvent(target, e); }
+
+		protected override void WndProc(ref Message m)
+		{
+			switch (m.Msg)
+			{
+				case (int)CommonUIManaged.D3D.Window.WindowMessages.WM_PARSEDNAVIGATE:
+					string url = Marshal.PtrToStringUni(m.LParam);
+					Marshal.FreeHGlobal(m.LParam);
+					if (DeferNavigate != null)
+						DeferNavigate(url.TrimEnd('\0'));
+					return;
+				case (int)CommonUIManaged.D3D.Window.WindowMessages.WM_CLOSEANDDOTHINGS:
+					Close();
+					if (!string.IsNullOrEmpty(LaunchOnExitExe))
+						Process.Start(LaunchOnExitExe, LaunchOnExitExeCmd ?? "");
+					return;
+			}
+			base.WndProc(ref m);
+		}
+	}
+}
