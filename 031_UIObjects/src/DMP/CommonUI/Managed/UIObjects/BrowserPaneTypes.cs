@@ -33,7 +33,11 @@ namespace CommonUIManaged.UIObjects
 
 	public partial class MessageBox
 	{
-		public enum DMXMessageBoxDefButton { Button1, Button2, Button3 }
+		// a class, not an enum: a literal 0 given for a timeout must not pick this overload
+		public sealed class DMXMessageBoxDefButton
+		{
+			public static readonly DMXMessageBoxDefButton Button1 = new DMXMessageBoxDefButton(), Button2 = new DMXMessageBoxDefButton(), Button3 = new DMXMessageBoxDefButton();
+		}
 
 		/// <summary>A box whose first button is the default one (the boxes put the first button in focus).</summary>
 		public static System.Windows.Forms.DialogResult Show(string text, string caption, MessageBox.DMXMessageBoxButtons buttons, DMXMessageBoxDefButton defButton)
