@@ -19,8 +19,8 @@ namespace CommonUIManaged
 	/// </summary>
 	public partial class D3DApp : Form
 	{
-		public delegate void MediaRemovedHandler(string drive);
-		public delegate void NewMeidaArrivedHandler(string drive);
+		public delegate void MediaRemovedHandler(object sender, string drive);
+		public delegate void NewMeidaArrivedHandler(object sender, string drive);
 		public delegate void InProgressChangedHandler(bool bInProgress);
 		public delegate void DeferNavigationHanlder(string url);
 		public delegate void IAEventHandlerAfterUpgrade();
@@ -370,13 +370,13 @@ namespace CommonUIManaged
 		public void RaiseMediaRemoved(string drive)
 		{
 			if (MediaRemoved != null)
-				MediaRemoved(drive);
+				MediaRemoved(this, drive);
 		}
 
 		public void RaiseNewMediaArrived(string drive)
 		{
 			if (NewMediaArrived != null)
-				NewMediaArrived(drive);
+				NewMediaArrived(this, drive);
 		}
 		#endregion
 

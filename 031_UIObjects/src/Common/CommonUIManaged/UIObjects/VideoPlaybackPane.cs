@@ -8,11 +8,8 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
-using Sonic.MMF;
 using CommonUIManaged.Engine;
 using CommonUIManaged.Utility;
-using DvdGui_LibComLib;
-using DMXMessageBox;
 
 namespace CommonUIManaged.UIObjects
 {
@@ -40,6 +37,10 @@ namespace CommonUIManaged.UIObjects
 		private Pane _caller;
 		private bool m_bIsPlayingBeforePaused = false;
 		#endregion
+		public VideoPlaybackPane(UIObject parent, System.Xml.XmlNode node, int iAssembly) : base(parent, node, iAssembly)
+		{
+		}
+
 		~VideoPlaybackPane()
 		{
 			D3DApp.theApp.View.DMXVideoPane = null;
