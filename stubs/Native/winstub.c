@@ -823,3 +823,13 @@ EXPORT BOOL SystemParametersInfo(uint32_t action, uint32_t param, void *pvParam,
 	set_error(ERROR_INVALID_PARAMETER);
 	return 0;
 }
+
+/* ---------------------------------------------------------------- child windows (user32) */
+
+typedef BOOL (*ENUMWINDOWSPROC)(void *window, intptr_t lParam);
+
+/* A WinForms control has no native child windows here (a browser control is one plain window): nothing to enumerate. */
+EXPORT BOOL EnumChildWindows(void *parent, ENUMWINDOWSPROC proc, intptr_t lParam)
+{
+	return 1;
+}

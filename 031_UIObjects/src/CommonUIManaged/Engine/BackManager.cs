@@ -84,7 +84,9 @@ namespace CommonUIManaged.Engine
 		{
 			if (m_entries.Count == 0)
 				return false;
+			// off the stack while it runs: a step that itself goes back (a browser page with no history) reaches the entry before
 			ArrayList entry = (ArrayList)m_entries[m_entries.Count - 1];
+			m_entries.RemoveAt(m_entries.Count - 1);
 			BackAction last = null;
 			for (int j = entry.Count - 1; j >= 0; j--)
 			{
@@ -93,13 +95,13 @@ namespace CommonUIManaged.Engine
 				if (!done)
 				{
 					entry.RemoveRange(j + 1, entry.Count - j - 1);
+					m_entries.Add(entry);
 					if (last != null)
 						last.Commit();
 					return false;
 				}
 				last = action;
 			}
-			m_entries.RemoveAt(m_entries.Count - 1);
 			last.Commit();
 			return true;
 		}
