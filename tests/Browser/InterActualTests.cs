@@ -24,12 +24,33 @@ namespace Program.Tests.Browser
 			return Path.Combine(dir, "disc");
 		}
 
+		// The player engine raises its events through the context of the thread that made it. Mono's WinForms context posts
+		// to the thread of the first window of the process, which xunit may have left: here they run where they are raised.
+		internal sealed class InlineContext : System.Threading.SynchronizationContext
+		{
+			public override void Post(System.Threading.SendOrPostCallback d, object state) { d(state); }
+		}
+
+		// The player engine raises its events through the thread's synchronization context: let the window run until done.
+		internal static bool WaitFor(System.Func<bool> done)
+		{
+			for (int i = 0; i < 250 && !done(); i++)
+			{
+				D3DApp.GoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return done();
+		}
+
 		[Fact]
 		public void RouterPlayStateReachesThePanesPlayState()
 		{
 			using (TestSkin skin = new TestSkin(new Dictionary<string, string> { { "Browser.xml", BrowserXml } }))
+			try
 			{
 				TestSkin.App app = skin.Start();
+				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+				System.Threading.SynchronizationContext.SetSynchronizationContext(new InlineContext());
 				app.IsIAInstalled = true;
 				BrowserPane pane = (BrowserPane)app.SetActivePane("Browser.xml");
 				string page = Path.Combine(skin.Dir, "index.htm");
@@ -38,17 +59,18 @@ namespace Program.Tests.Browser
 				Assert.NotNull(pane.EvreDex.Parser);
 
 				pane.EvreDex.play(DiscFolder(skin.Dir));
-				D3DApp.GoEvents();
+				Assert.True(WaitFor(() => app.CurrentState.DMXExperience.PlayState == 2), "playing");
 				Assert.Equal((int)EvreDex.RouterFrameWorkHandler.IA_PLAY_STATE.IA_PLAY_PLAY, pane.EvreDex.PlayState);
-				Assert.Equal(2, app.CurrentState.DMXExperience.PlayState);
 
 				pane.EvreDex.pause();
-				D3DApp.GoEvents();
-				Assert.Equal(1, app.CurrentState.DMXExperience.PlayState);
+				Assert.True(WaitFor(() => app.CurrentState.DMXExperience.PlayState == 1), "paused");
 
 				pane.EvreDex.stop();
-				D3DApp.GoEvents();
-				Assert.Equal(0, app.CurrentState.DMXExperience.PlayState);
+				Assert.True(WaitFor(() => app.CurrentState.DMXExperience.PlayState == 0), "stopped");
+			}
+			finally
+			{
+				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
 			}
 		}
 	}

@@ -75,6 +75,9 @@ namespace Program.Tests.Engine
 		/// <summary>Opens the window and its view (View.xml).</summary>
 		public App Start()
 		{
+			// the program makes one DMXState a process; each test window makes another: start its static plug-in map afresh
+			System.Reflection.FieldInfo catMap = typeof(CommonUIManaged.HTML_SDK.DMXState).GetField("m_PluginCatMap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+			if (catMap != null) ((System.Collections.IDictionary)catMap.GetValue(null)).Clear();
 			Window = new App();
 			Window.ClientSize = new Size(640, 480);
 			Window.Show();
