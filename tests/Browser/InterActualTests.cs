@@ -26,9 +26,23 @@ namespace Program.Tests.Browser
 
 		// The player engine raises its events through the context of the thread that made it. Mono's WinForms context posts
 		// to the thread of the first window of the process, which xunit may have left: here they run where they are raised.
-		internal sealed class InlineContext : System.Threading.SynchronizationContext
+		internal sealed class InlineEvents : System.Threading.SynchronizationContext, System.IDisposable
 		{
+			private readonly System.Threading.SynchronizationContext m_former = Current;
+
+			public InlineEvents()
+			{
+				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+				SetSynchronizationContext(this);
+			}
+
 			public override void Post(System.Threading.SendOrPostCallback d, object state) { d(state); }
+
+			public void Dispose()
+			{
+				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
+				SetSynchronizationContext(m_former);
+			}
 		}
 
 		// The player engine raises its events through the thread's synchronization context: let the window run until done.
@@ -46,11 +60,9 @@ namespace Program.Tests.Browser
 		public void RouterPlayStateReachesThePanesPlayState()
 		{
 			using (TestSkin skin = new TestSkin(new Dictionary<string, string> { { "Browser.xml", BrowserXml } }))
-			try
+			using (new InlineEvents())
 			{
 				TestSkin.App app = skin.Start();
-				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(new InlineContext());
 				app.IsIAInstalled = true;
 				BrowserPane pane = (BrowserPane)app.SetActivePane("Browser.xml");
 				string page = Path.Combine(skin.Dir, "index.htm");
@@ -67,10 +79,6 @@ namespace Program.Tests.Browser
 
 				pane.EvreDex.stop();
 				Assert.True(WaitFor(() => app.CurrentState.DMXExperience.PlayState == 0), "stopped");
-			}
-			finally
-			{
-				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
 			}
 		}
 	}

@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using System.IO;
+using AxSHDocVw;
+using CommonUIManaged;
+using CommonUIManaged.Engine;
+using CommonUIManaged.HTML_SDK;
+using CommonUIManaged.UIObjects;
+using Program.Tests.Engine;
+using Xunit;
+
+namespace Program.Tests.Browser
+{
+	/// <summary>Browser.xml: a page opened in the program's browser pane, going back through its pages, and its window.external.</summary>
+	[Collection("DMX engine")]
+	public class BrowserPaneTests
+	{
+		private static string Page(string dir, string name, string title)
+		{
+			string path = Path.Combine(dir, name);
+			File.WriteAllText(path, "<html><head><title>" + title + "</title></head><body><p>" + title + " text</p></body></html>");
+			return path;
+		}
+
+		[Fact]
+		public void LinkOpensItsPageInTheBrowserPaneAndBackReturnsToTheFormerPage()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> { { "Browser.xml", InterActualTests.BrowserXml } }))
+			{
+				TestSkin.App app = skin.Start();
+				BrowserPane pane = (BrowserPane)app.SetActivePane("Browser.xml");
+				pane.BrowseTo(Page(skin.Dir, "update.htm", "Updates"));
+				AxWebBrowser browser = (AxWebBrowser)pane.EmbeddedBrowser;
+				Assert.Equal("Updates", browser.LocationName);
+
+				pane.BrowseTo(Page(skin.Dir, "terms.htm", "Terms of use"));
+				Assert.Equal("Terms of use", browser.LocationName);
+
+				Assert.True(pane.HandleChar((uint)ResourceManager.ButtonChar.DMX_BACK));
+				Assert.Equal("Updates", browser.LocationName);
+				Assert.Same(pane, app.View.CurrentPane);
+			}
+		}
+
+		[Fact]
+		public void PageCallingWindowExternalPlayMediaStartsPlayback()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> { { "Browser.xml", InterActualTests.BrowserXml } }))
+			using (new InterActualTests.InlineEvents())
+			{
+				TestSkin.App app = skin.Start();
+				BrowserPane pane = (BrowserPane)app.SetActivePane("Browser.xml");
+				pane.BrowseTo(Page(skin.Dir, "app.htm", "HTML application"));
+				string song = BurnEngineTests.MakeWav(skin.Dir, "song.wav", 2);
+
+				// what IE hands the page's script as window.external
+				object external;
+				((MsHtmHstInterop.IDocHostUIHandler)pane).GetExternal(out external);
+				DMXState mediaCenter = Assert.IsType<JavaCom>(external).MediaCenter;
+				Assert.True(mediaCenter.PlayMedia(DMX_Browser_MediaType.DMX_Browser_MediaType_Audio, song));
+
+				Assert.Same(pane, app.CurrentState.OwnerPane);
+				Assert.Equal(DMX_Browser_MediaType.DMX_Browser_MediaType_Audio, app.CurrentState.DMXExperience.Type);
+				Assert.True(InterActualTests.WaitFor(() => D3DApp.AudioPlayer != null && D3DApp.AudioPlayer.IsPlaying()));
+				D3DApp.AudioPlayer.Stop();
+			}
+		}
+	}
+}
