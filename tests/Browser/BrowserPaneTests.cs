@@ -42,6 +42,30 @@ namespace Program.Tests.Browser
 		}
 
 		[Fact]
+		public void HelpItemPageOpensInTheHelpBrowserPaneAndArrowsScrollIt()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {
+				{ "HelpBrowserPane.xml", "<HelpBrowserPane id=\"help.browser\" width=\"640\" height=\"480\"/>" } }))
+			{
+				TestSkin.App app = skin.Start();
+				HelpBrowserPane pane = (HelpBrowserPane)app.SetActivePane("HelpBrowserPane.xml");
+				string page = Path.Combine(skin.Dir, "burn.htm");
+				File.WriteAllText(page, "<html><head><title>Burning a disc</title></head><body>" +
+					string.Concat(System.Linq.Enumerable.Repeat("<p>Put a blank disc in the drive and choose Burn.</p>", 200)) + "</body></html>");
+				pane.BrowseTo(page);
+				AxWebBrowser browser = (AxWebBrowser)pane.EmbeddedBrowser;
+				Assert.Equal("Burning a disc", browser.LocationName);
+
+				mshtml.IHTMLElement2 body = (mshtml.IHTMLElement2)((mshtml.IHTMLDocument2)browser.Document).body;
+				Assert.Equal(0, body.scrollTop);
+				pane.OnDownArrow(pane, new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Down));
+				Assert.Equal(20, body.scrollTop);
+				pane.OnUpArrow(pane, new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Up));
+				Assert.Equal(0, body.scrollTop);
+			}
+		}
+
+		[Fact]
 		public void PageCallingWindowExternalPlayMediaStartsPlayback()
 		{
 			using (TestSkin skin = new TestSkin(new Dictionary<string, string> { { "Browser.xml", InterActualTests.BrowserXml } }))
