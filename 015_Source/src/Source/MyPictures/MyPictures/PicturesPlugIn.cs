@@ -10,7 +10,6 @@ using CommonUIManaged.Engine;
 using VelmeNix.Plugin;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.PlugIn;
-using CommonUIManaged.Speech;
 using VelmeNix.App;
 using VelmeNix;
 
@@ -226,6 +225,18 @@ namespace MyPictures
 					pluginLoad = new LocationKey.PluginLoadDelegate(SlideShow);
 					DynamicAddNounButtons(currentkey, keys, "button.play.slideshow", "button.play.slideshow",
 						null, null, null, null, pluginLoad);
+				}
+
+				if (currentkey.Action == LocationKey.Verb.Settings)
+				{
+					pluginLoad = new LocationKey.PluginLoadDelegate(SlideShowSetting);
+					DynamicAddNounButtons(currentkey, keys, "Settings", "Settings", null, null, null, null, pluginLoad);
+				}
+
+				if (currentkey.Action == LocationKey.Verb.Help)
+				{
+					pluginLoad = new LocationKey.PluginLoadDelegate(PicturesHelp);
+					DynamicAddNounButtons(currentkey, keys, "Help", null, null, null, null, null, pluginLoad);
 				}
 			}
 		}

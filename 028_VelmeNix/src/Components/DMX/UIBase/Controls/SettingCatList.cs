@@ -5,7 +5,7 @@ using System.Xml;
 
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
-using CommonUIManaged.Controllers;
+using Button = CommonUIManaged.UIObjects.Button;
 
 using VelmeNix.App;
 using VelmeNix.Panes;
