@@ -59,21 +59,23 @@ namespace Program.Tests.Browser
 
 		private void InsertDVD()
 		{
-			string disc = Path.Combine(m_Drive, "disc");
 			InterActualTests.DiscFolder(m_Drive);
 			File.WriteAllText(Path.Combine(m_Drive, "media.txt"), "type=DVD-ROM\nlabel=HOLIDAY\nserial=4660\n");
 		}
 
 		[Fact]
-		public void DVDInsertedReachesTheWindowWithItsPathTypeAndLabel()
+		public void AudioCDInsertedReachesTheWindowWithItsPathTypeAndLabel()
 		{
 			using (ProgramWindow window = Start(true))
 			{
-				InsertDVD();
+				string disc = Path.Combine(m_Drive, "disc");
+				Directory.CreateDirectory(disc);
+				BurnEngineTests.MakeWav(disc, "Track01.wav", 0.2);
+				File.WriteAllText(Path.Combine(m_Drive, "media.txt"), "type=CD-ROM\nlabel=SONGS\nserial=4660\n");
 				Assert.True(InterActualTests.WaitFor(() => window.Requests > 0));
-				Assert.Equal(Path.Combine(m_Drive, "disc") + Path.DirectorySeparatorChar, window.Path);
-				Assert.Equal((uint)AutoRunHandler.AutoRunHandler.AutoRunType.DVDMOVIE, window.Type);
-				Assert.Equal("HOLIDAY", window.Label);
+				Assert.Equal(disc + Path.DirectorySeparatorChar, window.Path);
+				Assert.Equal((uint)AutoRunHandler.AutoRunHandler.AutoRunType.AUDIOCD, window.Type);
+				Assert.Equal("SONGS", window.Label);
 				Assert.Equal(4660u, window.Serial);
 			}
 		}
