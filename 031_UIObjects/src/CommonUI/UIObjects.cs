@@ -535,7 +535,10 @@ namespace CommonUIManaged.UIObjects
 		{
 			None,
 			ByName,
-			ByDate
+			ByDate,
+			Null = None,
+			Name = ByName, DISPLAYNAME = ByName, SortName = ByName, Ascend = ByName,
+			Time = ByDate, INDATE = ByDate, SortTime = ByDate
 		}
 
 		///////////////////////////////////////////////////////////////

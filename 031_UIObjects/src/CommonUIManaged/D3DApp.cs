@@ -17,10 +17,10 @@ namespace CommonUIManaged
 	/// The program's window: it holds the Direct3D device drawn on its client area, the View (the tree of
 	/// the skin's layouts) and the program-wide state the panes share. DMXApp derives from it.
 	/// </summary>
-	public class D3DApp : Form
+	public partial class D3DApp : Form
 	{
-		public delegate void MediaRemovedHandler(string drive);
-		public delegate void NewMeidaArrivedHandler(string drive);
+		public delegate void MediaRemovedHandler(object sender, string drive);
+		public delegate void NewMeidaArrivedHandler(object sender, string drive);
 		public delegate void InProgressChangedHandler(bool bInProgress);
 		public delegate void DeferNavigationHanlder();
 		public delegate void IAEventHandlerAfterUpgrade();
@@ -46,7 +46,7 @@ namespace CommonUIManaged
 		public event EventHandler DMXDoubleClick;
 		public event EventHandler OnSizeChangeBegin;
 		public event EventHandler OnSizeChangeEnd;
-		public event EventHandler OnLoadingComplete;
+		public EventHandler OnLoadingComplete;
 		public event EventHandler OnReadyToShowSplash;
 		public event EventHandler EventBlockPaneAction;
 		public event MediaRemovedHandler MediaRemoved;
@@ -366,13 +366,13 @@ namespace CommonUIManaged
 		public void RaiseMediaRemoved(string drive)
 		{
 			if (MediaRemoved != null)
-				MediaRemoved(drive);
+				MediaRemoved(this, drive);
 		}
 
 		public void RaiseNewMediaArrived(string drive)
 		{
 			if (NewMediaArrived != null)
-				NewMediaArrived(drive);
+				NewMediaArrived(this, drive);
 		}
 		#endregion
 

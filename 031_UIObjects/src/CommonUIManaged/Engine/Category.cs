@@ -15,7 +15,7 @@ namespace CommonUIManaged.Engine
 			General = 0,
 			NONE = 0, None = 0, Unknown = 0, Unfiled = 0,
 			HOME = 1, Home = 1, MainMenu = 1,
-			MUSIC = 2, Music = 2, MyMusic = 2, MYMUSIC = 2, FileImportMusic = 2,
+			MUSIC = 2, Music = 2, MyMusic = 2, MYMUSIC = 2, FileImportMusic = 2, CAT_MUSIC = 2,
 			MOVIES = 3, Movies = 3, MyVideos = 3, MYVIDEOS = 3, Movie = 3, Video = 3, Movies_Whole = 3, catAllVideos = 3, FileImportMovie = 3,
 			PICTURES = 4, Pictures = 4, MYPICTURES = 4, Photo = 4, ImportImage = 4, FileImportPicture = 4,
 			DVD = 5, DVDVIDEO = 5, DVDPlayer = 5, DVDPlayback = 5,

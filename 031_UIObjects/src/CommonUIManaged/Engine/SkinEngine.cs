@@ -160,7 +160,7 @@ namespace CommonUIManaged.Engine
 			}
 			foreach (Type t in types)
 			{
-				if (t != null && t.Name == szName && typeof(UIObject).IsAssignableFrom(t) && !t.IsAbstract)
+				if (t != null && (t.Name == szName || t.FullName == szName) && typeof(UIObject).IsAssignableFrom(t) && !t.IsAbstract)
 					return t;
 			}
 			return null;

@@ -719,21 +719,6 @@ namespace CommonUIManaged.UIObjects
 		#endregion
 
 		#region Message registration and routing
-		/// <summary>A child's notice (NotifyEvent) goes up the tree until a parent handles it.</summary>
-		public virtual void OnNotify(UIObject sender, NotifyEvent notifyEvent) { if (m_parent != null) m_parent.OnNotify(sender, notifyEvent); }
-		/// <summary>The objects the remote's arrow keys move to from this one.</summary>
-		public NeighborInfo Neighbors = new NeighborInfo();
-		public void UpdateNeighborInfo(UIObject neighbor, NeighborInfo.Direction direction)
-		{
-			switch (direction)
-			{
-				case NeighborInfo.Direction.left: Neighbors.mLeftObject = neighbor; break;
-				case NeighborInfo.Direction.right: Neighbors.mRightObject = neighbor; break;
-				case NeighborInfo.Direction.top: Neighbors.mTopObject = neighbor; break;
-				case NeighborInfo.Direction.bottom: Neighbors.mBottomObject = neighbor; break;
-			}
-		}
-
 		public void RegisterForMouseMessages() { m_bMouseMessages = true; }
 		public void RegisterForKeyboardMessages() { m_bKeyboardMessages = true; }
 		public void RegisterForNavigationMessages() { m_bNavigationMessages = true; }

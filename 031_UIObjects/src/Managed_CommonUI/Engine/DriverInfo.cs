@@ -133,13 +133,15 @@ namespace CommonUIManaged.Engine
 			return result;
 		}
 
-		public StringCollection GetAllAvailableVideoCDDrives()
+		/// <summary>The disc drives holding a video CD: each drive with its name.</summary>
+		public ListDictionary GetAllAvailableVideoCDDrives()
 		{
-			StringCollection result = new StringCollection();
+			ListDictionary result = new ListDictionary();
 			foreach (string drive in GetAllAvailableCDDrivers())
 			{
-				if (GetDriveInfo(drive).videoType == DISC_TYPE.VCD)
-					result.Add(drive);
+				DriveInformation info = GetDriveInfo(drive);
+				if (info.videoType == DISC_TYPE.VCD)
+					result.Add(drive, info.displayName);
 			}
 			return result;
 		}

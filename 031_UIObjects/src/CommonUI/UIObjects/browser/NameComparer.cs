@@ -42,4 +42,38 @@ namespace CommonUIManaged.UIObjects
 			return comparedcount;
 		}
 	}
+
+	/// <summary>Orders list buttons (albums, tracks) by their names.</summary>
+	public class NameComparer : IComparer
+	{
+		public int Compare (Object x, Object y)
+		{
+			Button b1 = x as Button;
+			Button b2 = y as Button;
+			return new CommonUIManaged.Engine.StringComparer().Compare(b1.Name, b2.Name);
+		}
+	}
+
+	/// <summary>Orders files (FileInfo) by their names.</summary>
+	public class FileNameComparer : IComparer
+	{
+		public int Compare (Object x, Object y)
+		{
+			return new CommonUIManaged.Engine.StringComparer().Compare(((System.IO.FileInfo)x).Name, ((System.IO.FileInfo)y).Name);
+		}
+	}
+
+	/// <summary>Orders files (FileInfo) by their time, then by their names.</summary>
+	public class FileDateComparer : IComparer
+	{
+		public int Compare (Object x, Object y)
+		{
+			System.IO.FileInfo f1 = (System.IO.FileInfo)x;
+			System.IO.FileInfo f2 = (System.IO.FileInfo)y;
+			int comparedcount = f1.LastWriteTime.CompareTo(f2.LastWriteTime);
+			if ( comparedcount == 0)
+				comparedcount = f1.Name.CompareTo(f2.Name);
+			return comparedcount;
+		}
+	}
 }

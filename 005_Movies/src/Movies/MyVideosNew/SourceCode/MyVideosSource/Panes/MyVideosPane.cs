@@ -496,8 +496,8 @@ namespace MyVideos.Panes
         {
             base.SetDefaultToolTips(out title, out tip);
 
-            DMXExperience dmxExp = CommonUIManaged.D3DApp.theApp.CurrentState.DMXExperience;
-            DMXExperience.ExperienceType type = dmxExp.Type;
+            CommonUIManaged.HTML_SDK.Experience dmxExp = CommonUIManaged.D3DApp.theApp.CurrentState.DMXExperience;
+            CommonUIManaged.Experience.Type type = (CommonUIManaged.Experience.Type)dmxExp.Type;
             if (tip != null)
             {
                 tip = ResourceManager.theResourceManager.GetString(Assembly, "tips.video.default.tooltip");
