@@ -213,7 +213,7 @@ namespace BurnWizard.Pictures
                 fileFilterArray.Add(filterArray[i], filterArray[i + 1]);
             }
 
-            FileFolderSelector10.FileSelectorSetting.FileExtension_Custom = fileFilterArray;
+            FileFolderSelector10.FileSelectorSetting.set_FileExtension_Custom(fileFilterArray);
             FileFolderSelector10.FileSelectorSetting.DefaultFilterIndex = filterArray[0];
 
             FileFolderSelector10.FileSelectorSetting.OKButtonText = ResourceManager.theResourceManager.GetString(Assembly, "select.sound.track.selector.ok.text");   

@@ -122,6 +122,16 @@ namespace CommonUIManaged.Engine
 			}
 		}
 
+		/// <summary>Goes back until no InterActual (IA) screen plays any more (the IA pane clears D3DApp.IsIAPlaying when it goes).</summary>
+		public void CloseIAApplication()
+		{
+			while (m_entries.Count > 0 && D3DApp.theApp.IsIAPlaying)
+			{
+				if (!Back())
+					break;
+			}
+		}
+
 		/// <summary>Goes back until the screen shown is no longer an HTML (browser) pane.</summary>
 		public void CloseHTMLApplication()
 		{

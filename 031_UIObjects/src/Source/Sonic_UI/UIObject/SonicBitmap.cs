@@ -390,6 +390,7 @@ namespace CommonUIManaged.UIObjects
 		public enum Effect
 		{
 			Unknown = -1,
+			NONE = Unknown,
 			Fade = 0,
 			Animate = 1
 		}

@@ -89,7 +89,7 @@ namespace CommonUIManaged.UIObjects
 	}
 
 	/// <summary>Tips of a TextList with a line under the name: the string "tips.textlist.contents" of the list's skin.</summary>
-	public class TextListTipsWithContents : BackAbleListToolTips
+	public class TextListTipsWithContents : TextListTips
 	{
 		public override void Generate(int assembly, Button button, out string title, out string contents)
 		{

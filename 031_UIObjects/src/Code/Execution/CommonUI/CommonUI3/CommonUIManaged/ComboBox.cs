@@ -110,11 +110,10 @@ namespace CommonUIManaged.UIObjects
 				List[index].Enabled = false;
 		}
 
-		/// <summary>Moves the selection off a grayed choice, to the next selectable one.</summary>
-		public void Validate()
+		/// <summary>Whether the selected choice is one the user may have (not grayed); the caller tells the user otherwise.</summary>
+		public bool Validate()
 		{
-			if (m_nSelected >= 0 && ((ComboBoxElement)m_elements[m_nSelected]).Grayed)
-				Step(1);
+			return m_nSelected < 0 || !((ComboBoxElement)m_elements[m_nSelected]).Grayed;
 		}
 
 		private void Step(int delta)
