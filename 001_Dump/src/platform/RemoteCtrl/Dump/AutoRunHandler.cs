@@ -1,21 +1,10 @@
 namespace AutoRunHandler {
     public partial class AutoRunHandler {
         private static AutoRunHandler m_handler;
-        // The native AutoPlayHandler (shell AutoPlay hook) kept these; they are plain fields here (see the autoplay issue).
+        private AutoRunHandler.AutoRunCallback m_AutoRunCallback;
+        private AutoPlayHandler m_autoPlayHandler;
         private System.IntPtr m_hWnd;
         private uint m_message;
-        private string m_path = "";
-        private string m_label = "";
-        private uint m_type;
-        private uint m_serialNumber;
-        private bool m_bSupportMusic;
-        private bool m_bSupportDVD;
-        /// <summary>The window that gets the message when a disc or device asks to auto-play; the message is WM_APP-based.</summary>
-        public AutoRunHandler(System.IntPtr hWnd) {
-            m_hWnd = hWnd;
-            m_message = 0x8000 + 0x0A70;
-            m_handler = this;
-        }
         public AutoRunHandler.AutoRunProc m_pProc;
         public static AutoRunHandler GetHandler() {
             return m_handler;
@@ -25,24 +14,24 @@ namespace AutoRunHandler {
                 return m_hWnd;
             }
         }
-        public string Path {
+        public unsafe string Path {
             get {
-                return m_path;
+                return m_autoPlayHandler.Path;
             }
         }
-        public string Label {
+        public unsafe string Label {
             get {
-                return m_label;
+                return m_autoPlayHandler.Label;
             }
         }
-        public uint SerialNumber {
+        public unsafe uint SerialNumber {
             get {
-                return m_serialNumber;
+                return m_autoPlayHandler.SerialNumber;
             }
         }
-        public uint Type {
+        public unsafe uint Type {
             get {
-                return m_type;
+                return m_autoPlayHandler.ContentType;
             }
         }
         public uint Message {
@@ -50,16 +39,16 @@ namespace AutoRunHandler {
                 return m_message;
             }
         }
-        public bool bSupportMusic {
+        public unsafe bool bSupportMusic {
             [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             set {
-                m_bSupportMusic = value;
+                m_autoPlayHandler.SupportMusic = value ? 1 : 0;
             }
         }
-        public bool bSupportDVD {
+        public unsafe bool bSupportDVD {
             [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             set {
-                m_bSupportDVD = value;
+                m_autoPlayHandler.SupportDVD = value ? 1 : 0;
             }
         }
         public delegate bool AutoRunProc(string path, int type, string label, int serialNo);
