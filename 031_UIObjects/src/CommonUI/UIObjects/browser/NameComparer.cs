@@ -43,17 +43,6 @@ namespace CommonUIManaged.UIObjects
 		}
 	}
 
-	/// <summary>Orders list buttons (albums, tracks) by their names.</summary>
-	public class NameComparer : IComparer
-	{
-		public int Compare (Object x, Object y)
-		{
-			Button b1 = x as Button;
-			Button b2 = y as Button;
-			return new CommonUIManaged.Engine.StringComparer().Compare(b1.Name, b2.Name);
-		}
-	}
-
 	/// <summary>Orders files (FileInfo) by their names.</summary>
 	public class FileNameComparer : IComparer
 	{
