@@ -8,6 +8,7 @@ using CommonUIManaged.HTML_SDK;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
 using MessageBox = CommonUIManaged.UIObjects.MessageBox;
+using Experience = CommonUIManaged.HTML_SDK.Experience;
 
 namespace MyMusic.Plugin
 {

@@ -15,6 +15,7 @@ using CommonUIManaged.HTML_SDK;
 using CommonUIManaged.Engine;
 using VelmeNix.App;
 using VelmeNix.Panes;
+using Experience = CommonUIManaged.HTML_SDK.Experience;
 
 namespace DVDPlayback.Controls
 {

@@ -70,6 +70,22 @@ namespace CommonUIManaged
 				Rewind = 7,
 				MediaChanged = 100,
 				VideoUOPS = 200,
+				// the names the shell's control pane and the IA pane use
+				Ready = Stopped,
+				Ended = Finished,
+				OpeningView = Buffering,
+				PlayingView = Playing,
+				PlayingFullScreen = 10,
+				ProcessingMedia = MediaChanged,
+				Ejecting = 11,
+				NoDisc = 12,
+				// the InterActual player's names
+				DEFAULT_STATE = Unknown,
+				STOP_STATE = Stopped,
+				PAUSE_STATE = Paused,
+				IA_EXE_STATE = Playing,
+				EJECT_STATE = Ejecting,
+				READY_TO_PLAY = Ready,
 			};
 
 			private int m_mediaPosition = 0;
