@@ -147,7 +147,7 @@ namespace MyMusic.Plugin
 
 			if (mPlayHandler != null)
 			{
-				if(D3DApp.theApp.CurrentState.DMXExperience.PlayState != Experience.State.Playing)
+				if(D3DApp.theApp.CurrentState.DMXExperience.PlayState != (int)Experience.State.Playing)
 				{
 					D3DApp.theApp.ShowPreviousPane();
 				}
