@@ -92,6 +92,8 @@ namespace CommonUIManaged
 
 		[DllImport("user32.dll")]
 		public static extern bool PostMessage(IntPtr hWnd, int msg, int wParam, int lParam);
+		[DllImport("user32.dll")]
+		public static extern bool PostMessage(IntPtr hWnd, uint msg, uint wParam, uint lParam);
 		#endregion
 
 		#region State

@@ -3,10 +3,10 @@ using System;
 namespace CommonUIManaged.Engine
 {
 	/// <summary>
-	/// The program's sound level (D3DApp.Volume): the level between GetMinVolume and GetMaxVolume and the mute, kept by the
-	/// program and told to the volume display and the players when they change.
+	/// The program's sound level (D3DApp.Volume): the level between GetMinVolume and GetMaxVolume and the mute (the AudioMixer the
+	/// control pane reads it from), kept by the program and told to the volume display and the players when they change.
 	/// </summary>
-	public class VolumeControl
+	public class VolumeControl : CommonUIManaged.HTML_SDK.AudioMixer
 	{
 		public delegate void VolumeChangedHandler(int volume);
 		public delegate void VolumeMuteHandler(bool isMute);
@@ -17,7 +17,6 @@ namespace CommonUIManaged.Engine
 		private const uint MinVolume = 0;
 		private const uint MaxVolume = 0xFFFF;
 		private int m_volume = (int)MaxVolume / 2;
-		private bool m_mute = false;
 
 		/// <summary>The number of the mixer the level is kept on; 0 or less when there is no sound card.</summary>
 		public int Mixer
@@ -25,10 +24,9 @@ namespace CommonUIManaged.Engine
 			get { return 1; }
 		}
 
-		public uint GetMaxVolume() { return MaxVolume; }
-		public uint GetMinVolume() { return MinVolume; }
+		public int GetMaxVolume() { return (int)MaxVolume; }
+		public int GetMinVolume() { return (int)MinVolume; }
 		public int GetVolume() { return m_volume; }
-		public bool GetMute() { return m_mute; }
 
 		public void SetVolumeValue(int volume)
 		{
