@@ -8,6 +8,7 @@ using CommonUIManaged.HTML_SDK;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
 using MessageBox = CommonUIManaged.UIObjects.MessageBox;
+using Experience = CommonUIManaged.HTML_SDK.Experience;
 
 namespace MyMusic.Plugin
 {
@@ -146,7 +147,7 @@ namespace MyMusic.Plugin
 
 			if (mPlayHandler != null)
 			{
-				if(D3DApp.theApp.CurrentState.DMXExperience.PlayState != Experience.State.Playing)
+				if(D3DApp.theApp.CurrentState.DMXExperience.PlayState != (int)Experience.State.Playing)
 				{
 					D3DApp.theApp.ShowPreviousPane();
 				}

@@ -13,9 +13,9 @@ using MsHtmHstInterop;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.HTML_SDK;
 using CommonUIManaged.Engine;
-using CommonUIManaged.Engine.ComponentFactory;
 using VelmeNix.App;
 using VelmeNix.Panes;
+using Experience = CommonUIManaged.HTML_SDK.Experience;
 
 namespace DVDPlayback.Controls
 {
@@ -877,7 +877,7 @@ namespace DVDPlayback.Controls
 
                 iaPlayer = new BelleNex.IAPlayerClass();
                 iaPlayer.IAParentWindow = base.BrowserHandle.ToInt32();
-                Marshal.ReleaseComObject(iaPlayer);
+                if (Marshal.IsComObject(iaPlayer)) Marshal.ReleaseComObject(iaPlayer);
                 iaPlayer = null;
             }
             catch (Exception ex)

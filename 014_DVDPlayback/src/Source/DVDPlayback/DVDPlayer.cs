@@ -14,10 +14,10 @@ using System.Collections.Specialized;
 using BelleNex;
 using System.Drawing;
 using MessageBox = CommonUIManaged.UIObjects.MessageBox;
-using Utility = CommonUIManaged.Utility;
 
 namespace DVDPlayback.Controls
 {
+using Utility = CommonUIManaged.Utility;
 	public class DVDPlayer : VideoDiscPlayer
 	{
 		const int DTS_ERROR_CODE = (unchecked((int)0xE0000003));
@@ -505,6 +505,25 @@ namespace DVDPlayback.Controls
 
 		public void InitializePictureControls()
 		{
+			// the picture setting values (DVDPictureSettingPane sliders) go to the player's picture control
+			if (axTexturePlayer == null)
+			{
+				return;
+			}
+
+			try
+			{
+				PICTURE_CONTROL picture = axTexturePlayer.PictureControl;
+				picture.Gamma = Utility.SettingArgu.DVDSetting_PictureControls_Gamma;
+				picture.Brightness = Utility.SettingArgu.DVDSetting_PictureControls_Brightness;
+				picture.Contrast = Utility.SettingArgu.DVDSetting_PictureControls_Contrast;
+				picture.Hue = Utility.SettingArgu.DVDSetting_PictureControls_Hue;
+				picture.Saturation = Utility.SettingArgu.DVDSetting_PictureControls_Saturation;
+				axTexturePlayer.PictureControl = picture;
+			}
+			catch (Exception)
+			{
+			}
 		}
 
 		public void InitializeSPDIFOutputSetting()
@@ -901,10 +920,30 @@ namespace DVDPlayback.Controls
 
 		public void PlayBDAVPlayList(int playlist)
 		{
+			BDAVPlayList list = GetBDAVPlayList(playlist);
+			if (list != null)
+			{
+				list.Play();
+			}
         }
 		
 		public void PlayBDAVItemInPlayList(int playlist, int playitem)
 		{
+			BDAVPlayList list = GetBDAVPlayList(playlist);
+			if (list != null)
+			{
+				list.StartPlayItem((uint)(playitem - 1));
+			}
+		}
+
+		// playlist: 1-based, as the overlap list numbers them
+		private BDAVPlayList GetBDAVPlayList(int playlist)
+		{
+			if (m_nCurrentDir == null || playlist < 1 || playlist > m_BDAVPlayListCount)
+			{
+				return null;
+			}
+			return m_nCurrentDir.AllPlayLists.Item(playlist - 1) as BDAVPlayList;
 		}
 
 		public StringCollection GetBDAVPlayItems(int index)
@@ -941,7 +980,7 @@ namespace DVDPlayback.Controls
 		{
 			if (thumb != 0)
 			{
-				System.Drawing.Image bmpImage = Bitmap.FromHbitmap((IntPtr)thumb);
+				System.Drawing.Image bmpImage = System.Drawing.Bitmap.FromHbitmap((IntPtr)thumb);
                 bmpImage.Save(Utility.SettingArgu.BuildSetting_InstallDir + fileName);
                 DeleteObject((IntPtr)thumb);
 				bmpImage.Dispose();
@@ -952,6 +991,7 @@ namespace DVDPlayback.Controls
 		{			
 			IBDAVPlayer bdavplayer = axTexturePlayer as IBDAVPlayer;
 			m_nCurrentDir = bdavplayer.SelectDirectory(index);
+			m_BDAVPlayListCount = m_nCurrentDir.GetPlayListNumber(SMP_BDAV_PlayList_Type.SMP_BDAV_PlayListType_Any);
 
 			if (m_nCurrentDir.IsProtected)
 			{

@@ -33,10 +33,15 @@ namespace PrintWizard
 		protected PaperSize m_nPaperSize;
 		protected LayoutItemList printLayoutList;
 		protected RectangleF printableArea; // based on mm
-		protected int m_nPrintCopies = 10;
+		protected int m_nPrintCopies = 1;
 
 		protected PointF  m_nPrintOffset;
 		#endregion
+
+		public PrintWizardInformation()
+		{
+			printLayoutList = new LayoutItemList();
+		}
 
 		#region Public properties
 		public Stack StepPane
