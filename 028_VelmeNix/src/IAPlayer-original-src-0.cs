@@ -20,6 +20,7 @@ using System.Drawing.Imaging;
 
 using Trace = System.Diagnostics.Trace;
 using MessageBox = CommonUIManaged.UIObjects.MessageBox;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace VelmeNix
 {
