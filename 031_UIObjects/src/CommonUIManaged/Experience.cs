@@ -1,15 +1,12 @@
 using System;
 
-namespace CommonUIManaged
+namespace CommonUIManaged.Experience
 {
 	/// <summary>What an experience plays (DMXExperience.Type: the numbers of DMX_Browser_MediaType).</summary>
-	public class Experience
+	public enum Type
 	{
-		public enum Type
-		{
-			Unknown = 0,
-			Audio = 1,
-			Video = 2,
-		}
+		Unknown = 0,
+		Audio = 1,
+		Video = 2,
 	}
 }

@@ -1,13 +1,10 @@
 using System;
 
-namespace CommonUIManaged
+namespace CommonUIManaged.Resource
 {
 	/// <summary>The string tables of the resource manager (its assembly numbers).</summary>
-	public class Resource
+	public enum ResourceFile
 	{
-		public enum ResourceFile
-		{
-			Chapter_Resource = 0,
-		}
+		Chapter_Resource = 0,
 	}
 }

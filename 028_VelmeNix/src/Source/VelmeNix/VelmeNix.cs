@@ -286,9 +286,9 @@ namespace VelmeNix
             // Begin playback. When an HSM starts playback, the CurrentState will start firing 
             // StateChanged events. We need to listen for these events.
             D3DApp.theApp.CurrentState.DMXExperience.StateChanged += new CommonUIManaged.HTML_SDK.Experience.StateChangedHandler(OnStateChanged);
-            if (D3DApp.theApp.CurrentState.DMXExperience.PlayState <= CommonUIManaged.HTML_SDK.Experience.State.READY_TO_PLAY)
+            if (D3DApp.theApp.CurrentState.DMXExperience.PlayState <= (int)CommonUIManaged.HTML_SDK.Experience.State.READY_TO_PLAY)
             {
-                D3DApp.theApp.CurrentState.DMXExperience.PlayState = CommonUIManaged.HTML_SDK.Experience.State.READY_TO_PLAY;
+                D3DApp.theApp.CurrentState.DMXExperience.PlayState = (int)CommonUIManaged.HTML_SDK.Experience.State.READY_TO_PLAY;
             }
             else
             { 

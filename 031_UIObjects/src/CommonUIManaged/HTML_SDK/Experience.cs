@@ -86,6 +86,7 @@ namespace CommonUIManaged
 				IA_EXE_STATE = Playing,
 				EJECT_STATE = Ejecting,
 				READY_TO_PLAY = Ready,
+				PLAY = Playing, PAUSE = Paused, STOP = Stopped, TITLEMENU = 13, ROOT = 14,
 			};
 
 			private int m_mediaPosition = 0;
