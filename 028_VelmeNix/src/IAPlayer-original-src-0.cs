@@ -1174,7 +1174,7 @@ namespace VelmeNix
                 BelleNex.IAPlayerClass player = new BelleNex.IAPlayerClass();
                 player.IAParentWindow = base.BrowserHandle.ToInt32();
 
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(player);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(player)) System.Runtime.InteropServices.Marshal.ReleaseComObject(player);
                 player = null;
             }
             catch (Exception ex)
