@@ -3,7 +3,8 @@
 // text of a file: URL or a local path (there is no network: other schemes end in NavigateError), parses the HTML
 // plainly (title, body text and attributes), keeps a back/forward history, and raises the control's events in IE's
 // order: BeforeNavigate2, DownloadBegin, NavigateComplete2, DownloadComplete, CommandStateChange, DocumentComplete.
-// The document it exposes answers the mshtml and MsHtmHstInterop interfaces the browser panes read. No script runs.
+// The document it exposes answers the mshtml and MsHtmHstInterop interfaces the browser panes read. Of script, only the body's
+// onload calls on window.external (the HTML SDK's way into the host) run, after DocumentComplete.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -235,6 +236,7 @@ namespace AxSHDocVw
 
 			m_readyState = tagREADYSTATE.READYSTATE_COMPLETE;
 			if (DocumentComplete != null) DocumentComplete(this, new DWebBrowserEvents2_DocumentCompleteEvent(this, url));
+			if (navigation == m_navigation) m_document.Load();
 		}
 
 		/// <summary>
@@ -308,6 +310,7 @@ namespace AxSHDocVw
 		private readonly HtmlBody m_body;
 		private IHTMLElement m_active;
 		internal IDocHostUIHandler UIHandler;
+		private readonly string m_onload;
 
 		internal HtmlPage(AxWebBrowser browser, string url, string text, IDocHostUIHandler handler)
 		{
@@ -318,6 +321,8 @@ namespace AxSHDocVw
 			m_title = title.Success ? Text(title.Groups[1].Value) : "";
 			Match body = Regex.Match(text, @"<body([^>]*)>(.*?)(</body\s*>|$)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			string attributes = body.Success ? body.Groups[1].Value : "";
+			Match onload = Regex.Match(attributes, @"\bonload\s*=\s*(""([^""]*)""|'([^']*)')", RegexOptions.IgnoreCase);
+			m_onload = onload.Success ? onload.Groups[2].Value + onload.Groups[3].Value : "";
 			string inner = body.Success ? body.Groups[2].Value : Regex.Replace(text, @"<head[^>]*>.*?</head\s*>|<title[^>]*>.*?</title\s*>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			Match scroll = Regex.Match(attributes, @"\bscroll\s*=\s*[""']?([^""'\s>]*)", RegexOptions.IgnoreCase);
 			m_body = new HtmlBody(browser, Text(inner), scroll.Success ? scroll.Groups[1].Value : "");
@@ -356,6 +361,44 @@ namespace AxSHDocVw
 		{
 			m_body.scrollLeft += x;
 			m_body.scrollTop += y;
+		}
+
+		/// <summary>
+		/// The page's load event: its body's onload calls of the form window.external.A.B(literal, ...) are made on the object the
+		/// host gives as window.external (IDocHostUIHandler.GetExternal); other script is not run.
+		/// </summary>
+		internal void Load()
+		{
+			foreach (string statement in m_onload.Split(';'))
+			{
+				Match call = Regex.Match(statement, @"^\s*window\.external((?:\.\w+)*)\.(\w+)\s*\((.*)\)\s*$", RegexOptions.Singleline);
+				if (!call.Success || UIHandler == null) continue;
+				object target;
+				UIHandler.GetExternal(out target);
+				foreach (string name in call.Groups[1].Value.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries))
+					target = target == null ? null : target.GetType().GetProperty(name).GetValue(target, null);
+				if (target == null) continue;
+				ArrayList args = new ArrayList();
+				foreach (Match a in Regex.Matches(call.Groups[3].Value, @"""([^""]*)""|'([^']*)'|([^,\s]+)"))
+					args.Add(a.Groups[3].Success ? Literal(a.Groups[3].Value) : a.Groups[1].Value + a.Groups[2].Value);
+				foreach (MethodInfo m in target.GetType().GetMethods())
+					if (m.Name == call.Groups[2].Value && m.GetParameters().Length == args.Count)
+					{
+						ParameterInfo[] ps = m.GetParameters();
+						object[] values = new object[args.Count];
+						for (int i = 0; i < values.Length; i++)
+							values[i] = Convert.ChangeType(args[i], ps[i].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
+						m.Invoke(target, values);
+						break;
+					}
+			}
+		}
+
+		private static object Literal(string text)
+		{
+			if (text == "true" || text == "false") return text == "true";
+			double d;
+			return double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) ? (object)d : text;
 		}
 	}
 

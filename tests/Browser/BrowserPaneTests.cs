@@ -73,14 +73,10 @@ namespace Program.Tests.Browser
 			{
 				TestSkin.App app = skin.Start();
 				BrowserPane pane = (BrowserPane)app.SetActivePane("Browser.xml");
-				pane.BrowseTo(Page(skin.Dir, "app.htm", "HTML application"));
 				string song = BurnEngineTests.MakeWav(skin.Dir, "song.wav", 2);
-
-				// what IE hands the page's script as window.external
-				object external;
-				((MsHtmHstInterop.IDocHostUIHandler)pane).GetExternal(out external);
-				DMXState mediaCenter = Assert.IsType<JavaCom>(external).MediaCenter;
-				Assert.True(mediaCenter.PlayMedia(DMX_Browser_MediaType.DMX_Browser_MediaType_Audio, song));
+				string page = Path.Combine(skin.Dir, "app.htm");
+				File.WriteAllText(page, "<html><head><title>HTML application</title></head><body onload=\"window.external.MediaCenter.PlayMedia(1, '" + song + "')\">Now playing</body></html>");
+				pane.BrowseTo(page);
 
 				Assert.Same(pane, app.CurrentState.OwnerPane);
 				Assert.Equal(DMX_Browser_MediaType.DMX_Browser_MediaType_Audio, app.CurrentState.DMXExperience.Type);
