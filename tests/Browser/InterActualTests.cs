@@ -81,5 +81,25 @@ namespace Program.Tests.Browser
 				Assert.True(WaitFor(() => app.CurrentState.DMXExperience.PlayState == 0), "stopped");
 			}
 		}
+
+		[Fact]
+		public void EnhancedPageCommandReachesThePaneAndIsNotShownAsAPage()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> { { "Browser.xml", BrowserXml } }))
+			{
+				TestSkin.App app = skin.Start();
+				app.IsIAInstalled = true;
+				BrowserPane pane = (BrowserPane)app.SetActivePane("Browser.xml");
+				string page = Path.Combine(skin.Dir, "index.htm");
+				File.WriteAllText(page, "<html><head><title>Enhanced</title></head><body>menu</body></html>");
+				pane.BrowseTo(page);
+				pane.Redraw = false;
+
+				// the enhanced content ends its intro (PCF) through the InterActual parser: the pane draws again
+				pane.BrowseTo("interactual:stoppcf");
+				Assert.True(pane.Redraw);
+				Assert.Equal("Enhanced", ((AxSHDocVw.AxWebBrowser)pane.EmbeddedBrowser).LocationName);
+			}
+		}
 	}
 }
