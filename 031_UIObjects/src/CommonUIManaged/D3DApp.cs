@@ -46,7 +46,7 @@ namespace CommonUIManaged
 		public event EventHandler DMXDoubleClick;
 		public event EventHandler OnSizeChangeBegin;
 		public event EventHandler OnSizeChangeEnd;
-		public event EventHandler OnLoadingComplete;
+		public EventHandler OnLoadingComplete;
 		public event EventHandler OnReadyToShowSplash;
 		public event EventHandler EventBlockPaneAction;
 		public event MediaRemovedHandler MediaRemoved;
@@ -92,6 +92,8 @@ namespace CommonUIManaged
 
 		[DllImport("user32.dll")]
 		public static extern bool PostMessage(IntPtr hWnd, int msg, int wParam, int lParam);
+		[DllImport("user32.dll")]
+		public static extern bool PostMessage(IntPtr hWnd, uint msg, uint wParam, uint lParam);
 		#endregion
 
 		#region State

@@ -42,4 +42,27 @@ namespace CommonUIManaged.UIObjects
 			return comparedcount;
 		}
 	}
+
+	/// <summary>Orders files (FileInfo) by their names.</summary>
+	public class FileNameComparer : IComparer
+	{
+		public int Compare (Object x, Object y)
+		{
+			return new CommonUIManaged.Engine.StringComparer().Compare(((System.IO.FileInfo)x).Name, ((System.IO.FileInfo)y).Name);
+		}
+	}
+
+	/// <summary>Orders files (FileInfo) by their time, then by their names.</summary>
+	public class FileDateComparer : IComparer
+	{
+		public int Compare (Object x, Object y)
+		{
+			System.IO.FileInfo f1 = (System.IO.FileInfo)x;
+			System.IO.FileInfo f2 = (System.IO.FileInfo)y;
+			int comparedcount = f1.LastWriteTime.CompareTo(f2.LastWriteTime);
+			if ( comparedcount == 0)
+				comparedcount = f1.Name.CompareTo(f2.Name);
+			return comparedcount;
+		}
+	}
 }
