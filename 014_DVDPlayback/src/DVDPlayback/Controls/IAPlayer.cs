@@ -16,6 +16,7 @@ using CommonUIManaged.Engine;
 using VelmeNix.App;
 using VelmeNix.Panes;
 using Experience = CommonUIManaged.HTML_SDK.Experience;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace DVDPlayback.Controls
 {

@@ -74,6 +74,14 @@ namespace VelmeNix.Panes
 				RaiseClickEvent(btn, EventArgs.Empty);
 		}
 
+		/// <summary>Enables or disables a player button, leaving it shown or hidden as it is.</summary>
+		public void SetPlayerButtonStatus(string strButtonID, bool bEnabled)
+		{
+			UIObject btn = this[strButtonID];
+			if (btn != null)
+				btn.Enabled = bEnabled;
+		}
+
 		public void SetPlayerButtonStatus(string strButtonID, bool bEnabled, bool bVisible)
 		{
 			CommonUIManaged.UIObjects.Button btn = this[strButtonID] as CommonUIManaged.UIObjects.Button;
