@@ -56,6 +56,8 @@ public class DMXApp: CommonUIManaged.D3DApp
 		Language = DMXSystemUtils.GetLocaleFromLanguageID();
 		new ResourceManager(@".\Skin\DMX.skn", Language);
 		RemoteConnection = new ConnectionManager(SettingArgu.RegistryLocalMachinePath, string.Empty);
+		PlaySource = new PlaySourceControl();
+		AudioPlayer = new AudioPlayer();
 		m_dmxPluginApp = new DMXPluginApp(args);
 		PluginApp = m_dmxPluginApp;
 		GetCommandLine(args);
@@ -249,7 +251,9 @@ public class DMXApp: CommonUIManaged.D3DApp
 		
 		System.Collections.ArrayList alSettings = new ArrayList(); 
 
-		foreach(SettingItem si in DMXPluginApp.Settings)
+		foreach(SettingCategory sc in DMXPluginApp.Settings)
+		if(sc.SettingItems != null)
+		foreach(SettingItem si in sc.SettingItems)
 		{
 			if(si.CategoryID == category)
 			{
