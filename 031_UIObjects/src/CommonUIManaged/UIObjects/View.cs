@@ -1263,12 +1263,4 @@ namespace CommonUIManaged.UIObjects
             return false;
         }
 	}
-
-	/// <summary>The accessibility face of the program's window; the program's view object (DMXViewAccessibleObject) lists its panes as children.</summary>
-	public class ViewAccessibleObject : Control.ControlAccessibleObject
-	{
-		public ViewAccessibleObject(Control ctrl) : base(ctrl)
-		{
-		}
-	}
 }
