@@ -32,6 +32,7 @@ namespace CommonUIManaged.UIObjects
             YESNO = YesNo, ButtonYESNO = YesNo, DMX_MB_YESNO = YesNo, PrevNext = YesNo,
             ButtonCheck = Check, CheckBox = Check, DMX_MB_CHECK = Check, RememberCheck = Check,
             ButtonOKCheckCancel = OK + Check + Cancel,
+            YES = Yes, NO = No, CANCEL = Cancel, CHECK = Check, OK_CANCEL = OKCancel, YN_WITHOUTCANCEL = YesNo, YN_WITH_CHECK = YesNoCheck,
             DMX_MB_CUSTOMBUTTON = 0x0100, DMX_MB_CUSTOMBUTTON1 = DMX_MB_CUSTOMBUTTON
         };
 

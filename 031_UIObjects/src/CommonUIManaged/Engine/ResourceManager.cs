@@ -112,6 +112,17 @@ namespace CommonUIManaged.Engine
 			return GetString(0, szKey);
 		}
 
+		/// <summary>Where a string comes from: UICommonString is the program's own skin (assembly 0).</summary>
+		public enum StringSource
+		{
+			UICommonString = 0
+		}
+
+		public string GetString(StringSource source, string szKey)
+		{
+			return GetString((int)source, szKey);
+		}
+
 		/// <summary>The letters a number key of the remote types in turn (string remote.chars.&lt;key&gt;), or null.</summary>
 		public string GetRemoteChars(int iAssembly, string szKey)
 		{
