@@ -14,6 +14,12 @@ using CommonUIManaged;
 using CommonUIManaged.Utility;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
+using MessageBox = System.Windows.Forms.MessageBox;
+using Bitmap = System.Drawing.Bitmap;
+using ComboBox = System.Windows.Forms.ComboBox;
+using Button = System.Windows.Forms.Button;
+using CheckBox = System.Windows.Forms.CheckBox;
+using Font = System.Drawing.Font;
 
 namespace VelmeNix
 {
