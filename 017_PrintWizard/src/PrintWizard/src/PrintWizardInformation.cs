@@ -33,7 +33,7 @@ namespace PrintWizard
 		protected PaperSize m_nPaperSize;
 		protected LayoutItemList printLayoutList;
 		protected RectangleF printableArea; // based on mm
-		protected int m_nPrintCopies = 1;
+		protected int m_nPrintCopies = 10;
 
 		protected PointF  m_nPrintOffset;
 		#endregion
