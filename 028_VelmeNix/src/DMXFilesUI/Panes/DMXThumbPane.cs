@@ -11,7 +11,7 @@ using CommonUIManaged.PlugIn;
 
 using VelmeNix.Controls;
 using VelmeNix.App;
-using VelmeNix.View;
+using VelmeNix.Controller;
 
 namespace VelmeNix.Panes
 {

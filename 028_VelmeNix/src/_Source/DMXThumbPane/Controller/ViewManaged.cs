@@ -4,7 +4,7 @@ using VelmeNix.Controls;
 using CommonUIManaged.UIObjects;
 using VelmeNix.Panes;
 
-namespace VelmeNix.View
+namespace VelmeNix.Controller
 {
 	public class DMXThumbView
 	{
