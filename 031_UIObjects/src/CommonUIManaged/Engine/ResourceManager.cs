@@ -189,17 +189,6 @@ namespace CommonUIManaged.Engine
 		}
 		#endregion
 
-		/// <summary>String tables by their source: the common UI strings are the program's own skin (assembly 0).</summary>
-		public enum StringSource
-		{
-			UICommonString = 0,
-		}
-
-		public string GetString(StringSource source, string szKey)
-		{
-			return GetString((int)source, szKey);
-		}
-
 		/// <summary>The key codes the remote buttons reach an HTML page with (BrowserPane.HandleChar, DMXState.OnRemoteEvent).</summary>
 		public enum ButtonChar : uint
 		{
