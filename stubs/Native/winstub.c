@@ -878,3 +878,21 @@ EXPORT BOOL EnumChildWindows(void *parent, ENUMWINDOWSPROC proc, intptr_t lParam
 {
 	return 1;
 }
+
+/* PostMessageW with wParam/lParam pointer-sized as Windows declares them: a pointer posted in lParam stays whole on 64-bit. */
+EXPORT BOOL PostMessageW(void *window, uint32_t msg, intptr_t wParam, intptr_t lParam)
+{
+	int32_t m = (int32_t)msg;
+	void *args[4] = {&window, &m, &wParam, &lParam};
+	MonoObject *exc = NULL, *r;
+	if (!window || !mono_ready()) {
+		set_error(ERROR_INVALID_WINDOW_HANDLE);
+		return 0;
+	}
+	r = mono.invoke(mono.post, NULL, args, &exc);
+	if (exc || !r) {
+		set_error(ERROR_INVALID_WINDOW_HANDLE);
+		return 0;
+	}
+	return *(uint8_t *)mono.unbox(r) != 0;
+}

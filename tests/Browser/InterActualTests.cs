@@ -99,6 +99,12 @@ namespace Program.Tests.Browser
 				pane.BrowseTo("interactual:stoppcf");
 				Assert.True(pane.Redraw);
 				Assert.Equal("Enhanced", ((AxSHDocVw.AxWebBrowser)pane.EmbeddedBrowser).LocationName);
+
+				// it asks for its next page: the pane shows it once the program's window has handled the deferred navigation
+				string movie = Path.Combine(skin.Dir, "movie.htm");
+				File.WriteAllText(movie, "<html><head><title>Movie extras</title></head><body>extras</body></html>");
+				pane.BrowseTo("interactual:navigate " + movie);
+				Assert.True(WaitFor(() => ((AxSHDocVw.AxWebBrowser)pane.EmbeddedBrowser).LocationName == "Movie extras"));
 			}
 		}
 	}

@@ -12,6 +12,10 @@ namespace CommonUIManaged
 		/// <summary>The message hook a browser pane chains to (CallNextHookEx); 0 while none is set.</summary>
 		public int hMessageHook { get; set; }
 
+		/// <summary>Posts a message whose lParam is a pointer (pointer-sized, so it stays whole on 64-bit).</summary>
+		[DllImport("user32.dll", EntryPoint = "PostMessageW")]
+		public static extern bool PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
 		public void RaiseKeyDownEvent(UIObject target, KeyEventArgs e) { if (View != null) View.RaiseKeyDownEvent(target, e); }
 		public void RaiseKeyUpEvent(UIObject target, KeyEventArgs e) { if (View != null) View.RaiseKeyUpEvent(target, e); }
 

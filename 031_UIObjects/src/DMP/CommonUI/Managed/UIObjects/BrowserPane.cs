@@ -637,7 +637,7 @@ namespace CommonUIManaged.UIObjects
 
 			// We use a marshalled string because we need a memory copy of the string to exist for the PostMessage.
 			IntPtr ptr = Marshal.StringToHGlobalUni(parsedUrl + '\0');
-			PostMessage(D3DApp.theApp.Handle, (int)CommonUIManaged.D3D.Window.WindowMessages.WM_PARSEDNAVIGATE, 0, (int)ptr);
+			D3DApp.PostMessage(D3DApp.theApp.Handle, (int)CommonUIManaged.D3D.Window.WindowMessages.WM_PARSEDNAVIGATE, IntPtr.Zero, ptr);
 		}
 
 		public void BrowseTo(string strURL)
