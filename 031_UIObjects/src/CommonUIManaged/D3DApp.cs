@@ -198,6 +198,9 @@ namespace CommonUIManaged
 		/// <summary>Creates the device on the window, the View from the skin, and sizes it to the window.</summary>
 		public virtual bool InitializeGraphics()
 		{
+			// the window first opens at the skin's art size (the size its layouts are drawn for)
+			if (c_bFirstTimeDeviceCreate && !ResourceManager.theResourceManager.ResizeEngine.BasisRect.IsEmpty)
+				ClientSize = ResourceManager.theResourceManager.ResizeEngine.BasisRect.Size;
 			try
 			{
 				m_presentParams = new PresentParameters();
@@ -222,6 +225,10 @@ namespace CommonUIManaged
 				return false;
 			m_view.ResizeRelative(scaler);
 			m_view.AcquireUIResource();
+			// the starting pane: the layout named after the application (DMXApp: "the starting DMXPane defined in DMXAPP.xml")
+			string home = GetType().Name + ".xml";
+			if (ResourceManager.theResourceManager[0].LoadXml(home) != null)
+				m_view.SetActivePane(home);
 			c_bFirstTimeDeviceCreate = false;
 			return true;
 		}
