@@ -297,7 +297,12 @@ namespace CommonUIManaged.UIObjects
 			get { return m_originalRect; }
 			set
 			{
+				// the children keep their places within the object: they move with it
+				int dx = value.X - m_originalRect.X, dy = value.Y - m_originalRect.Y;
 				m_originalRect = value;
+				if (dx != 0 || dy != 0)
+					foreach (UIObject child in ChildList())
+						child.OriginalRect = new Rectangle(child.m_originalRect.X + dx, child.m_originalRect.Y + dy, child.m_originalRect.Width, child.m_originalRect.Height);
 				if (m_originalRect.Height > 0)
 					m_ratio = (float)m_originalRect.Width / m_originalRect.Height;
 				if (ResourceManager.theResourceManager != null && ResourceManager.theResourceManager.ResizeEngine != null)
