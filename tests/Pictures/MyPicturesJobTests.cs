@@ -1,0 +1,65 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using CommonUIManaged;
+using CommonUIManaged.Engine;
+using CommonUIManaged.PlugIn;
+using CommonUIManaged.Utility;
+using Program.Tests.Shell;
+using VelmeNix.Plugin;
+using Xunit;
+
+namespace Program.Tests.Pictures
+{
+	/// <summary>My Pictures as the running DMX loads it (from just behind the descriptor's licence check).</summary>
+	[Collection("DMX engine")]
+	public class MyPicturesJobTests : IDisposable
+	{
+		private readonly string m_home = Path.Combine(Path.GetTempPath(), "mypictures" + Guid.NewGuid().ToString("N"));
+		private readonly string m_oldHome = SettingArgu.PictureSetting_General_HomeDirectory;
+
+		public MyPicturesJobTests()
+		{
+			Directory.CreateDirectory(m_home);
+			for (int i = 1; i <= 3; i++)
+				using (Bitmap b = new Bitmap(64 * i, 48))
+					b.Save(Path.Combine(m_home, "photo" + i + ".jpg"), ImageFormat.Jpeg);
+		}
+
+		public void Dispose()
+		{
+			SettingArgu.PictureSetting_General_HomeDirectory = m_oldHome;
+			Directory.Delete(m_home, true);
+		}
+
+		// the plug-in as its descriptor (Plugins\MyPictures.dmx) describes it
+		internal static DMXPlugInDll Descriptor(DMXStart dmx, string name, string type)
+		{
+			DMXPlugInDll plugIn = new DMXPlugInDll();
+			plugIn.FileName = name + ".dmx";
+			plugIn.IsPathRelative = true;
+			plugIn.Location = Directory.GetCurrentDirectory() + "\\Plugins\\" + name + "\\" + name + ".dll";
+			plugIn.MenuItem = name;
+			plugIn.Type = type;
+			return plugIn;
+		}
+
+		[Fact]
+		public void BrowsingShowsThePicturesOfTheHomeFolder()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				SettingArgu.PictureSetting_General_HomeDirectory = m_home;
+				DMXPlugInDll plugIn = Descriptor(dmx, "MyPictures", "MyPictures.MyPicturesPlugIn");
+				dmx.AddPluginBehindLicenceCheck(plugIn, Category.CategoryID.Pictures, LocationKey.Verb.Services);
+				dmx.Plugins.LoadPluginDllOfType("MyPictures.MyPicturesPlugIn", "");
+				dmx.Pump();
+
+				MyPictures.MyPicturesPane pane = D3DApp.theApp.CurrentPane as MyPictures.MyPicturesPane;
+				Assert.NotNull(pane);
+				Assert.Equal(3, ((VelmeNix.Controls.DMXThumbList)pane["file.list"]).GetAllThumbInFolder().Count);
+			}
+		}
+	}
+}
