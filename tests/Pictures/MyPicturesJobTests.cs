@@ -58,7 +58,8 @@ namespace Program.Tests.Pictures
 
 				MyPictures.MyPicturesPane pane = D3DApp.theApp.CurrentPane as MyPictures.MyPicturesPane;
 				Assert.NotNull(pane);
-				Assert.Equal(3, ((VelmeNix.Controls.DMXThumbList)pane["file.list"]).GetAllThumbInFolder().Count);
+				VelmeNix.Controls.DMXThumbList list = (VelmeNix.Controls.DMXThumbList)pane["file.list"];
+				Assert.Equal(3, list.GetAllThumbInFolder().Count);
 			}
 		}
 	}
