@@ -117,7 +117,7 @@ namespace PrintWizard
                 if (PrintWizardPlugin.MyPrintWizardInformation.PaperSize.PaperName != dlgPrint.PrinterSettings.DefaultPageSettings.PaperSize.PaperName)
                 {
                     PrintWizardPlugin.MyPrintWizardInformation.PaperSize = dlgPrint.PrinterSettings.DefaultPageSettings.PaperSize;
-                    PrintWizardPlugin.MyPrintWizardInformation.PrintableArea = dlgPrint.PrinterSettings.CreateMeasurementGraphics().VisibleClipBounds;
+                    PrintWizardPlugin.MyPrintWizardInformation.PrintableArea = dlgPrint.PrinterSettings.DefaultPageSettings.Bounds;
                 }
 
                 PrintWizardPlugin.MyPrintWizardInformation.PrintCopies = dlgPrint.PrinterSettings.Copies;

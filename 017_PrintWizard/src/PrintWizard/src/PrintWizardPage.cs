@@ -34,7 +34,7 @@ namespace PrintWizard
 			
 			PrintWizardPlugin.MyPrintWizardInformation.PaperSize       = pd.DefaultPageSettings.PaperSize;
 			PrintWizardPlugin.MyPrintWizardInformation.PrintOffset = PrintableArea.GetPrintableOffset(PrintWizardPlugin.MyPrintWizardInformation.SelectedPrinter);
-			PrintWizardPlugin.MyPrintWizardInformation.PrintableArea =pd.PrinterSettings.CreateMeasurementGraphics().VisibleClipBounds;
+			PrintWizardPlugin.MyPrintWizardInformation.PrintableArea =pd.DefaultPageSettings.Bounds;
  
 			pd.Dispose();
 			
