@@ -30,7 +30,7 @@ namespace Program.Tests.Pictures
 		public void Dispose()
 		{
 			SettingArgu.PictureSetting_General_HomeDirectory = m_oldHome;
-			Directory.Delete(m_home, true);
+			foreach (string f in Directory.GetFiles(m_home)) File.Delete(f); // the folder stays: the running program remembers it
 		}
 
 		// the plug-in as its descriptor (Plugins\MyPictures.dmx) describes it
