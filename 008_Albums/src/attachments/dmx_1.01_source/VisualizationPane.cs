@@ -25,6 +25,7 @@ namespace MyMusic.Plugin
 													  VelmeNix.App.DMXView.VIEW_HIGHT);
 		Pane _caller = null;
 		bool m_pre_playing_pause = false;
+		public VisualizationPane(UIObject parent, System.Xml.XmlNode node, int iAssembly) : base(parent, node, iAssembly) {}
 
 		protected override void Destroy() 
 		{

@@ -54,6 +54,7 @@ namespace VelmeNix.App
 
 		#region Public Variable
 		public int HelpID = 3000;
+		public const int VIEW_WIDTH = 800, VIEW_HIGHT = 600;	// design size of the view layout (View.xml), the size panes are laid out in
 
 		#endregion
 		
