@@ -63,6 +63,17 @@ namespace Program.Tests.Engine
 		}
 
 		[Fact]
+		public void LayoutMayNameAClassByItsFullName()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> { { "Home.xml",
+				"<Pane id=\"home\" width=\"640\" height=\"480\"><CommonUIManaged.UIObjects.Button id=\"go\" width=\"50\" height=\"20\"/></Pane>" } }))
+			{
+				Pane home = skin.Start().SetActivePane("Home.xml");
+				Assert.IsType<Button>(home["go"]);
+			}
+		}
+
+		[Fact]
 		public void ArrowKeysMoveTheFocusToTheNeighbourOnThatSide()
 		{
 			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {
