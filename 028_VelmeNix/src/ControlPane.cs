@@ -16,6 +16,7 @@ using ProgressChangedHandler = CommonUIManaged.HTML_SDK.Experience.ProgressChang
 
 namespace VelmeNix.Panes
 {
+	using View = CommonUIManaged.UIObjects.View;
 	public class ControlPane : ToolBarPane, IFireButtonClickEvent
 	{
 		private State m_controlState = State.Ready;

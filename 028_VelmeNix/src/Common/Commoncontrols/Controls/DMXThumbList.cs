@@ -18,6 +18,7 @@ namespace  VelmeNix.Controls{
 		{
 			SortNameAscend = 0 ,
 			SortDateDescend,
+			Name = SortNameAscend, DateTime = SortDateDescend,
 		}
 		protected bool m_nFolderEmpty;
 		public event NoFileExistHandler NoFileExist;

@@ -14,10 +14,10 @@ using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
 using Button = CommonUIManaged.UIObjects.Button;
 using Bitmap = CommonUIManaged.UIObjects.Bitmap;
-using View = CommonUIManaged.UIObjects.View;
 
 namespace VelmeNix.Panes
 {
+	using View = CommonUIManaged.UIObjects.View;
 	//----------------------------------------------------------------------------------
 	//	类名：		TransPane
 	//
