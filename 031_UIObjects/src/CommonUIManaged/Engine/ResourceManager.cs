@@ -197,4 +197,10 @@ namespace CommonUIManaged.Engine
 			DMX_VOLUMEDOWN = System.Windows.Forms.Keys.VolumeDown, DMX_MUTE = System.Windows.Forms.Keys.VolumeMute, DMX_CHANNELUP = System.Windows.Forms.Keys.PageUp, DMX_CHANNELDOWN = System.Windows.Forms.Keys.PageDown
 		}
 	}
+
+	/// <summary>The string tables by name: Beacon is the program's own skin (ResourceManager.StringSource.UICommonString).</summary>
+	public static class StringTable
+	{
+		public const int Beacon = (int)ResourceManager.StringSource.UICommonString;
+	}
 }

@@ -125,7 +125,7 @@ namespace DVDPlayback
                     player.PreInit();
                 }
 
-                if (player.State == PLAY_RESULT.PLAYING)
+                if (player.State == StateMachine.States.PLAYING)
                     player.Pause();
             }
 
