@@ -935,7 +935,7 @@ namespace DVDPlayback.Controls
         private void SetReDraw(AxWebBrowser browser, bool bReDraw)
         {
             if (browser != null)
-                SendMessage(browser.Handle, (int)CommonUIManaged.UIObjects.BrowserHost.WM.SETREDRAW, bReDraw ? 1 : 0, 0);
+                SendMessage(browser.Handle, WM_SETREDRAW, bReDraw ? 1 : 0, 0);
         }
         private void SwapBrowser()
         {
