@@ -22,7 +22,9 @@ namespace AudioPlayerLib
 			MediaClass m = new MediaClass();
 			m.Attributes["SourceURL"] = file;
 			m.Attributes["Title"] = Path.GetFileNameWithoutExtension(file);
-			m.Attributes["FileType"] = Path.GetExtension(file).TrimStart('.').ToLowerInvariant();
+			// an audio CD's track (TrackNN.cda, the one CD model of the stand-ins) is reported as "Audio", as My Music and CD rip test
+			string ext = Path.GetExtension(file).TrimStart('.').ToLowerInvariant();
+			m.Attributes["FileType"] = ext == "cda" ? "Audio" : ext;
 			m.Attributes["MediaType"] = "audio";
 			if (File.Exists(file)) Tags.Read(file, m.Attributes);
 			return m;

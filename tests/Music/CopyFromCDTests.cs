@@ -29,8 +29,8 @@ namespace Program.Tests.Music
 			string disc = Path.Combine(BurnEngineTests.MakeDrive(root, "F", "CD", "type=CD-ROM;blank=0"), "disc");
 			Directory.CreateDirectory(disc);
 			for (int i = 1; i <= 3; i++)
-				BurnEngineTests.MakeWav(disc, string.Format("Track{0:00}.wav", i), 0.2);
-			File.WriteAllText(Path.Combine(disc, "toc.txt"), "Track01.wav|One\nTrack02.wav|Two\nTrack03.wav|Three\n");
+				BurnEngineTests.MakeWav(disc, string.Format("Track{0:00}.cda", i), 0.2);
+			File.WriteAllText(Path.Combine(disc, "toc.txt"), "Track01.cda|One\nTrack02.cda|Two\nTrack03.cda|Three\n");
 		}
 
 		public void Dispose()
