@@ -42,6 +42,20 @@ namespace Program.Tests.Shell
 		}
 
 		[Fact]
+		public void MainMenuRowsCarryTheirTextsOneBelowTheOther()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				// the list places its rows by OriginalRect: a row's text and state art move with it
+				MainMenuList list = (MainMenuList)dmx.App.View.CurrentPane["mainmenu.list"];
+				Button first = (Button)list["0"], second = (Button)list["1"];
+				Assert.True(second.OriginalRect.Top >= first.OriginalRect.Bottom);
+				Assert.Equal(second.OriginalRect, second["text"].OriginalRect);
+				Assert.Equal(second.ItemRect, second["normal"].ItemRect);
+			}
+		}
+
+		[Fact]
 		public void CategoryDisabledInSettingsIsNotShown()
 		{
 			using (DMXStart dmx = new DMXStart())
