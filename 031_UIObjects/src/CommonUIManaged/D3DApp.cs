@@ -116,7 +116,7 @@ namespace CommonUIManaged
 		public int ScreenIndex { get; set; }
 		public bool IgnoreInput { get; set; }
 		public bool MouseActivity { get; set; }
-		public bool BackEnabled { get; set; }
+		public bool BackEnabled { get; set; } = true;	// off only while a screen (split screen) forbids Back
 		public bool BackFromBrowser { get; set; }
 		public bool CanPlayAudio { get; set; }
 		public bool DialogShow { get; set; }

@@ -37,7 +37,8 @@ namespace CommonUIManaged.Engine
 		APPCOMMAND_MEDIA_CHANNEL_DOWN = 52,
 		PgmDown = 52,
 		// eHome remote buttons
-		RemoteKeys_Home = 0x0D,
+		// the toolbar's Home (TransPane): a value of its own, as 13 is APPCOMMAND_MEDIA_STOP
+		RemoteKeys_Home = 0x100,
 		VK_MENU = 0x24,
 		DVD_MENU = 0x24,
 		Remote_DVD = 0x25,

@@ -907,6 +907,13 @@ namespace CommonUIManaged.UIObjects
 				case RemoteKeys.DVD_MENU: target.OnDVDMenu(target, e); break;
 				case RemoteKeys.DVD_AUDIO: target.OnDVDAudio(target, e); break;
 				case RemoteKeys.DVD_SUBTITLE: target.OnDVDSubtitle(target, e); break;
+				// Home: what plays stops, and the view goes back to its first screen
+				case RemoteKeys.RemoteKeys_Home:
+					if (D3DApp.theApp != null && D3DApp.theApp.player != null && target == D3DApp.theApp.player.UIParent)
+						target.OnStop(target, e);
+					if (D3DApp.theApp != null && D3DApp.theApp.View != null)
+						D3DApp.theApp.View.ShowHomePane();
+					break;
 			}
 		}
 		#endregion
