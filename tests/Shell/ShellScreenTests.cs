@@ -87,6 +87,18 @@ namespace Program.Tests.Shell
 		}
 
 		[Fact]
+		public void HomeOnTheToolbarGoesBackToTheMainMenu()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				OpenApplicationSettings(dmx);
+				dmx.App.View.FireTransPaneButtonEvents("toolbar.home");
+				dmx.Pump();
+				Assert.Equal("DMX.Main.Menu", dmx.App.View.CurrentPane.ID);
+			}
+		}
+
+		[Fact]
 		public void RestoreDefaultsPutsThePageBackToItsDefaults()
 		{
 			using (DMXStart dmx = new DMXStart())
