@@ -307,7 +307,12 @@ namespace Microsoft.DirectX.Direct3D
 				ColorMatrix matrix = StageMatrix(device, diffuse, opaque);
 				if (!IsIdentity(matrix))
 					attr.SetColorMatrix(matrix);
-				g.DrawImage(image, dest, new RectangleF(0, 0, w, h), GraphicsUnit.Pixel, attr);
+				// libgdiplus fades a stretched image's outer half texel to transparent whatever the wrap mode: an image
+				// stretched to twice its size or more is sampled between its outer texel centres
+				RectangleF source = new RectangleF(0, 0, w, h);
+				if (w > 1 && h > 1 && Math.Abs(ax) + Math.Abs(ay) >= 2 && Math.Abs(bx) + Math.Abs(by) >= 2)
+					source = new RectangleF(0.5f, 0.5f, w - 1, h - 1);
+				g.DrawImage(image, dest, source, GraphicsUnit.Pixel, attr);
 				g.Restore(saved);
 			}
 		}
