@@ -87,6 +87,39 @@ namespace Program.Tests.Shell
 		}
 
 		[Fact]
+		public void CategoryTurnedOffOnTheCustomizePageIsSavedAndLeavesTheMainMenu()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				((DMXView)dmx.App.View).LaunchSettings();
+				SettingsPane settings = (SettingsPane)dmx.App.View.CurrentPane;
+				settings.SettingsList.RaiseClickEvent((Button)settings.SettingsList["2"], System.EventArgs.Empty);
+				dmx.Pump();
+				GeneralSettingCust page = Assert.IsType<GeneralSettingCust>(dmx.App.View.CurrentPane);
+				CatCheckBtn help = null;
+				foreach (object child in page["grouplist"].Children.Values)
+					if (child is CatCheckBtn && ((CatCheckBtn)child).description == "Help_Check")
+						help = (CatCheckBtn)child;
+				Assert.True(help.Selected);
+				try
+				{
+					page.RaiseClickEvent(help, System.EventArgs.Empty);
+					page.RaiseClickEvent(page["ok.button"], System.EventArgs.Empty);
+					Assert.False(SettingArgu.GetCatEnable("Help"));
+					dmx.App.View.FireTransPaneButtonEvents("toolbar.home");
+					DMX.Controls.MainMenuList menu = (DMX.Controls.MainMenuList)dmx.App.View.CurrentPane["mainmenu.list"];
+					menu.Refresh();
+					foreach (object child in menu.Children.Values)
+						Assert.False(child is Button && ((Button)child).Name == "Help");
+				}
+				finally
+				{
+					SettingArgu.SetCatEnable("Help", true);
+				}
+			}
+		}
+
+		[Fact]
 		public void HomeOnTheToolbarGoesBackToTheMainMenu()
 		{
 			using (DMXStart dmx = new DMXStart())
