@@ -425,7 +425,7 @@ EXPORT int ChangeDisplaySettings(const unsigned char *devMode, uint32_t flags)
 typedef void MonoObject;
 static struct {
 	int tried;
-	void *post, *send;
+	void *post, *send, *setvisible, *isvisible;
 	MonoObject *(*invoke)(void *method, void *obj, void **params, MonoObject **exc);
 	void *(*unbox)(MonoObject *obj);
 } mono;
@@ -446,6 +446,8 @@ static int mono_ready(void)
 			if (xplatui) {
 				mono.post = method_from_name(xplatui, "PostMessage", 4);
 				mono.send = method_from_name(xplatui, "SendMessage", 4);
+				mono.setvisible = method_from_name(xplatui, "SetVisible", 3);
+				mono.isvisible = method_from_name(xplatui, "IsVisible", 1);
 			}
 		}
 		mono.tried = 1;
@@ -491,6 +493,24 @@ EXPORT intptr_t SendMessage(void *window, uint32_t msg, uint32_t wParam, uint32_
 	}
 	r = call_xplatui(mono.send, window, msg, wParam, lParam);
 	return r ? *(intptr_t *)mono.unbox(r) : 0;
+}
+
+/* ShowWindow: hides (SW_HIDE) or shows the WinForms window through XplatUI; returns whether it was visible before. */
+EXPORT BOOL ShowWindow(void *window, int32_t cmd)
+{
+	MonoObject *exc = NULL, *r;
+	uint8_t visible = cmd != 0, activate = cmd == 1 || cmd == 3 || cmd == 5 || cmd == 9;
+	void *one[1] = {&window}, *three[3] = {&window, &visible, &activate};
+	BOOL was;
+	if (!mono_ready() || !mono.setvisible || !mono.isvisible || !window) {
+		set_error(ERROR_INVALID_WINDOW_HANDLE);
+		return 0;
+	}
+	r = mono.invoke(mono.isvisible, NULL, one, &exc);
+	was = (!exc && r) ? *(uint8_t *)mono.unbox(r) != 0 : 0;
+	exc = NULL;
+	mono.invoke(mono.setvisible, NULL, three, &exc);
+	return was;
 }
 
 /* The AVC parts declare these with pointer-sized wParam/lParam (EntryPoint "SendMessageA"/"PostMessageA"). */
