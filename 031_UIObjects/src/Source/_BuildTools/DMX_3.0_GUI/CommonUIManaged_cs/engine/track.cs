@@ -128,7 +128,7 @@ namespace CommonUIManaged.Engine
 
 		public int Count { get { return m_tracks.Count; } }
 
-		public MediaTrack this[int index] { get { return (MediaTrack)m_tracks[index]; } }
+		public MediaTrack this[int index] { get { return (MediaTrack)m_tracks[index]; } set { m_tracks[index] = value; } }
 
 		public void AddTrack(MediaTrack track)
 		{
