@@ -26,7 +26,9 @@ namespace Program.Tests.BurnWizardPlugin
 		{
 			Directory.CreateDirectory(m_Root);
 			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", Path.Combine(m_Root, "Devices"));
+			BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-R;blank=1");
 			BurnEngineTests.MakeDrive(m_Root, "E", "CD,DVD", "type=DVD+RW;blank=1");
+			SettingArgu.NeedRemindBurning = false;
 		}
 
 		public void Dispose()
@@ -100,6 +102,72 @@ namespace Program.Tests.BurnWizardPlugin
 				Assert.False(D3DApp.theApp.IsSlideshowBurningEnabled);
 				Assert.Null(BurnButton(dmx, burn, Category.CategoryID.Pictures, "button.burn.pictures"));
 				Assert.NotNull(BurnButton(dmx, burn, Category.CategoryID.Music, "burn.music.cd"));
+			}
+		}
+
+		// A music CD as BurnMusicCD opens it for My Music's selected songs ("title||artist||album||file"): the plug-in loaded
+		// through the program's path, BurnWizard.xml as its pane, the disc settings' type and recorder.
+		static global::BurnWizard.BurnWizard OpenMusicCD(DMXStart dmx, params string[] songs)
+		{
+			DMXPlugInDll burn = AddBurnPlugin(dmx);
+			Assert.NotNull(BurnButton(dmx, burn, Category.CategoryID.Music, "burn.music.cd"));
+			SettingArgu.GeneralSetting_MusicDisc_DiscType = (int)BurnOptions.DISC_TYPE.AUDIO;
+			BurnOptions options = new global::BurnWizard.Controls.BurnMusicOptions(new CDCollection());
+			options.HomePane = dmx.App.View.CurrentPane;
+			options.WizardType = BurnOptions.WIZARD_TYPE.AUDIO_CD;
+			options.DiscType = (BurnOptions.DISC_TYPE)SettingArgu.GeneralSetting_MusicDisc_DiscType;
+			options.PreferedDevice = "Drive D";
+			options.InstalledStylePath = null;
+			global::BurnWizard.BurnWizard wizard = D3DApp.theApp.SetActivePanePlugin("BurnWizard.xml", burn.AssemblyID) as global::BurnWizard.BurnWizard;
+			Assert.NotNull(wizard);
+			wizard.Options = options;
+			System.Collections.Specialized.StringCollection list = new System.Collections.Specialized.StringCollection();
+			list.AddRange(songs);
+			wizard.AddFiles(list);
+			return wizard;
+		}
+
+		static bool Until(Func<bool> done, int ms)
+		{
+			System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
+			while (!done() && sw.ElapsedMilliseconds < ms)
+			{
+				D3DApp.GoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return done();
+		}
+
+		[Fact]
+		public void MusicCDWizardBurnsTheSongs()
+		{
+			string one = BurnEngineTests.MakeWav(m_Root, "one.wav", 1), two = BurnEngineTests.MakeWav(m_Root, "two.wav", 1);
+			using (DMXStart dmx = new DMXStart())
+			{
+				Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + one, "Two||A||X||" + two);
+				for (int i = 0; i < 2; i++)
+				{
+					Assert.True(wizard.TestCurrentPage.NextEnabled, "Next on " + wizard.TestCurrentPage.GetType().FullName);
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				}
+				Assert.IsAssignableFrom<global::BurnWizard.Controls.BurnFinalPage>(wizard.TestCurrentPage);
+				Assert.True(Until(() => wizard.TestCurrentPage.NextEnabled, 30000), "burn did not end");
+				Assert.True(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track01.wav")));
+				Assert.True(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track02.wav")));
+			}
+		}
+
+		[Fact]
+		public void OverFullDiscKeepsNextDisabled()
+		{
+			BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-R;blank=1;capacity=" + (150 * 2048));	// 2 seconds of audio
+			string song = BurnEngineTests.MakeWav(m_Root, "long.wav", 5);
+			using (DMXStart dmx = new DMXStart())
+			{
+				Wizard wizard = OpenMusicCD(dmx, "Long||A||X||" + song);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				Assert.False(wizard.TestCurrentPage.NextEnabled);
+				Assert.False(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track01.wav")));
 			}
 		}
 	}
