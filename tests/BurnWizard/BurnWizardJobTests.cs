@@ -105,14 +105,17 @@ namespace Program.Tests.BurnWizardPlugin
 			}
 		}
 
-		// A music CD as BurnMusicCD opens it for My Music's selected songs ("title||artist||album||file"): the plug-in loaded
+		// A music CD as BurnMusicCD opens it for My Music's selected tracks (and their "title||artist||album||file"): the plug-in loaded
 		// through the program's path, BurnWizard.xml as its pane, the disc settings' type and recorder.
 		static global::BurnWizard.BurnWizard OpenMusicCD(DMXStart dmx, params string[] songs)
 		{
 			DMXPlugInDll burn = AddBurnPlugin(dmx);
 			Assert.NotNull(BurnButton(dmx, burn, Category.CategoryID.Music, "burn.music.cd"));
 			SettingArgu.GeneralSetting_MusicDisc_DiscType = (int)BurnOptions.DISC_TYPE.AUDIO;
-			BurnOptions options = new global::BurnWizard.Controls.BurnMusicOptions(new CDCollection());
+			CDCollection tracks = new CDCollection();
+			foreach (string song in songs)
+				tracks.AddTrack(new MediaTrack(AudioPlayerLib.MediaClass.FromFile(song.Substring(song.LastIndexOf("||") + 2))));
+			BurnOptions options = new global::BurnWizard.Controls.BurnMusicOptions(tracks);
 			options.HomePane = dmx.App.View.CurrentPane;
 			options.WizardType = BurnOptions.WIZARD_TYPE.AUDIO_CD;
 			options.DiscType = (BurnOptions.DISC_TYPE)SettingArgu.GeneralSetting_MusicDisc_DiscType;
