@@ -37,6 +37,22 @@ namespace Program.Tests.BurnWizardPlugin
 			Directory.Delete(m_Root, true);
 		}
 
+		// The job in a started DMX; afterwards back to its first screen (the back history outlives the window).
+		static void InDMX(Action<DMXStart> job)
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				try
+				{
+					job(dmx);
+				}
+				finally
+				{
+					BackManager.theBackManager.BackToLast();
+				}
+			}
+		}
+
 		static DMXPlugInDll AddBurnPlugin(DMXStart dmx)
 		{
 			DMXPlugInDll plugIn = new DMXPlugInDll();
@@ -66,7 +82,7 @@ namespace Program.Tests.BurnWizardPlugin
 		[Fact]
 		public void BurnVideosOpensTheWizardAndStopsWhereTheDecodersAreNotActivated()
 		{
-			using (DMXStart dmx = new DMXStart())
+			InDMX(dmx =>
 			{
 				DMXPlugInDll burn = AddBurnPlugin(dmx);
 				string movie = Path.Combine(m_Root, "holiday.mpg");
@@ -89,20 +105,20 @@ namespace Program.Tests.BurnWizardPlugin
 				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 				Assert.Same(review, wizard.TestCurrentPage);
 				Assert.False(Directory.Exists(Path.Combine(m_Root, "Devices", "E", "disc")));
-			}
+			});
 		}
 
 		// Pictures: the slideshow-burning feature answer comes from the licence (refused here): no Burn button.
 		[Fact]
 		public void BurnPicturesIsNotOfferedWithoutTheSlideshowBurningLicence()
 		{
-			using (DMXStart dmx = new DMXStart())
+			InDMX(dmx =>
 			{
 				DMXPlugInDll burn = AddBurnPlugin(dmx);
 				Assert.False(D3DApp.theApp.IsSlideshowBurningEnabled);
 				Assert.Null(BurnButton(dmx, burn, Category.CategoryID.Pictures, "button.burn.pictures"));
 				Assert.NotNull(BurnButton(dmx, burn, Category.CategoryID.Music, "burn.music.cd"));
-			}
+			});
 		}
 
 		// A music CD as BurnMusicCD opens it for My Music's selected tracks (and their "title||artist||album||file"): the plug-in loaded
@@ -145,7 +161,7 @@ namespace Program.Tests.BurnWizardPlugin
 		public void MusicCDWizardBurnsTheSongs()
 		{
 			string one = BurnEngineTests.MakeWav(m_Root, "one.wav", 1), two = BurnEngineTests.MakeWav(m_Root, "two.wav", 1);
-			using (DMXStart dmx = new DMXStart())
+			InDMX(dmx =>
 			{
 				Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + one, "Two||A||X||" + two);
 				for (int i = 0; i < 2; i++)
@@ -157,7 +173,7 @@ namespace Program.Tests.BurnWizardPlugin
 				Assert.True(Until(() => wizard.TestCurrentPage.NextEnabled, 30000), "burn did not end");
 				Assert.True(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track01.wav")));
 				Assert.True(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track02.wav")));
-			}
+			});
 		}
 
 		[Fact]
@@ -165,13 +181,13 @@ namespace Program.Tests.BurnWizardPlugin
 		{
 			BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-R;blank=1;capacity=" + (150 * 2048));	// 2 seconds of audio
 			string song = BurnEngineTests.MakeWav(m_Root, "long.wav", 5);
-			using (DMXStart dmx = new DMXStart())
+			InDMX(dmx =>
 			{
 				Wizard wizard = OpenMusicCD(dmx, "Long||A||X||" + song);
 				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 				Assert.False(wizard.TestCurrentPage.NextEnabled);
 				Assert.False(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track01.wav")));
-			}
+			});
 		}
 	}
 }
