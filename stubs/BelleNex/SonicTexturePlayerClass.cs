@@ -408,7 +408,7 @@ namespace BelleNex
 		public bool KeyboardSupport { set { } }
 		public bool MouseSupport { set { } }
 		public uint Monitor { set { } }
-		public PICTURE_CONTROL PictureControl { get { return new PICTURE_CONTROL(); } }
+		public PICTURE_CONTROL PictureControl { get; set; }
 
 		// IPlayerBuilder: the one audio renderer of the machine, decoding to stereo PCM
 		public string GetAudioRenderName(int index) { return "Default DirectSound Device"; }
@@ -459,6 +459,9 @@ namespace BelleNex
 		public BDAVPlaybackStat CurrentStat { get { throw new NotSupportedException(); } }
 		public DashVRProgram GetProgram(uint index) { throw new NotSupportedException(); }
 		public DashVRPlayList GetPlayList(uint index) { throw new NotSupportedException(); }
+		public uint DirectoryNumber { get { return (uint)(Open() && disc.Type == DISC_TYPE.BDAV_Disc ? 1 : 0); } }
+		public int TotalPlaylist { get { return Open() ? disc.Titles.Count : 0; } }
+		public int TotalProgram { get { return TotalPlaylist; } }
 		public int TotalEntryPointsInProgram(int inProgram) { return Open() ? TitleAt(inProgram).Chapters.Count : 0; }
 		public int TotalEntryPointsInPlaylist(int inPlaylist) { return TotalEntryPointsInProgram(inPlaylist); }
 		public string GetVRProgramName(int inProgram) { return Open() ? TitleAt(inProgram).Name : ""; }

@@ -160,7 +160,7 @@ public interface ISonicTexturePlayer {
     bool MouseSupport { set; }
     int ParentalLevel { set; }
     string Path { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
-    PICTURE_CONTROL PictureControl { get; }
+    PICTURE_CONTROL PictureControl { get; set; }
     string Rating { [return: MarshalAs(UnmanagedType.BStr)] get; }
     int SubpictureLanguage { get; set; }
     int SubPictures { get; set; }

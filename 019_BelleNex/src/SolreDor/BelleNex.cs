@@ -23,6 +23,7 @@ namespace BelleNex
         BDAVDirectory SelectDirectory([In] uint index);
         [DispId(0x1a)]
         BDAVPlaybackStat CurrentStat { [DispId(0x1a), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        uint DirectoryNumber { get; }
     }
 
     [ComImport, TypeLibType((short) 0x10c0), Guid("DCBF10AC-CCF7-4EB1-BC98-246A7243212C")]
@@ -48,6 +49,13 @@ namespace BelleNex
         DashVRProgram GetProgram([In] uint index);
         [return: MarshalAs(UnmanagedType.Interface)] [DispId(6), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         DashVRPlayList GetPlayList([In] uint index);
+        int TotalPlaylist { get; }
+        int TotalProgram { get; }
+        void PlayPlaylist([In] int inPlaylist);
+        void PlayEntryPointInPlaylist([In] int inPlaylist, [In] int inEntryPoint);
+        void PlayEntryPointInProgram([In] int inProgram, [In] int inEntryPoint);
+        int TotalEntryPointsInPlaylist([In] int inPlaylist);
+        int TotalEntryPointsInProgram([In] int inProgram);
     }
 
     [ComImport, TypeLibType((short) 0x10c0), Guid("6F7A5654-8F69-482D-8248-0563F54AEAB7")]

@@ -30,7 +30,7 @@ namespace BelleNex
         public virtual extern bool MouseSupport { [MethodImpl(MethodImplOptions.InternalCall)] set; }
         public virtual extern int ParentalLevel { [MethodImpl(MethodImplOptions.InternalCall)] set; }
         public virtual extern string Path { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: MarshalAs(UnmanagedType.BStr)] set; }
-        public virtual extern PICTURE_CONTROL PictureControl { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern PICTURE_CONTROL PictureControl { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
         public virtual extern string Rating { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
         public virtual extern int SubpictureLanguage { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
         public virtual extern int SubPictures { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
@@ -52,6 +52,9 @@ namespace BelleNex
         public virtual extern uint ColorKey { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
         public virtual extern bool Display { [MethodImpl(MethodImplOptions.InternalCall)] set; }
         public virtual extern BDAVPlaybackStat CurrentStat { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        public virtual extern uint DirectoryNumber { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern int TotalPlaylist { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern int TotalProgram { [MethodImpl(MethodImplOptions.InternalCall)] get; }
         [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)]
         public virtual extern DashVRProgram GetProgram([In] uint index);
         [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)]

@@ -102,7 +102,7 @@ namespace DVDPlayback.Controls {
         {
             base.Clear();
             m_nMenuType			= MenuListType.MarkListMenu;
-            m_nCurrentMarks		= playlist.GetMarks( BelleNex.SMP_BDAV_MarkType.SMP_BDAV_MARK_TYPE_ENTRY ); 
+            m_nCurrentMarks		= (BelleNex.BDAVMarks)playlist.GetMarks( BelleNex.SMP_BDAV_MarkType.SMP_BDAV_MARK_TYPE_ENTRY ); 
 
             if( m_nCurrentMarks.Count > 0 )
                 base.SelectedIndex = 0;

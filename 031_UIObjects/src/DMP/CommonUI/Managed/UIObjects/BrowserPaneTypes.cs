@@ -31,6 +31,12 @@ namespace CommonUIManaged.UIObjects
 		public const int VK_PRIOR = (int)Keys.PageUp, VK_NEXT = (int)Keys.PageDown;
 	}
 
+	/// <summary>Window messages IAPlayer sends to its browser windows.</summary>
+	public class BrowserHost
+	{
+		public enum WM { SETREDRAW = 0x000B }
+	}
+
 	public partial class MessageBox
 	{
 		// a class, not an enum: a literal 0 given for a timeout must not pick this overload
