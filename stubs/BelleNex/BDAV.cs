@@ -1,6 +1,8 @@
 // Stand-in for the BDAV objects of the Sonic player engine (BelleNex.BDAVDirectoryClass, BDAVPlayListClass, BDAVPlayListsClass,
 // BDAVAudioClass, BDAVMarksClass COM objects): a BDAV disc folder's BDAV/STREAM/*.m2ts recordings are its play lists, their
-// audio streams are read from the transport stream's program map, and each chapter is a mark.
+// audio streams are read from the transport stream's program map, and each chapter is a mark. A protected directory keeps
+// its four-character PIN in BDAV\PIN (the stand-in's record of the protection the recorder wrote); it unlocks when the
+// PIN given (the characters packed high byte first, as the caller packs them) matches.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,19 +13,33 @@ namespace BelleNex
 	public class BDAVDirectoryClass : IBDAVDirectory, BDAVDirectory
 	{
 		SonicTexturePlayerClass player;
-		internal BDAVDirectoryClass(SonicTexturePlayerClass player) { this.player = player; }
+		string pin;
+		bool unlocked;
+		internal BDAVDirectoryClass(SonicTexturePlayerClass player)
+		{
+			this.player = player;
+			string file = System.IO.Path.Combine(System.IO.Path.Combine(Disc.Local(player.Path), "BDAV"), "PIN");
+			if (File.Exists(file)) pin = File.ReadAllText(file).Trim();
+		}
 
 		public BDAVPlayLists AllPlayLists { get { return new BDAVPlayListsClass(player); } }
 		public BDAVPlayList CurrentPlayList { get { return player.TitleCount == 0 ? null : new BDAVPlayListClass(player, player.CurrentTitleIndex); } }
 		public bool HasThumbnail { get { return false; } }
 		public int Thumbnail { get { return 0; } }
-		public bool IsProtected { get { return false; } }
+		public bool IsProtected { get { return pin != null; } }
 		public bool IsResumeValid { get { return player.ResumeMark() != null; } }
-		public bool IsUnlocked { get { return true; } }
-		public int PIN { set { } }
+		public bool IsUnlocked { get { return pin == null || unlocked; } }
+		public int PIN
+		{
+			set
+			{
+				if (pin == null || pin.Length != 4) return;
+				unlocked = value == (pin[0] << 24) + (pin[1] << 16) + (pin[2] << 8) + pin[3];
+			}
+		}
 		public uint GetPlayListNumber(SMP_BDAV_PlayList_Type type) { return (uint)player.TitleCount; }
 		public uint GetDuration(SMP_BDAV_PlayList_Type type) { double d = 0; for (int i = 0; i < player.TitleCount; i++) d += player.TitleAt(i).Length; return (uint)d; }
-		public void Play(SMP_BDAV_PlayList_Type type) { player.JumpTo(0, 0); player.Play(); }
+		public void Play(SMP_BDAV_PlayList_Type type) { if (!IsUnlocked) return; player.JumpTo(0, 0); player.Play(); }
 		public void Resume() { player.RestoreBookmark(); }
 		public void Replay() { player.JumpTo(player.CurrentTitleIndex, 0); }
 	}

@@ -1,7 +1,8 @@
 // Stand-in for the disc navigation of the Sonic player engine (BelleNex COM server): reads what a "disc" holds.
 // A disc is a folder laid out as on a disc (VIDEO_TS -> DVD, BDAV -> BDAV, DVD_RTAV -> DVD-VR, MPEGAV -> VCD, MPEG2 -> SVCD);
 // a media file is played as one title. Titles and chapters are the disc's stream files; a stream's length comes from its
-// size and the bit rate written in its MPEG sequence or AVI/WAV header (no video is decoded).
+// size and the bit rate written in its MPEG sequence or AVI/WAV header (no video is decoded). A DVD's parental level comes
+// from the parental management table of VIDEO_TS\VIDEO_TS.IFO.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,6 +34,28 @@ namespace BelleNex
 		public string Path;
 		public DISC_TYPE Type = DISC_TYPE.Unknown_Disc;
 		public List<DiscTitle> Titles = new List<DiscTitle>();
+		public int Level;   // parental level (1..8) the disc needs; 0: not rated
+
+		// VMG_PTL_MAIT (its sector at 0xC8 of the VMG IFO): the first country's PTL_MAI holds, for levels 8 down to 1, a
+		// 16-bit mask per VMG and title set; the disc needs the lowest level whose mask lets title set 1 play.
+		static int ParentalLevel(string ifo)
+		{
+			if (!File.Exists(ifo)) return 0;
+			byte[] b = File.ReadAllBytes(ifo);
+			if (b.Length < 0xCC) return 0;
+			int table = Be32(b, 0xC8) * 2048;
+			if (table == 0 || table + 16 > b.Length || Be16(b, table) == 0) return 0;
+			int sets = Be16(b, table + 2), mai = table + Be16(b, table + 8 + 4);
+			for (int level = 1; level <= 8; level++)
+			{
+				int at = mai + (8 - level) * (sets + 1) * 2 + 2;
+				if (at + 2 <= b.Length && Be16(b, at) != 0) return level;
+			}
+			return 0;
+		}
+
+		static int Be16(byte[] b, int i) { return (b[i] << 8) | b[i + 1]; }
+		static int Be32(byte[] b, int i) { return (b[i] << 24) | (b[i + 1] << 16) | (b[i + 2] << 8) | b[i + 3]; }
 
 		public static string Local(string path)
 		{
@@ -83,6 +106,7 @@ namespace BelleNex
 					disc.Title(System.IO.Path.GetFileNameWithoutExtension(path)).Add(path);
 					break;
 				case DISC_TYPE.DVD_Disc:
+					disc.Level = ParentalLevel(System.IO.Path.Combine(Sub(path, "VIDEO_TS"), "VIDEO_TS.IFO"));
 					// one title per video title set, one chapter per VOB of the set
 					foreach (string f in Files(Sub(path, "VIDEO_TS"), @"^VTS_\d\d_[1-9]\.VOB$"))
 					{

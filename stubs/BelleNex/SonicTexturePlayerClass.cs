@@ -2,7 +2,8 @@
 // plainly: Path names a disc folder or a media file (see Disc.cs); Play/Pause/Stop/FF/RR/PlayForwards/PlayBackwards/NextPGS/
 // PrevPGS/PlayMovie/MediaPosition move state and position over time, and the events callers listen to (state, time, title,
 // chapter, domain, rate, uops, bookmark_restart, error) are raised when those change, on the thread that made the player.
-// SaveBookmark/GetBookmarks keep bookmarks in BookmarkFile. No video is decoded: the frame is blank.
+// SaveBookmark/GetBookmarks keep bookmarks in BookmarkFile. A disc rated above ParentalLevel (Disc.Level) plays only when
+// the user_action event (error 273) answers USER_ACTION_YES. No video is decoded: the frame is blank.
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
@@ -71,7 +72,7 @@ namespace BelleNex
 		public string Path
 		{
 			get { return path; }
-			set { Stop(); path = value; disc = null; bookmarks = null; }
+			set { Stop(); path = value; disc = null; bookmarks = null; parentalAllowed = false; }
 		}
 
 		public DISC_TYPE DiskType(string szPath) { return Disc.TypeOf(szPath); }
@@ -124,6 +125,7 @@ namespace BelleNex
 				Raise(() => { if (event_error != null) event_error(E_FILE_NOT_FOUND); });
 				return false;
 			}
+			if (ParentalBlocks()) { disc = null; return false; }
 			Raise(() => { if (event_domain != null) event_domain((int)SMP_DVD_DOMAIN.DVD_DOMAIN_FIRSTPLAY); });
 			Raise(() => { if (event_uops != null) event_uops(0); });   // a disc folder prohibits no user operation
 			BookmarkClass resume = ResumeMark();
@@ -404,7 +406,22 @@ namespace BelleNex
 		public void SelectEnvironment(SMP_AUDIO_ENVIRONMENT pVal) { }
 		public void SelectLFE(SMP_AUDIO_LFE pVal) { }
 		public void SelectSPDIF(SMP_AUDIO_SPDIF pVal) { }
-		public int ParentalLevel { set { } }
+		// the highest parental level (1..8) the user may watch without the password; 0: no limit
+		int parentalLevel;
+		bool parentalAllowed;
+		public int ParentalLevel { set { parentalLevel = value; parentalAllowed = false; } }
+
+		// error 273 (the engine's "parental level too low"): the disc plays only if the handler answers yes
+		public const int E_PARENTAL_LEVEL = 273;
+
+		bool ParentalBlocks()
+		{
+			if (parentalAllowed || parentalLevel <= 0 || disc.Level <= parentalLevel) return false;
+			USER_ACTION action = USER_ACTION.USER_ACTION_SELECT_NONE;
+			if (event_user_action != null) event_user_action(E_PARENTAL_LEVEL, ref action);
+			parentalAllowed = action == USER_ACTION.USER_ACTION_SELECT_YES;
+			return !parentalAllowed;
+		}
 		public bool KeyboardSupport { set { } }
 		public bool MouseSupport { set { } }
 		public uint Monitor { set { } }
