@@ -75,6 +75,7 @@ namespace Program.Tests.DVD
 			D3DApp.theApp.DriverControl.DriverList[disc] = DriverInfo.GetDriveInfo(disc);
 		}
 
+
 		[Fact]
 		public void MenuListsTheDiscAndPlayPlaysItsChapters()
 		{

@@ -62,6 +62,8 @@ namespace CommonUIManaged
 			c_bFirstTimeDeviceCreate = true;
 			CurrentState = new DMXState();
 			RemoteControl = new RemoteCtrl.Remote();
+			DriverControl = new DriverControl();	// the disc drives and the video disc each holds (DVD menu, autoplay)
+			DriverControl.InitDriverList();
 			InitializeComponent();
 			m_timer.Interval = 40;
 			m_timer.Enabled = true;
@@ -198,6 +200,9 @@ namespace CommonUIManaged
 		/// <summary>Creates the device on the window, the View from the skin, and sizes it to the window.</summary>
 		public virtual bool InitializeGraphics()
 		{
+			// the window first opens at the skin's art size (the size its layouts are drawn for)
+			if (c_bFirstTimeDeviceCreate && !ResourceManager.theResourceManager.ResizeEngine.BasisRect.IsEmpty)
+				ClientSize = ResourceManager.theResourceManager.ResizeEngine.BasisRect.Size;
 			try
 			{
 				m_presentParams = new PresentParameters();
@@ -222,6 +227,10 @@ namespace CommonUIManaged
 				return false;
 			m_view.ResizeRelative(scaler);
 			m_view.AcquireUIResource();
+			// the starting pane: the layout named after the application (DMXApp: "the starting DMXPane defined in DMXAPP.xml")
+			string home = GetType().Name + ".xml";
+			if (ResourceManager.theResourceManager[0].LoadXml(home) != null)
+				m_view.SetActivePane(home);
 			c_bFirstTimeDeviceCreate = false;
 			return true;
 		}
