@@ -115,7 +115,7 @@ namespace BelleNex
 		// Opens the disc; false (and the error event) when the path holds nothing to play.
 		bool Open()
 		{
-			if (disc != null) return disc.Titles.Count > 0;
+			if (disc != null) return disc.Titles.Count > 0 && !ParentalBlocks();
 			disc = Disc.Open(path);
 			title = chapter = 0;
 			SetPosition(0);

@@ -96,7 +96,7 @@ namespace Program.Tests.DVD
 				DVDPlaybackPane pane = (DVDPlaybackPane)D3DApp.theApp.CurrentPane;
 				BasicPlayer player = (BasicPlayer)D3DApp.theApp.player;
 				Assert.True(Until(() => player.MediaPosition >= 1, 5000));
-				Assert.Equal(1, player.Chapter());
+				Assert.True(Until(() => player.Chapter() == 1, 3000));
 
 				pane.OnNextTrack(null, EventArgs.Empty);
 				Assert.True(Until(() => player.Chapter() == 2, 3000));
@@ -105,5 +105,152 @@ namespace Program.Tests.DVD
 				pane.OnStop(null, EventArgs.Empty);
 			}
 		}
-	}
+	
+		// Launches the DVD menu with the disc in the drive list and plays it: the playing pane and its player.
+		internal static VelmeNix.Panes.VideoDiscPlaybackPane PlayFromMenu(DMXStart dmx, string disc)
+		{
+			Plugin(dmx);
+			InsertDisc(disc);
+			dmx.App.View.LaunchDVD(null);
+			dmx.Pump();
+			DVDMenuPane menu = (DVDMenuPane)D3DApp.theApp.CurrentPane;
+			((ThumbList)menu["dvd.thumbnail.list"]).SelectedDVD = disc;
+			menu.OnPlay(null, EventArgs.Empty);
+			Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
+			return (VelmeNix.Panes.VideoDiscPlaybackPane)D3DApp.theApp.CurrentPane;
+		}
+
+		// Answers the next PasswordDialog with the password (OK), or cancels it when null; counts the dialogs answered.
+		internal sealed class PasswordAnswer : IDisposable
+		{
+			readonly Timer timer = new Timer();
+			public int Asked;
+			public PasswordAnswer(string password)
+			{
+				timer.Interval = 50;
+				timer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms)
+					{
+						PasswordDialog dlg = f as PasswordDialog;
+						if (dlg == null || !dlg.Visible)
+							continue;
+						Asked++;
+						foreach (Control c in dlg.Controls)
+							if (c is TextBox && password != null)
+								c.Text = password;
+						foreach (Control c in dlg.Controls)
+							if (c is System.Windows.Forms.Button && ((System.Windows.Forms.Button)c).DialogResult == (password != null ? DialogResult.OK : DialogResult.Cancel))
+								((System.Windows.Forms.Button)c).PerformClick();
+						return;
+					}
+				};
+				timer.Start();
+			}
+			public void Dispose() { timer.Stop(); timer.Dispose(); }
+		}
+
+		[Fact]
+		public void StopThenResumeGoesOnFromTheBookmark()
+		{
+			string disc = Dvd(2, 60);
+			using (DMXStart dmx = new DMXStart())
+			{
+				VelmeNix.Panes.VideoDiscPlaybackPane pane = PlayFromMenu(dmx, disc);
+				BasicPlayer player = (BasicPlayer)D3DApp.theApp.player;
+				Assert.True(Until(() => player.MediaPosition >= 3, 8000));
+				pane.OnStop(null, EventArgs.Empty);
+				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDMenuPane, 5000));
+				int stopped = player.MediaPosition;
+
+				DVDMenuPane menu = (DVDMenuPane)D3DApp.theApp.CurrentPane;
+				UIObject resume = menu["resume.button"];
+				resume.RaiseClickEvent(resume, EventArgs.Empty);
+				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
+				player = (BasicPlayer)D3DApp.theApp.player;
+				Assert.True(Until(() => player.MediaPosition >= 3, 3000));
+				Assert.True(player.MediaPosition < 3 + 4, "resumed at " + player.MediaPosition + ", stopped at " + stopped);
+				((DVDPlaybackPane)D3DApp.theApp.CurrentPane).OnStop(null, EventArgs.Empty);
+			}
+		}
+
+		// VIDEO_TS.IFO whose parental table lets title set 1 play from the given level up
+		internal static void Rate(string disc, int level)
+		{
+			byte[] ifo = new byte[4096];
+			ifo[0xCB] = 1;                    // VMG_PTL_MAIT in sector 1
+			ifo[2048 + 1] = 1;                // one country
+			ifo[2048 + 3] = 1;                // one title set
+			ifo[2048 + 8 + 5] = 16;           // its PTL_MAI 16 bytes into the table
+			for (int l = level; l <= 8; l++)
+			{
+				int at = 2048 + 16 + (8 - l) * 4 + 2;
+				ifo[at] = ifo[at + 1] = 0xFF;
+			}
+			File.WriteAllBytes(Path.Combine(disc, "VIDEO_TS", "VIDEO_TS.IFO"), ifo);
+		}
+
+		[Fact]
+		public void ParentalLevelBlocksAHigherRatedDiscUntilThePasswordIsGiven()
+		{
+			string disc = Dvd(1, 60);
+			Rate(disc, 6);
+			int enable = SettingArgu.DVDSetting_ParentControls_Enable, level = SettingArgu.DVDSetting_ParentControls_Level;
+			string password = SettingArgu.DVDSetting_ParentControls_Password;
+			SettingArgu.DVDSetting_ParentControls_Enable = 0;   // 0: on
+			SettingArgu.DVDSetting_ParentControls_Level = 0;    // the lowest level (1)
+			SettingArgu.DVDSetting_ParentControls_Password = "4711";
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				{
+					VelmeNix.Panes.VideoDiscPlaybackPane pane;
+					using (PasswordAnswer cancel = new PasswordAnswer(null))
+					{
+						pane = PlayFromMenu(dmx, disc);
+						Assert.True(Until(() => cancel.Asked > 0, 5000));
+						Until(() => false, 1500);
+						Assert.Equal(0, D3DApp.theApp.player.MediaPosition);
+					}
+					using (PasswordAnswer given = new PasswordAnswer("4711"))
+					{
+						pane.OnPlay(null, EventArgs.Empty);
+						Assert.True(Until(() => given.Asked > 0, 5000));
+						Assert.True(Until(() => D3DApp.theApp.player.MediaPosition >= 1, 5000));
+					}
+					pane.OnStop(null, EventArgs.Empty);
+				}
+			}
+			finally
+			{
+				SettingArgu.DVDSetting_ParentControls_Enable = enable;
+				SettingArgu.DVDSetting_ParentControls_Level = level;
+				SettingArgu.DVDSetting_ParentControls_Password = password;
+			}
+		}
+
+		[Fact]
+		public void RegionChangeSetsTheDrivesRegion()
+		{
+			string disc = Dvd(1, 10);
+			using (DMXStart dmx = new DMXStart())
+			{
+				DMXPlugInDll plugIn = Plugin(dmx);
+				InsertDisc(disc);
+				dmx.App.View.LaunchDVD(null);
+				dmx.Pump();
+				DVDMenuPane menu = (DVDMenuPane)D3DApp.theApp.CurrentPane;
+				ChangeDVDRegionPane pane = (ChangeDVDRegionPane)D3DApp.theApp.SetActivePanePlugin("ChangeDVDRegionPane.xml", plugIn.AssemblyID);
+				pane.Init(menu, disc);
+				dmx.Pump();
+				CommonUIManaged.UIObjects.ComboBox regions = (CommonUIManaged.UIObjects.ComboBox)pane["dvd.region.code.combo"];
+				regions.SelectedIndex = 1;                     // the disc plays in every region: region 2
+				UIObject ok = pane["ok.button"];
+				ok.RaiseClickEvent(ok, EventArgs.Empty);
+				DVDDriveControlLib.DVDRegion region = new DVDDriveControlLib.DriveControlClass().GetDVDDriveRegion(disc);
+				Assert.Equal(2u, region.SystemRegion);
+				Assert.Equal(4u, region.ResetCount);
+			}
+		}
+}
 }
