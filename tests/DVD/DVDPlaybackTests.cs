@@ -94,14 +94,14 @@ namespace Program.Tests.DVD
 				menu.OnPlay(null, EventArgs.Empty);
 				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
 				DVDPlaybackPane pane = (DVDPlaybackPane)D3DApp.theApp.CurrentPane;
-				BasicPlayer player = (BasicPlayer)D3DApp.theApp.player;
-				Assert.True(Until(() => player.MediaPosition >= 1, 5000));
-				Assert.True(Until(() => player.Chapter() == 1, 3000));
+				Func<BasicPlayer> player = () => (BasicPlayer)D3DApp.theApp.player;
+				Assert.True(Until(() => player() != null && player().MediaPosition >= 1, 5000));
+				Assert.Equal(1, player().Chapter());
 
 				pane.OnNextTrack(null, EventArgs.Empty);
-				Assert.True(Until(() => player.Chapter() == 2, 3000));
+				Assert.True(Until(() => player().Chapter() == 2, 3000));
 				pane.OnPrevTrack(null, EventArgs.Empty);
-				Assert.True(Until(() => player.Chapter() == 1, 3000));
+				Assert.True(Until(() => player().Chapter() == 1, 3000));
 				pane.OnStop(null, EventArgs.Empty);
 			}
 		}
@@ -136,18 +136,23 @@ namespace Program.Tests.DVD
 						if (dlg == null || !dlg.Visible)
 							continue;
 						Asked++;
-						foreach (Control c in dlg.Controls)
-							if (c is TextBox && password != null)
-								c.Text = password;
-						foreach (Control c in dlg.Controls)
-							if (c is System.Windows.Forms.Button && ((System.Windows.Forms.Button)c).DialogResult == (password != null ? DialogResult.OK : DialogResult.Cancel))
-								((System.Windows.Forms.Button)c).PerformClick();
+						foreach (TextBox box in Boxes(dlg))
+							box.Text = password ?? "";
+						dlg.DialogResult = password != null ? DialogResult.OK : DialogResult.Cancel;
 						return;
 					}
 				};
 				timer.Start();
 			}
 			public void Dispose() { timer.Stop(); timer.Dispose(); }
+			static System.Collections.Generic.IEnumerable<TextBox> Boxes(Control c)
+			{
+				foreach (Control child in c.Controls)
+				{
+					if (child is TextBox) yield return (TextBox)child;
+					foreach (TextBox t in Boxes(child)) yield return t;
+				}
+			}
 		}
 
 		[Fact]
@@ -195,37 +200,37 @@ namespace Program.Tests.DVD
 		{
 			string disc = Dvd(1, 60);
 			Rate(disc, 6);
-			int enable = SettingArgu.DVDSetting_ParentControls_Enable, level = SettingArgu.DVDSetting_ParentControls_Level;
-			string password = SettingArgu.DVDSetting_ParentControls_Password;
-			SettingArgu.DVDSetting_ParentControls_Enable = 0;   // 0: on
-			SettingArgu.DVDSetting_ParentControls_Level = 0;    // the lowest level (1)
-			SettingArgu.DVDSetting_ParentControls_Password = "4711";
-			try
+			using (DMXStart dmx = new DMXStart())
 			{
-				using (DMXStart dmx = new DMXStart())
+				int enable = SettingArgu.DVDSetting_ParentControls_Enable, level = SettingArgu.DVDSetting_ParentControls_Level;
+				string password = SettingArgu.DVDSetting_ParentControls_Password;
+				SettingArgu.DVDSetting_ParentControls_Enable = 0;   // 0: on
+				SettingArgu.DVDSetting_ParentControls_Level = 0;    // the lowest level (1)
+				SettingArgu.DVDSetting_ParentControls_Password = "4711";
+				try
 				{
 					VelmeNix.Panes.VideoDiscPlaybackPane pane;
 					using (PasswordAnswer cancel = new PasswordAnswer(null))
 					{
 						pane = PlayFromMenu(dmx, disc);
-						Assert.True(Until(() => cancel.Asked > 0, 5000));
+						Assert.True(Until(() => cancel.Asked > 0, 5000), "asked");
 						Until(() => false, 1500);
 						Assert.Equal(0, D3DApp.theApp.player.MediaPosition);
 					}
 					using (PasswordAnswer given = new PasswordAnswer("4711"))
 					{
 						pane.OnPlay(null, EventArgs.Empty);
-						Assert.True(Until(() => given.Asked > 0, 5000));
-						Assert.True(Until(() => D3DApp.theApp.player.MediaPosition >= 1, 5000));
+						Assert.True(Until(() => given.Asked > 0, 5000), "asked again");
+						Assert.True(Until(() => D3DApp.theApp.player.MediaPosition >= 1, 5000), "plays");
 					}
 					pane.OnStop(null, EventArgs.Empty);
 				}
-			}
-			finally
-			{
-				SettingArgu.DVDSetting_ParentControls_Enable = enable;
-				SettingArgu.DVDSetting_ParentControls_Level = level;
-				SettingArgu.DVDSetting_ParentControls_Password = password;
+				finally
+				{
+					SettingArgu.DVDSetting_ParentControls_Enable = enable;
+					SettingArgu.DVDSetting_ParentControls_Level = level;
+					SettingArgu.DVDSetting_ParentControls_Password = password;
+				}
 			}
 		}
 

@@ -24,6 +24,11 @@ namespace DVDPlayback.Controls
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
+		public PasswordDialog()
+		{
+			InitializeComponent();
+		}
+
 		public string Password
 		{
 			get {return this.passwordText.Text;}
