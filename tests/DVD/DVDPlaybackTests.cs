@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
+using PlayerBase = CommonUIManaged.Engine.PlayerBase;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
@@ -91,11 +92,12 @@ namespace Program.Tests.DVD
 				ThumbList list = (ThumbList)menu["dvd.thumbnail.list"];
 				Assert.Equal(disc, list.SelectedDVD);
 
+				PlayerBase before = D3DApp.theApp.player;
 				menu.OnPlay(null, EventArgs.Empty);
 				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
 				DVDPlaybackPane pane = (DVDPlaybackPane)D3DApp.theApp.CurrentPane;
 				Func<BasicPlayer> player = () => (BasicPlayer)D3DApp.theApp.player;
-				Assert.True(Until(() => player() != null && player().MediaPosition >= 1, 5000));
+				Assert.True(Until(() => player() != before && player().MediaPosition >= 1, 5000));
 				Assert.Equal(1, player().Chapter());
 
 				pane.OnNextTrack(null, EventArgs.Empty);
@@ -255,6 +257,9 @@ namespace Program.Tests.DVD
 				DVDDriveControlLib.DVDRegion region = new DVDDriveControlLib.DriveControlClass().GetDVDDriveRegion(disc);
 				Assert.Equal(2u, region.SystemRegion);
 				Assert.Equal(4u, region.ResetCount);
+				// the pane goes back and plays the disc in the drive's new region
+				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
+				((VelmeNix.Panes.VideoDiscPlaybackPane)D3DApp.theApp.CurrentPane).OnStop(null, EventArgs.Empty);
 			}
 		}
 }
