@@ -262,5 +262,28 @@ namespace Program.Tests.DVD
 				((VelmeNix.Panes.VideoDiscPlaybackPane)D3DApp.theApp.CurrentPane).OnStop(null, EventArgs.Empty);
 			}
 		}
+
+		[Fact]
+		public void AProtectedBDAVDirectoryAsksForItsPIN()
+		{
+			string disc = Path.Combine(Path.GetTempPath(), "bdav-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(disc, "BDAV", "STREAM"));
+			File.WriteAllBytes(Path.Combine(disc, "BDAV", "STREAM", "00001.m2ts"), new byte[192 * 16]);
+			File.WriteAllText(Path.Combine(disc, "BDAV", "PIN"), "2580");
+			using (DMXStart dmx = new DMXStart())
+			{
+				VelmeNix.Panes.VideoDiscPlaybackPane pane;
+				using (PasswordAnswer pin = new PasswordAnswer("2580"))
+				{
+					pane = PlayFromMenu(dmx, disc);
+					Assert.True(Until(() => pin.Asked > 0, 5000));
+				}
+				BelleNex.BDAVDirectory dir = (BelleNex.BDAVDirectory)typeof(DVDPlayer).GetField("m_nCurrentDir",
+					System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(D3DApp.theApp.player);
+				Assert.True(dir.IsProtected);
+				Assert.True(dir.IsUnlocked);
+				pane.OnStop(null, EventArgs.Empty);
+			}
+		}
 }
 }
