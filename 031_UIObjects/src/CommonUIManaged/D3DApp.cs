@@ -62,6 +62,8 @@ namespace CommonUIManaged
 			c_bFirstTimeDeviceCreate = true;
 			CurrentState = new DMXState();
 			RemoteControl = new RemoteCtrl.Remote();
+			DriverControl = new DriverControl();	// the disc drives and the video disc each holds (DVD menu, autoplay)
+			DriverControl.InitDriverList();
 			InitializeComponent();
 			m_timer.Interval = 40;
 			m_timer.Enabled = true;
@@ -116,7 +118,7 @@ namespace CommonUIManaged
 		public int ScreenIndex { get; set; }
 		public bool IgnoreInput { get; set; }
 		public bool MouseActivity { get; set; }
-		public bool BackEnabled { get; set; }
+		public bool BackEnabled { get; set; } = true;	// off only while a screen (split screen) forbids Back
 		public bool BackFromBrowser { get; set; }
 		public bool CanPlayAudio { get; set; }
 		public bool DialogShow { get; set; }

@@ -1,0 +1,193 @@
+using System;
+using System.Collections;
+using System.IO;
+using CommonUIManaged;
+using CommonUIManaged.Engine;
+using CommonUIManaged.PlugIn;
+using CommonUIManaged.UIObjects;
+using CommonUIManaged.Utility;
+using Program.Tests.Shell;
+using VelmeNix.Plugin;
+using Xunit;
+
+namespace Program.Tests.BurnWizardPlugin
+{
+	/// <summary>
+	/// The burn plug-in in the running DMX (tests/Shell DMXStart): added just behind its descriptor's licence check
+	/// (setup/Plugins/BurnWizard.dmx: page 0, so it is asked for its buttons on every page), its Burn button taken from
+	/// DMXPluginApp.CheckForHandlingPlugins and pressed through DMXPluginApp.LoadPlugin. Drives are folders (stand-in).
+	/// </summary>
+	[Collection("DMX engine")]
+	public class BurnWizardJobTests : IDisposable
+	{
+		readonly string m_Root = Path.Combine(Path.GetTempPath(), "burnjob-" + Guid.NewGuid().ToString("N"));
+
+		public BurnWizardJobTests()
+		{
+			Directory.CreateDirectory(m_Root);
+			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", Path.Combine(m_Root, "Devices"));
+			BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-R;blank=1");
+			BurnEngineTests.MakeDrive(m_Root, "E", "CD,DVD", "type=DVD+RW;blank=1");
+			SettingArgu.NeedRemindBurning = false;
+		}
+
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", null);
+			Directory.Delete(m_Root, true);
+		}
+
+		// The job in a started DMX; afterwards back to its first screen (the back history outlives the window).
+		static void InDMX(Action<DMXStart> job)
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				try
+				{
+					job(dmx);
+				}
+				finally
+				{
+					BackManager.theBackManager.BackToLast();
+				}
+			}
+		}
+
+		static DMXPlugInDll AddBurnPlugin(DMXStart dmx)
+		{
+			DMXPlugInDll plugIn = new DMXPlugInDll();
+			plugIn.FileName = "BurnWizard.dmx";
+			plugIn.Location = Directory.GetCurrentDirectory() + "\\Plugins\\BurnWizard\\BurnWizard.dll";
+			plugIn.IsPathRelative = true;
+			plugIn.MenuItem = "Burn";
+			plugIn.Company = "Northwind Media";
+			plugIn.Type = "BurnWizard.BurnWizardPlugin";
+			dmx.AddPluginBehindLicenceCheck(plugIn, Category.CategoryID.Home, LocationKey.Verb.Organize);
+			return plugIn;
+		}
+
+		// The Burn buttons the plug-in offers on a page (the keys it handles), by their selection text.
+		static LocationKey BurnButton(DMXStart dmx, DMXPlugInDll plugIn, Category.CategoryID page, string selection)
+		{
+			ArrayList keys;
+			ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(page, LocationKey.Verb.Organize, out keys, dmx.App.View.CurrentPane);
+			for (int i = 0; i < plugins.Count; i++)
+				if (plugins[i] == plugIn && ((LocationKey)keys[i]).SelectionText == ResourceManager.theResourceManager.GetString(plugIn.AssemblyID, selection))
+					return (LocationKey)keys[i];
+			return null;
+		}
+
+		// Video DVD: the wizard opens on the selected movie; the review page's Next activates the decoders
+		// (SARWrapper, a licence call): not activated, the wizard stays there and nothing is burnt.
+		[Fact]
+		public void BurnVideosOpensTheWizardAndStopsWhereTheDecodersAreNotActivated()
+		{
+			InDMX(dmx =>
+			{
+				DMXPlugInDll burn = AddBurnPlugin(dmx);
+				string movie = Path.Combine(m_Root, "holiday.mpg");
+				File.WriteAllText(movie, "mpeg");
+				SettingArgu.GeneralSetting_VideoDisc_DiscType = (int)BurnOptions.DISC_TYPE.DVD;
+				SettingArgu.GeneralSetting_VideoDisc_DiscDriver = "Drive E";
+				dmx.App.CurrentState.ClearFileList();
+				dmx.App.CurrentState.AddFileItem(movie);
+
+				LocationKey button = BurnButton(dmx, burn, Category.CategoryID.Video, "burn.videos.button.text");
+				Assert.NotNull(button);
+				dmx.Plugins.LoadPlugin(burn, button, null);
+				dmx.Pump();
+
+				Wizard wizard = Assert.IsType<global::BurnWizard.BurnWizard>(dmx.App.View.CurrentPane);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				WizardPage review = wizard.TestCurrentPage;
+				Assert.IsType<global::BurnWizard.Videos.ReviewSelectionPage>(review);
+				Assert.True(review.NextEnabled);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				Assert.Same(review, wizard.TestCurrentPage);
+				Assert.False(Directory.Exists(Path.Combine(m_Root, "Devices", "E", "disc")));
+			});
+		}
+
+		// Pictures: the slideshow-burning feature answer comes from the licence (refused here): no Burn button.
+		[Fact]
+		public void BurnPicturesIsNotOfferedWithoutTheSlideshowBurningLicence()
+		{
+			InDMX(dmx =>
+			{
+				DMXPlugInDll burn = AddBurnPlugin(dmx);
+				Assert.False(D3DApp.theApp.IsSlideshowBurningEnabled);
+				Assert.Null(BurnButton(dmx, burn, Category.CategoryID.Pictures, "button.burn.pictures"));
+				Assert.NotNull(BurnButton(dmx, burn, Category.CategoryID.Music, "burn.music.cd"));
+			});
+		}
+
+		// A music CD as BurnMusicCD opens it for My Music's selected tracks (and their "title||artist||album||file"): the plug-in loaded
+		// through the program's path, BurnWizard.xml as its pane, the disc settings' type and recorder.
+		static global::BurnWizard.BurnWizard OpenMusicCD(DMXStart dmx, params string[] songs)
+		{
+			DMXPlugInDll burn = AddBurnPlugin(dmx);
+			Assert.NotNull(BurnButton(dmx, burn, Category.CategoryID.Music, "burn.music.cd"));
+			SettingArgu.GeneralSetting_MusicDisc_DiscType = (int)BurnOptions.DISC_TYPE.AUDIO;
+			CDCollection tracks = new CDCollection();
+			foreach (string song in songs)
+				tracks.AddTrack(new MediaTrack(AudioPlayerLib.MediaClass.FromFile(song.Substring(song.LastIndexOf("||") + 2))));
+			BurnOptions options = new global::BurnWizard.Controls.BurnMusicOptions(tracks);
+			options.HomePane = dmx.App.View.CurrentPane;
+			options.WizardType = BurnOptions.WIZARD_TYPE.AUDIO_CD;
+			options.DiscType = (BurnOptions.DISC_TYPE)SettingArgu.GeneralSetting_MusicDisc_DiscType;
+			options.PreferedDevice = "Drive D";
+			options.InstalledStylePath = null;
+			global::BurnWizard.BurnWizard wizard = D3DApp.theApp.SetActivePanePlugin("BurnWizard.xml", burn.AssemblyID) as global::BurnWizard.BurnWizard;
+			Assert.NotNull(wizard);
+			wizard.Options = options;
+			System.Collections.Specialized.StringCollection list = new System.Collections.Specialized.StringCollection();
+			list.AddRange(songs);
+			wizard.AddFiles(list);
+			return wizard;
+		}
+
+		static bool Until(Func<bool> done, int ms)
+		{
+			System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
+			while (!done() && sw.ElapsedMilliseconds < ms)
+			{
+				D3DApp.GoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return done();
+		}
+
+		[Fact]
+		public void MusicCDWizardBurnsTheSongs()
+		{
+			string one = BurnEngineTests.MakeWav(m_Root, "one.wav", 1), two = BurnEngineTests.MakeWav(m_Root, "two.wav", 1);
+			InDMX(dmx =>
+			{
+				Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + one, "Two||A||X||" + two);
+				for (int i = 0; i < 2; i++)
+				{
+					Assert.True(wizard.TestCurrentPage.NextEnabled, "Next on " + wizard.TestCurrentPage.GetType().FullName);
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				}
+				Assert.IsAssignableFrom<global::BurnWizard.Controls.BurnFinalPage>(wizard.TestCurrentPage);
+				Assert.True(Until(() => wizard.TestCurrentPage.NextEnabled, 30000), "burn did not end");
+				Assert.True(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track01.wav")));
+				Assert.True(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track02.wav")));
+			});
+		}
+
+		[Fact]
+		public void OverFullDiscKeepsNextDisabled()
+		{
+			BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-R;blank=1;capacity=" + (150 * 2048));	// 2 seconds of audio
+			string song = BurnEngineTests.MakeWav(m_Root, "long.wav", 5);
+			InDMX(dmx =>
+			{
+				Wizard wizard = OpenMusicCD(dmx, "Long||A||X||" + song);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				Assert.False(wizard.TestCurrentPage.NextEnabled);
+				Assert.False(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track01.wav")));
+			});
+		}
+	}
+}
