@@ -12,6 +12,8 @@ namespace Program.Tests.Videos
 	[Collection("DMX engine")]
 	public class FileImportSessionTests : IDisposable
 	{
+		static FileImportSessionTests() { VideoPlugins.Resolve(); }
+
 		private readonly string m_dir = Path.Combine(Path.GetTempPath(), "fileimport-" + Guid.NewGuid().ToString("N"));
 		private readonly string m_src, m_dest;
 		private readonly int m_assembly;

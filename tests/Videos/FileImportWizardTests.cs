@@ -18,6 +18,8 @@ namespace Program.Tests.Videos
 	[Collection("DMX engine")]
 	public class FileImportWizardTests
 	{
+		static FileImportWizardTests() { VideoPlugins.Resolve(); }
+
 		private const string HomeXml = "<Pane id=\"home\" width=\"640\" height=\"480\"/>";
 
 		/// <summary>Opens the plug-in's wizard on the two steps FileImportPlugin.FileImport gives it, for videos into dest.</summary>
