@@ -116,7 +116,7 @@ namespace CommonUIManaged
 		public int ScreenIndex { get; set; }
 		public bool IgnoreInput { get; set; }
 		public bool MouseActivity { get; set; }
-		public bool BackEnabled { get; set; }
+		public bool BackEnabled { get; set; } = true;	// off only while a screen (split screen) forbids Back
 		public bool BackFromBrowser { get; set; }
 		public bool CanPlayAudio { get; set; }
 		public bool DialogShow { get; set; }
@@ -198,6 +198,9 @@ namespace CommonUIManaged
 		/// <summary>Creates the device on the window, the View from the skin, and sizes it to the window.</summary>
 		public virtual bool InitializeGraphics()
 		{
+			// the window first opens at the skin's art size (the size its layouts are drawn for)
+			if (c_bFirstTimeDeviceCreate && !ResourceManager.theResourceManager.ResizeEngine.BasisRect.IsEmpty)
+				ClientSize = ResourceManager.theResourceManager.ResizeEngine.BasisRect.Size;
 			try
 			{
 				m_presentParams = new PresentParameters();
@@ -222,6 +225,10 @@ namespace CommonUIManaged
 				return false;
 			m_view.ResizeRelative(scaler);
 			m_view.AcquireUIResource();
+			// the starting pane: the layout named after the application (DMXApp: "the starting DMXPane defined in DMXAPP.xml")
+			string home = GetType().Name + ".xml";
+			if (ResourceManager.theResourceManager[0].LoadXml(home) != null)
+				m_view.SetActivePane(home);
 			c_bFirstTimeDeviceCreate = false;
 			return true;
 		}
