@@ -755,6 +755,51 @@ EXPORT BOOL SHGetSpecialFolderPath(void *owner, char *path, int folder, BOOL cre
 	return 1;
 }
 
+/* SHGetFileInfoW's SHFILEINFOW: the display name (the file's name) and type name Explorer shows for a file with no
+ * registered handler ("JPG File"; "File folder" for a folder). Icons are not given. Returns 0 when the path is missing. */
+typedef struct { void *hIcon; int iIcon; uint32_t dwAttributes; uint16_t szDisplayName[260]; uint16_t szTypeName[80]; } SHFILEINFOW;
+#define SHGFI_DISPLAYNAME 0x200
+#define SHGFI_TYPENAME 0x400
+
+static void to_utf16(const char *in, uint16_t *out, size_t count)
+{
+	size_t n = 0;
+	for (; *in && n + 1 < count; in++)
+		out[n++] = (unsigned char)*in;
+	out[n] = 0;
+}
+
+EXPORT intptr_t SHGetFileInfoW(const uint16_t *pszPath, uint32_t attributes, SHFILEINFOW *psfi, uint32_t cbFileInfo, uint32_t flags)
+{
+	char win[PATH_MAX], path[PATH_MAX], type[80];
+	size_t n = 0;
+	struct stat st;
+	for (; pszPath && pszPath[n] && n + 1 < sizeof win; n++)
+		win[n] = pszPath[n] < 0x80 ? (char)pszPath[n] : '_';
+	win[n] = 0;
+	native_path(win, path, sizeof path);
+	if (!psfi || stat(path, &st) != 0) {
+		set_error(ERROR_FILE_NOT_FOUND);
+		return 0;
+	}
+	const char *name = strrchr(path, '/') ? strrchr(path, '/') + 1 : path;
+	const char *ext = strrchr(name, '.');
+	if (S_ISDIR(st.st_mode))
+		snprintf(type, sizeof type, "File folder");
+	else if (ext && ext[1]) {
+		size_t i;
+		snprintf(type, sizeof type, "%s File", ext + 1);
+		for (i = 0; type[i] != ' '; i++)
+			type[i] = (char)(type[i] >= 'a' && type[i] <= 'z' ? type[i] - 32 : type[i]);
+	} else
+		snprintf(type, sizeof type, "File");
+	if (flags & SHGFI_DISPLAYNAME)
+		to_utf16(name, psfi->szDisplayName, 260);
+	if (flags & SHGFI_TYPENAME)
+		to_utf16(type, psfi->szTypeName, 80);
+	return 1;
+}
+
 /* ---------------------------------------------------------------- RoxUtils.dll: activation and registration */
 
 /* The product's activation, registration, trial, feature and update checks. None can be passed here: the product is

@@ -62,6 +62,8 @@ namespace CommonUIManaged
 			c_bFirstTimeDeviceCreate = true;
 			CurrentState = new DMXState();
 			RemoteControl = new RemoteCtrl.Remote();
+			DriverControl = new DriverControl();	// the disc drives and the video disc each holds (DVD menu, autoplay)
+			DriverControl.InitDriverList();
 			InitializeComponent();
 			m_timer.Interval = 40;
 			m_timer.Enabled = true;

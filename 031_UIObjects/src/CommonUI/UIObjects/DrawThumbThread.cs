@@ -51,6 +51,7 @@ namespace CommonUIManaged.UIObjects
 			mStop = false;
 			m_thread = new Thread(new ThreadStart(DrawThumb));
 			m_thread.IsBackground = true;
+			m_thread.ApartmentState = ApartmentState.STA;
 			m_thread.Start();
 		}
 
@@ -67,7 +68,6 @@ namespace CommonUIManaged.UIObjects
 
 		public void DrawThumb()
 		{
-			Thread.CurrentThread.ApartmentState = ApartmentState.STA;
 
 			Int32 iLoop = Array.IndexOf(m_nAlreadyRead, false);
 
