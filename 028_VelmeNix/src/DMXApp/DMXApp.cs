@@ -432,6 +432,13 @@ public class DMXApp: CommonUIManaged.D3DApp
 		{
 			ImplementCommandline();
 		}
+		// a pane left something to play (My Videos after a file import with "play")
+		else if(m.Msg == 1045)
+		{
+			PlayImpl impl = View.CurrentPane as PlayImpl;
+			if(impl != null)
+				impl.ImplCommit();
+		}
 		// Paint ControlPane after App has been launched
 		else if(m.Msg == 1046)
 		{
