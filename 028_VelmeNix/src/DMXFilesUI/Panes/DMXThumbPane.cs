@@ -11,7 +11,7 @@ using CommonUIManaged.PlugIn;
 
 using VelmeNix.Controls;
 using VelmeNix.App;
-using VelmeNix.Controller;
+using VelmeNix.View;
 
 namespace VelmeNix.Panes
 {
