@@ -13,14 +13,15 @@ using Xunit;
 namespace Program.Tests.Pictures
 {
 	/// <summary>My Pictures as the running DMX loads it (from just behind the descriptor's licence check).</summary>
-	[Collection("DMX engine")]
-	public class MyPicturesJobTests : IDisposable
+	/// <summary>A pictures home folder with three JPEGs for a test; the setting it replaces comes back afterwards.</summary>
+	public abstract class PicturesHomeFolder : IDisposable
 	{
-		private readonly string m_home = Path.Combine(Path.GetTempPath(), "mypictures" + Guid.NewGuid().ToString("N"));
+		protected readonly string m_home;
 		private readonly string m_oldHome = SettingArgu.PictureSetting_General_HomeDirectory;
 
-		public MyPicturesJobTests()
+		protected PicturesHomeFolder(string name)
 		{
+			m_home = Path.Combine(Path.GetTempPath(), name + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(m_home);
 			for (int i = 1; i <= 3; i++)
 				using (Bitmap b = new Bitmap(64 * i, 48))
@@ -31,6 +32,14 @@ namespace Program.Tests.Pictures
 		{
 			SettingArgu.PictureSetting_General_HomeDirectory = m_oldHome;
 			foreach (string f in Directory.GetFiles(m_home)) File.Delete(f); // the folder stays: the running program remembers it
+		}
+	}
+
+	[Collection("DMX engine")]
+	public class MyPicturesJobTests : PicturesHomeFolder
+	{
+		public MyPicturesJobTests() : base("mypictures")
+		{
 		}
 
 		// the plug-in as its descriptor (Plugins\MyPictures.dmx) describes it

@@ -18,23 +18,10 @@ namespace Program.Tests.Pictures
 {
 	/// <summary>My Pictures' Print verb starts the print wizard plug-in (both added from just behind the licence check).</summary>
 	[Collection("DMX engine")]
-	public class PrintWizardJobTests : IDisposable
+	public class PrintWizardJobTests : PicturesHomeFolder
 	{
-		private readonly string m_home = Path.Combine(Path.GetTempPath(), "printpictures" + Guid.NewGuid().ToString("N"));
-		private readonly string m_oldHome = SettingArgu.PictureSetting_General_HomeDirectory;
-
-		public PrintWizardJobTests()
+		public PrintWizardJobTests() : base("printpictures")
 		{
-			Directory.CreateDirectory(m_home);
-			for (int i = 1; i <= 3; i++)
-				using (Bitmap b = new Bitmap(64 * i, 48))
-					b.Save(Path.Combine(m_home, "photo" + i + ".jpg"), ImageFormat.Jpeg);
-		}
-
-		public void Dispose()
-		{
-			SettingArgu.PictureSetting_General_HomeDirectory = m_oldHome;
-			foreach (string f in Directory.GetFiles(m_home)) File.Delete(f); // the folder stays: the running program remembers it
 		}
 
 		[Fact]
