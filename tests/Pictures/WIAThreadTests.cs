@@ -37,7 +37,7 @@ namespace Program.Tests.Pictures
 		}
 
 		// ticks the given pictures in the camera's selection dialog and presses OK
-		private static void ChooseInCameraDialog(params int[] pictures)
+		internal static void ChooseInCameraDialog(params int[] pictures)
 		{
 			new Thread(delegate()
 			{
