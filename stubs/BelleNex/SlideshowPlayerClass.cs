@@ -81,7 +81,7 @@ namespace BelleNex
 		void Show(int index)
 		{
 			current = index;
-			int num = index + 1, total = slides.Count;
+			int num = index, total = slides.Count;	// numbered from 0: SlidePlayer shows (num + 1) / total and seeks to count * progress - 1
 			string caption = slides[index] is SlideClass ? System.IO.Path.GetFileNameWithoutExtension(((SlideClass)slides[index]).Path) : "";
 			Raise(() => { if (event_slide_changed != null) event_slide_changed(caption, num, total); });
 			if (timer != null) timer.Dispose();

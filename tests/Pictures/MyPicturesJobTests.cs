@@ -1,12 +1,20 @@
 using System;
+using System.Collections.Specialized;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.Utility;
 using Program.Tests.Shell;
+using SlideShowPane = CommonUIManaged.UIObjects.SlideShowPane;
+using SlidePlayer = CommonUIManaged.UIObjects.SlidePlayer;
+using Edit = CommonUIManaged.UIObjects.Edit;
+using MessageBoxEx = CommonUIManaged.UIObjects.MessageBoxEx;
 using VelmeNix.Plugin;
 using Xunit;
 
@@ -35,6 +43,35 @@ namespace Program.Tests.Pictures
 		}
 	}
 
+	/// <summary>Closes any modal box a job shows (but the expected one) so that the test fails on it instead of waiting.</summary>
+	internal sealed class BoxGuard : IDisposable
+	{
+		private readonly Timer m_timer = new Timer { Interval = 100 };
+		public string Shown;	// what the boxes said
+
+		public BoxGuard(string expected = null)
+		{
+			m_timer.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+				{
+					MessageBoxEx box = f as MessageBoxEx;	// a DMX message box waits for its Result
+					if ((box != null ? box.Result == DialogResult.None : f.Modal) && f.Name != expected)
+					{
+						Shown += f.Text + ": " + string.Join(" ", f.Controls.Cast<Control>().Concat(f.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>())).Select(c => c.Text)) + "\n";
+						if (box != null)
+							box.Result = DialogResult.Cancel;
+						else
+							f.DialogResult = DialogResult.Cancel;
+					}
+				}
+			};
+			m_timer.Start();
+		}
+
+		public void Dispose() { m_timer.Dispose(); }
+	}
+
 	[Collection("DMX engine")]
 	public class MyPicturesJobTests : PicturesHomeFolder
 	{
@@ -54,21 +91,124 @@ namespace Program.Tests.Pictures
 			return plugIn;
 		}
 
+		// My Pictures opened on the home folder, with the given pictures of it chosen
+		private MyPictures.MyPicturesPane Open(DMXStart dmx, params string[] chosen)
+		{
+			SettingArgu.PictureSetting_General_HomeDirectory = m_home;
+			dmx.AddPluginBehindLicenceCheck(Descriptor(dmx, "MyPictures", "MyPictures.MyPicturesPlugIn"), Category.CategoryID.Pictures, LocationKey.Verb.Services);
+			dmx.Plugins.LoadPluginDllOfType("MyPictures.MyPicturesPlugIn", "");
+			dmx.Pump();
+			MyPictures.MyPicturesPane pane = (MyPictures.MyPicturesPane)D3DApp.theApp.CurrentPane;
+			StringCollection selected = new StringCollection();
+			foreach (string name in chosen)
+				selected.Add(Path.Combine(m_home, name));
+			pane.SelectedThumbList = selected;
+			pane.SetupSelectedFileList();
+			return pane;
+		}
+
+		private static bool Until(DMXStart dmx, Func<bool> done, int ms)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!done() && watch.ElapsedMilliseconds < ms)
+			{
+				dmx.Pump();
+				System.Threading.Thread.Sleep(20);
+			}
+			return done();
+		}
+
 		[Fact]
 		public void BrowsingShowsThePicturesOfTheHomeFolder()
 		{
+			using (BoxGuard boxes = new BoxGuard())
 			using (DMXStart dmx = new DMXStart())
 			{
-				SettingArgu.PictureSetting_General_HomeDirectory = m_home;
-				DMXPlugInDll plugIn = Descriptor(dmx, "MyPictures", "MyPictures.MyPicturesPlugIn");
-				dmx.AddPluginBehindLicenceCheck(plugIn, Category.CategoryID.Pictures, LocationKey.Verb.Services);
-				dmx.Plugins.LoadPluginDllOfType("MyPictures.MyPicturesPlugIn", "");
-				dmx.Pump();
-
-				MyPictures.MyPicturesPane pane = D3DApp.theApp.CurrentPane as MyPictures.MyPicturesPane;
-				Assert.NotNull(pane);
+				MyPictures.MyPicturesPane pane = Open(dmx);
 				VelmeNix.Controls.DMXThumbList list = (VelmeNix.Controls.DMXThumbList)pane["file.list"];
 				Assert.Equal(3, list.GetAllThumbInFolder().Count);
+				Assert.Null(boxes.Shown);
+			}
+		}
+
+		[Fact]
+		public void RotateRightResavesThePictureTurned()
+		{
+			using (BoxGuard boxes = new BoxGuard())
+			using (DMXStart dmx = new DMXStart())
+			{
+				MyPictures.MyPicturesPane pane = Open(dmx, "photo2.jpg");
+				pane.OnEdit(null, EventArgs.Empty);	// the Edit verb: My Pictures' own edit pane
+				dmx.Pump();
+				MyPictures.ModifyPicturePane edit = (MyPictures.ModifyPicturePane)D3DApp.theApp.CurrentPane;
+				edit.RaiseClickEvent(edit["rotate.right.button"], EventArgs.Empty);
+				edit.RaiseClickEvent(edit["done.edit.button"], EventArgs.Empty);
+				dmx.Pump();
+
+				Assert.Same(pane, D3DApp.theApp.CurrentPane);
+				using (Bitmap b = new Bitmap(Path.Combine(m_home, "photo2.jpg")))
+					Assert.Equal(new Size(48, 128), b.Size);
+				Assert.Null(boxes.Shown);
+			}
+		}
+
+		[Fact]
+		public void RenameGivesThePictureTheNewName()
+		{
+			using (BoxGuard boxes = new BoxGuard())
+			using (DMXStart dmx = new DMXStart())
+			{
+				MyPictures.MyPicturesPane pane = Open(dmx, "photo1.jpg");
+				pane.OnEdit(null, EventArgs.Empty);
+				dmx.Pump();
+				MyPictures.ModifyPicturePane edit = (MyPictures.ModifyPicturePane)D3DApp.theApp.CurrentPane;
+				edit.RaiseClickEvent(edit["rename.file"], EventArgs.Empty);
+				dmx.Pump();
+				MyPictures.RenamePicturePane rename = (MyPictures.RenamePicturePane)D3DApp.theApp.CurrentPane;
+				((Edit)rename["new.name"]).Name = "holiday";
+				rename.RaiseClickEvent(rename["ok.button"], EventArgs.Empty);
+				dmx.Pump();
+
+				Assert.Same(edit, D3DApp.theApp.CurrentPane);
+				Assert.False(File.Exists(Path.Combine(m_home, "photo1.jpg")));
+				Assert.True(File.Exists(Path.Combine(m_home, "holiday.jpg")));
+				Assert.Equal("holiday.jpg", Path.GetFileName(((CommonUIManaged.UIObjects.Text)edit["thumb.name"]).Name));	// the edit pane goes on with it
+				Assert.Null(boxes.Shown);
+			}
+		}
+
+		[Fact]
+		public void SlideshowShowsThePicturesOneAfterAnotherForTheSetDuration()
+		{
+			int duration = SettingArgu.PictureSetting_SlideShow_Duration;
+			string transition = SettingArgu.PictureSetting_SlideShow_Transition;
+			try
+			{
+				using (BoxGuard boxes = new BoxGuard())
+				using (DMXStart dmx = new DMXStart())
+				{
+					SettingArgu.PictureSetting_SlideShow_Duration = 1;
+					SettingArgu.PictureSetting_SlideShow_Transition = "transition.none";
+					MyPictures.MyPicturesPane pane = Open(dmx);
+					var experience = D3DApp.theApp.CurrentState.DMXExperience;
+					Stopwatch watch = Stopwatch.StartNew();
+					pane.OnPlay(null, EventArgs.Empty);	// nothing chosen: the whole folder
+					SlideShowPane show = Assert.IsAssignableFrom<SlideShowPane>(D3DApp.theApp.CurrentPane);
+					Assert.Equal(3, ((SlidePlayer)show["slide.player"]).SlideCount());
+
+					Assert.True(Until(dmx, () => experience.SlideShowProcess > 0, 1000));
+					Assert.Equal(1 / 3.0, experience.SlideShowProcess, 3);
+					// the next picture after the set second and the transition's two (SettingArgu's TransitionDuration)
+					Assert.True(Until(dmx, () => experience.SlideShowProcess > 0.5, 6000));
+					Assert.InRange(watch.ElapsedMilliseconds, 2800, 5000);
+					Assert.Equal(2 / 3.0, experience.SlideShowProcess, 3);
+					Assert.Null(boxes.Shown);
+				}
+			}
+			finally
+			{
+				SettingArgu.PictureSetting_SlideShow_Duration = duration;
+				SettingArgu.PictureSetting_SlideShow_Transition = transition;
 			}
 		}
 	}

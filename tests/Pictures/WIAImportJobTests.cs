@@ -46,29 +46,10 @@ namespace Program.Tests.Pictures
 			return done();
 		}
 
-		// closes any other modal box the job shows (none is expected), so the test fails on it instead of waiting
-		private static Func<string> CloseBoxes()
-		{
-			string shown = null;
-			Timer guard = new Timer { Interval = 100 };
-			guard.Tick += delegate
-			{
-				foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-					if (f.Modal && f.Name != "WiaSelectPictures")
-					{
-						shown += f.Text + ": " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) + "\n";
-						f.DialogResult = DialogResult.Cancel;
-						f.Close();
-					}
-			};
-			guard.Start();
-			return () => shown;
-		}
-
 		[Fact]
 		public void TwoPicturesChosenOnTheCameraAreCopiedIntoMyPictures()
 		{
-			Func<string> boxes = CloseBoxes();
+			using (BoxGuard boxes = new BoxGuard("WiaSelectPictures"))
 			using (DMXStart dmx = new DMXStart())
 			{
 				SettingArgu.PictureSetting_General_HomeDirectory = m_home;
@@ -104,7 +85,7 @@ namespace Program.Tests.Pictures
 					Directory.GetFiles(m_home).Select(Path.GetFileName).OrderBy(n => n).ToArray());
 				VelmeNix.Controls.DMXThumbList list = (VelmeNix.Controls.DMXThumbList)pane["file.list"];
 				Assert.True(Until(dmx, () => list.GetAllThumbInFolder().Count == 5));
-				Assert.Null(boxes());
+				Assert.Null(boxes.Shown);
 			}
 		}
 	}

@@ -157,7 +157,7 @@ namespace CommonUIManaged.UIObjects
 		{ 
 			get
 			{
-				return mDirectory + "\\" + mNewNameText + mExt;
+				return mDirectory + Path.DirectorySeparatorChar + mNewNameText + mExt;
 			}
 		}
 	}
