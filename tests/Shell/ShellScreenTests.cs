@@ -101,9 +101,11 @@ namespace Program.Tests.Shell
 					if (child is CatCheckBtn && ((CatCheckBtn)child).description == "Help_Check")
 						help = (CatCheckBtn)child;
 				Assert.True(help.Selected);
+				Assert.True(help["checked"].Visible);	// the check button shows its state
 				try
 				{
 					page.RaiseClickEvent(help, System.EventArgs.Empty);
+					Assert.False(help["checked"].Visible);
 					page.RaiseClickEvent(page["ok.button"], System.EventArgs.Empty);
 					Assert.False(SettingArgu.GetCatEnable("Help"));
 					dmx.App.View.FireTransPaneButtonEvents("toolbar.home");

@@ -72,7 +72,7 @@ namespace CommonUIManaged.HTML_SDK
 		public int Volume
 		{
 			get { return (int)Math.Round(100.0 * (GetVolume() - GetMinVolume()) / (GetMaxVolume() - GetMinVolume())); }
-			set { SetVolumeValue(GetMinVolume() + (GetMaxVolume() - GetMinVolume()) * Math.Max(0, Math.Min(100, value)) / 100); }
+			set { SetVolumeValue(value); }
 		}
 		public bool Mute { get { return GetMute(); } set { SetMute(value); } }
 		public void VolumeUp() { Volume = Volume + Step; SetMute(false); }

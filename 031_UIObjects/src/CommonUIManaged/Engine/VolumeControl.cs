@@ -30,14 +30,16 @@ namespace CommonUIManaged.Engine
 		public int GetVolume() { return m_volume; }
 		public bool GetMute() { return m_mute; }
 
-		public void SetVolumeValue(int volume)
+		/// <summary>Sets the level to a percent of the range (the volume bar's position).</summary>
+		public void SetVolumeValue(int percent)
 		{
-			volume = Math.Max(MinVolume, Math.Min(MaxVolume, volume));
+			int volume = MinVolume + (MaxVolume - MinVolume) * Math.Max(0, Math.Min(100, percent)) / 100;
 			if (volume == m_volume)
 				return;
 			m_volume = volume;
 			if (OnVolumeChanged != null)
 				OnVolumeChanged(m_volume);
+			D3DApp.theApp.UpdateVolumeButtons();	// as the mixer's change message does
 		}
 
 		protected void SetMute(bool mute)
@@ -47,6 +49,7 @@ namespace CommonUIManaged.Engine
 			m_mute = mute;
 			if (OnVolumeMute != null)
 				OnVolumeMute(m_mute);
+			D3DApp.theApp.UpdateVolumeButtons();
 		}
 	}
 }

@@ -364,6 +364,9 @@ namespace CommonUIManaged.UIObjects
 			{
 				bool changed = m_bSelected != value;
 				m_bSelected = value;
+				UIObject mark = m_children["checked"] as UIObject;	// a check button's mark shows its state
+				if (mark != null)
+					mark.Visible = value;
 				if (changed && OnSelectStateChanged != null)
 					OnSelectStateChanged(this, value);
 			}
@@ -947,9 +950,10 @@ namespace CommonUIManaged.UIObjects
 		public virtual void OnPrevTrack(object sender, EventArgs e) { }
 		public virtual void OnSkip(object sender, EventArgs e) { }
 		public virtual void OnRestart(object sender, EventArgs e) { }
-		public virtual void OnVolumeUp(object sender, EventArgs e) { }
-		public virtual void OnVolumeDown(object sender, EventArgs e) { }
-		public virtual void OnVolumeMute(object sender, EventArgs e) { }
+		// the volume keys change the program's sound level
+		public virtual void OnVolumeUp(object sender, EventArgs e) { D3DApp.theApp.CurrentState.DMXAudioMixer.VolumeUp(); }
+		public virtual void OnVolumeDown(object sender, EventArgs e) { D3DApp.theApp.CurrentState.DMXAudioMixer.VolumeDown(); }
+		public virtual void OnVolumeMute(object sender, EventArgs e) { D3DApp.theApp.CurrentState.DMXAudioMixer.Mute = !D3DApp.theApp.CurrentState.DMXAudioMixer.Mute; }
 		public virtual void OnDVDMenu(object sender, EventArgs e) { }
 		public virtual void OnDVDAudio(object sender, EventArgs e) { }
 		public virtual void OnDVDSubtitle(object sender, EventArgs e) { }
