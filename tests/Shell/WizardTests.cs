@@ -1,6 +1,7 @@
-using System.Collections.Specialized;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
+using CommonUIManaged.Engine;
+using VelmeNix.App;
 using VelmeNix.Panes;
 using Xunit;
 
@@ -17,16 +18,13 @@ namespace Program.Tests.Shell
 				int before = SettingArgu.GeneralSetting_ShutDownMode;
 				try
 				{
-					// as Settings > General > Wizard (GeneralSettingWizard) starts it
-					StartUpWizard wizard = StartUpWizard.GetWizard(0);
-					wizard.SetSession(new StartUpSession());
-					dmx.App.PrepareForStartUpWizard();
-					StringCollection pages = new StringCollection { "StartUpWizard4.xml" };
-					if (wizard.bHaveRecorders())
-						pages.Add("StartUpWizard3.xml");
-					pages.Add("StartUpWizard6.xml");
-					wizard.AddSteps(pages, 0);
+					// the settings page that starts the wizard, opened the way the Settings list opens its pages
+					((DMXView)dmx.App.View).LaunchSettings();
+					((SettingsPane)dmx.App.View.CurrentPane).switchsettingpane(new SettingItem(0, "GeneralSettingWizard.xml", "Wizard", null, "folder.jpg", Category.CategoryID.General));
+					DMX.Panes.GeneralSettingWizard page = (DMX.Panes.GeneralSettingWizard)dmx.App.View.CurrentPane;
+					page.RaiseClickEvent(page["setting.dvdaudio.btn.setting"], System.EventArgs.Empty);
 					dmx.Pump();
+					StartUpWizard wizard = Assert.IsType<StartUpWizard>(dmx.App.View.CurrentPane);
 
 					ComboBox quit = (ComboBox)wizard.TestCurrentPage["wizard.startup4.quit.combobox"];
 					Assert.Equal(before, quit.SelectedIndex);
