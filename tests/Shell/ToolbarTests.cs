@@ -59,6 +59,41 @@ namespace Program.Tests.Shell
 		}
 
 		[Fact]
+		public void VideoFileOpenedFromTheToolbarPlaysAndTheControlPaneTransportActsOnIt()
+		{
+			string wav = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dmx-open-file.wav");	// the player reads a WAV's length from its header
+			using (System.IO.BinaryWriter w = new System.IO.BinaryWriter(System.IO.File.Create(wav)))
+			{
+				w.Write("RIFF".ToCharArray()); w.Write(36 + 6000); w.Write("WAVE".ToCharArray());
+				w.Write("fmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(100); w.Write(100);
+				w.Write((short)1); w.Write((short)8); w.Write("data".ToCharArray()); w.Write(6000); w.Write(new byte[6000]);
+			}
+			using (DMXStart dmx = new DMXStart())
+			{
+				DMXStart.AnswerDialog<Form>(d =>
+				{
+					foreach (Control c in d.Controls)	// the file name box
+						if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+							c.Text = wav;
+					((IButtonControl)d.AcceptButton).PerformClick();	// Open
+				});
+				dmx.App.View.FireTransPaneButtonEvents("toolbar.open");
+				MenuControls.FlatPopupMenu menu = MenuControls.FlatPopupMenu.thePopMenu;
+				menu.HideTheMenu();
+				for (int i = 0; i < menu.MenuItems.Count; i++)
+					if (menu.MenuItems.GetAt(i).Text == "Video file...")
+						menu.MenuItems.GetAt(i).NotifyClickEvent();
+				Assert.True(dmx.Until(() => dmx.App.CurrentState.DMXExperience.PlayState == CommonUIManaged.UIObjects.DMXPlayState.Playing, 5000));
+
+				dmx.App.View.FireControlPaneButtonEvents("transport.pause");
+				Assert.True(dmx.Until(() => dmx.App.CurrentState.DMXExperience.PlayState == CommonUIManaged.UIObjects.DMXPlayState.Paused, 3000));
+				dmx.App.View.FireControlPaneButtonEvents("transport.stop");
+				Assert.True(dmx.Until(() => dmx.App.CurrentState.DMXExperience.PlayState == CommonUIManaged.UIObjects.DMXPlayState.Idle, 3000));
+			}
+			System.IO.File.Delete(wav);
+		}
+
+		[Fact]
 		public void MuteOnTheControlPaneMutesTheSoundAndShowsIt()
 		{
 			using (DMXStart dmx = new DMXStart())

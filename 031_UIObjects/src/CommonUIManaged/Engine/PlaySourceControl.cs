@@ -122,6 +122,8 @@ namespace CommonUIManaged.Engine
 				return;
 			info.files = files;
 			info.Enable = files != null && files.Length > 0;
+			if (info.sourceKey == m_selectedKey)	// the files just picked play at once
+				Raise(info, PLAY_OPTION.PLAY_OPTION_INSTANT);
 		}
 
 		public void UpdateFolderPath(string path, int id)
@@ -131,6 +133,8 @@ namespace CommonUIManaged.Engine
 				return;
 			info.path = path;
 			info.Enable = Directory.Exists(path);
+			if (info.sourceKey == m_selectedKey)
+				Raise(info, PLAY_OPTION.PLAY_OPTION_INSTANT);
 		}
 
 		/// <summary>A disc came into (bArrived) or left the drive: the drive's source follows, and plays at once if selected.</summary>
