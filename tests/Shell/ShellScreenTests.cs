@@ -42,6 +42,39 @@ namespace Program.Tests.Shell
 				Assert.NotEmpty(list.Items);
 			}
 		}
+		[Fact]
+		public void HelpItemOpensItsPageInTheHelpBrowser()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				string dir = System.IO.Path.Combine(dmx.InstallDir, "Help"), page = System.IO.Path.Combine(dir, "remote.htm");
+				bool made = !System.IO.File.Exists(page);
+				if (made)
+				{
+					System.IO.Directory.CreateDirectory(dir);
+					System.IO.File.WriteAllText(page, "<html><head><title>Using the remote control</title></head><body>Press Home.</body></html>");
+				}
+				try
+				{
+					((DMXView)dmx.App.View).LaunchHelp();
+					HelpPane help = (HelpPane)dmx.App.View.CurrentPane;
+					HelpCategoryList cats = (HelpCategoryList)help["help.category.list"];
+					cats.RaiseClickEvent(cats["0"], System.EventArgs.Empty);	// General
+					HelpSubCategoryList subs = (HelpSubCategoryList)help["help.subcategory.list"];
+					Assert.True(subs.Visible);
+					subs.RaiseClickEvent(subs["0"], System.EventArgs.Empty);	// Using the remote control
+					HelpBrowserPane browser = (HelpBrowserPane)help["help.browser"];
+					Assert.True(browser.Visible);
+					Assert.Equal("Using the remote control", ((AxSHDocVw.AxWebBrowser)browser.EmbeddedBrowser).LocationName);
+				}
+				finally
+				{
+					if (made)
+						System.IO.Directory.Delete(dir, true);
+				}
+			}
+		}
+
 		private static GeneralSettingApp OpenApplicationSettings(DMXStart dmx)
 		{
 			((DMXView)dmx.App.View).LaunchSettings();
