@@ -56,6 +56,20 @@ namespace Program.Tests.Shell
 		}
 
 		[Fact]
+		public void MainMenuShowsTheClockAndTheUserAndOtherScreensDoNot()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				VelmeNix.App.DMXView view = (VelmeNix.App.DMXView)dmx.App.View;
+				Text time = (Text)view.TimePane["time"];
+				Assert.True(dmx.Until(() => time.Name == System.DateTime.Now.ToString("F"), 3000));
+				Assert.Equal(System.Environment.UserName, ((Text)view.UserPane["User"]).Name);
+				view.LaunchSettings();
+				Assert.True(dmx.Until(() => !view.TimePane.Visible && !view.UserPane.Visible, 2000));
+			}
+		}
+
+		[Fact]
 		public void CategoryDisabledInSettingsIsNotShown()
 		{
 			using (DMXStart dmx = new DMXStart())

@@ -94,6 +94,20 @@ namespace Program.Tests.Shell
 		}
 
 		[Fact]
+		public void BackOnTheToolbarGoesFromASettingsPageToTheSettingsList()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				((DMXView)dmx.App.View).LaunchSettings();
+				SettingsPane settings = (SettingsPane)dmx.App.View.CurrentPane;
+				settings.SettingsList.RaiseClickEvent(settings.SettingsList["0"], EventArgs.Empty);
+				Assert.IsType<DMX.Panes.GeneralSettingApp>(dmx.App.View.CurrentPane);
+				dmx.App.View.FireTransPaneButtonEvents("toolbar.back");
+				Assert.Same(settings, dmx.App.View.CurrentPane);
+			}
+		}
+
+		[Fact]
 		public void MuteOnTheControlPaneMutesTheSoundAndShowsIt()
 		{
 			using (DMXStart dmx = new DMXStart())
