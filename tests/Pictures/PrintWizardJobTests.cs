@@ -24,36 +24,118 @@ namespace Program.Tests.Pictures
 		{
 		}
 
+		private string[] m_chosen;
+
+		// My Pictures' Print verb on photo1 and photo3: the print wizard at its first page
+		private Wizard OpenWizard(DMXStart dmx)
+		{
+			// with no printer the wizard's first page says so in a modal box: fail instead of waiting on it
+			Assert.True(System.Drawing.Printing.PrinterSettings.InstalledPrinters.Count > 0, "no printer: start cupsd and add the PDF printer as .ci/run does");
+			SettingArgu.PictureSetting_General_HomeDirectory = m_home;
+			dmx.AddPluginBehindLicenceCheck(MyPicturesJobTests.Descriptor(dmx, "MyPictures", "MyPictures.MyPicturesPlugIn"), Category.CategoryID.Pictures, LocationKey.Verb.Services);
+			DMXPlugInDll print = MyPicturesJobTests.Descriptor(dmx, "PrintWizard", "PrintWizard.PrintWizardPlugin");
+			dmx.AddPluginBehindLicenceCheck(print, Category.CategoryID.Pictures, LocationKey.Verb.Print);
+			dmx.Plugins.LoadPluginDllOfType("MyPictures.MyPicturesPlugIn", "");
+			dmx.Pump();
+			MyPictures.MyPicturesPane pane = (MyPictures.MyPicturesPane)D3DApp.theApp.CurrentPane;
+
+			m_chosen = new[] { Path.Combine(m_home, "photo1.jpg"), Path.Combine(m_home, "photo3.jpg") };
+			StringCollection selected = new StringCollection();
+			selected.AddRange(m_chosen);
+			pane.SelectedThumbList = selected;
+			pane.SetupSelectedFileList();
+
+			ArrayList keys;
+			ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Pictures, LocationKey.Verb.Print, out keys, pane);
+			int at = plugins.IndexOf(print);
+			Assert.True(at >= 0);
+			dmx.Plugins.LoadPlugin(print, (LocationKey)keys[at], "");
+			dmx.Pump();
+			return D3DApp.theApp.CurrentPane as Wizard;
+		}
+
 		[Fact]
 		public void PrintVerbOpensTheWizardOnTheChosenPictures()
 		{
 			using (DMXStart dmx = new DMXStart())
 			{
-				SettingArgu.PictureSetting_General_HomeDirectory = m_home;
-				dmx.AddPluginBehindLicenceCheck(MyPicturesJobTests.Descriptor(dmx, "MyPictures", "MyPictures.MyPicturesPlugIn"), Category.CategoryID.Pictures, LocationKey.Verb.Services);
-				DMXPlugInDll print = MyPicturesJobTests.Descriptor(dmx, "PrintWizard", "PrintWizard.PrintWizardPlugin");
-				dmx.AddPluginBehindLicenceCheck(print, Category.CategoryID.Pictures, LocationKey.Verb.Print);
-				dmx.Plugins.LoadPluginDllOfType("MyPictures.MyPicturesPlugIn", "");
-				dmx.Pump();
-				MyPictures.MyPicturesPane pane = (MyPictures.MyPicturesPane)D3DApp.theApp.CurrentPane;
-
-				string[] chosen = { Path.Combine(m_home, "photo1.jpg"), Path.Combine(m_home, "photo3.jpg") };
-				StringCollection selected = new StringCollection();
-				selected.AddRange(chosen);
-				pane.SelectedThumbList = selected;
-				pane.SetupSelectedFileList();
-
-				ArrayList keys;
-				ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Pictures, LocationKey.Verb.Print, out keys, pane);
-				int at = plugins.IndexOf(print);
-				Assert.True(at >= 0);
-				dmx.Plugins.LoadPlugin(print, (LocationKey)keys[at], "");
-				dmx.Pump();
-
-				Wizard wizard = D3DApp.theApp.CurrentPane as Wizard;
+				Wizard wizard = OpenWizard(dmx);
 				Assert.NotNull(wizard);
 				Assert.IsType<PrintWizard.ReviewPage>(wizard.TestCurrentPage);
-				Assert.Equal(chosen, PrintWizard.PrintWizardPlugin.MyPrintWizardInformation.SelectedPicturesForPrint.Cast<string>());
+				Assert.Equal(m_chosen, PrintWizard.PrintWizardPlugin.MyPrintWizardInformation.SelectedPicturesForPrint.Cast<string>());
+			}
+		}
+
+		private static void Next(DMXStart dmx, Wizard wizard)
+		{
+			wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+			dmx.Pump();
+		}
+
+		[Fact]
+		public void WizardPrintsTwoPicturesTwoUpTwiceOnThePdfPrinter()
+		{
+			string outDir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF"); // cups-pdf's Out
+			Directory.CreateDirectory(outDir);
+			string[] before = Directory.GetFiles(outDir, "*.pdf");
+			using (DMXStart dmx = new DMXStart())
+			{
+				Wizard wizard = OpenWizard(dmx);
+				PrintWizard.PrintWizardInformation info = PrintWizard.PrintWizardPlugin.MyPrintWizardInformation;
+				Next(dmx, wizard);
+				Assert.IsType<PrintWizard.SelectPrinterPage>(wizard.TestCurrentPage);
+
+				// Print setup: the print dialog, its OK pressed as a user does (one copy of the job)
+				System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 300 };
+				ok.Tick += delegate
+				{
+					foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+						if (f.Modal && f.AcceptButton != null) { ok.Stop(); f.AcceptButton.PerformClick(); return; }
+				};
+				ok.Start();
+				wizard.RaiseClickEvent(wizard.TestCurrentPage["print.setup.button"], EventArgs.Empty);
+				ok.Dispose();
+				Assert.Equal(1, info.PrintCopies);
+
+				Next(dmx, wizard);
+				Assert.IsType<PrintWizard.PrintLayoutPage>(wizard.TestCurrentPage);
+				Assert.Equal(PrintWizard.PrintWizardInformation.LayoutType.Prints5x7, info.MyLayoutType); // two 5x7 cells a sheet
+				CommonUIManaged.UIObjects.ComboBox copies = (CommonUIManaged.UIObjects.ComboBox)wizard.TestCurrentPage["print.copies"];
+				wizard.RaiseClickEvent(copies["plus.button"], EventArgs.Empty);
+				Next(dmx, wizard);
+				Assert.Equal(2, info.PrintNumber);
+				Assert.IsType<PrintWizard.PrintingPage>(wizard.TestCurrentPage);
+
+				for (int i = 0; i < 600 && D3DApp.theApp.InProgress; i++)
+				{
+					System.Threading.Thread.Sleep(100);
+					dmx.Pump();
+				}
+				Assert.False(D3DApp.theApp.InProgress, "printing did not finish");
+				Next(dmx, wizard);
+			}
+
+			// the job through CUPS: one PDF, a sheet for each picture holding its two copies
+			string pdf = null;
+			for (int i = 0; i < 600 && pdf == null; i++)
+			{
+				System.Threading.Thread.Sleep(100);
+				pdf = Directory.GetFiles(outDir, "*.pdf").Except(before).FirstOrDefault(f => Run("pdfinfo", f).Contains("Pages:"));
+			}
+			Assert.NotNull(pdf);
+			string[] images = Run("pdfimages", "-list " + pdf).Split('\n').Skip(2).Where(l => l.Trim().Length > 0).ToArray();
+			// pdfimages: page, num, type, width (photo1 is 64 pixels wide, photo3 192)
+			Assert.Equal(new[] { "1:64", "1:64", "2:192", "2:192" }, images.Select(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).Select(c => c[0] + ":" + c[3]));
+		}
+
+		private static string Run(string tool, string args)
+		{
+			System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo(tool, args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+			using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(start))
+			{
+				string output = p.StandardOutput.ReadToEnd();
+				p.WaitForExit();
+				return output;
 			}
 		}
 	}

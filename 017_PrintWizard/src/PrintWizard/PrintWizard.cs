@@ -117,7 +117,7 @@ namespace PrintWizard
                 if (PrintWizardPlugin.MyPrintWizardInformation.PaperSize.PaperName != dlgPrint.PrinterSettings.DefaultPageSettings.PaperSize.PaperName)
                 {
                     PrintWizardPlugin.MyPrintWizardInformation.PaperSize = dlgPrint.PrinterSettings.DefaultPageSettings.PaperSize;
-                    PrintWizardPlugin.MyPrintWizardInformation.PrintableArea = dlgPrint.PrinterSettings.DefaultPageSettings.Bounds;
+                    PrintWizardPlugin.MyPrintWizardInformation.PrintableArea = new System.Drawing.RectangleF(0, 0, dlgPrint.PrinterSettings.DefaultPageSettings.PaperSize.Width, dlgPrint.PrinterSettings.DefaultPageSettings.PaperSize.Height);
                 }
 
                 PrintWizardPlugin.MyPrintWizardInformation.PrintCopies = dlgPrint.PrinterSettings.Copies;

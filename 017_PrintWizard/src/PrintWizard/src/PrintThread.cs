@@ -141,7 +141,7 @@ namespace PrintWizard
                     RectangleF drawRect = (RectangleF)printLayoutsInButton[i];
 
 					DrawPicture drawer = new DrawPicture();
-					drawer.Draw(filename,drawRect,PrintLayoutItem.EnableCropped,PrintLayoutItem.EnableRotated,ev.Graphics,GraphicsUnit.Display,100);
+					drawer.Draw(filename,drawRect,PrintLayoutItem.EnableCropped,PrintLayoutItem.EnableRotated,ev.Graphics,GraphicsUnit.Point,72);
 
 				  	SentPrintProcessingMessage();
 					

@@ -34,7 +34,7 @@ namespace PrintWizard
 			
 			PrintWizardPlugin.MyPrintWizardInformation.PaperSize       = pd.DefaultPageSettings.PaperSize;
 			PrintWizardPlugin.MyPrintWizardInformation.PrintOffset = PrintableArea.GetPrintableOffset(PrintWizardPlugin.MyPrintWizardInformation.SelectedPrinter);
-			PrintWizardPlugin.MyPrintWizardInformation.PrintableArea =pd.DefaultPageSettings.Bounds;
+			PrintWizardPlugin.MyPrintWizardInformation.PrintableArea =new System.Drawing.RectangleF(0, 0, pd.DefaultPageSettings.PaperSize.Width, pd.DefaultPageSettings.PaperSize.Height);
  
 			pd.Dispose();
 			
