@@ -90,7 +90,7 @@ namespace Program.Tests.Pictures
 				ok.Tick += delegate
 				{
 					foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
-						if (f.Modal && f.AcceptButton != null) { ok.Stop(); f.AcceptButton.PerformClick(); return; }
+						if (f.Modal) { ok.Stop(); if (f.AcceptButton != null) f.AcceptButton.PerformClick(); else f.Close(); return; }
 				};
 				ok.Start();
 				wizard.RaiseClickEvent(wizard.TestCurrentPage["print.setup.button"], EventArgs.Empty);
@@ -101,6 +101,7 @@ namespace Program.Tests.Pictures
 				Assert.IsType<PrintWizard.PrintLayoutPage>(wizard.TestCurrentPage);
 				Assert.Equal(PrintWizard.PrintWizardInformation.LayoutType.Prints5x7, info.MyLayoutType); // two 5x7 cells a sheet
 				CommonUIManaged.UIObjects.ComboBox copies = (CommonUIManaged.UIObjects.ComboBox)wizard.TestCurrentPage["print.copies"];
+				Assert.Equal(10, copies.ElementCount); // 1 to 10 copies of each picture
 				wizard.RaiseClickEvent(copies["plus.button"], EventArgs.Empty);
 				Next(dmx, wizard);
 				Assert.Equal(2, info.PrintNumber);
@@ -126,6 +127,7 @@ namespace Program.Tests.Pictures
 			string[] images = Run("pdfimages", "-list " + pdf).Split('\n').Skip(2).Where(l => l.Trim().Length > 0).ToArray();
 			// pdfimages: page, num, type, width (photo1 is 64 pixels wide, photo3 192)
 			Assert.Equal(new[] { "1:64", "1:64", "2:192", "2:192" }, images.Select(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).Select(c => c[0] + ":" + c[3]));
+			File.Delete(pdf);
 		}
 
 		private static string Run(string tool, string args)
