@@ -1,6 +1,7 @@
 // Stand-in for Sonic's native burn engine (SimpleBurnEngine): the drives it finds (BurnDevice) and their manager.
 // A drive is a folder under Engine.GetDeviceFolder() (folders under "Players" are portable players, not drives):
 //   device.txt  name=E:  vendor=...  model=...  revision=...  writes=CD,DVD  (empty writes: a read-only drive)
+//               speed=<bytes a second the drive writes> (absent: as fast as the disk takes it)
 //   media.txt   the disc in the drive (absent: no disc): type=CD-R|CD-RW|CD-ROM|DVD-R|DVD-RW|DVD+R|DVD+RW|DVD-RAM|DVD-ROM
 //               capacity=<bytes>  blank=1|0  writable=1|0  layers=1|2
 //   disc\       the contents of the disc.
@@ -49,6 +50,7 @@ namespace SimpleBurnEngine
         public string GetRevision() { return Engine.Get(m_Device, "revision", ""); }
 
         public bool CanWriteCD { get { return Writes("CD"); } }
+        public long WriteSpeed { get { return long.Parse(Engine.Get(m_Device, "speed", "0")); } }
         public bool CanWriteDVD { get { return Writes("DVD"); } }
 
         bool Writes(string kind)

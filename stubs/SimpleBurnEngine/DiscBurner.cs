@@ -185,6 +185,8 @@ namespace SimpleBurnEngine
                         {
                             output.Write(buffer, 0, read);
                             done += (ulong)read;
+                            if (device.WriteSpeed > 0)
+                                Thread.Sleep((int)(read * 1000L / device.WriteSpeed));
                             if (handler != null && total > 0)
                                 handler.OnProgress((double)done / total);
                         }

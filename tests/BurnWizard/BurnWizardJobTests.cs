@@ -176,6 +176,56 @@ namespace Program.Tests.BurnWizardPlugin
 			});
 		}
 
+		// The final page as the burn leaves it (the engine's completion sets it up on its own thread).
+		static global::BurnWizard.Controls.BurnFinalPage Burnt(Wizard wizard)
+		{
+			Assert.True(Until(() => wizard.TestCurrentPage.NextEnabled && !D3DApp.theApp.InProgress, 30000), "burn did not end");
+			return Assert.IsAssignableFrom<global::BurnWizard.Controls.BurnFinalPage>(wizard.TestCurrentPage);
+		}
+
+		// "Burn another copy" and a fresh blank disc in the drive (as the page asks): Next burns the songs again, no erase prompt.
+		[Fact]
+		public void AnotherCopyBurnsTheSongsOntoTheNextBlankDisc()
+		{
+			string one = BurnEngineTests.MakeWav(m_Root, "one.wav", 1);
+			string disc = Path.Combine(m_Root, "Devices", "D", "disc");
+			InDMX(dmx =>
+			{
+				Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + one);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				UIObject another = Burnt(wizard)["another"]["another.burn.button"];
+				another.RaiseClickEvent(another, EventArgs.Empty);
+				Directory.Move(disc, Path.Combine(m_Root, "first copy"));
+				BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-R;blank=1");
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				Assert.False(Burnt(wizard).MakeAnotherCopy);
+				Assert.Equal(File.ReadAllBytes(one), File.ReadAllBytes(Path.Combine(disc, "Track01.wav")));
+				Assert.Equal(File.ReadAllText(Path.Combine(m_Root, "first copy", "toc.txt")), File.ReadAllText(Path.Combine(disc, "toc.txt")));
+			});
+		}
+
+		// Cancel while the recorder writes (128 KB a second): the burn stops, the wizard goes home, the disc stays blank.
+		[Fact]
+		public void CancelStopsTheBurnAndLeavesTheDiscBlank()
+		{
+			string drive = BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-R;blank=1");
+			File.AppendAllText(Path.Combine(drive, "device.txt"), "speed=131072\n");
+			string song = BurnEngineTests.MakeWav(m_Root, "long.wav", 5);
+			InDMX(dmx =>
+			{
+				Pane home = dmx.App.View.CurrentPane;
+				Wizard wizard = OpenMusicCD(dmx, "Long||A||X||" + song);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				Assert.True(Until(() => Directory.Exists(Path.Combine(drive, "disc")), 10000), "burn did not begin");
+				wizard.RaiseClickEvent(wizard["cancel.button"], EventArgs.Empty);
+				Assert.Same(home, dmx.App.View.CurrentPane);
+				Assert.False(Directory.Exists(Path.Combine(drive, "disc")));
+				Assert.Contains("blank=1", File.ReadAllText(Path.Combine(drive, "media.txt")));
+			});
+		}
+
 		[Fact]
 		public void OverFullDiscKeepsNextDisabled()
 		{
