@@ -29,6 +29,7 @@ namespace Program.Tests.BurnWizardPlugin
 			BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-R;blank=1");
 			BurnEngineTests.MakeDrive(m_Root, "E", "CD,DVD", "type=DVD+RW;blank=1");
 			SettingArgu.NeedRemindBurning = false;
+			SettingArgu.GeneralSetting_MusicDisc_DiscType = (int)BurnOptions.DISC_TYPE.AUDIO;
 		}
 
 		public void Dispose()
@@ -127,7 +128,6 @@ namespace Program.Tests.BurnWizardPlugin
 		{
 			DMXPlugInDll burn = AddBurnPlugin(dmx);
 			Assert.NotNull(BurnButton(dmx, burn, Category.CategoryID.Music, "burn.music.cd"));
-			SettingArgu.GeneralSetting_MusicDisc_DiscType = (int)BurnOptions.DISC_TYPE.AUDIO;
 			CDCollection tracks = new CDCollection();
 			foreach (string song in songs)
 				tracks.AddTrack(new MediaTrack(AudioPlayerLib.MediaClass.FromFile(song.Substring(song.LastIndexOf("||") + 2))));
@@ -181,6 +181,28 @@ namespace Program.Tests.BurnWizardPlugin
 		{
 			Assert.True(Until(() => wizard.TestCurrentPage.NextEnabled && !D3DApp.theApp.InProgress, 30000), "burn did not end");
 			return Assert.IsAssignableFrom<global::BurnWizard.Controls.BurnFinalPage>(wizard.TestCurrentPage);
+		}
+
+		// An MP3 CD ("MP3 and WMA CD" in My Music's disc settings): the songs' files and the playlist chosen on the options page.
+		[Fact]
+		public void MP3CDWizardBurnsTheFilesAndPlaylist()
+		{
+			string[] songs = { Path.Combine(m_Root, "one.mp3"), Path.Combine(m_Root, "two.mp3") };
+			foreach (string song in songs)
+				File.WriteAllBytes(song, new byte[] { 0xFF, 0xFB, 0x90, 0x00, 1, 2, 3 });
+			string disc = Path.Combine(m_Root, "Devices", "D", "disc");
+			InDMX(dmx =>
+			{
+				SettingArgu.GeneralSetting_MusicDisc_DiscType = (int)BurnOptions.DISC_TYPE.MIX;
+				Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + songs[0], "Two||A||X||" + songs[1]);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				((ComboBox)Assert.IsType<global::BurnWizard.Music.BurnOptionsPage>(wizard.TestCurrentPage)["options.combobox"]).SelectedIndex = 0;
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				Burnt(wizard);
+				Assert.Equal(File.ReadAllBytes(songs[1]), File.ReadAllBytes(Path.Combine(disc, "two.mp3")));
+				Assert.Contains("one.mp3", File.ReadAllText(Path.Combine(disc, "Playlist.m3u")));
+			});
 		}
 
 		// "Burn another copy" and a fresh blank disc in the drive (as the page asks): Next burns the songs again, no erase prompt.
