@@ -122,6 +122,21 @@ namespace Program.Tests.BurnWizardPlugin
 			});
 		}
 
+		// Audio DVD (DVD jukebox): the button is offered, but pressed, its licence answer (refused here) sends DMX to the upgrade page instead of the wizard.
+		[Fact]
+		public void BurnAudioDVDIsRefusedWithoutTheJukeboxLicence()
+		{
+			InDMX(dmx =>
+			{
+				DMXPlugInDll burn = AddBurnPlugin(dmx);
+				LocationKey button = BurnButton(dmx, burn, Category.CategoryID.Music, "burn.audio.dvd");
+				Assert.NotNull(button);
+				dmx.Plugins.LoadPlugin(burn, button, null);
+				dmx.Pump();
+				Assert.IsType<BrowserPane>(dmx.App.View.CurrentPane);
+			});
+		}
+
 		// A music CD as BurnMusicCD opens it for My Music's selected tracks (and their "title||artist||album||file"): the plug-in loaded
 		// through the program's path, BurnWizard.xml as its pane, the disc settings' type and recorder.
 		static global::BurnWizard.BurnWizard OpenMusicCD(DMXStart dmx, params string[] songs)
