@@ -155,6 +155,31 @@ namespace Program.Tests.Shell
 		}
 
 		[Fact]
+		public void OnlinePageSavesTheUpdateChoice()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				int before = SettingArgu.GeneralSetting_Online_UpdateManager;
+				try
+				{
+					((DMXView)dmx.App.View).LaunchSettings();
+					SettingsPane settings = (SettingsPane)dmx.App.View.CurrentPane;
+					settings.SettingsList.RaiseClickEvent(settings.SettingsList["1"], System.EventArgs.Empty);
+					GeneralSettingOnline page = Assert.IsType<GeneralSettingOnline>(dmx.App.View.CurrentPane);
+					ComboBox update = (ComboBox)page["setting.online.combo.update"];
+					Assert.Equal(System.Math.Max(before, 0), update.SelectedIndex);
+					page.RaiseClickEvent(update[before == 1 ? "minus.button" : "plus.button"], System.EventArgs.Empty);
+					page.RaiseClickEvent(page["ok.button"], System.EventArgs.Empty);
+					Assert.Equal(before == 1 ? 0 : 1, SettingArgu.GeneralSetting_Online_UpdateManager);
+				}
+				finally
+				{
+					SettingArgu.GeneralSetting_Online_UpdateManager = before;
+				}
+			}
+		}
+
+		[Fact]
 		public void HomeOnTheToolbarGoesBackToTheMainMenu()
 		{
 			using (DMXStart dmx = new DMXStart())
