@@ -66,6 +66,27 @@ namespace Program.Tests.Browser
 		}
 
 		[Fact]
+		public void HelpItemOnTheHelpScreenOpensItsShippedPage()
+		{
+			using (Shell.DMXStart dmx = new Shell.DMXStart())
+			{
+				((VelmeNix.App.DMXView)dmx.App.View).LaunchHelp();
+				VelmeNix.Panes.HelpPane help = Assert.IsType<VelmeNix.Panes.HelpPane>(dmx.App.View.CurrentPane);
+				UIObject general = help["help.category.list"], items = help["help.subcategory.list"];
+				general.RaiseClickEvent(general["0"], System.EventArgs.Empty);	// General
+				// Using the remote control: Help\remote.htm in the install folder (checked first: a missing page shows a box that waits)
+				string link = ((VelmeNix.App.HelpSubCategory)((VelmeNix.Controls.HelpSubCategoryList)items).Items[0]).Link;
+				Assert.True(File.Exists(link), link);
+				items.RaiseClickEvent(items["0"], System.EventArgs.Empty);
+				dmx.Pump();
+
+				HelpBrowserPane pane = (HelpBrowserPane)help["help.browser"];
+				Assert.True(pane.Visible);
+				Assert.Equal("Using the remote control", ((AxWebBrowser)pane.EmbeddedBrowser).LocationName);
+			}
+		}
+
+		[Fact]
 		public void PageCallingWindowExternalPlayMediaStartsPlayback()
 		{
 			using (TestSkin skin = new TestSkin(new Dictionary<string, string> { { "Browser.xml", InterActualTests.BrowserXml } }))

@@ -35,6 +35,9 @@ namespace CommonUIManaged
 						Process.Start(LaunchOnExitExe, LaunchOnExitExeCmd ?? "");
 					return;
 			}
+			AutoRunHandler.AutoRunHandler autoRun = AutoRunHandler.AutoRunHandler.GetHandler();
+			if (autoRun != null && m.Msg == autoRun.Message)
+				AutoLaunchDVD(autoRun);
 			base.WndProc(ref m);
 		}
 	}

@@ -28,6 +28,17 @@ namespace CommonUIManaged
 			bBlockDVDAutoLaunch = false;
 		}
 
+		/// <summary>
+		/// A DVD movie the shell's AutoPlay handed to the program (AutoRunHandler's message; the program window plays audio
+		/// discs itself): unless the start-up wizard blocks it, the window is told to launch the disc (1033 with the disc's
+		/// path, which the window frees).
+		/// </summary>
+		private void AutoLaunchDVD(AutoRunHandler.AutoRunHandler autoRun)
+		{
+			if ((autoRun.Type & (uint)AutoRunHandler.AutoRunHandler.AutoRunType.DVDMOVIE) != 0 && !bBlockDVDAutoLaunch)
+				PostMessage(Handle, 1033, IntPtr.Zero, System.Runtime.InteropServices.Marshal.StringToHGlobalUni(autoRun.Path));
+		}
+
 		/// <summary>The drive whose removal waits until the open dialog closes (MediaRemove).</summary>
 		public string DriverLetter { get; set; }
 
