@@ -29,6 +29,7 @@ namespace Program.Tests.BurnWizardPlugin
 			BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-R;blank=1");
 			BurnEngineTests.MakeDrive(m_Root, "E", "CD,DVD", "type=DVD+RW;blank=1");
 			SettingArgu.NeedRemindBurning = false;
+			SettingArgu.GeneralSetting_MusicDisc_DiscType = (int)BurnOptions.DISC_TYPE.AUDIO;
 		}
 
 		public void Dispose()
@@ -121,13 +122,27 @@ namespace Program.Tests.BurnWizardPlugin
 			});
 		}
 
+		// Audio DVD (DVD jukebox): the button is offered, but pressed, its licence answer (refused here) sends DMX to the upgrade page instead of the wizard.
+		[Fact]
+		public void BurnAudioDVDIsRefusedWithoutTheJukeboxLicence()
+		{
+			InDMX(dmx =>
+			{
+				DMXPlugInDll burn = AddBurnPlugin(dmx);
+				LocationKey button = BurnButton(dmx, burn, Category.CategoryID.Music, "burn.audio.dvd");
+				Assert.NotNull(button);
+				dmx.Plugins.LoadPlugin(burn, button, null);
+				dmx.Pump();
+				Assert.IsType<BrowserPane>(dmx.App.View.CurrentPane);
+			});
+		}
+
 		// A music CD as BurnMusicCD opens it for My Music's selected tracks (and their "title||artist||album||file"): the plug-in loaded
 		// through the program's path, BurnWizard.xml as its pane, the disc settings' type and recorder.
 		static global::BurnWizard.BurnWizard OpenMusicCD(DMXStart dmx, params string[] songs)
 		{
 			DMXPlugInDll burn = AddBurnPlugin(dmx);
 			Assert.NotNull(BurnButton(dmx, burn, Category.CategoryID.Music, "burn.music.cd"));
-			SettingArgu.GeneralSetting_MusicDisc_DiscType = (int)BurnOptions.DISC_TYPE.AUDIO;
 			CDCollection tracks = new CDCollection();
 			foreach (string song in songs)
 				tracks.AddTrack(new MediaTrack(AudioPlayerLib.MediaClass.FromFile(song.Substring(song.LastIndexOf("||") + 2))));
@@ -173,6 +188,78 @@ namespace Program.Tests.BurnWizardPlugin
 				Assert.True(Until(() => wizard.TestCurrentPage.NextEnabled, 30000), "burn did not end");
 				Assert.True(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track01.wav")));
 				Assert.True(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track02.wav")));
+			});
+		}
+
+		// The final page as the burn leaves it (the engine's completion sets it up on its own thread).
+		static global::BurnWizard.Controls.BurnFinalPage Burnt(Wizard wizard)
+		{
+			Assert.True(Until(() => wizard.TestCurrentPage.NextEnabled && !D3DApp.theApp.InProgress, 30000), "burn did not end");
+			return Assert.IsAssignableFrom<global::BurnWizard.Controls.BurnFinalPage>(wizard.TestCurrentPage);
+		}
+
+		// An MP3 CD ("MP3 and WMA CD" in My Music's disc settings): the songs' files and the playlist chosen on the options page.
+		[Fact]
+		public void MP3CDWizardBurnsTheFilesAndPlaylist()
+		{
+			string[] songs = { Path.Combine(m_Root, "one.mp3"), Path.Combine(m_Root, "two.mp3") };
+			foreach (string song in songs)
+				File.WriteAllBytes(song, new byte[] { 0xFF, 0xFB, 0x90, 0x00, 1, 2, 3 });
+			string disc = Path.Combine(m_Root, "Devices", "D", "disc");
+			InDMX(dmx =>
+			{
+				SettingArgu.GeneralSetting_MusicDisc_DiscType = (int)BurnOptions.DISC_TYPE.MIX;
+				Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + songs[0], "Two||A||X||" + songs[1]);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				((ComboBox)Assert.IsType<global::BurnWizard.Music.BurnOptionsPage>(wizard.TestCurrentPage)["options.combobox"]).SelectedIndex = 0;
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				Burnt(wizard);
+				Assert.Equal(File.ReadAllBytes(songs[1]), File.ReadAllBytes(Path.Combine(disc, "two.mp3")));
+				Assert.Contains("one.mp3", File.ReadAllText(Path.Combine(disc, "Playlist.m3u")));
+			});
+		}
+
+		// "Burn another copy" and a fresh blank disc in the drive (as the page asks): Next burns the songs again, no erase prompt.
+		[Fact]
+		public void AnotherCopyBurnsTheSongsOntoTheNextBlankDisc()
+		{
+			string one = BurnEngineTests.MakeWav(m_Root, "one.wav", 1);
+			string disc = Path.Combine(m_Root, "Devices", "D", "disc");
+			InDMX(dmx =>
+			{
+				Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + one);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				UIObject another = Burnt(wizard)["another"]["another.burn.button"];
+				another.RaiseClickEvent(another, EventArgs.Empty);
+				Directory.Move(disc, Path.Combine(m_Root, "first copy"));
+				BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-R;blank=1");
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				Assert.False(Burnt(wizard).MakeAnotherCopy);
+				Assert.Equal(File.ReadAllBytes(one), File.ReadAllBytes(Path.Combine(disc, "Track01.wav")));
+				Assert.Equal(File.ReadAllText(Path.Combine(m_Root, "first copy", "toc.txt")), File.ReadAllText(Path.Combine(disc, "toc.txt")));
+			});
+		}
+
+		// Cancel while the recorder writes (128 KB a second): the burn stops, the wizard goes home, the disc stays blank.
+		[Fact]
+		public void CancelStopsTheBurnAndLeavesTheDiscBlank()
+		{
+			string drive = BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-R;blank=1");
+			File.AppendAllText(Path.Combine(drive, "device.txt"), "speed=131072\n");
+			string song = BurnEngineTests.MakeWav(m_Root, "long.wav", 5);
+			InDMX(dmx =>
+			{
+				Pane home = dmx.App.View.CurrentPane;
+				Wizard wizard = OpenMusicCD(dmx, "Long||A||X||" + song);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				Assert.True(Until(() => Directory.Exists(Path.Combine(drive, "disc")), 10000), "burn did not begin");
+				wizard.RaiseClickEvent(wizard["cancel.button"], EventArgs.Empty);
+				Assert.Same(home, dmx.App.View.CurrentPane);
+				Assert.False(Directory.Exists(Path.Combine(drive, "disc")));
+				Assert.Contains("blank=1", File.ReadAllText(Path.Combine(drive, "media.txt")));
 			});
 		}
 
