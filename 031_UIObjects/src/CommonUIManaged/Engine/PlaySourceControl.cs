@@ -115,6 +115,7 @@ namespace CommonUIManaged.Engine
 			return -1;
 		}
 
+		/// <summary>The user picked files (or a folder, below): the source follows, and plays at once if selected.</summary>
 		public void UpdateFileList(string[] files, int id)
 		{
 			Files_INFO info = GetSourceInfo(id) as Files_INFO;
@@ -122,6 +123,7 @@ namespace CommonUIManaged.Engine
 				return;
 			info.files = files;
 			info.Enable = files != null && files.Length > 0;
+			Raise(info, info.sourceKey == m_selectedKey ? PLAY_OPTION.PLAY_OPTION_INSTANT : PLAY_OPTION.PLAY_OPTION_SILENCE);
 		}
 
 		public void UpdateFolderPath(string path, int id)
@@ -131,6 +133,7 @@ namespace CommonUIManaged.Engine
 				return;
 			info.path = path;
 			info.Enable = Directory.Exists(path);
+			Raise(info, info.sourceKey == m_selectedKey ? PLAY_OPTION.PLAY_OPTION_INSTANT : PLAY_OPTION.PLAY_OPTION_SILENCE);
 		}
 
 		/// <summary>A disc came into (bArrived) or left the drive: the drive's source follows, and plays at once if selected.</summary>
