@@ -66,6 +66,7 @@ namespace Program.Tests.DVD
 			plugIn.MenuItem = "DVD Playback";
 			plugIn.Company = "Northwind Media";
 			plugIn.Type = "DVDPlayback.DVDPlaybackPlugin";
+			plugIn.LoadBeforeSettings = true;   // <LoadBefore settings="true"/>
 			dmx.AddPluginBehindLicenceCheck(plugIn, Category.CategoryID.DVDPlayer, LocationKey.Verb.Go);
 			return plugIn;
 		}
@@ -283,6 +284,44 @@ namespace Program.Tests.DVD
 				Assert.True(dir.IsProtected);
 				Assert.True(dir.IsUnlocked);
 				pane.OnStop(null, EventArgs.Empty);
+			}
+		}
+		// From the DVD menu, the toolbar's Settings opens the DVD category; its playback option page (the fourth).
+		static VelmeNix.Panes.SettingItemPane OpenOptionSettings(DMXStart dmx)   // (a DMX type: xunit reads the signatures before the resolver is set)
+		{
+			Plugin(dmx);
+			dmx.App.View.LaunchDVD(null);
+			dmx.Pump();
+			((VelmeNix.App.DMXView)dmx.App.View).LaunchSettings();
+			dmx.Pump();
+			VelmeNix.Panes.SettingsPane settings = Assert.IsType<VelmeNix.Panes.SettingsPane>(dmx.App.View.CurrentPane);
+			settings.SettingsList.RaiseClickEvent(settings.SettingsList["3"], EventArgs.Empty);
+			dmx.Pump();
+			return Assert.IsType<DVDOptionSettingPane>(dmx.App.View.CurrentPane);
+		}
+
+		[Fact]
+		public void ASettingChangedOnTheDVDOptionPageIsKeptAfterARestart()
+		{
+			int before = SettingArgu.DVDSetting_Option_Custom_Forward_Skip;
+			SettingArgu.DVDSetting_Option_Custom_Forward_Skip = 0;
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				{
+					VelmeNix.Panes.SettingItemPane page = OpenOptionSettings(dmx);
+					UIObject skip = page["dvdoptionsetting.custom.forward.skip.mode.combo"];
+					Assert.Equal(0, ((CommonUIManaged.UIObjects.ComboBox)skip).SelectedIndex);
+					page.RaiseClickEvent(skip["plus.button"], EventArgs.Empty);
+					page.RaiseClickEvent(page["ok.button"], EventArgs.Empty);
+					Assert.IsType<VelmeNix.Panes.SettingsPane>(dmx.App.View.CurrentPane);
+				}
+				using (DMXStart dmx = new DMXStart())
+					Assert.Equal(1, ((CommonUIManaged.UIObjects.ComboBox)OpenOptionSettings(dmx)["dvdoptionsetting.custom.forward.skip.mode.combo"]).SelectedIndex);
+			}
+			finally
+			{
+				SettingArgu.DVDSetting_Option_Custom_Forward_Skip = before;
 			}
 		}
 }
