@@ -2,7 +2,7 @@
 // A disc is a folder laid out as on a disc (VIDEO_TS -> DVD, BDAV -> BDAV, DVD_RTAV -> DVD-VR, MPEGAV -> VCD, MPEG2 -> SVCD);
 // a media file is played as one title. Titles and chapters are the disc's stream files; a stream's length comes from its
 // size and the bit rate written in its MPEG sequence or AVI/WAV header (no video is decoded). A DVD's parental level comes
-// from the parental management table of VIDEO_TS\VIDEO_TS.IFO.
+// from the parental management table of VIDEO_TS\VIDEO_TS.IFO, its region mask from byte 0x23 of that file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,6 +52,19 @@ namespace BelleNex
 				if (at + 2 <= b.Length && Be16(b, at) != 0) return level;
 			}
 			return 0;
+		}
+
+		// The drive's region (the drive control keeps it in the drive folder's DRIVEREGION: "<region> <changes left>") against the
+		// disc's region mask (VIDEO_TS.IFO byte 0x23: a set bit is a region the disc won't play in); a drive without region plays all.
+		public static bool OutOfRegion(string path)
+		{
+			path = Local(path);
+			string drive = System.IO.Path.Combine(path, "DRIVEREGION"), ts = Sub(path, "VIDEO_TS");
+			string ifo = ts == null ? null : System.IO.Path.Combine(ts, "VIDEO_TS.IFO");
+			if (!File.Exists(drive) || ifo == null || !File.Exists(ifo)) return false;
+			int region = int.Parse(File.ReadAllText(drive).Split(new char[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)[0]);
+			byte[] b = File.ReadAllBytes(ifo);
+			return region >= 1 && region <= 8 && b.Length > 0x23 && (b[0x23] & (1 << (region - 1))) != 0;
 		}
 
 		static int Be16(byte[] b, int i) { return (b[i] << 8) | b[i + 1]; }

@@ -3,7 +3,7 @@
 // PrevPGS/PlayMovie/MediaPosition move state and position over time, and the events callers listen to (state, time, title,
 // chapter, domain, rate, uops, bookmark_restart, error) are raised when those change, on the thread that made the player.
 // SaveBookmark/GetBookmarks keep bookmarks in BookmarkFile. A disc rated above ParentalLevel (Disc.Level) plays only when
-// the user_action event (error 273) answers USER_ACTION_YES. No video is decoded: the frame is blank.
+// the user_action event (error 273) answers USER_ACTION_YES; a DVD out of the drive's region raises error 4 and does not play. No video is decoded: the frame is blank.
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
@@ -16,6 +16,9 @@ namespace BelleNex
 	{
 		// HRESULT_FROM_WIN32(ERROR_FILE_NOT_FOUND): what the engine reports when the path holds nothing it can play
 		public const int E_FILE_NOT_FOUND = unchecked((int)0x80070002);
+		// DVD_ERROR_InvalidDiscRegion: the disc does not play in the drive's region (reported once a path)
+		public const int E_INVALID_DISC_REGION = 4;
+		bool regionReported;
 
 		public event ISonicTexturePlayerEvents_event_BDAV_PlayItemStartEventHandler event_BDAV_PlayItemStart;
 		public event ISonicTexturePlayerEvents_event_BDAV_PlayListStartEventHandler event_BDAV_PlayListStart;
@@ -72,7 +75,7 @@ namespace BelleNex
 		public string Path
 		{
 			get { return path; }
-			set { Stop(); path = value; disc = null; bookmarks = null; parentalAllowed = false; }
+			set { Stop(); path = value; disc = null; bookmarks = null; parentalAllowed = regionReported = false; }
 		}
 
 		public DISC_TYPE DiskType(string szPath) { return Disc.TypeOf(szPath); }
@@ -123,6 +126,13 @@ namespace BelleNex
 			if (disc.Titles.Count == 0)
 			{
 				Raise(() => { if (event_error != null) event_error(E_FILE_NOT_FOUND); });
+				return false;
+			}
+			if (disc.Type == DISC_TYPE.DVD_Disc && Disc.OutOfRegion(path))
+			{
+				disc = null;
+				if (!regionReported) Raise(() => { if (event_error != null) event_error(E_INVALID_DISC_REGION); });
+				regionReported = true;
 				return false;
 			}
 			if (ParentalBlocks()) { disc = null; return false; }

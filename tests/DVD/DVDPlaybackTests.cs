@@ -237,6 +237,36 @@ namespace Program.Tests.DVD
 			}
 		}
 
+		// Answers the program's next message box with the button of the given result, as a click on it.
+		internal static Timer Answer(DialogResult result)
+		{
+			Timer press = new Timer { Interval = 50 };
+			press.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f is MessageBoxEx && f.Visible)
+						foreach (EventLabel b in Labels(f))
+							if (b.DialogResultValue == result && b.Visible)
+							{
+								press.Stop();
+								typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+									.Invoke(b, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+								return;
+							}
+			};
+			press.Start();
+			return press;
+		}
+
+		static System.Collections.Generic.IEnumerable<EventLabel> Labels(Control c)
+		{
+			foreach (Control child in c.Controls)
+			{
+				if (child is EventLabel) yield return (EventLabel)child;
+				foreach (EventLabel l in Labels(child)) yield return l;
+			}
+		}
+
 		[Fact]
 		public void RegionChangeSetsTheDrivesRegion()
 		{
@@ -261,6 +291,29 @@ namespace Program.Tests.DVD
 				// the pane goes back and plays the disc in the drive's new region
 				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
 				((VelmeNix.Panes.VideoDiscPlaybackPane)D3DApp.theApp.CurrentPane).OnStop(null, EventArgs.Empty);
+			}
+		}
+
+		[Fact]
+		public void ADiscOfAnotherRegionDoesNotPlayAndOffersTheRegionChange()
+		{
+			string disc = Dvd(1, 10);
+			byte[] ifo = new byte[0x24];
+			ifo[0x23] = 0xFE;                                  // the disc plays in region 1 only
+			File.WriteAllBytes(Path.Combine(disc, "VIDEO_TS", "VIDEO_TS.IFO"), ifo);
+			new DVDDriveControlLib.DriveControlClass().SetDVDDriveRegion(disc, 2);   // the drive is set to region 2
+			using (DMXStart dmx = new DMXStart())
+			{
+				VelmeNix.Panes.VideoDiscPlaybackPane pane;
+				using (Timer yes = Answer(DialogResult.Yes))   // "This disc is for another region": change the region
+				{
+					pane = PlayFromMenu(dmx, disc);
+					Assert.True(Until(() => !yes.Enabled, 5000), "region error shown");
+				}
+				Until(() => false, 1000);
+				Assert.Equal(0, D3DApp.theApp.player.MediaPosition);
+				Assert.True(((DVDPlayer)D3DApp.theApp.player).bReplay);   // leaving the pane opens ChangeDVDRegionPane for the disc
+				pane.OnStop(null, EventArgs.Empty);
 			}
 		}
 

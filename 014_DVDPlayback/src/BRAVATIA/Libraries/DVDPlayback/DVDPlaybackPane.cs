@@ -215,7 +215,7 @@ namespace DVDPlayback
         protected override void Destroy()
         {
             DVDPlayback.Controls.DVDPlayer player = m_player as DVDPlayback.Controls.DVDPlayer;
-            bool replay = player.bReplay;
+            bool replay = player != null && player.bReplay;
             string strPath = Path;
             base.Destroy();
 
