@@ -489,12 +489,13 @@ namespace BelleNex
 		public uint DirectoryNumber { get { return (uint)(Open() && disc.Type == DISC_TYPE.BDAV_Disc ? 1 : 0); } }
 		public int TotalPlaylist { get { return Open() ? disc.Titles.Count : 0; } }
 		public int TotalProgram { get { return TotalPlaylist; } }
-		public int TotalEntryPointsInProgram(int inProgram) { return Open() ? TitleAt(inProgram).Chapters.Count : 0; }
+		// programs, play lists and their entry points are numbered from 1 (as the callers' lists number them)
+		public int TotalEntryPointsInProgram(int inProgram) { return Open() && inProgram >= 1 && inProgram <= disc.Titles.Count ? TitleAt(inProgram - 1).Chapters.Count : 0; }
 		public int TotalEntryPointsInPlaylist(int inPlaylist) { return TotalEntryPointsInProgram(inPlaylist); }
-		public string GetVRProgramName(int inProgram) { return Open() ? TitleAt(inProgram).Name : ""; }
+		public string GetVRProgramName(int inProgram) { return Open() ? TitleAt(inProgram - 1).Name : ""; }
 		public string GetVRPlaylistName(int inPlaylist) { return GetVRProgramName(inPlaylist); }
-		public void PlayProgram(int inProgram) { JumpTo(inProgram, 0); Play(); }
-		public void PlayEntryPointInProgram(int inProgram, int inEntryPoint) { JumpTo(inProgram, TitleAt(inProgram).Chapters[inEntryPoint].Start); Play(); }
+		public void PlayProgram(int inProgram) { JumpTo(inProgram - 1, 0); Play(); }
+		public void PlayEntryPointInProgram(int inProgram, int inEntryPoint) { JumpTo(inProgram - 1, TitleAt(inProgram - 1).Chapters[inEntryPoint - 1].Start); Play(); }
 		public void PlayPlaylist(int inPlaylist) { PlayProgram(inPlaylist); }
 		public void PlayEntryPointInPlaylist(int inPlaylist, int inEntryPoint) { PlayEntryPointInProgram(inPlaylist, inEntryPoint); }
 

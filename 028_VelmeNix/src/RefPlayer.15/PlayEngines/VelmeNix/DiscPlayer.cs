@@ -756,11 +756,11 @@ namespace VelmeNix.Controls
             AddDefaultPlayList();
         }
 
-        // the disc's default play list: its first play list played from the start
+        // the disc's default play list: its first play list (numbered from 1, as the play list menus number them) played from the start
         private void AddDefaultPlayList()
         {
             if (axTexturePlayer != null)
-                axTexturePlayer.PlayPlaylist(0);
+                axTexturePlayer.PlayPlaylist(1);
         }
 
         protected override void ShowErrorDialog()
