@@ -377,5 +377,32 @@ namespace Program.Tests.DVD
 				SettingArgu.DVDSetting_Option_Custom_Forward_Skip = before;
 			}
 		}
+		[Fact]
+		public void TheMenuOfADVDVRDiscListsItsPlayListsAndPlaysTheOneChosen()
+		{
+			string disc = Path.Combine(Path.GetTempPath(), "dvdvr-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(disc, "DVD_RTAV"));
+			byte[] vro = new byte[60 * 50];                   // 60 s: MPEG sequence header rate 400 bit/s
+			new byte[] { 0, 0, 1, 0xB3, 0x2D, 0x01, 0xE0, 0x23, 0, 0, 0x40 }.CopyTo(vro, 0);
+			File.WriteAllBytes(Path.Combine(disc, "DVD_RTAV", "VR_MOVIE.VRO"), vro);
+			using (DMXStart dmx = new DMXStart())
+			{
+				VelmeNix.Panes.VideoDiscPlaybackPane pane = PlayFromMenu(dmx, disc);
+				Assert.True(Until(() => D3DApp.theApp.player.MediaPosition >= 2, 5000), "plays");
+				pane.OnDVDMenu(null, EventArgs.Empty);
+				ListBoxWS list = (ListBoxWS)pane["overlay.menu"]["overlay.menu"];
+				Assert.True(list.Visible);
+				int playLists = 0;
+				for (int i = 0; i < list.Count; i++)
+					if (list[i] is BDAVMenuButton)
+						playLists++;
+				Assert.Equal(1, playLists);                     // the disc's one play list
+				list.SelectedIndex = 0;
+				list.RaiseClickEvent(list[0], EventArgs.Empty);
+				Assert.True(Until(() => D3DApp.theApp.player.MediaPosition < 2, 3000), "from the play list's start");
+				Assert.False(list.Visible);
+				pane.OnStop(null, EventArgs.Empty);
+			}
+		}
 }
 }
