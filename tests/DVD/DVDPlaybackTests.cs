@@ -312,7 +312,7 @@ namespace Program.Tests.DVD
 				}
 				Until(() => false, 1000);
 				Assert.Equal(0, D3DApp.theApp.player.MediaPosition);
-				Assert.True(((DVDPlayer)D3DApp.theApp.player).bReplay);   // leaving the pane opens ChangeDVDRegionPane for the disc
+				Assert.True(((DVDPlayer)D3DApp.theApp.player).bReplay);   // on it DVDPlaybackPane.Destroy opens ChangeDVDRegionPane
 				pane.OnStop(null, EventArgs.Empty);
 			}
 		}
