@@ -59,7 +59,7 @@ namespace Program.Tests.Shell
 		}
 
 		[Fact]
-		public void VideoFileOpenedFromTheToolbarPlaysAndTheControlPaneTransportActsOnIt()
+		public void ControlPanePauseAndStopActOnAPlayingVideo()
 		{
 			string wav = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dmx-open-file.wav");	// the player reads a WAV's length from its header
 			using (System.IO.BinaryWriter w = new System.IO.BinaryWriter(System.IO.File.Create(wav)))
