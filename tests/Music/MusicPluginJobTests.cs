@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.PlugIn;
@@ -43,10 +45,11 @@ namespace Program.Tests.Music
 			return done();
 		}
 
-		static MyMusic.Plugin.MyMusicPane OpenMyMusic(DMXStart dmx)
+		/// <summary>My Music behind the licence check, opened from the toolbar's music button (DMXView.LaunchMusic).</summary>
+		internal static MyMusic.Plugin.MyMusicPane OpenMyMusic(DMXStart dmx)
 		{
-			DMXPlugInDll music = Plugin(dmx, typeof(MyMusicPlugin), "My Music", LocationKey.Verb.Go);
-			dmx.Plugins.LoadPlugin(music, music.LocationKey, null);
+			Plugin(dmx, typeof(MyMusicPlugin), "My Music", LocationKey.Verb.Go);
+			((VelmeNix.App.DMXView)dmx.App.View).LaunchMusic(null);
 			Until(() => dmx.App.View.CurrentPane is MyMusic.Plugin.MyMusicPane, 5000);
 			return Assert.IsType<MyMusic.Plugin.MyMusicPane>(dmx.App.View.CurrentPane);
 		}
@@ -78,6 +81,52 @@ namespace Program.Tests.Music
 				dmx.Pump();
 				Assert.False(D3DApp.theApp.IsRippingCDEnabled);
 				Assert.False(dmx.App.View.CurrentPane is CommonUIManaged.UIObjects.Wizard);	// the licence answer sends it to the upgrade page instead of the wizard
+			}
+		}
+
+		[Fact]
+		public void UpdateLibraryFindsTheFolderMusicAndListsItByAlbumArtistAndGenre()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "update-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(dir, "sub"));
+			string[] found = {
+				MusicFiles.Mp3(dir, "a1", "Morning", "Ann Arbor", "First Light", "Jazz", "1", 17, 8),
+				MusicFiles.Mp3(Path.Combine(dir, "sub"), "b1", "Evening", "Bo Brook", "Second Wind", "Folk", "1", 17, 80) };
+			string small = MusicFiles.Mp3(dir, "c1", "Jingle", "Cy Cole", "Short Ones", "Pop", "1", 1, 13);	// under the scan's 256000 bytes
+			File.WriteAllText(Path.Combine(dir, "notes.txt"), "not music");
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				using (Boxes boxes = new Boxes(DialogResult.OK))
+				{
+					MyMusic.Plugin.MyMusicPane home = OpenMyMusic(dmx);
+					ArrayList keys;
+					ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Music, LocationKey.Verb.Update, out keys, home);
+					LocationKey update = keys.Cast<LocationKey>().First(k => k.PluginLoad != null);
+					dmx.Plugins.LoadPlugin((DMXPlugInDll)plugins[keys.IndexOf(update)], update, null);
+					MyMusic.Plugin.UpdateLibraryPane pane = Assert.IsType<MyMusic.Plugin.UpdateLibraryPane>(dmx.App.View.CurrentPane);
+					// MusicPane.UpdateLibrary scans the fixed drives but the Windows folder, which it names from the System folder:
+					// Mono has none ("" throws in Path.GetDirectoryName), so the program shows the error and the search gets no
+					// scope here; it is given the scope a user's drive would hold: the folder made above
+					pane.Receive(home, new MediaHandlerImpl(), dir, "", 256000);
+					pane["find.music"].RaiseClickEvent(pane["find.music"], EventArgs.Empty);
+					Assert.True(Until(() => pane["ok.button"].Visible, 20000));
+					pane["ok.button"].RaiseClickEvent(pane["ok.button"], EventArgs.Empty);
+					Assert.Same(home, dmx.App.View.CurrentPane);
+
+					MediaHandlerImpl library = new MediaHandlerImpl();
+					Assert.Contains("First Light", library.GetAllAlbums().Cast());
+					Assert.Contains("Second Wind", library.GetAllAlbums().Cast());
+					Assert.DoesNotContain("Short Ones", library.GetAllAlbums().Cast());
+					Assert.Equal(new[] { "Bo Brook" }, library.GetArtistsForGenre("Folk").Cast());
+					Assert.Equal("Morning", library.GetTracksForArtist("Ann Arbor")[0].Title);
+					foreach (string f in found)
+						D3DApp.AudioPlayer.RemoveTrackFromMediaLibrary(D3DApp.AudioPlayer.NewMedia(f));
+				}
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
 			}
 		}
 	}

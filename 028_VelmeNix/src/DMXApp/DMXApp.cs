@@ -35,7 +35,7 @@ public class DMXApp: CommonUIManaged.D3DApp
 	private Screen[] screens;
 	private Screen cur_scr;
 
-	public bool m_bCheckWMPVersionSucceed = false;
+	public bool m_bCheckWMPVersionSucceed = true;
 	
 	public override bool IsCurrentScreenPrimary()
 	{

@@ -202,7 +202,7 @@ namespace VelmeNix.Plugin
 			bFound = false;
 
 			// Read all the plugins for this app from the plugins folder.
-			string pluginDllPath	= Directory.GetCurrentDirectory() + "\\plugins";
+			string pluginDllPath	= Directory.GetCurrentDirectory() + "\\Plugins";
 			DirectoryInfo di = new DirectoryInfo(pluginDllPath);
 			if (di.Exists)
 			{
