@@ -129,5 +129,78 @@ namespace Program.Tests.Music
 				Directory.Delete(dir, true);
 			}
 		}
+
+		/// <summary>The tracks of an album in My Music's album view, as a click on its cover opens them.</summary>
+		static MyMusic.Plugin.TrackPane OpenAlbum(DMXStart dmx, MyMusic.Plugin.MyMusicPane home, string album)
+		{
+			UIObject cover = home["album.list"].Children.Values.OfType<MyMusic.Controls.AlbumButton>().First(b => b.Name == album);
+			cover.RaiseClickEvent(cover, EventArgs.Empty);
+			dmx.Pump();
+			return Assert.IsType<MyMusic.Plugin.TrackPane>(dmx.App.View.CurrentPane);
+		}
+
+		[Fact]
+		public void UploadCopiesTheTracksChosenInMyMusicToThePlayer()
+		{
+			string root = Path.Combine(Path.GetTempPath(), "upload-" + Guid.NewGuid().ToString("N"));
+			string player = Path.Combine(Path.Combine(Path.Combine(root, "Devices"), "Players"), "Player");
+			Directory.CreateDirectory(player);
+			File.WriteAllText(Path.Combine(player, "player.txt"), "name=Player\ncapacity=10000000\n");
+			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", Path.Combine(root, "Devices"));
+			string album = "Upload " + Path.GetFileName(root).Substring(7, 8);
+			string[] files = {
+				MusicFiles.Mp3(root, "a1", "Morning", "Ann Arbor", album, "Jazz", "1", 1, 8),
+				MusicFiles.Mp3(root, "a2", "Noon", "Ann Arbor", album, "Jazz", "2", 1, 8),
+				MusicFiles.Mp3(root, "a3", "Evening", "Ann Arbor", album, "Jazz", "3", 1, 8) };
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				using (Boxes boxes = new Boxes(DialogResult.OK))
+				{
+					foreach (string f in files)
+						new MediaHandlerImpl().AddFileToMediaLibrary(f);
+					try
+					{
+						// the album's tracks chosen in My Music (with none chosen, Upload says so in a box and stops)
+						MyMusic.Plugin.TrackPane tracks = OpenAlbum(dmx, OpenMyMusic(dmx), album);
+						tracks["select.all.button"].RaiseClickEvent(tracks["select.all.button"], EventArgs.Empty);
+						Assert.Equal(3, tracks.GetSelectedTracks().Count);
+
+						// Upload, the button the plug-in adds to the pane's noun bar (EventList asks with no verb)
+						DMXPlugInDll upload = Plugin(dmx, typeof(UploadMp3Device.UploadMp3DevicePlugin), "Upload to device", LocationKey.Verb.Reserved_Not_Set);
+						ArrayList keys;
+						ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Music, LocationKey.Verb.Nothing, out keys, tracks);
+						dmx.Plugins.LoadPlugin(upload, (LocationKey)keys[plugins.IndexOf(upload)], null);
+						Wizard wizard = Assert.IsAssignableFrom<Wizard>(dmx.App.View.CurrentPane);
+						Assert.IsType<UploadMp3Device.ConnectionPage>(wizard.TestCurrentPage);
+						Assert.True(wizard.TestCurrentPage.NextEnabled);	// the player is there
+						wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+						Assert.IsType<UploadMp3Device.ArrangeTracksPage>(wizard.TestCurrentPage);
+						Assert.True(wizard.TestCurrentPage.NextEnabled);	// all of them chosen, listed by artist
+						wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+						WizardPage uploading = Assert.IsType<UploadMp3Device.UploadingPage>(wizard.TestCurrentPage);
+						Assert.True(Until(() => uploading.NextEnabled, 20000));	// Complete: the copy is done
+
+						string[] copied = Directory.GetFiles(player, "*.mp3", SearchOption.AllDirectories);
+						Assert.Equal(3, copied.Length);
+						UploadMp3Device.TaltaRoMediaHandlerImpl device = new UploadMp3Device.TaltaRoMediaHandlerImpl();
+						Assert.True(device.IsReady());
+						Assert.Equal(new[] { "Ann Arbor" }, device.GetAllArtists().Cast());
+						device.Dispose();
+						Assert.Empty(boxes.Shown);
+					}
+					finally
+					{
+						foreach (string f in files)
+							D3DApp.AudioPlayer.RemoveTrackFromMediaLibrary(D3DApp.AudioPlayer.NewMedia(f));
+					}
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", null);
+				Directory.Delete(root, true);
+			}
+		}
 	}
 }

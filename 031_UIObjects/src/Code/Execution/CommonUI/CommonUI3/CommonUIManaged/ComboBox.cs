@@ -60,7 +60,7 @@ namespace CommonUIManaged.UIObjects
 			get { return m_nSelected; }
 			set
 			{
-				if (value < -1 || value >= m_elements.Count || value == m_nSelected)
+				if (value < -1 || value >= m_elements.Count)
 					return;
 				m_nSelected = value;
 				UpdateAppearance();
