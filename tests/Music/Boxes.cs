@@ -31,7 +31,7 @@ namespace Program.Tests.Music
 						EventLabel press = buttons.FirstOrDefault(b => b.DialogResultValue == answer) ?? buttons.FirstOrDefault();
 						if (press == null || !box.Visible)
 							continue;
-						Shown.Add(string.Join(" ", box.Controls.OfType<Label>().Select(l => l.Text)));
+						Shown.Add(string.Join(" ", box.Controls.OfType<Label>().Select(l => l.Text).Where(t => t != "")));
 						typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
 							.Invoke(press, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
 					}

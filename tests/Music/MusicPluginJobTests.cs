@@ -90,8 +90,8 @@ namespace Program.Tests.Music
 			string dir = Path.Combine(Path.GetTempPath(), "update-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(dir, "sub"));
 			string[] found = {
-				MusicFiles.Mp3(dir, "a1", "Morning", "Ann Arbor", "First Light", "Jazz", "1", 17, 8),
-				MusicFiles.Mp3(Path.Combine(dir, "sub"), "b1", "Evening", "Bo Brook", "Second Wind", "Folk", "1", 17, 80) };
+				MusicFiles.Mp3(dir, "a1", "Morning", "Hal Hart", "Harbour", "Jazz", "1", 17, 8),
+				MusicFiles.Mp3(Path.Combine(dir, "sub"), "b1", "Evening", "Ivy Ives", "Inland", "Folk", "1", 17, 80) };
 			string small = MusicFiles.Mp3(dir, "c1", "Jingle", "Cy Cole", "Short Ones", "Pop", "1", 1, 13);	// under the scan's 256000 bytes
 			File.WriteAllText(Path.Combine(dir, "notes.txt"), "not music");
 			try
@@ -115,17 +115,18 @@ namespace Program.Tests.Music
 					Assert.Same(home, dmx.App.View.CurrentPane);
 
 					MediaHandlerImpl library = new MediaHandlerImpl();
-					Assert.Contains("First Light", library.GetAllAlbums().Cast());
-					Assert.Contains("Second Wind", library.GetAllAlbums().Cast());
+					Assert.Contains("Harbour", library.GetAllAlbums().Cast());
+					Assert.Contains("Inland", library.GetAllAlbums().Cast());
 					Assert.DoesNotContain("Short Ones", library.GetAllAlbums().Cast());
-					Assert.Equal(new[] { "Bo Brook" }, library.GetArtistsForGenre("Folk").Cast());
-					Assert.Equal("Morning", library.GetTracksForArtist("Ann Arbor")[0].Title);
-					foreach (string f in found)
-						D3DApp.AudioPlayer.RemoveTrackFromMediaLibrary(D3DApp.AudioPlayer.NewMedia(f));
+					Assert.Equal(new[] { "Ivy Ives" }, library.GetArtistsForGenre("Folk").Cast());
+					Assert.Equal("Morning", library.GetTracksForArtist("Hal Hart")[0].Title);
 				}
 			}
 			finally
 			{
+				AudioPlayer player = new AudioPlayer();
+				foreach (string f in found)
+					player.RemoveTrackFromMediaLibrary(player.NewMedia(f));
 				Directory.Delete(dir, true);
 			}
 		}
@@ -149,9 +150,9 @@ namespace Program.Tests.Music
 			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", Path.Combine(root, "Devices"));
 			string album = "Upload " + Path.GetFileName(root).Substring(7, 8);
 			string[] files = {
-				MusicFiles.Mp3(root, "a1", "Morning", "Ann Arbor", album, "Jazz", "1", 1, 8),
-				MusicFiles.Mp3(root, "a2", "Noon", "Ann Arbor", album, "Jazz", "2", 1, 8),
-				MusicFiles.Mp3(root, "a3", "Evening", "Ann Arbor", album, "Jazz", "3", 1, 8) };
+				MusicFiles.Mp3(root, "a1", "Morning", "Hal Hart", album, "Jazz", "1", 1, 8),
+				MusicFiles.Mp3(root, "a2", "Noon", "Hal Hart", album, "Jazz", "2", 1, 8),
+				MusicFiles.Mp3(root, "a3", "Evening", "Hal Hart", album, "Jazz", "3", 1, 8) };
 			try
 			{
 				using (DMXStart dmx = new DMXStart())
@@ -185,7 +186,7 @@ namespace Program.Tests.Music
 						Assert.Equal(3, copied.Length);
 						UploadMp3Device.TaltaRoMediaHandlerImpl device = new UploadMp3Device.TaltaRoMediaHandlerImpl();
 						Assert.True(device.IsReady());
-						Assert.Equal(new[] { "Ann Arbor" }, device.GetAllArtists().Cast());
+						Assert.Equal(new[] { "Hal Hart" }, device.GetAllArtists().Cast());
 						device.Dispose();
 						Assert.Empty(boxes.Shown);
 					}
@@ -200,6 +201,27 @@ namespace Program.Tests.Music
 			{
 				Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", null);
 				Directory.Delete(root, true);
+			}
+		}
+
+		// Copy from CD behind the ripping licence (CheckConfig refuses it here): LoadPlugin's next steps, Load and the button's
+		// load. The wizard takes the drives the machine lists with an audio CD (DriverInfo over System.IO.DriveInfo); this machine
+		// has none, so the program asks for a disc (Return/Cancel, again on Return while none is there) and Cancel ends it.
+		[Fact]
+		public void CopyFromCDAsksForAnAudioCDWhenNoDriveHoldsOneAndCancelStaysInMyMusic()
+		{
+			using (DMXStart dmx = new DMXStart())
+			using (Boxes boxes = new Boxes(DialogResult.Cancel))
+			{
+				MyMusic.Plugin.MyMusicPane home = OpenMyMusic(dmx);
+				DMXPlugInDll rip = Plugin(dmx, typeof(CDRip.CDRipPlugin), "Copy from CD", LocationKey.Verb.Reserved_Not_Set);
+				ArrayList keys;
+				ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Music, LocationKey.Verb.View, out keys, home);
+				LocationKey button = (LocationKey)keys[plugins.IndexOf(rip)];
+				rip.ObjectType.InvokeMember("Load", System.Reflection.BindingFlags.InvokeMethod, null, rip.InstancePtr, new object[] { null });
+				button.PluginLoad(button.Argument);
+				Assert.Equal(new[] { "Insert an audio CD and click Return." }, boxes.Shown.ToArray());
+				Assert.Same(home, dmx.App.View.CurrentPane);
 			}
 		}
 	}
