@@ -60,7 +60,7 @@ namespace CommonUIManaged.UIObjects
 			get { return m_nSelected; }
 			set
 			{
-				if (value < -1 || value >= m_elements.Count)
+				if (value < -1 || value >= m_elements.Count || value == m_nSelected)
 					return;
 				m_nSelected = value;
 				UpdateAppearance();
@@ -85,8 +85,6 @@ namespace CommonUIManaged.UIObjects
 				if (item != null)
 					item.Name = text;
 			}
-			if (m_nSelected < 0)
-				m_nSelected = 0;
 			UpdateAppearance();
 			return element;
 		}
