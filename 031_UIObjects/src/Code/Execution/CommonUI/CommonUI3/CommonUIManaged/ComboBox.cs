@@ -27,6 +27,7 @@ namespace CommonUIManaged.UIObjects
 
 		private readonly ArrayList m_elements = new ArrayList();
 		private int m_nSelected = -1;
+		private bool m_bChosen = false;
 
 		public ComboBox(UIObject parent, XmlNode node, int iAssembly) : base(parent, node, iAssembly)
 		{
@@ -60,8 +61,9 @@ namespace CommonUIManaged.UIObjects
 			get { return m_nSelected; }
 			set
 			{
-				if (value < -1 || value >= m_elements.Count || value == m_nSelected)
+				if (value < -1 || value >= m_elements.Count || (value == m_nSelected && m_bChosen))
 					return;
+				m_bChosen = true;	// the first choice a caller sets is raised even where AddElement preselected it
 				m_nSelected = value;
 				UpdateAppearance();
 				if (SelectionChanged != null)
@@ -84,6 +86,11 @@ namespace CommonUIManaged.UIObjects
 				Button item = list.CreateChild("combo.item") as Button;
 				if (item != null)
 					item.Name = text;
+			}
+			if (m_nSelected < 0)
+			{
+				m_nSelected = 0;
+				m_bChosen = false;
 			}
 			UpdateAppearance();
 			return element;
