@@ -188,6 +188,16 @@ namespace Program.Tests.Music
 						Assert.True(device.IsReady());
 						Assert.Equal(new[] { "Hal Hart" }, device.GetAllArtists().Cast());
 						device.Dispose();
+
+						// Finish, then Upload again: the connected player's View tracks lists what is on it
+						wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+						Assert.Same(tracks, dmx.App.View.CurrentPane);
+						dmx.Plugins.LoadPlugin(upload, (LocationKey)keys[plugins.IndexOf(upload)], null);
+						wizard = Assert.IsAssignableFrom<Wizard>(dmx.App.View.CurrentPane);
+						wizard.TestCurrentPage.RaiseClickEvent(wizard.TestCurrentPage["connect"], EventArgs.Empty);
+						WizardPage view = Assert.IsType<UploadMp3Device.ViewTracksPage>(wizard.TestCurrentPage);
+						Assert.Equal(new[] { "Evening", "Morning", "Noon" }, view["track.list"].Children.Values
+							.OfType<CommonUIManaged.UIObjects.Button>().Select(b => b.Name).OrderBy(n => n).ToArray());
 						Assert.Empty(boxes.Shown);
 					}
 					finally
