@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.PlugIn;
@@ -43,10 +45,11 @@ namespace Program.Tests.Music
 			return done();
 		}
 
-		static MyMusic.Plugin.MyMusicPane OpenMyMusic(DMXStart dmx)
+		/// <summary>My Music behind the licence check, opened from the toolbar's music button (DMXView.LaunchMusic).</summary>
+		internal static MyMusic.Plugin.MyMusicPane OpenMyMusic(DMXStart dmx)
 		{
-			DMXPlugInDll music = Plugin(dmx, typeof(MyMusicPlugin), "My Music", LocationKey.Verb.Go);
-			dmx.Plugins.LoadPlugin(music, music.LocationKey, null);
+			Plugin(dmx, typeof(MyMusicPlugin), "My Music", LocationKey.Verb.Go);
+			((VelmeNix.App.DMXView)dmx.App.View).LaunchMusic(null);
 			Until(() => dmx.App.View.CurrentPane is MyMusic.Plugin.MyMusicPane, 5000);
 			return Assert.IsType<MyMusic.Plugin.MyMusicPane>(dmx.App.View.CurrentPane);
 		}
@@ -78,6 +81,157 @@ namespace Program.Tests.Music
 				dmx.Pump();
 				Assert.False(D3DApp.theApp.IsRippingCDEnabled);
 				Assert.False(dmx.App.View.CurrentPane is CommonUIManaged.UIObjects.Wizard);	// the licence answer sends it to the upgrade page instead of the wizard
+			}
+		}
+
+		[Fact]
+		public void UpdateLibraryFindsTheFolderMusicAndListsItByAlbumArtistAndGenre()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "update-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(dir, "sub"));
+			string[] found = {
+				MusicFiles.Mp3(dir, "a1", "Morning", "Hal Hart", "Harbour", "Jazz", "1", 17, 8),
+				MusicFiles.Mp3(Path.Combine(dir, "sub"), "b1", "Evening", "Ivy Ives", "Inland", "Folk", "1", 17, 80) };
+			string small = MusicFiles.Mp3(dir, "c1", "Jingle", "Cy Cole", "Short Ones", "Pop", "1", 1, 13);	// under the scan's 256000 bytes
+			File.WriteAllText(Path.Combine(dir, "notes.txt"), "not music");
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				using (Boxes boxes = new Boxes(DialogResult.OK))
+				{
+					MyMusic.Plugin.MyMusicPane home = OpenMyMusic(dmx);
+					ArrayList keys;
+					ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Music, LocationKey.Verb.Update, out keys, home);
+					LocationKey update = keys.Cast<LocationKey>().First(k => k.PluginLoad != null);
+					dmx.Plugins.LoadPlugin((DMXPlugInDll)plugins[keys.IndexOf(update)], update, null);
+					MyMusic.Plugin.UpdateLibraryPane pane = Assert.IsType<MyMusic.Plugin.UpdateLibraryPane>(dmx.App.View.CurrentPane);
+					// MusicPane.UpdateLibrary scans the fixed drives but the Windows folder, which it names from the System folder:
+					// Mono has none ("" throws in Path.GetDirectoryName), so the program shows the error and the search gets no
+					// scope here; it is given the scope a user's drive would hold: the folder made above
+					pane.Receive(home, new MediaHandlerImpl(), dir, "", 256000);
+					pane["find.music"].RaiseClickEvent(pane["find.music"], EventArgs.Empty);
+					Assert.True(Until(() => pane["ok.button"].Visible, 20000));
+					pane["ok.button"].RaiseClickEvent(pane["ok.button"], EventArgs.Empty);
+					Assert.Same(home, dmx.App.View.CurrentPane);
+
+					MediaHandlerImpl library = new MediaHandlerImpl();
+					Assert.Contains("Harbour", library.GetAllAlbums().Cast());
+					Assert.Contains("Inland", library.GetAllAlbums().Cast());
+					Assert.DoesNotContain("Short Ones", library.GetAllAlbums().Cast());
+					Assert.Equal(new[] { "Ivy Ives" }, library.GetArtistsForGenre("Folk").Cast());
+					Assert.Equal("Morning", library.GetTracksForArtist("Hal Hart")[0].Title);
+				}
+			}
+			finally
+			{
+				AudioPlayer player = new AudioPlayer();
+				foreach (string f in found)
+					player.RemoveTrackFromMediaLibrary(player.NewMedia(f));
+				Directory.Delete(dir, true);
+			}
+		}
+
+		/// <summary>The tracks of an album in My Music's album view, as a click on its cover opens them.</summary>
+		static MyMusic.Plugin.TrackPane OpenAlbum(DMXStart dmx, MyMusic.Plugin.MyMusicPane home, string album)
+		{
+			UIObject cover = home["album.list"].Children.Values.OfType<MyMusic.Controls.AlbumButton>().First(b => b.Name == album);
+			cover.RaiseClickEvent(cover, EventArgs.Empty);
+			dmx.Pump();
+			return Assert.IsType<MyMusic.Plugin.TrackPane>(dmx.App.View.CurrentPane);
+		}
+
+		[Fact]
+		public void UploadCopiesTheTracksChosenInMyMusicToThePlayer()
+		{
+			string root = Path.Combine(Path.GetTempPath(), "upload-" + Guid.NewGuid().ToString("N"));
+			string player = Path.Combine(Path.Combine(Path.Combine(root, "Devices"), "Players"), "Player");
+			Directory.CreateDirectory(player);
+			File.WriteAllText(Path.Combine(player, "player.txt"), "name=Player\ncapacity=10000000\n");
+			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", Path.Combine(root, "Devices"));
+			string album = "Upload " + Path.GetFileName(root).Substring(7, 8);
+			string[] files = {
+				MusicFiles.Mp3(root, "a1", "Morning", "Hal Hart", album, "Jazz", "1", 1, 8),
+				MusicFiles.Mp3(root, "a2", "Noon", "Hal Hart", album, "Jazz", "2", 1, 8),
+				MusicFiles.Mp3(root, "a3", "Evening", "Hal Hart", album, "Jazz", "3", 1, 8) };
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				using (Boxes boxes = new Boxes(DialogResult.OK))
+				{
+					foreach (string f in files)
+						new MediaHandlerImpl().AddFileToMediaLibrary(f);
+					try
+					{
+						// the album's tracks chosen in My Music (with none chosen, Upload says so in a box and stops)
+						MyMusic.Plugin.TrackPane tracks = OpenAlbum(dmx, OpenMyMusic(dmx), album);
+						tracks["select.all.button"].RaiseClickEvent(tracks["select.all.button"], EventArgs.Empty);
+						Assert.Equal(3, tracks.GetSelectedTracks().Count);
+
+						// Upload, the button the plug-in adds to the pane's noun bar (EventList asks with no verb)
+						DMXPlugInDll upload = Plugin(dmx, typeof(UploadMp3Device.UploadMp3DevicePlugin), "Upload to device", LocationKey.Verb.Reserved_Not_Set);
+						ArrayList keys;
+						ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Music, LocationKey.Verb.Nothing, out keys, tracks);
+						dmx.Plugins.LoadPlugin(upload, (LocationKey)keys[plugins.IndexOf(upload)], null);
+						Wizard wizard = Assert.IsAssignableFrom<Wizard>(dmx.App.View.CurrentPane);
+						Assert.IsType<UploadMp3Device.ConnectionPage>(wizard.TestCurrentPage);
+						Assert.True(wizard.TestCurrentPage.NextEnabled);	// the player is there
+						wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+						Assert.IsType<UploadMp3Device.ArrangeTracksPage>(wizard.TestCurrentPage);
+						Assert.True(wizard.TestCurrentPage.NextEnabled);	// all of them chosen, listed by artist
+						wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+						WizardPage uploading = Assert.IsType<UploadMp3Device.UploadingPage>(wizard.TestCurrentPage);
+						Assert.True(Until(() => uploading.NextEnabled, 20000));	// Complete: the copy is done
+
+						string[] copied = Directory.GetFiles(player, "*.mp3", SearchOption.AllDirectories);
+						Assert.Equal(3, copied.Length);
+						UploadMp3Device.TaltaRoMediaHandlerImpl device = new UploadMp3Device.TaltaRoMediaHandlerImpl();
+						Assert.True(device.IsReady());
+						Assert.Equal(new[] { "Hal Hart" }, device.GetAllArtists().Cast());
+						device.Dispose();
+
+						// Finish, then Upload again: the connected player's View tracks lists what is on it
+						wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+						Assert.Same(tracks, dmx.App.View.CurrentPane);
+						dmx.Plugins.LoadPlugin(upload, (LocationKey)keys[plugins.IndexOf(upload)], null);
+						wizard = Assert.IsAssignableFrom<Wizard>(dmx.App.View.CurrentPane);
+						wizard.TestCurrentPage.RaiseClickEvent(wizard.TestCurrentPage["connect"], EventArgs.Empty);
+						WizardPage view = Assert.IsType<UploadMp3Device.ViewTracksPage>(wizard.TestCurrentPage);
+						Assert.Equal(new[] { "Evening", "Morning", "Noon" }, view["track.list"].Children.Values
+							.OfType<CommonUIManaged.UIObjects.Button>().Select(b => b.Name).OrderBy(n => n).ToArray());
+						Assert.Empty(boxes.Shown);
+					}
+					finally
+					{
+						foreach (string f in files)
+							D3DApp.AudioPlayer.RemoveTrackFromMediaLibrary(D3DApp.AudioPlayer.NewMedia(f));
+					}
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", null);
+				Directory.Delete(root, true);
+			}
+		}
+
+		// Copy from CD behind the ripping licence (CheckConfig refuses it here): LoadPlugin's next steps, Load and the button's
+		// load. The wizard takes the drives the machine lists with an audio CD (DriverInfo over System.IO.DriveInfo); this machine
+		// has none, so the program asks for a disc (Return/Cancel, again on Return while none is there) and Cancel ends it.
+		[Fact]
+		public void CopyFromCDAsksForAnAudioCDWhenNoDriveHoldsOneAndCancelStaysInMyMusic()
+		{
+			using (DMXStart dmx = new DMXStart())
+			using (Boxes boxes = new Boxes(DialogResult.Cancel))
+			{
+				MyMusic.Plugin.MyMusicPane home = OpenMyMusic(dmx);
+				DMXPlugInDll rip = Plugin(dmx, typeof(CDRip.CDRipPlugin), "Copy from CD", LocationKey.Verb.Reserved_Not_Set);
+				ArrayList keys;
+				ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Music, LocationKey.Verb.View, out keys, home);
+				LocationKey button = (LocationKey)keys[plugins.IndexOf(rip)];
+				rip.ObjectType.InvokeMember("Load", System.Reflection.BindingFlags.InvokeMethod, null, rip.InstancePtr, new object[] { null });
+				button.PluginLoad(button.Argument);
+				Assert.Equal(new[] { "Insert an audio CD and click Return." }, boxes.Shown.ToArray());
+				Assert.Same(home, dmx.App.View.CurrentPane);
 			}
 		}
 	}
