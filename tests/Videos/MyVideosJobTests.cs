@@ -1,8 +1,12 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
+using CommonUIManaged.PlugIn;
+using VelmeNix.Plugin;
 using CommonUIManaged.UIObjects;
 using MyVideos.Panes;
 using Program.Tests.Shell;
@@ -44,6 +48,73 @@ namespace Program.Tests.Videos
 				sort.SetBtnCheck("date");
 				dmx.Pump();
 				Assert.Equal(new[] { "a.avi", "c.avi", "b.avi" }, VideoPlugins.Shown(pane.VideoList));
+			}
+		}
+
+		[Fact]
+		public void RenameRenamesTheFileOnDisk()
+		{
+			string movies = VideoPlugins.Folder("a.avi", "b.avi");
+			using (DMXStart dmx = new DMXStart())
+			{
+				MyVideosPane pane = VideoPlugins.OpenMyVideos(dmx, movies);
+				VideoPlugins.ClickThumb(pane.VideoList, "a.avi");
+				pane["rename.file"].RaiseClickEvent(pane["rename.file"], EventArgs.Empty);
+				RenameVideoPane rename = Assert.IsType<RenameVideoPane>(D3DApp.theApp.CurrentPane);
+				((Edit)rename["new.name"]).Name = "c";
+				rename["ok.button"].RaiseClickEvent(rename["ok.button"], EventArgs.Empty);
+				dmx.Pump();
+
+				Assert.Same(pane, D3DApp.theApp.CurrentPane);
+				Assert.Equal(new[] { "b.avi", "c.avi" }, Directory.GetFiles(movies).Select(Path.GetFileName).OrderBy(n => n));
+				Assert.Equal(new[] { "b.avi", "c.avi" }, VideoPlugins.Shown(pane.VideoList));
+			}
+		}
+
+		[Fact]
+		public void DeleteAsksAndRemovesTheFile()
+		{
+			string movies = VideoPlugins.Folder("a.avi", "b.avi");
+			using (DMXStart dmx = new DMXStart())
+			{
+				MyVideosPane pane = VideoPlugins.OpenMyVideos(dmx, movies);
+				VideoPlugins.ClickThumb(pane.VideoList, "a.avi");
+				Func<string> shown = VideoPlugins.Answer(DialogResult.Yes);
+				pane["delete.file"].RaiseClickEvent(pane["delete.file"], EventArgs.Empty);
+				dmx.Pump();
+
+				Assert.Contains("Delete the video " + Path.Combine(movies, "a.avi") + "?", shown());
+				Assert.Equal(new[] { "b.avi" }, Directory.GetFiles(movies).Select(Path.GetFileName));
+				Assert.Equal(new[] { "b.avi" }, VideoPlugins.Shown(pane.VideoList));
+			}
+		}
+
+		[Fact]
+		public void ImportCopiesTheVideosInAndPlaysThem()
+		{
+			string movies = VideoPlugins.Folder("a.avi"), src = VideoPlugins.Folder("a.avi", "b.avi", "notes.txt");
+			using (DMXStart dmx = new DMXStart())
+			{
+				MyVideosPane pane = VideoPlugins.OpenMyVideos(dmx, movies);
+				// the import noun the pane's toolbar lists (EventList: the category's plug-ins for no verb), clicked
+				ArrayList keys;
+				ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.FileImportMovie, LocationKey.Verb.None, out keys, pane);
+				int at = plugins.Cast<DMXPlugInDll>().ToList().FindIndex(p => p.Type == "FileImport.FileImportPlugin" && ((LocationKey)keys[plugins.IndexOf(p)]).Handled);
+				dmx.Plugins.LoadPlugin((DMXPlugInDll)plugins[at], (LocationKey)keys[at], null);
+				dmx.Pump();
+
+				Wizard wizard = Assert.IsType<Wizard>(D3DApp.theApp.CurrentPane);
+				FileBrowser browser = (FileBrowser)wizard.TestCurrentPage["file.browser"];
+				browser.CurrentPath = src;
+				browser.SelecteAllFilesinFolder();
+				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				for (DateTime end = DateTime.Now.AddSeconds(10); wizard.TestCurrentPage.Step != 3 && DateTime.Now < end; )
+					Application.DoEvents();	// the copy runs on the session's thread; its last step offers to play, checked
+				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				dmx.Pump();
+
+				Assert.Equal(new[] { "Copy of a.avi", "a.avi", "b.avi" }, Directory.GetFiles(movies).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal));
+				VideoPlaybackPane player = Assert.IsAssignableFrom<VideoPlaybackPane>(D3DApp.theApp.CurrentPane);
 			}
 		}
 	}

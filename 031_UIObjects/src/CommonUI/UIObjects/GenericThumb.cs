@@ -6,7 +6,8 @@ namespace CommonUIManaged.UIObjects
 {
 	/// <summary>
 	/// Makes the thumbnail of a file for a Bitmap of a list: pictures are scaled to fit the Bitmap;
-	/// other files (video, music) have no picture here, so the caller shows its "unknown" icon.
+	/// other files (video, music) have no picture here: asked for a type, the caller shows its "unknown" icon; asked for
+	/// any file (no type, as the rename/modify panes ask) the thumbnail is the file's icon, as the shell gives.
 	/// event_complete carries a RenderThumbArgments (the Bitmap, the path, the thumbnail or null).
 	/// </summary>
 	public class GenericThumb : IDisposable
@@ -49,6 +50,8 @@ namespace CommonUIManaged.UIObjects
 					thumb = new System.Drawing.Bitmap(image, size);
 				}
 			}
+			if (thumb == null && m_type == FILE_TYPE_SUPPORTED.UNDEFINED && File.Exists(m_path))
+				thumb = Icon.ExtractAssociatedIcon(m_path).ToBitmap();
 			if (event_complete != null)
 				event_complete(this, new RenderThumbArgments(surface, m_path, thumb));
 		}
