@@ -108,13 +108,14 @@ namespace Program.Tests.Videos
 				browser.CurrentPath = src;
 				browser.SelecteAllFilesinFolder();
 				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
-				for (DateTime end = DateTime.Now.AddSeconds(10); wizard.TestCurrentPage.Step != 3 && DateTime.Now < end; )
+				for (DateTime end = DateTime.Now.AddSeconds(10); !wizard.TestCurrentPage.ExtraAction && DateTime.Now < end; )
 					Application.DoEvents();	// the copy runs on the session's thread; its last step offers to play, checked
 				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
-				dmx.Pump();
+				for (DateTime end = DateTime.Now.AddSeconds(10); !(D3DApp.theApp.CurrentPane is VideoPlaybackPane) && DateTime.Now < end; )
+					dmx.Pump();	// the finish posts 1045 to the window: DMXApp.WndProc has the pane play what was copied
 
 				Assert.Equal(new[] { "Copy of a.avi", "a.avi", "b.avi" }, Directory.GetFiles(movies).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal));
-				VideoPlaybackPane player = Assert.IsAssignableFrom<VideoPlaybackPane>(D3DApp.theApp.CurrentPane);
+				Assert.IsAssignableFrom<VideoPlaybackPane>(D3DApp.theApp.CurrentPane);
 			}
 		}
 	}

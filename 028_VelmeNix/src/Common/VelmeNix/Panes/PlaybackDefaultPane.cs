@@ -105,7 +105,8 @@ namespace VelmeNix
         }
         public void ShowPlaylist(int index)
         {
-            VelmeNix.Panes.TransPane.label.Name = GetVideoName(playlist[index]);
+            if (playlist != null)	// 1056 comes from every BasicPlayer; a list another pane plays (My Videos' Player.xml) is not this pane's
+                VelmeNix.Panes.TransPane.label.Name = GetVideoName(playlist[index]);
         }
         public void PlayByInfo(PlaySourceControl.Source_INFO info)
         {
