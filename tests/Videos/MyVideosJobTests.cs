@@ -118,5 +118,33 @@ namespace Program.Tests.Videos
 				Assert.IsAssignableFrom<VideoPlaybackPane>(D3DApp.theApp.CurrentPane);
 			}
 		}
+
+		[Fact]
+		public void DoubleClickPlaysTheVideo()
+		{
+			string movies = VideoPlugins.Folder("a.avi", "b.avi");
+			using (DMXStart dmx = new DMXStart())
+			{
+				MyVideosPane pane = VideoPlugins.OpenMyVideos(dmx, movies);
+				VideoPlugins.ClickThumb(pane.VideoList, "b.avi", true);
+				dmx.Pump();
+
+				VideoPlaybackPane player = Assert.IsAssignableFrom<VideoPlaybackPane>(D3DApp.theApp.CurrentPane);
+				Assert.Equal(Path.Combine(movies, "b.avi"), ((BasicPlayer)player["video.player"]).Path);
+			}
+		}
+
+		[Fact]
+		public void AFolderWithNoMovieOffersNoPlay()
+		{
+			string movies = VideoPlugins.Folder("notes.txt");
+			using (DMXStart dmx = new DMXStart())
+			{
+				MyVideosPane pane = VideoPlugins.OpenMyVideos(dmx, movies);
+				Assert.Empty(VideoPlugins.Shown(pane.VideoList));
+				Assert.False(pane["play.button"].Enabled);
+				Assert.Equal(CommonUIManaged.UIObjects.ButtonState.Disable, pane.GetControlPanePlayButtonState());
+			}
+		}
 	}
 }

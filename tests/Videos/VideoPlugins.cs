@@ -60,8 +60,8 @@ namespace Program.Tests.Videos
 			return names.ToArray();
 		}
 
-		/// <summary>Clicks the thumb of the named file, as the user does.</summary>
-		internal static void ClickThumb(ListBoxWS list, string name)
+		/// <summary>Clicks (or double-clicks) the thumb of the named file, as the user does.</summary>
+		internal static void ClickThumb(ListBoxWS list, string name, bool twice = false)
 		{
 			for (int i = 0; i < list.Count; i++)
 			{
@@ -69,13 +69,15 @@ namespace Program.Tests.Videos
 				if (thumb != null && thumb.FileInfo != null && thumb.FileInfo.Name == name)
 				{
 					thumb.RaiseClickEvent(thumb, EventArgs.Empty);
+					if (twice)
+						thumb.RaiseDoubleClickEvent(thumb, EventArgs.Empty);
 					return;
 				}
 			}
 			throw new ArgumentException(name + " is not shown");
 		}
 
-		/// <summary>Answers the next DMX message box with the given button; returns what it said (read once answered).</summary>
+		/// <summary>Answers the next DMX message box with the given button (another box: its first button); returns what it said.</summary>
 		internal static Func<string> Answer(DialogResult button)
 		{
 			string shown = null;
@@ -92,7 +94,7 @@ namespace Program.Tests.Videos
 					buttons.AddRange(c.Controls.OfType<EventLabel>());
 				shown = string.Join("|", box.Controls.Cast<Control>().Concat(box.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>())).Select(c => c.Text));
 				typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
-					.Invoke(buttons.First(b => b.DialogResultValue == button), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+					.Invoke(buttons.FirstOrDefault(b => b.DialogResultValue == button) ?? buttons.First(), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
 			};
 			press.Start();
 			return () => shown;
@@ -123,6 +125,8 @@ namespace Program.Tests.Videos
 			if (catMap != null) ((System.Collections.IDictionary)catMap.GetValue(null)).Clear();
 			// and the back manager (one a process) forgets the panes of the earlier start, whose view is gone
 			((System.Collections.IList)typeof(BackManager).GetField("m_entries", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(BackManager.theBackManager)).Clear();
+			// and the videos chosen in an earlier start (MyVideosPlugin keeps them a process)
+			MyVideos.MyVideosPlugin.SelectedVideoList = new System.Collections.Specialized.StringCollection();
 			SettingArgu.MovieSetting_General_HomeDirectory = movies;
 			Plugin(dmx, "MyVideos", "MyVideos.MyVideosPlugin", "My Videos", Category.CategoryID.Movies, LocationKey.Verb.View, true);
 			Plugin(dmx, "FileImport", "FileImport.FileImportPlugin", "Import files", Category.CategoryID.Home, LocationKey.Verb.Create, false);

@@ -127,8 +127,8 @@ namespace VelmeNix.Panes
 
             if ( m_list != null )
             {
-                m_nViewManager = new ViewManager( m_list, m_nSortGroup, this );
                 m_list.FolderChanged += new DMXThumbList.FolderChangedDelegate( OnFolderChanged );
+                m_nViewManager = new ViewManager( m_list, m_nSortGroup, this );	// after FolderChanged is heard: it shows the first folder
                 m_list.ItemSelectChanged += new EventHandler( OnItemSelectedChanged );
                 m_list.ItemDoubleClicked += new EventHandler( OnItemDoubleClick );
                 //添加文件已经不存在后的处理函数
