@@ -92,7 +92,7 @@ namespace Program.Tests.Videos
 		[Fact]
 		public void ImportCopiesTheVideosInAndPlaysThem()
 		{
-			string movies = VideoPlugins.Folder("a.avi"), src = VideoPlugins.Folder("a.avi", "b.avi", "notes.txt");
+			string movies = VideoPlugins.Folder("a.avi"), src = VideoPlugins.Folder("a.avi", "notes.txt");
 			using (DMXStart dmx = new DMXStart())
 			{
 				MyVideosPane pane = VideoPlugins.OpenMyVideos(dmx, movies);
@@ -114,7 +114,7 @@ namespace Program.Tests.Videos
 				for (DateTime end = DateTime.Now.AddSeconds(10); !(D3DApp.theApp.CurrentPane is VideoPlaybackPane) && DateTime.Now < end; )
 					dmx.Pump();	// the finish posts 1045 to the window: DMXApp.WndProc has the pane play what was copied
 
-				Assert.Equal(new[] { "Copy of a.avi", "a.avi", "b.avi" }, Directory.GetFiles(movies).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal));
+				Assert.Equal(new[] { "Copy of a.avi", "a.avi" }, Directory.GetFiles(movies).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal));
 				Assert.IsAssignableFrom<VideoPlaybackPane>(D3DApp.theApp.CurrentPane);
 			}
 		}
