@@ -146,5 +146,40 @@ namespace Program.Tests.Videos
 				Assert.Equal(CommonUIManaged.UIObjects.ButtonState.Disable, pane.GetControlPanePlayButtonState());
 			}
 		}
+
+		[Fact]
+		public void RenameRefusesTheNameOfAnotherVideo()
+		{
+			string movies = VideoPlugins.Folder("a.avi", "b.avi");
+			using (DMXStart dmx = new DMXStart())
+			{
+				MyVideosPane pane = VideoPlugins.OpenMyVideos(dmx, movies);
+				VideoPlugins.ClickThumb(pane.VideoList, "a.avi");
+				pane["rename.file"].RaiseClickEvent(pane["rename.file"], EventArgs.Empty);
+				RenameVideoPane rename = Assert.IsType<RenameVideoPane>(D3DApp.theApp.CurrentPane);
+				((Edit)rename["new.name"]).Name = "b";
+				// the move's error comes in a WinForms box (ErrorMessageBox): OK it as the user does
+				string shown = null;
+				Timer press = new Timer();
+				press.Interval = 50;
+				press.Tick += delegate
+				{
+					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+					if (box == null)
+						return;
+					press.Stop();
+					shown = box.Text;
+					box.Controls.OfType<System.Windows.Forms.Button>().First().PerformClick();
+				};
+				press.Start();
+				rename["ok.button"].RaiseClickEvent(rename["ok.button"], EventArgs.Empty);
+				press.Stop();
+
+				Assert.Equal("DMX", shown);
+				Assert.Same(rename, D3DApp.theApp.CurrentPane);
+				Assert.Equal("a.avi", File.ReadAllText(Path.Combine(movies, "a.avi")));
+				Assert.Equal("b.avi", File.ReadAllText(Path.Combine(movies, "b.avi")));
+			}
+		}
 	}
 }
