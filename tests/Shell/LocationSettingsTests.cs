@@ -30,7 +30,7 @@ namespace Program.Tests.Shell
 					Assert.True(page["musicselect.button"].Visible);	// the My Music descriptor's page makes the Music category
 					Assert.Equal(root, ((Text)page["musicpathinfo"]).Name);
 
-					// the user in the folder picker (it runs its own message loop): open "Songs", then OK; Cancel if it never shows
+					// the user in the folder picker (it runs its own message loop): open "Songs" (which enables OK), then OK; else Cancel
 					int ticks = 0;
 					user.Tick += delegate
 					{
@@ -54,7 +54,7 @@ namespace Program.Tests.Shell
 						}
 						finally
 						{
-							picker.RaiseClickEvent(picker[((FileBrowser)browser).CurrentPath == songs ? "ok.button" : "cancel.button"], System.EventArgs.Empty);
+							picker.RaiseClickEvent(picker[picker["ok.button"].Enabled && ((FileBrowser)browser).CurrentPath == songs ? "ok.button" : "cancel.button"], System.EventArgs.Empty);
 						}
 					};
 					user.Start();
