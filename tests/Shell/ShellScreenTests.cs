@@ -42,6 +42,39 @@ namespace Program.Tests.Shell
 				Assert.NotEmpty(list.Items);
 			}
 		}
+		[Fact]
+		public void HelpItemOpensItsPageInTheHelpBrowser()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				string dir = System.IO.Path.Combine(dmx.InstallDir, "Help"), page = System.IO.Path.Combine(dir, "remote.htm");
+				bool made = !System.IO.File.Exists(page);
+				if (made)
+				{
+					System.IO.Directory.CreateDirectory(dir);
+					System.IO.File.WriteAllText(page, "<html><head><title>Using the remote control</title></head><body>Press Home.</body></html>");
+				}
+				try
+				{
+					((DMXView)dmx.App.View).LaunchHelp();
+					HelpPane help = (HelpPane)dmx.App.View.CurrentPane;
+					HelpCategoryList cats = (HelpCategoryList)help["help.category.list"];
+					cats.RaiseClickEvent(cats["0"], System.EventArgs.Empty);	// General
+					HelpSubCategoryList subs = (HelpSubCategoryList)help["help.subcategory.list"];
+					Assert.True(subs.Visible);
+					subs.RaiseClickEvent(subs["0"], System.EventArgs.Empty);	// Using the remote control
+					HelpBrowserPane browser = (HelpBrowserPane)help["help.browser"];
+					Assert.True(browser.Visible);
+					Assert.Equal("Using the remote control", ((AxSHDocVw.AxWebBrowser)browser.EmbeddedBrowser).LocationName);
+				}
+				finally
+				{
+					if (made)
+						System.IO.Directory.Delete(dir, true);
+				}
+			}
+		}
+
 		private static GeneralSettingApp OpenApplicationSettings(DMXStart dmx)
 		{
 			((DMXView)dmx.App.View).LaunchSettings();
@@ -101,9 +134,11 @@ namespace Program.Tests.Shell
 					if (child is CatCheckBtn && ((CatCheckBtn)child).description == "Help_Check")
 						help = (CatCheckBtn)child;
 				Assert.True(help.Selected);
+				Assert.True(help["checked"].Visible);	// the check button shows its state
 				try
 				{
 					page.RaiseClickEvent(help, System.EventArgs.Empty);
+					Assert.False(help["checked"].Visible);
 					page.RaiseClickEvent(page["ok.button"], System.EventArgs.Empty);
 					Assert.False(SettingArgu.GetCatEnable("Help"));
 					dmx.App.View.FireTransPaneButtonEvents("toolbar.home");
@@ -115,6 +150,31 @@ namespace Program.Tests.Shell
 				finally
 				{
 					SettingArgu.SetCatEnable("Help", true);
+				}
+			}
+		}
+
+		[Fact]
+		public void OnlinePageSavesTheUpdateChoice()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				int before = SettingArgu.GeneralSetting_Online_UpdateManager;
+				try
+				{
+					((DMXView)dmx.App.View).LaunchSettings();
+					SettingsPane settings = (SettingsPane)dmx.App.View.CurrentPane;
+					settings.SettingsList.RaiseClickEvent(settings.SettingsList["1"], System.EventArgs.Empty);
+					GeneralSettingOnline page = Assert.IsType<GeneralSettingOnline>(dmx.App.View.CurrentPane);
+					ComboBox update = (ComboBox)page["setting.online.combo.update"];
+					Assert.Equal(System.Math.Max(before, 0), update.SelectedIndex);
+					page.RaiseClickEvent(update[before == 1 ? "minus.button" : "plus.button"], System.EventArgs.Empty);
+					page.RaiseClickEvent(page["ok.button"], System.EventArgs.Empty);
+					Assert.Equal(before == 1 ? 0 : 1, SettingArgu.GeneralSetting_Online_UpdateManager);
+				}
+				finally
+				{
+					SettingArgu.GeneralSetting_Online_UpdateManager = before;
 				}
 			}
 		}

@@ -1,0 +1,153 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using CommonUIManaged;
+using CommonUIManaged.HTML_SDK;
+using CommonUIManaged.Utility;
+using VelmeNix.App;
+using VelmeNix.Controls;
+using VelmeNix.Panes;
+using Xunit;
+
+namespace Program.Tests.Shell
+{
+	[Collection("DMX engine")]
+	public class ToolbarTests
+	{
+		[Fact]
+		public void SettingsDialogFromTheToolbarSavesTheStartUpWindow()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				int before = SettingArgu.GeneralSetting_WinState;
+				try
+				{
+					DMXStart.AnswerDialog<VelmeNix.SettingDialog>(d =>
+					{
+						((RadioButton)d.Controls.Find(before == 0 ? "radioButton2" : "radioButton1", true)[0]).Checked = true;
+						((System.Windows.Forms.Button)d.Controls.Find("button1", true)[0]).PerformClick();	// OK
+					});
+					dmx.App.View.FireTransPaneButtonEvents("toolbar.setting");
+					Assert.Equal(1 - before, SettingArgu.GeneralSetting_WinState);
+				}
+				finally
+				{
+					SettingArgu.GeneralSetting_WinState = before;
+				}
+			}
+		}
+
+		[Fact]
+		public void AboutFromTheHelpMenuShowsTheAboutBoxUntilClicked()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				bool shown = false;
+				DMXStart.AnswerDialog<AboutDialog>(d =>
+				{
+					shown = d.BackgroundImage != null;
+					typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { EventArgs.Empty });
+				});
+				dmx.App.View.FireTransPaneButtonEvents("toolbar.help");
+				MenuControls.FlatPopupMenu menu = MenuControls.FlatPopupMenu.thePopMenu;
+				Assert.Equal(3, menu.MenuItems.Count);	// help, help center, about
+				menu.HideTheMenu();
+				menu.MenuItems.GetAt(2).NotifyClickEvent();
+				Assert.True(shown);
+				Assert.False(dmx.App.View.ShowMessageBoxFrm);
+			}
+		}
+
+		[Fact]
+		public void ControlPanePauseAndStopActOnAPlayingVideo()
+		{
+			string wav = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dmx-open-file.wav");	// the player reads a WAV's length from its header
+			using (System.IO.BinaryWriter w = new System.IO.BinaryWriter(System.IO.File.Create(wav)))
+			{
+				w.Write("RIFF".ToCharArray()); w.Write(36 + 6000); w.Write("WAVE".ToCharArray());
+				w.Write("fmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(100); w.Write(100);
+				w.Write((short)1); w.Write((short)8); w.Write("data".ToCharArray()); w.Write(6000); w.Write(new byte[6000]);
+			}
+			using (DMXStart dmx = new DMXStart())
+			{
+				DMXStart.AnswerDialog<Form>(d =>
+				{
+					foreach (Control c in d.Controls)	// the file name box
+						if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+							c.Text = wav;
+					((IButtonControl)d.AcceptButton).PerformClick();	// Open
+				});
+				dmx.App.View.FireTransPaneButtonEvents("toolbar.open");
+				MenuControls.FlatPopupMenu menu = MenuControls.FlatPopupMenu.thePopMenu;
+				menu.HideTheMenu();
+				for (int i = 0; i < menu.MenuItems.Count; i++)
+					if (menu.MenuItems.GetAt(i).Text == "Video file...")
+						menu.MenuItems.GetAt(i).NotifyClickEvent();
+				Assert.True(dmx.Until(() => dmx.App.CurrentState.DMXExperience.PlayState == CommonUIManaged.UIObjects.DMXPlayState.Playing, 5000));
+
+				dmx.App.View.FireControlPaneButtonEvents("transport.pause");
+				Assert.True(dmx.Until(() => dmx.App.CurrentState.DMXExperience.PlayState == CommonUIManaged.UIObjects.DMXPlayState.Paused, 3000));
+				dmx.App.View.FireControlPaneButtonEvents("transport.stop");
+				Assert.True(dmx.Until(() => dmx.App.CurrentState.DMXExperience.PlayState == CommonUIManaged.UIObjects.DMXPlayState.Idle, 3000));
+			}
+			System.IO.File.Delete(wav);
+		}
+
+		[Fact]
+		public void BackOnTheToolbarGoesFromASettingsPageToTheSettingsList()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				((DMXView)dmx.App.View).LaunchSettings();
+				SettingsPane settings = (SettingsPane)dmx.App.View.CurrentPane;
+				settings.SettingsList.RaiseClickEvent(settings.SettingsList["0"], EventArgs.Empty);
+				Assert.IsType<DMX.Panes.GeneralSettingApp>(dmx.App.View.CurrentPane);
+				dmx.App.View.FireTransPaneButtonEvents("toolbar.back");
+				Assert.Same(settings, dmx.App.View.CurrentPane);
+			}
+		}
+
+		[Fact]
+		public void MuteOnTheControlPaneMutesTheSoundAndShowsIt()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				AudioMixer mixer = (AudioMixer)dmx.App.Volume;
+				ControlPane pane = ((DMXView)dmx.App.View).ControlPane;
+				try
+				{
+					dmx.App.View.FireControlPaneButtonEvents("transport.muteoff");
+					Assert.True(mixer.Mute);
+					Assert.True(pane["transport.muteon"].Visible);
+					Assert.False(pane["transport.muteoff"].Visible);
+				}
+				finally
+				{
+					mixer.Mute = false;
+				}
+			}
+		}
+
+		[Fact]
+		public void ClickOnTheVolumeBarSetsTheLevel()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				AudioMixer mixer = (AudioMixer)dmx.App.Volume;
+				int before = mixer.Volume;
+				VolumeBar bar = (VolumeBar)((DMXView)dmx.App.View).ControlPane["transport.volumebar"];
+				System.Drawing.Rectangle well = bar["volumebar.volumewell"].ItemRect;
+				try
+				{
+					bar.RaiseMouseDownEvent(bar, new MouseEventArgs(MouseButtons.Left, 1, well.Right - 1, well.Top + well.Height / 2, 0));
+					Assert.Equal(100, mixer.Volume);
+					Assert.Equal(100, bar.CurrentPos);
+				}
+				finally
+				{
+					mixer.Volume = before;
+				}
+			}
+		}
+	}
+}
