@@ -20,11 +20,10 @@ namespace Program.Tests.Pictures
 	[Collection("DMX engine")]
 	public class WIAImportJobTests : PicturesHomeFolder, IDisposable
 	{
-		private readonly string m_camera = Path.Combine(GetImageClass.DevicesFolder, "Camera" + Guid.NewGuid().ToString("N"));
+		private readonly string m_camera = WIAThreadTests.NewCamera();
 
 		public WIAImportJobTests() : base("wiapictures")
 		{
-			Directory.CreateDirectory(m_camera);
 			for (int i = 1; i <= 4; i++)
 				File.Copy(Path.Combine(m_home, "photo" + Math.Min(i, 3) + ".jpg"), Path.Combine(m_camera, "IMG_000" + i + ".jpg"));
 		}
@@ -73,10 +72,10 @@ namespace Program.Tests.Pictures
 				// Select: the camera's dialog, where the first and third pictures are ticked
 				WIAThreadTests.ChooseInCameraDialog(0, 2);
 				wizard.RaiseClickEvent(wizard.TestCurrentPage["select.button"], EventArgs.Empty);
-				Assert.True(Until(dmx, () => WIAImport.WIAImportPlugin.WIAPlugin.TheWIATHREAD.SelectedCount == 2));
+				Assert.True(Until(dmx, () => WIAImport.WIAImportPlugin.WIAPlugin.TheWIATHREAD.SelectedCount == 2), "chosen: " + boxes.Shown);
 				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 				Assert.IsType<WIAImport.ProgressPage>(wizard.TestCurrentPage);
-				Assert.True(Until(dmx, () => wizard.TestCurrentPage.Step == 3));
+				Assert.True(Until(dmx, () => wizard.TestCurrentPage.Step == 3), "transferred: " + boxes.Shown);
 				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);	// Finish
 				dmx.Pump();
 

@@ -15,13 +15,25 @@ namespace Program.Tests.Pictures
 	/// into the destination unless the wizard was cancelled. The camera is the WiaLib stand-in's device folder.</summary>
 	public class WIAThreadTests : IDisposable
 	{
-		private readonly string m_camera = Path.Combine(GetImageClass.DevicesFolder, "Camera" + Guid.NewGuid().ToString("N"));
+		private readonly string m_camera = NewCamera();
 		private readonly string m_dest = Path.Combine(Path.GetTempPath(), "wiadest" + Guid.NewGuid().ToString("N"));
 		private readonly TestSkin m_skin = new TestSkin(new Dictionary<string, string>());
 
+		/// <summary>A camera folder of its own for a test: the stand-in shows the first device, so cameras left by runs that
+		/// were stopped (an hour old) go first.</summary>
+		internal static string NewCamera()
+		{
+			if (Directory.Exists(GetImageClass.DevicesFolder))
+				foreach (string old in Directory.GetDirectories(GetImageClass.DevicesFolder, "Camera*"))
+					if (Directory.GetLastWriteTime(old) < DateTime.Now.AddHours(-1))
+						Directory.Delete(old, true);
+			string camera = Path.Combine(GetImageClass.DevicesFolder, "Camera" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(camera);
+			return camera;
+		}
+
 		public WIAThreadTests()
 		{
-			Directory.CreateDirectory(m_camera);
 			Directory.CreateDirectory(m_dest);
 			for (int i = 1; i <= 4; i++)
 				File.WriteAllBytes(Path.Combine(m_camera, "IMG_000" + i + ".jpg"), new byte[] { (byte)i });
