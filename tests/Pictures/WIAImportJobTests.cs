@@ -60,7 +60,7 @@ namespace Program.Tests.Pictures
 				MyPictures.MyPicturesPane pane = (MyPictures.MyPicturesPane)D3DApp.theApp.CurrentPane;
 
 				ArrayList keys;
-				ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.ImportImage, LocationKey.Verb.Primary, out keys, pane);
+				ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Pictures, LocationKey.Verb.Acquire, out keys, pane);	// as the pane's acquire button asks
 				int at = plugins.IndexOf(wia);
 				Assert.True(at >= 0);
 				dmx.Plugins.LoadPlugin(wia, (LocationKey)keys[at], "");

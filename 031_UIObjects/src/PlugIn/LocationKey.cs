@@ -22,7 +22,7 @@ namespace CommonUIManaged.PlugIn {
             Settings = SETTINGS, Help = HELP, Services = SERVICES, Advanced = ADVANCED_EDIT,
             Play = 11, PLAY = Play, vb_Play = Play, PERFORM = Play,
             View = 12, Show = 13, Go = 14, Create = 15, New = 16, Open = 17, OpenWith = 18, Select = 19,
-            Organize = 20, Print = 21, Primary = 22, Update = 23, Delete = 24, Convert = 25, Burn = 26, Generic = 27, Other = 28,
+            Organize = 20, Print = 21, Primary = ACQUIRE, Update = 23, Delete = 24, Convert = 25, Burn = 26, Generic = 27, Other = 28,
             Music = 29, Pictures = 30, Movies = 31, Applications = 32, Extras = 33,
         }
 
