@@ -22,19 +22,12 @@ namespace Program.Tests.Browser
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(DVD.DVDPlaybackTests).TypeHandle);	// finds DVDPlayback.dll
 		}
 
-		// The home layout's default playback pane (a PlaybackPane) sets IgnoreAutorun when it is made at start, and only its
-		// Destroy clears it: until then the program ignores its command line and AutoPlay. Here it is cleared as that Destroy does.
-		private static void HearsLaunches(DMXStart dmx)
-		{
-			dmx.App.IgnoreAutorun = false;
-		}
-
 		[Fact]
 		public void PicturesOnTheCommandLineOpensMyPictures()
 		{
 			SettingArgu.PictureSetting_General_HomeDirectory = m_home;
-			using (new DMXStart(dmx => { HearsLaunches(dmx); dmx.AddPluginBehindLicenceCheck(Pictures.MyPicturesJobTests.Descriptor(dmx,
-				"MyPictures", "MyPictures.MyPicturesPlugIn"), Category.CategoryID.Pictures, LocationKey.Verb.Services); }, "/Pictures"))
+			using (new DMXStart(dmx => dmx.AddPluginBehindLicenceCheck(Pictures.MyPicturesJobTests.Descriptor(dmx,
+				"MyPictures", "MyPictures.MyPicturesPlugIn"), Category.CategoryID.Pictures, LocationKey.Verb.Services), "/Pictures"))
 			{
 				Assert.IsType<MyPictures.MyPicturesPane>(D3DApp.theApp.CurrentPane);
 			}
@@ -50,7 +43,7 @@ namespace Program.Tests.Browser
 			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", devices);
 			try
 			{
-				using (DMXStart dmx = new DMXStart(d => { HearsLaunches(d); DVD.DVDPlaybackTests.Plugin(d); }))
+				using (DMXStart dmx = new DMXStart(d => DVD.DVDPlaybackTests.Plugin(d)))
 				{
 					// as DMXApp.InitializeGraphics tells the AutoPlay handler when the start finds the DVD plug-in
 					AutoRunHandler.AutoRunHandler.GetHandler().bSupportDVD = !dmx.Plugins.bNoDVDPlayer();

@@ -231,6 +231,10 @@ namespace CommonUIManaged
 			string home = GetType().Name + ".xml";
 			if (ResourceManager.theResourceManager[0].LoadXml(home) != null)
 				m_view.SetActivePane(home);
+			// the skin's default playback pane opens over it as the start's playback screen (DMXView.DefaultPlaybackPane);
+			// the start goes on to the home screen, a Back step that closes it (its Destroy lets autorun and the screen saver back)
+			if (ResourceManager.theResourceManager[0].LoadXml("PlaybackDefaultPane.xml") != null && m_view.SetActivePane("PlaybackDefaultPane.xml") != null)
+				m_view.ShowPreviousPane();
 			c_bFirstTimeDeviceCreate = false;
 			return true;
 		}
