@@ -66,6 +66,7 @@ namespace Program.Tests.DVD
 			plugIn.MenuItem = "DVD Playback";
 			plugIn.Company = "Northwind Media";
 			plugIn.Type = "DVDPlayback.DVDPlaybackPlugin";
+			plugIn.LoadBeforeSettings = true;   // <LoadBefore settings="true"/>
 			dmx.AddPluginBehindLicenceCheck(plugIn, Category.CategoryID.DVDPlayer, LocationKey.Verb.Go);
 			return plugIn;
 		}
@@ -236,6 +237,36 @@ namespace Program.Tests.DVD
 			}
 		}
 
+		// Answers the program's next message box with the button of the given result, as a click on it.
+		internal static Timer Answer(DialogResult result)
+		{
+			Timer press = new Timer { Interval = 50 };
+			press.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f is MessageBoxEx && f.Visible)
+						foreach (EventLabel b in Labels(f))
+							if (b.DialogResultValue == result && b.Visible)
+							{
+								press.Stop();
+								typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+									.Invoke(b, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+								return;
+							}
+			};
+			press.Start();
+			return press;
+		}
+
+		static System.Collections.Generic.IEnumerable<EventLabel> Labels(Control c)
+		{
+			foreach (Control child in c.Controls)
+			{
+				if (child is EventLabel) yield return (EventLabel)child;
+				foreach (EventLabel l in Labels(child)) yield return l;
+			}
+		}
+
 		[Fact]
 		public void RegionChangeSetsTheDrivesRegion()
 		{
@@ -264,6 +295,29 @@ namespace Program.Tests.DVD
 		}
 
 		[Fact]
+		public void ADiscOfAnotherRegionDoesNotPlayAndOffersTheRegionChange()
+		{
+			string disc = Dvd(1, 10);
+			byte[] ifo = new byte[0x24];
+			ifo[0x23] = 0xFE;                                  // the disc plays in region 1 only
+			File.WriteAllBytes(Path.Combine(disc, "VIDEO_TS", "VIDEO_TS.IFO"), ifo);
+			new DVDDriveControlLib.DriveControlClass().SetDVDDriveRegion(disc, 2);   // the drive is set to region 2
+			using (DMXStart dmx = new DMXStart())
+			{
+				VelmeNix.Panes.VideoDiscPlaybackPane pane;
+				using (Timer yes = Answer(DialogResult.Yes))   // "This disc is for another region": change the region
+				{
+					pane = PlayFromMenu(dmx, disc);
+					Assert.True(Until(() => !yes.Enabled, 5000), "region error shown");
+				}
+				Until(() => false, 1000);
+				Assert.Equal(0, D3DApp.theApp.player.MediaPosition);
+				Assert.True(((DVDPlayer)D3DApp.theApp.player).bReplay);   // on it DVDPlaybackPane.Destroy opens ChangeDVDRegionPane
+				pane.OnStop(null, EventArgs.Empty);
+			}
+		}
+
+		[Fact]
 		public void AProtectedBDAVDirectoryAsksForItsPIN()
 		{
 			string disc = Path.Combine(Path.GetTempPath(), "bdav-" + Guid.NewGuid().ToString("N"));
@@ -282,6 +336,71 @@ namespace Program.Tests.DVD
 					System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(D3DApp.theApp.player);
 				Assert.True(dir.IsProtected);
 				Assert.True(dir.IsUnlocked);
+				pane.OnStop(null, EventArgs.Empty);
+			}
+		}
+		// From the DVD menu, the toolbar's Settings opens the DVD category; its playback option page (the fourth).
+		static VelmeNix.Panes.SettingItemPane OpenOptionSettings(DMXStart dmx)   // (a DMX type: xunit reads the signatures before the resolver is set)
+		{
+			Plugin(dmx);
+			dmx.App.View.LaunchDVD(null);
+			dmx.Pump();
+			((VelmeNix.App.DMXView)dmx.App.View).LaunchSettings();
+			dmx.Pump();
+			VelmeNix.Panes.SettingsPane settings = Assert.IsType<VelmeNix.Panes.SettingsPane>(dmx.App.View.CurrentPane);
+			settings.SettingsList.RaiseClickEvent(settings.SettingsList["3"], EventArgs.Empty);
+			dmx.Pump();
+			return Assert.IsType<DVDOptionSettingPane>(dmx.App.View.CurrentPane);
+		}
+
+		[Fact]
+		public void ASettingChangedOnTheDVDOptionPageIsKeptAfterARestart()
+		{
+			int before = SettingArgu.DVDSetting_Option_Custom_Forward_Skip;
+			SettingArgu.DVDSetting_Option_Custom_Forward_Skip = 0;
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				{
+					VelmeNix.Panes.SettingItemPane page = OpenOptionSettings(dmx);
+					UIObject skip = page["dvdoptionsetting.custom.forward.skip.mode.combo"];
+					Assert.Equal(0, ((CommonUIManaged.UIObjects.ComboBox)skip).SelectedIndex);
+					page.RaiseClickEvent(skip["plus.button"], EventArgs.Empty);
+					page.RaiseClickEvent(page["ok.button"], EventArgs.Empty);
+					Assert.IsType<VelmeNix.Panes.SettingsPane>(dmx.App.View.CurrentPane);
+				}
+				using (DMXStart dmx = new DMXStart())
+					Assert.Equal(1, ((CommonUIManaged.UIObjects.ComboBox)OpenOptionSettings(dmx)["dvdoptionsetting.custom.forward.skip.mode.combo"]).SelectedIndex);
+			}
+			finally
+			{
+				SettingArgu.DVDSetting_Option_Custom_Forward_Skip = before;
+			}
+		}
+		[Fact]
+		public void TheMenuOfADVDVRDiscListsItsPlayListsAndPlaysTheOneChosen()
+		{
+			string disc = Path.Combine(Path.GetTempPath(), "dvdvr-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(disc, "DVD_RTAV"));
+			byte[] vro = new byte[60 * 50];                   // 60 s: MPEG sequence header rate 400 bit/s
+			new byte[] { 0, 0, 1, 0xB3, 0x2D, 0x01, 0xE0, 0x23, 0, 0, 0x40 }.CopyTo(vro, 0);
+			File.WriteAllBytes(Path.Combine(disc, "DVD_RTAV", "VR_MOVIE.VRO"), vro);
+			using (DMXStart dmx = new DMXStart())
+			{
+				VelmeNix.Panes.VideoDiscPlaybackPane pane = PlayFromMenu(dmx, disc);
+				Assert.True(Until(() => D3DApp.theApp.player.MediaPosition >= 2, 5000), "plays");
+				pane.OnDVDMenu(null, EventArgs.Empty);
+				ListBoxWS list = (ListBoxWS)pane["overlay.menu"]["overlay.menu"];
+				Assert.True(list.Visible);
+				int playLists = 0;
+				for (int i = 0; i < list.Count; i++)
+					if (list[i] is BDAVMenuButton)
+						playLists++;
+				Assert.Equal(1, playLists);                     // the disc's one play list
+				list.SelectedIndex = 0;
+				list.RaiseClickEvent(list[0], EventArgs.Empty);
+				Assert.True(Until(() => D3DApp.theApp.player.MediaPosition < 2, 3000), "from the play list's start");
+				Assert.False(list.Visible);
 				pane.OnStop(null, EventArgs.Empty);
 			}
 		}
