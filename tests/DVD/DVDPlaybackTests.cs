@@ -314,6 +314,9 @@ namespace Program.Tests.DVD
 				Assert.Equal(0, D3DApp.theApp.player.MediaPosition);
 				Assert.True(((DVDPlayer)D3DApp.theApp.player).bReplay);   // on it DVDPlaybackPane.Destroy opens ChangeDVDRegionPane
 				pane.OnStop(null, EventArgs.Empty);
+				Assert.IsType<ChangeDVDRegionPane>(D3DApp.theApp.CurrentPane);   // opened as the playback pane went, it stays
+				Assert.True(BackManager.theBackManager.Back());                   // and Back from it returns to the DVD menu
+				Assert.IsType<DVDMenuPane>(D3DApp.theApp.CurrentPane);
 			}
 		}
 

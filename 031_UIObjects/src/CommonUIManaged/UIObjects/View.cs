@@ -326,22 +326,26 @@ namespace CommonUIManaged.UIObjects
 				}
 
 				View dmxView = D3DApp.theApp.View;
+				Pane pane = dmxView.m_currentPane;
 				if ( mbNewPane == true )
 				{
 					dmxView.m_currentPane.HidePane();
 					if ( dmxView.m_currentPane.Previous() )
 					{
-						// unload pane if we are done with it
-						dmxView.m_currentPane.Dispose();
+						// unload pane if we are done with it (left first: a pane it opens as it goes opens from mOldPane and stays)
+						dmxView.CurrentPane = mOldPane;
+						pane.Dispose();
 					}
-					dmxView.m_children.Remove(dmxView.m_currentPane.ID);
+					dmxView.m_children.Remove(pane.ID);
 				}
 				else
 				{
 					dmxView.m_currentPane.HidePane();
 				}
 
-				dmxView.CurrentPane = mOldPane;
+				if ( dmxView.m_currentPane == pane )
+					dmxView.CurrentPane = mOldPane;
+				mOldPane = dmxView.m_currentPane;	// what Commit shows
 				return true;
 			}
 
