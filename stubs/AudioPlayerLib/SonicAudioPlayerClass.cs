@@ -2,7 +2,8 @@
 // named play lists in files under the user's application data folder (AudioPlayerLib\MediaLibrary.txt, Playlists.txt), plays
 // a list of tracks by advancing the position over time (no sound is decoded), and raises the events callers listen to
 // (PlayStateChange, OpenStateChange, CurrentItemChange, TimeEvent, PositionChange, EndOfStream, collection changes) on the
-// thread that made the player. Drive names a folder that stands for the audio CD.
+// thread that made the player. Drive names a folder that stands for the audio CD, or a drive letter: the disc\ folder of the
+// burn stand-in's drive folder of that letter (SIMPLEBURNENGINE_DEVICES, else <program folder>\Devices).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -205,9 +206,14 @@ namespace AudioPlayerLib
 		public MediaList get_CDCollection()
 		{
 			MediaListClass cd = new MediaListClass();
-			if (!string.IsNullOrEmpty(Drive) && Directory.Exists(Drive))
+			string drive = (Drive ?? "").TrimEnd('\\', '/'), devices = Environment.GetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES");
+			if (drive.Length == 2 && drive[1] == ':')
+				drive = Path.Combine(Path.Combine(string.IsNullOrEmpty(devices) ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Devices") : devices, drive.Substring(0, 1)), "disc");
+			else
+				drive = Drive;
+			if (!string.IsNullOrEmpty(drive) && Directory.Exists(drive))
 			{
-				List<string> files = new List<string>(Directory.GetFiles(Drive));
+				List<string> files = new List<string>(Directory.GetFiles(drive));
 				files.Sort(StringComparer.OrdinalIgnoreCase);
 				foreach (string f in files) if (Array.IndexOf(AudioExtensions, Path.GetExtension(f).ToLowerInvariant()) >= 0) cd.Items.Add(MediaClass.FromFile(f));
 			}

@@ -7,6 +7,7 @@ using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.UIObjects;
+using CommonUIManaged.Utility;
 using MyMusic;
 using Program.Tests.Shell;
 using VelmeNix.Plugin;
@@ -214,24 +215,95 @@ namespace Program.Tests.Music
 			}
 		}
 
+		// A stand-in disc drive F (README "Stand-ins"), listed by DriverInfo as F:\; with tracks, an audio CD of them (tagged
+		// MP3 bytes as TrackNN.cda: the stand-in engine copies a track's bytes, its player reads the tags as the CD's).
+		static string CDDrive(string root, params string[] tracks)
+		{
+			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", Path.Combine(root, "Devices"));
+			string disc = Path.Combine(BurnEngineTests.MakeDrive(root, "F", "", tracks.Length == 0 ? null : "type=CD-ROM;blank=0"), "disc");
+			Directory.CreateDirectory(disc);
+			for (int i = 0; i < tracks.Length; i++)
+				File.Move(MusicFiles.Mp3(disc, "t", tracks[i], "Cy Cole", Path.GetFileName(root), "Pop", "" + (i + 1), 1),
+					Path.Combine(disc, string.Format("Track{0:00}.cda", i + 1)));
+			return disc;
+		}
+
 		// Copy from CD behind the ripping licence (CheckConfig refuses it here): LoadPlugin's next steps, Load and the button's
-		// load. The wizard takes the drives the machine lists with an audio CD (DriverInfo over System.IO.DriveInfo); this machine
-		// has none, so the program asks for a disc (Return/Cancel, again on Return while none is there) and Cancel ends it.
+		// load; the wizard lists the drives DriverInfo finds with an audio CD.
+		static void CopyFromCD(DMXStart dmx, MyMusic.Plugin.MyMusicPane home)
+		{
+			DMXPlugInDll rip = Plugin(dmx, typeof(CDRip.CDRipPlugin), "Copy from CD", LocationKey.Verb.Reserved_Not_Set);
+			ArrayList keys;
+			ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Music, LocationKey.Verb.View, out keys, home);
+			LocationKey button = (LocationKey)keys[plugins.IndexOf(rip)];
+			rip.ObjectType.InvokeMember("Load", System.Reflection.BindingFlags.InvokeMethod, null, rip.InstancePtr, new object[] { null });
+			button.PluginLoad(button.Argument);
+		}
+
+		[Fact]
+		public void CopyFromCDCopiesTheChosenTracksUnderArtistAndAlbumIntoTheLibrary()
+		{
+			string root = Path.Combine(Path.GetTempPath(), "rip-" + Guid.NewGuid().ToString("N").Substring(0, 8)), home = SettingArgu.MusicSetting_General_HomeDirectory;
+			CDDrive(root, "One", "Two", "Three");
+			SettingArgu.MusicSetting_General_HomeDirectory = Directory.CreateDirectory(Path.Combine(root, "Music")).FullName;
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				using (Boxes boxes = new Boxes(DialogResult.OK))
+				{
+					CopyFromCD(dmx, OpenMyMusic(dmx));
+					Wizard wizard = Assert.IsAssignableFrom<Wizard>(dmx.App.View.CurrentPane);
+					Assert.IsType<CDRip.CopyPreferencePane>(wizard.TestCurrentPage);
+					Assert.Equal("F:\\", ((CommonUIManaged.UIObjects.ComboBox)wizard.TestCurrentPage["source.audio.disc.combox"]).SelectedItemText);
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+					WizardPage select = Assert.IsType<CDRip.SelectTrackPane>(wizard.TestCurrentPage);
+					TrackButton[] tracks = select["track.list"].Children.Values.OfType<TrackButton>().OrderBy(b => b.Track.FileName).ToArray();
+					Assert.Equal(new[] { "One", "Two", "Three" }, tracks.Select(b => b.Track.Title));
+					tracks[0].RaiseClickEvent(tracks[0], EventArgs.Empty);
+					tracks[2].RaiseClickEvent(tracks[2], EventArgs.Empty);
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+					WizardPage copying = Assert.IsType<CDRip.CopyingFromCDPane>(wizard.TestCurrentPage);
+					Assert.True(Until(() => copying.NextEnabled, 20000));
+
+					string[] copied = Directory.GetFiles(Path.Combine(Path.Combine(Path.Combine(root, "Music"), "Cy Cole"), Path.GetFileName(root)));
+					Assert.Equal(new[] { "Track 01.mp3", "Track 03.mp3" }, copied.Select(Path.GetFileName).OrderBy(n => n));
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);	// Finish: ImportClient.OnCopyDone
+					Assert.Equal(new[] { "One", "Three" }, new MediaHandlerImpl().GetTracksForAlbum(Path.GetFileName(root)).Cast<MediaTrack>().Select(t => t.Title).OrderBy(t => t));
+					Assert.Empty(boxes.Shown);
+				}
+			}
+			finally
+			{
+				AudioPlayer player = new AudioPlayer();
+				foreach (MediaTrack track in player.MediaList("Album", Path.GetFileName(root)))
+					player.RemoveTrackFromMediaLibrary(track);
+				SettingArgu.MusicSetting_General_HomeDirectory = home;
+				Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", null);
+				Directory.Delete(root, true);
+			}
+		}
+
+		// With no disc in the drive the program asks for one (Return/Cancel, again on Return while none is there); Cancel ends it.
 		[Fact]
 		public void CopyFromCDAsksForAnAudioCDWhenNoDriveHoldsOneAndCancelStaysInMyMusic()
 		{
-			using (DMXStart dmx = new DMXStart())
-			using (Boxes boxes = new Boxes(DialogResult.Cancel))
+			string root = Path.Combine(Path.GetTempPath(), "rip-" + Guid.NewGuid().ToString("N"));
+			CDDrive(root);
+			try
 			{
-				MyMusic.Plugin.MyMusicPane home = OpenMyMusic(dmx);
-				DMXPlugInDll rip = Plugin(dmx, typeof(CDRip.CDRipPlugin), "Copy from CD", LocationKey.Verb.Reserved_Not_Set);
-				ArrayList keys;
-				ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Music, LocationKey.Verb.View, out keys, home);
-				LocationKey button = (LocationKey)keys[plugins.IndexOf(rip)];
-				rip.ObjectType.InvokeMember("Load", System.Reflection.BindingFlags.InvokeMethod, null, rip.InstancePtr, new object[] { null });
-				button.PluginLoad(button.Argument);
-				Assert.Equal(new[] { "Insert an audio CD and click Return." }, boxes.Shown.ToArray());
-				Assert.Same(home, dmx.App.View.CurrentPane);
+				using (DMXStart dmx = new DMXStart())
+				using (Boxes boxes = new Boxes(DialogResult.Cancel))
+				{
+					MyMusic.Plugin.MyMusicPane home = OpenMyMusic(dmx);
+					CopyFromCD(dmx, home);
+					Assert.Equal(new[] { "Insert an audio CD and click Return." }, boxes.Shown.ToArray());
+					Assert.Same(home, dmx.App.View.CurrentPane);
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", null);
+				Directory.Delete(root, true);
 			}
 		}
 	}

@@ -28,6 +28,31 @@ namespace CommonUIManaged.Engine
 			public DISC_TYPE videoType = DISC_TYPE.VIDEO_NONE;
 		}
 
+		// The device stand-ins' disc drives (README "Stand-ins"): a folder with device.txt under SIMPLEBURNENGINE_DEVICES (else
+		// <install>\Devices) is the drive of its letter (Devices\F is "F:\"), holding a disc while media.txt is there, in disc\.
+		private static string StandInDevices
+		{
+			get
+			{
+				string devices = Environment.GetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES");
+				return string.IsNullOrEmpty(devices) ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Devices") : devices;
+			}
+		}
+
+		private static string StandInFolder(string drive)
+		{
+			string letter = (drive ?? "").TrimEnd('\\', '/');
+			string folder = letter.Length == 2 && letter[1] == ':' ? Path.Combine(StandInDevices, letter.Substring(0, 1)) : null;
+			return folder != null && File.Exists(Path.Combine(folder, "device.txt")) ? folder : null;
+		}
+
+		// The path of what is in the drive: a stand-in drive's disc folder (null with no disc), else the path itself.
+		private static string DiscPath(string path)
+		{
+			string folder = StandInFolder(path);
+			return folder == null ? path : File.Exists(Path.Combine(folder, "media.txt")) ? Path.Combine(folder, "disc") : null;
+		}
+
 		private static DriveInfo FindDrive(string path)
 		{
 			if (path == null)
@@ -61,6 +86,13 @@ namespace CommonUIManaged.Engine
 				if (TypeOf(drive) == type && (!bReadyOnly || drive.IsReady))
 					result.Add(drive.Name);
 			}
+			if (type == DriveType.CD_DRIVE && Directory.Exists(StandInDevices))
+				foreach (string folder in Directory.GetDirectories(StandInDevices))
+				{
+					string letter = Path.GetFileName(folder) + ":\\";
+					if (StandInFolder(letter) != null && (!bReadyOnly || DiscPath(letter) != null))
+						result.Add(letter);
+				}
 			return result;
 		}
 
@@ -68,7 +100,7 @@ namespace CommonUIManaged.Engine
 		public static DriveType GetType(string path)
 		{
 			DriveInfo drive = FindDrive(path);
-			return drive != null ? TypeOf(drive) : 0;
+			return drive != null ? TypeOf(drive) : StandInFolder(path) != null ? DriveType.CD_DRIVE : 0;
 		}
 
 		/// <summary>The volume label of the drive whose root the path is, or "".</summary>
@@ -102,6 +134,9 @@ namespace CommonUIManaged.Engine
 		{
 			DriveInformation info = new DriveInformation();
 			info.displayName = GetDriveName(path);
+			path = DiscPath(path);
+			if (path == null)
+				return info;
 			if (Directory.Exists(Path.Combine(path, "VIDEO_TS")))
 				info.videoType = DISC_TYPE.DVD;
 			else if (Directory.Exists(Path.Combine(path, "BDAV")))
@@ -152,7 +187,8 @@ namespace CommonUIManaged.Engine
 			StringCollection result = new StringCollection();
 			foreach (string drive in GetAllAvailableCDDrivers())
 			{
-				if (Directory.GetFiles(drive, "*.cda").Length > 0)
+				string disc = DiscPath(drive);
+				if (Directory.Exists(disc) && Directory.GetFiles(disc, "*.cda").Length > 0)
 					result.Add(drive);
 			}
 			return result;
