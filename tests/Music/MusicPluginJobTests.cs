@@ -249,7 +249,7 @@ namespace Program.Tests.Music
 			try
 			{
 				using (DMXStart dmx = new DMXStart())
-				using (Boxes boxes = new Boxes(DialogResult.OK))
+				using (Boxes boxes = new Boxes(DialogResult.Cancel))	// (no drive listed: Cancel ends the ask for a CD)
 				{
 					CopyFromCD(dmx, OpenMyMusic(dmx));
 					Wizard wizard = Assert.IsAssignableFrom<Wizard>(dmx.App.View.CurrentPane);
