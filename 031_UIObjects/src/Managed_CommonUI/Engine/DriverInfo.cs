@@ -29,7 +29,8 @@ namespace CommonUIManaged.Engine
 		}
 
 		// The device stand-ins' disc drives (README "Stand-ins"): a folder with device.txt under SIMPLEBURNENGINE_DEVICES (else
-		// <install>\Devices) is the drive of its letter (Devices\F is "F:\"), holding a disc while media.txt is there, in disc\.
+		// <install>\Devices) is the drive of its letter (Devices\F is "F:\"), holding a disc while media.txt is there, in disc\;
+		// the lists of available disc drives take those holding a written disc (a blank one has no disc\).
 		private static string StandInDevices
 		{
 			get
@@ -86,11 +87,11 @@ namespace CommonUIManaged.Engine
 				if (TypeOf(drive) == type && (!bReadyOnly || drive.IsReady))
 					result.Add(drive.Name);
 			}
-			if (type == DriveType.CD_DRIVE && Directory.Exists(StandInDevices))
+			if (type == DriveType.CD_DRIVE && bReadyOnly && Directory.Exists(StandInDevices))
 				foreach (string folder in Directory.GetDirectories(StandInDevices))
 				{
 					string letter = Path.GetFileName(folder) + ":\\";
-					if (StandInFolder(letter) != null && (!bReadyOnly || DiscPath(letter) != null))
+					if (StandInFolder(letter) != null && Directory.Exists(DiscPath(letter)))
 						result.Add(letter);
 				}
 			return result;
