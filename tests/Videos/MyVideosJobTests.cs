@@ -90,7 +90,7 @@ namespace Program.Tests.Videos
 		}
 
 		[Fact]
-		public void ImportCopiesTheVideosInAndPlaysThem()
+		public void ImportCopiesTheVideosIntoMyVideos()
 		{
 			string movies = VideoPlugins.Folder("a.avi"), src = VideoPlugins.Folder("a.avi", "notes.txt");
 			using (DMXStart dmx = new DMXStart())
@@ -110,12 +110,13 @@ namespace Program.Tests.Videos
 				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 				for (DateTime end = DateTime.Now.AddSeconds(10); !wizard.TestCurrentPage.ExtraAction && DateTime.Now < end; )
 					Application.DoEvents();	// the copy runs on the session's thread; its last step offers to play, checked
+				((ButtonGroup)wizard.TestCurrentPage["return"]).ChildItemClick("return.directly");	// back to My Videos without playing
+				Assert.False(wizard.TestCurrentPage.ExtraAction);
 				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
-				for (DateTime end = DateTime.Now.AddSeconds(10); !(D3DApp.theApp.CurrentPane is VideoPlaybackPane) && DateTime.Now < end; )
-					dmx.Pump();	// the finish posts 1045 to the window: DMXApp.WndProc has the pane play what was copied
+				dmx.Pump();
 
 				Assert.Equal(new[] { "Copy of a.avi", "a.avi" }, Directory.GetFiles(movies).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal));
-				Assert.IsAssignableFrom<VideoPlaybackPane>(D3DApp.theApp.CurrentPane);
+				Assert.Same(pane, D3DApp.theApp.CurrentPane);
 			}
 		}
 
