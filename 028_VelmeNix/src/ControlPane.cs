@@ -90,6 +90,12 @@ namespace VelmeNix.Panes
 
 
 
+		// music (no video player) is playing or paused: the transport buttons are the audio player's
+		private bool MusicPlays
+		{
+			get { return D3DApp.theApp.player == null && D3DApp.AudioPlayer != null && (D3DApp.AudioPlayer.IsPlaying() || D3DApp.AudioPlayer.IsPaused()); }
+		}
+
 		public bool SeekEnable
 		{
 			set
@@ -350,6 +356,8 @@ namespace VelmeNix.Panes
                 {
                     if (D3DApp.theApp.player != null && D3DApp.theApp.View.DMXFollowMePane != null)
                         D3DApp.theApp.View.RaiseRemoteControlEvent(D3DApp.theApp.player.UIParent, RemoteKeys.VK_MEDIA_PLAY);
+                    else if (MusicPlays && D3DApp.AudioPlayer.IsPaused())
+                        D3DApp.AudioPlayer.Play();
                     else
                         D3DApp.theApp.View.RaiseRemoteControlEvent(v.CurrentPane, RemoteKeys.VK_MEDIA_PLAY);
                 }
@@ -366,6 +374,8 @@ namespace VelmeNix.Panes
 				{
                     if (D3DApp.theApp.player != null)
                         D3DApp.theApp.View.RaiseRemoteControlEvent(D3DApp.theApp.player.UIParent, RemoteKeys.VK_MEDIA_PAUSE);
+                    else if (MusicPlays)
+                        D3DApp.AudioPlayer.Pause();
                     else
                         D3DApp.theApp.View.RaiseRemoteControlEvent(v.CurrentPane, RemoteKeys.VK_MEDIA_PAUSE);
                 }
@@ -382,6 +392,8 @@ namespace VelmeNix.Panes
 				{
                     if (D3DApp.theApp.player != null)
                         D3DApp.theApp.View.RaiseRemoteControlEvent(D3DApp.theApp.player.UIParent, RemoteKeys.VK_MEDIA_STOP);
+                    else if (MusicPlays)
+                        D3DApp.AudioPlayer.Stop();
                     else
                         D3DApp.theApp.View.RaiseRemoteControlEvent(v.CurrentPane, RemoteKeys.VK_MEDIA_STOP);
 
@@ -423,6 +435,8 @@ namespace VelmeNix.Panes
 				{
                     if (D3DApp.theApp.player != null)
                         D3DApp.theApp.View.RaiseRemoteControlEvent(D3DApp.theApp.player.UIParent, RemoteKeys.VK_MEDIA_PREV_TRACK);
+                    else if (MusicPlays)
+                        D3DApp.AudioPlayer.PrevTrack();
                     else
                         D3DApp.theApp.View.RaiseRemoteControlEvent(v.CurrentPane, RemoteKeys.VK_MEDIA_PREV_TRACK);
 
@@ -464,6 +478,8 @@ namespace VelmeNix.Panes
 				{
                     if (D3DApp.theApp.player != null)
                         D3DApp.theApp.View.RaiseRemoteControlEvent(D3DApp.theApp.player.UIParent, RemoteKeys.VK_MEDIA_NEXT_TRACK);
+                    else if (MusicPlays)
+                        D3DApp.AudioPlayer.NextTrack();
                     else
                         D3DApp.theApp.View.RaiseRemoteControlEvent(v.CurrentPane, RemoteKeys.VK_MEDIA_NEXT_TRACK);
 				}

@@ -2,6 +2,7 @@
 // plainly: Path names a disc folder or a media file (see Disc.cs); Play/Pause/Stop/FF/RR/PlayForwards/PlayBackwards/NextPGS/
 // PrevPGS/PlayMovie/MediaPosition move state and position over time, and the events callers listen to (state, time, title,
 // chapter, domain, rate, uops, bookmark_restart, error) are raised when those change, on the thread that made the player.
+// Time and MediaPosition are in milliseconds; the uops (permissions) event follows each state change.
 // SaveBookmark/GetBookmarks keep bookmarks in BookmarkFile. A disc rated above ParentalLevel (Disc.Level) plays only when
 // the user_action event (error 273) answers USER_ACTION_YES; a DVD out of the drive's region raises error 4 and does not play. No video is decoded: the frame is blank.
 using System;
@@ -108,6 +109,20 @@ namespace BelleNex
 			if (state == st) return;
 			state = st;
 			Raise(() => { if (event_state != null) event_state(st); });
+			int uops = Uops(st);
+			Raise(() => { if (event_uops != null) event_uops(uops); });
+		}
+
+		// the user operations each state prohibits: play (resume) while playing, pause while paused or stopped
+		const int UOP_PLAY_DISABLE = 0x00010000, UOP_PAUSE_DISABLE = 0x00080000;
+		static int Uops(GRAPH_STATE st)
+		{
+			switch (st)
+			{
+				case GRAPH_STATE.Playing: return UOP_PLAY_DISABLE;
+				case GRAPH_STATE.Graph_Paused: case GRAPH_STATE.Graph_Stopped1: case GRAPH_STATE.Playback_Complete: return UOP_PAUSE_DISABLE;
+				default: return 0;
+			}
 		}
 
 		void Raise(Action a)
@@ -166,8 +181,8 @@ namespace BelleNex
 			if (second != lastSecond)
 			{
 				lastSecond = second;
-				long total = (long)t.Length;
-				Raise(() => { if (event_time != null) event_time(second, total); });
+				long total = (long)(t.Length * 1000);   // milliseconds, as the callers read the time
+				Raise(() => { if (event_time != null) event_time(second * 1000L, total); });
 			}
 		}
 
@@ -269,7 +284,8 @@ namespace BelleNex
 			}
 		}
 
-		public double[] GetSpeeds() { return new double[] { 0.125, 0.25, 0.5, 1, 2, 4, 8 }; }
+		// rewind speeds are negative, from the fastest
+		public double[] GetSpeeds() { return new double[] { -8, -4, -2, 0.125, 0.25, 0.5, 1, 2, 4, 8 }; }
 
 		public void PlayForwards(double pVal)
 		{
@@ -322,10 +338,11 @@ namespace BelleNex
 			Raise(() => { if (event_domain != null) event_domain((int)SMP_DVD_DOMAIN.DVD_DOMAIN_TITLE); });
 		}
 
+		// milliseconds into the title (the unit of the time event)
 		public int MediaPosition
 		{
-			get { return (int)Math.Max(0, Now); }
-			set { JumpTo(title, value); }
+			get { return (int)Math.Max(0, Now * 1000); }
+			set { JumpTo(title, value / 1000.0); }
 		}
 
 		public int Duration { get { DiscTitle t = Open() ? Current : null; return t == null ? 0 : (int)t.Length; } }

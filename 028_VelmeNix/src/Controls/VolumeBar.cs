@@ -220,6 +220,8 @@ namespace VelmeNix.Controls
 			if(newX > volumeWell.OriginalRect.Right - volumeButton.OriginalRect.Width )
 				newX = volumeWell.OriginalRect.Right - volumeButton.OriginalRect.Width;
 			volumeButton.OriginalRect = new Rectangle(newX, volumeButton.OriginalRect.Y, volumeButton.OriginalRect.Width, volumeButton.OriginalRect.Height);
+			volumeButton.ResizeRelative(ResourceManager.theResourceManager.ResizeEngine);	// its state bitmaps are drawn where it now is
+			volumeButton.AcquireUIResource();
 		}
 
 		public void ProcessButtonMove(int xPoint, int yPoint)

@@ -1131,7 +1131,25 @@ namespace VelmeNix.App
 			{
 				(followMe as MusicFollowMePane).RegisterAudioPlayer();
 			}//if
+            CommonUIManaged.D3DApp.AudioPlayer.OnAudioPlayerStateChanged -= new AudioPlayer.AudioPlayerStateChanged(OnAudioPlayerStateChanged);
+            CommonUIManaged.D3DApp.AudioPlayer.OnAudioPlayerStateChanged += new AudioPlayer.AudioPlayerStateChanged(OnAudioPlayerStateChanged);
         }//fn RegisterAudioPlayer
+
+        // music plays, pauses or stops (no video player): the control pane's transport is the audio player's
+        private void OnAudioPlayerStateChanged(AudioPlayer.AudioPlayerState state)
+        {
+            if (CommonUIManaged.D3DApp.theApp.player != null)
+                return;
+            bool playing = state == AudioPlayer.AudioPlayerState.Playing;
+            bool music = playing || state == AudioPlayer.AudioPlayerState.Paused;
+            ControlPane.SetPlayerButtonStatus("transport.play", !playing, !playing);
+            ControlPane.SetPlayerButtonStatus("transport.pause", playing, playing);
+            ControlPane.SetPlayerButtonStatus("transport.stop", music, true);
+            ControlPane.SetPlayerButtonStatus("transport.trackback", music, true);
+            ControlPane.SetPlayerButtonStatus("transport.trackfwd", music, true);
+            if (!music)
+                SetControlPaneButtonState();
+        }//fn OnAudioPlayerStateChanged
 
         public override void UnRegisterAudioPlayer()
         {
@@ -1140,6 +1158,7 @@ namespace VelmeNix.App
 			{
 				(followMe as MusicFollowMePane).UnRegisterAudioPlayer();
 			}//if
+            CommonUIManaged.D3DApp.AudioPlayer.OnAudioPlayerStateChanged -= new AudioPlayer.AudioPlayerStateChanged(OnAudioPlayerStateChanged);
         }//fn UnRegisterAudioPlayer
 		
 		public override void ReleaseAllResource()

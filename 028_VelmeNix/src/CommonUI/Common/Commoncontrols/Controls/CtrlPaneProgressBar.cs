@@ -111,6 +111,15 @@ namespace VelmeNix.Controls{
 
 		#endregion 
 		#region Override UIObject
+		// the pane hits the bar: a press takes the thumb (a press beside it first moves it there), which drags and seeks on release
+		protected override void OnMouseDown(object sender, MouseEventArgs e)
+		{
+			bool onThumb = ProgressBarBtn.ItemRect.Contains(e.X, e.Y);
+			RaiseMouseDownEvent(ProgressBarBtn, onThumb ? e : new MouseEventArgs(e.Button, e.Clicks, ProgressBarBtn.OriginalRect.X + ProgressBarBtn.OriginalRect.Width / 2, e.Y, e.Delta));
+			if (!onThumb && e.Button == MouseButtons.Left)
+				ProgressButtonMove(e.X);
+		}
+
 		protected override void OnMouseUp(object sender, MouseEventArgs e)
 		{
 			if (ProgressBarBtn.Capture && e.Button == MouseButtons.Left)
@@ -222,6 +231,8 @@ namespace VelmeNix.Controls{
 					x = ItemRect.Right - orgBtnRect.Width;
 				}
 				ProgressBarBtn.OriginalRect = new Rectangle(x, orgBtnRect.Y,orgBtnRect.Width, orgBtnRect.Height);
+				ProgressBarBtn.ResizeRelative(ResourceManager.theResourceManager.ResizeEngine);	// its state bitmaps are drawn where it now is
+				ProgressBarBtn.AcquireUIResource();
 			}
 		}
 

@@ -49,6 +49,7 @@ namespace CommonUIManaged.UIObjects
 			m_player.PlayStateChange += new AxAudioPlayerLib.ISonicAudioPlayerEvents_PlayStateChangeEventHandler(OnPlayStateChange);
 			m_player.CurrentItemChange += new AxAudioPlayerLib.ISonicAudioPlayerEvents_CurrentItemChangeEventHandler(OnCurrentItemChange);
 			m_player.ClickEvent += new AxAudioPlayerLib.ISonicAudioPlayerEvents_ClickEventHandler(OnPlayerClick);
+			m_player.TimeEvent += new AxAudioPlayerLib.ISonicAudioPlayerEvents_TimeEventEventHandler(OnTimeEvent);
 		}
 
 		#region Events of the control
@@ -80,6 +81,15 @@ namespace CommonUIManaged.UIObjects
 		{
 			if (OnTrackStateChanged != null)
 				OnTrackStateChanged(m_state);
+		}
+
+		// the track's time (seconds) goes to the control pane's clock (milliseconds) and progress bar, as a video player's does
+		private void OnTimeEvent(object sender, ISonicAudioPlayerEvents_TimeEventEvent e)
+		{
+			if (D3DApp.theApp == null || D3DApp.theApp.player != null || e.totalTime <= 0)
+				return;
+			D3DApp.theApp.CurrentState.DMXExperience.AudioProcess = (double)e.time / e.totalTime;
+			D3DApp.PostMessage(D3DApp.theApp.Handle, 1047, (uint)e.time * 1000, (uint)e.totalTime * 1000);
 		}
 
 		private void OnPlayerClick(object sender, ISonicAudioPlayerEvents_ClickEvent e)
