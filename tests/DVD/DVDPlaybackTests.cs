@@ -98,7 +98,7 @@ namespace Program.Tests.DVD
 				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
 				DVDPlaybackPane pane = (DVDPlaybackPane)D3DApp.theApp.CurrentPane;
 				Func<BasicPlayer> player = () => (BasicPlayer)D3DApp.theApp.player;
-				Assert.True(Until(() => player() != before && player().MediaPosition >= 1, 5000));
+				Assert.True(Until(() => player() != before && player().MediaPosition >= 1000, 5000));
 				Assert.Equal(1, player().Chapter());
 
 				pane.OnNextTrack(null, EventArgs.Empty);
@@ -166,7 +166,7 @@ namespace Program.Tests.DVD
 			{
 				VelmeNix.Panes.VideoDiscPlaybackPane pane = PlayFromMenu(dmx, disc);
 				BasicPlayer player = (BasicPlayer)D3DApp.theApp.player;
-				Assert.True(Until(() => player.MediaPosition >= 3, 8000));
+				Assert.True(Until(() => player.MediaPosition >= 3000, 8000));
 				pane.OnStop(null, EventArgs.Empty);
 				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDMenuPane, 5000));
 				int stopped = player.MediaPosition;
@@ -176,8 +176,8 @@ namespace Program.Tests.DVD
 				resume.RaiseClickEvent(resume, EventArgs.Empty);
 				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
 				player = (BasicPlayer)D3DApp.theApp.player;
-				Assert.True(Until(() => player.MediaPosition >= 3, 3000));
-				Assert.True(player.MediaPosition < 3 + 4, "resumed at " + player.MediaPosition + ", stopped at " + stopped);
+				Assert.True(Until(() => player.MediaPosition >= 3000, 3000));
+				Assert.True(player.MediaPosition < (3 + 4) * 1000, "resumed at " + player.MediaPosition + ", stopped at " + stopped);
 				((DVDPlaybackPane)D3DApp.theApp.CurrentPane).OnStop(null, EventArgs.Empty);
 			}
 		}
@@ -224,7 +224,7 @@ namespace Program.Tests.DVD
 					{
 						pane.OnPlay(null, EventArgs.Empty);
 						Assert.True(Until(() => given.Asked > 0, 5000), "asked again");
-						Assert.True(Until(() => D3DApp.theApp.player.MediaPosition >= 1, 5000), "plays");
+						Assert.True(Until(() => D3DApp.theApp.player.MediaPosition >= 1000, 5000), "plays");
 					}
 					pane.OnStop(null, EventArgs.Empty);
 				}
@@ -391,7 +391,7 @@ namespace Program.Tests.DVD
 			using (DMXStart dmx = new DMXStart())
 			{
 				VelmeNix.Panes.VideoDiscPlaybackPane pane = PlayFromMenu(dmx, disc);
-				Assert.True(Until(() => D3DApp.theApp.player.MediaPosition >= 2, 5000), "plays");
+				Assert.True(Until(() => D3DApp.theApp.player.MediaPosition >= 2000, 5000), "plays");
 				pane.OnDVDMenu(null, EventArgs.Empty);
 				ListBoxWS list = (ListBoxWS)pane["overlay.menu"]["overlay.menu"];
 				Assert.True(list.Visible);
@@ -402,7 +402,7 @@ namespace Program.Tests.DVD
 				Assert.Equal(1, playLists);                     // the disc's one play list
 				list.SelectedIndex = 0;
 				list.RaiseClickEvent(list[0], EventArgs.Empty);
-				Assert.True(Until(() => D3DApp.theApp.player.MediaPosition < 2, 3000), "from the play list's start");
+				Assert.True(Until(() => D3DApp.theApp.player.MediaPosition < 2000, 3000), "from the play list's start");
 				Assert.False(list.Visible);
 				pane.OnStop(null, EventArgs.Empty);
 			}

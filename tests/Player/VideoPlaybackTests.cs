@@ -82,7 +82,7 @@ namespace Program.Tests.Player
 				pane.Path = Wav(skin.Dir, "clip.wav", 60);
 
 				pane.Play();
-				Assert.True(Until(() => player.MediaPosition >= 1, 5000));
+				Assert.True(Until(() => player.MediaPosition >= 1000, 5000));
 				Assert.Equal(DMXPlayState.Playing, PlayState);
 
 				pane.OnPause(null, EventArgs.Empty);
@@ -94,7 +94,7 @@ namespace Program.Tests.Player
 				pane.OnPlay(null, EventArgs.Empty);
 				Assert.True(Until(() => PlayState == DMXPlayState.Playing, 2000));
 				Assert.True(Until(() => player.MediaPosition > paused, 3000));
-				Assert.True(player.MediaPosition <= paused + 3);
+				Assert.True(player.MediaPosition <= paused + 3000);
 				pane.OnStop(null, EventArgs.Empty);
 			}
 		}
@@ -115,7 +115,7 @@ namespace Program.Tests.Player
 
 				pane.OnNextTrack(null, EventArgs.Empty);
 				Assert.True(Until(() => player.Chapter() == 2, 2000));
-				Assert.True(player.MediaPosition >= 30);
+				Assert.True(player.MediaPosition >= 30000);
 
 				pane.OnPrevTrack(null, EventArgs.Empty);
 				Assert.True(Until(() => player.Chapter() == 1, 2000));

@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using CommonUIManaged;
+using CommonUIManaged.UIObjects;
+using Program.Tests.Shell;
+using Program.Tests.Videos;
+using VelmeNix.Panes;
+using Xunit;
+
+namespace Program.Tests.Player
+{
+	/// <summary>The control pane's clock, buttons and progress bar while My Videos plays a 150 s video (BelleNex stand-in).</summary>
+	[Collection("DMX engine")]
+	public class ControlPaneTests
+	{
+		static ControlPaneTests() { VideoPlugins.Resolve(); }
+
+		static bool Until(Func<bool> done, int ms) { return Music.MusicPluginJobTests.Until(done, ms); }
+
+		static int Position { get { return D3DApp.theApp.player.MediaPosition; } }
+
+		// My Videos plays the video double-clicked (its player pane becomes the current pane); returns the control pane
+		static ControlPane Play(DMXStart dmx)
+		{
+			string movies = VideoPlugins.Folder();
+			byte[] mpg = new byte[150 * 50];   // 150 s: MPEG sequence header rate 400 bit/s
+			new byte[] { 0, 0, 1, 0xB3, 0x2D, 0x01, 0xE0, 0x23, 0, 0, 0x40 }.CopyTo(mpg, 0);
+			File.WriteAllBytes(Path.Combine(movies, "clip.mpg"), mpg);
+			VideoPlugins.ClickThumb(VideoPlugins.OpenMyVideos(dmx, movies).VideoList, "clip.mpg", true);
+			Assert.True(Until(() => D3DApp.theApp.player != null && Position >= 1000, 5000), "plays");
+			return ((VelmeNix.App.DMXView)dmx.App.View).ControlPane;
+		}
+
+		static void Click(ControlPane pane, string id)
+		{
+			Assert.True(pane[id].Visible && pane[id].Enabled, id);
+			pane[id].RaiseClickEvent(pane[id], EventArgs.Empty);
+		}
+
+		[Fact]
+		public void TheClockShowsThePlayedAndTheWholeTime()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				ControlPane pane = Play(dmx);
+				Assert.True(Until(() => pane.Time.Name.StartsWith("00:00:02"), 3000), pane.Time.Name);
+				Assert.EndsWith(" / 00:02:30", pane.Time.Name);
+			}
+		}
+
+		[Fact]
+		public void PauseShowsPlayWhichResumes()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				ControlPane pane = Play(dmx);
+				Click(pane, "transport.pause");
+				Assert.True(Until(() => pane["transport.play"].Visible && !pane["transport.pause"].Visible, 3000), "Play shown");
+				int paused = Position;
+				Click(pane, "transport.play");
+				Assert.True(Until(() => pane["transport.pause"].Visible && Position > paused, 3000), "resumed");
+			}
+		}
+
+		[Fact]
+		public void RewindMovesBack()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				ControlPane pane = Play(dmx);
+				Assert.True(Until(() => Position >= 3000, 5000));
+				int before = Position;
+				Click(pane, "transport.trackrew");
+				Assert.True(Until(() => Position < before - 1000, 3000), "at " + Position + " from " + before);
+			}
+		}
+
+		[Fact]
+		public void APressOnTheProgressBarSeeksThereAndTheThumbFollows()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				ControlPane pane = Play(dmx);
+				UIObject bar = pane["transport.progressbar"], thumb = bar["progressbar.btn"];
+				MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, bar.ItemRect.X + bar.ItemRect.Width * 3 / 4, bar.ItemRect.Y + 5, 0);
+				pane.RaiseMouseDownEvent(pane, e);
+				pane.RaiseMouseUpEvent(pane, e);
+				Assert.True(Until(() => Position >= 105000, 3000), "at " + Position);
+				Assert.InRange(thumb.ItemRect.X + thumb.ItemRect.Width / 2, e.X - 10, e.X + 10);
+			}
+		}
+	}
+}
