@@ -354,7 +354,8 @@ namespace VelmeNix.Panes
                 View v = this.UIParent as View;
                 if (v != null)
                 {
-                    if (D3DApp.theApp.player != null && D3DApp.theApp.View.DMXFollowMePane != null)
+                    // a paused video resumes whichever pane is current (the home screen shows the default playback pane's video)
+                    if (D3DApp.theApp.player != null && (D3DApp.theApp.View.DMXFollowMePane != null || m_controlState == State.Paused))
                         D3DApp.theApp.View.RaiseRemoteControlEvent(D3DApp.theApp.player.UIParent, RemoteKeys.VK_MEDIA_PLAY);
                     else if (MusicPlays && D3DApp.AudioPlayer.IsPaused())
                         D3DApp.AudioPlayer.Play();

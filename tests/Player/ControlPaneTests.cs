@@ -2,32 +2,33 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using CommonUIManaged;
+using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
 using Program.Tests.Shell;
-using Program.Tests.Videos;
 using VelmeNix.Panes;
 using Xunit;
 
 namespace Program.Tests.Player
 {
-	/// <summary>The control pane's clock, buttons and progress bar while My Videos plays a 150 s video (BelleNex stand-in).</summary>
+	/// <summary>The control pane's clock, buttons and progress bar while a 150 s video file plays (BelleNex stand-in).</summary>
 	[Collection("DMX engine")]
 	public class ControlPaneTests
 	{
-		static ControlPaneTests() { VideoPlugins.Resolve(); }
-
 		static bool Until(Func<bool> done, int ms) { return Music.MusicPluginJobTests.Until(done, ms); }
 
 		static int Position { get { return D3DApp.theApp.player.MediaPosition; } }
 
-		// My Videos plays the video double-clicked (its player pane becomes the current pane); returns the control pane
+		// the video file chosen in the toolbar's Open (TransPane: the file source selected and given the file) plays in the
+		// home screen's default playback pane; returns the control pane
 		static ControlPane Play(DMXStart dmx)
 		{
-			string movies = VideoPlugins.Folder();
+			string file = Path.Combine(Path.GetTempPath(), "clip-" + Guid.NewGuid().ToString("N") + ".mpg");
 			byte[] mpg = new byte[150 * 50];   // 150 s: MPEG sequence header rate 400 bit/s
 			new byte[] { 0, 0, 1, 0xB3, 0x2D, 0x01, 0xE0, 0x23, 0, 0, 0x40 }.CopyTo(mpg, 0);
-			File.WriteAllBytes(Path.Combine(movies, "clip.mpg"), mpg);
-			VideoPlugins.ClickThumb(VideoPlugins.OpenMyVideos(dmx, movies).VideoList, "clip.mpg", true);
+			File.WriteAllBytes(file, mpg);
+			PlaySourceControl source = D3DApp.theApp.PlaySource;
+			source.SelectedKey = PlaySourceControl.FileKey;
+			source.UpdateFileList(new[] { file }, source.GetSourceInfoByKey(PlaySourceControl.FileKey).id);
 			Assert.True(Until(() => D3DApp.theApp.player != null && Position >= 1000, 5000), "plays");
 			return ((VelmeNix.App.DMXView)dmx.App.View).ControlPane;
 		}
