@@ -42,6 +42,13 @@ namespace Program.Tests.Shell
 		}
 
 		[Fact]
+		public void StartPassesTheMediaPlayerCheck()
+		{
+			using (new DMXStart())
+				Assert.True(VersionCheck.WMPVersionCheck());	// the WMP the seeded install records: My Music may open
+		}
+
+		[Fact]
 		public void MainMenuRowsCarryTheirTextsOneBelowTheOther()
 		{
 			using (DMXStart dmx = new DMXStart())
