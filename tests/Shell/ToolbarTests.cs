@@ -59,6 +59,30 @@ namespace Program.Tests.Shell
 		}
 
 		[Fact]
+		public void HelpContentsFromTheHelpMenuOpensTheShippedHelp()
+		{
+			// Mono hands the help file to its help viewer (MONO_HELP_VIEWER, a browser on a desktop): here one that notes what it got
+			string seen = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dmx-help-" + Guid.NewGuid().ToString("N"));
+			System.IO.File.WriteAllText(seen + ".sh", "#!/bin/sh\necho \"$1\" > " + seen + "\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + seen + ".sh").WaitForExit();
+			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", seen + ".sh");
+			using (DMXStart dmx = new DMXStart())
+			{
+				dmx.App.View.FireTransPaneButtonEvents("toolbar.help");
+				MenuControls.FlatPopupMenu menu = MenuControls.FlatPopupMenu.thePopMenu;
+				menu.HideTheMenu();
+				menu.MenuItems.GetAt(1).NotifyClickEvent();	// Help contents
+				Assert.True(dmx.Until(() => System.IO.File.Exists(seen), 5000));
+				string page = System.IO.File.ReadAllText(seen).Trim();
+				Assert.Equal(System.IO.Path.Combine(dmx.InstallDir, "Help", "index.htm"), page);
+				Assert.Contains("Help contents", System.IO.File.ReadAllText(page));
+			}
+			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", null);
+			System.IO.File.Delete(seen);
+			System.IO.File.Delete(seen + ".sh");
+		}
+
+		[Fact]
 		public void ControlPanePauseAndStopActOnAPlayingVideo()
 		{
 			string wav = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dmx-open-file.wav");	// the player reads a WAV's length from its header

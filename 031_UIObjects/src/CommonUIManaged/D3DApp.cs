@@ -136,7 +136,7 @@ namespace CommonUIManaged
 		public bool bBlockF1Key { get; set; }
 		public string LaunchOnExitExe { get; set; }
 		public string LaunchOnExitExeCmd { get; set; }
-		public string HelpFilePath { get; set; }
+		public string HelpFilePath { get; set; } = SettingArgu.BuildSetting_InstallDir + @"Help\index.htm";	// the help the installer lays out: its contents page
 		public DateTime TooltipBeginShow { get; set; }
 		public Rectangle TooltipRect { get; set; }
 		public Text TooltipTitle { get; set; }
