@@ -20,12 +20,13 @@ namespace Program.Tests.Shell
 				dmx.Pump();
 				SettingsPane settings = Assert.IsType<SettingsPane>(dmx.App.View.CurrentPane);
 				Assert.StartsWith("Settings > General", settings.SettingsText.Name);
-				// General: application, online, customize (a DMX build) and media locations (the descriptors' music/pictures/videos categories)
+				// General: application, online, customize (a DMX build), media locations (the descriptors' music/pictures/videos
+				// categories) and the start-up wizard
 				int pages = 0;
 				foreach (object child in settings.SettingsList.Children.Values)
 					if (child is Button)
 						pages++;
-				Assert.Equal(4, pages);
+				Assert.Equal(5, pages);
 			}
 		}
 

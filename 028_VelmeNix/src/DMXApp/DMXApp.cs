@@ -314,6 +314,14 @@ public class DMXApp: CommonUIManaged.D3DApp
 				"folder.jpg",CommonUIManaged.Engine.Category.CategoryID.General);
 			scatGeneral.AddSettingItem(settingitemGeneralLocation);
 		}
+
+		//General.Wizard
+		string sGeneralWizard = ResourceManager.theResourceManager.GetString((int)CommonUIManaged.Engine.Category.CategoryID.General,"settings.general.wizard");
+		SettingItem settingitemGeneralWizard = new SettingItem(0,"GeneralSettingWizard.xml",
+			sGeneralWizard,
+			null,
+			"folder.jpg",CommonUIManaged.Engine.Category.CategoryID.General);
+		scatGeneral.AddSettingItem(settingitemGeneralWizard);
 		DMXPluginApp.Settings.Add(scatGeneral);
 
 
@@ -526,6 +534,14 @@ public class DMXApp: CommonUIManaged.D3DApp
 		this.bBlockF1Key = true;
 	}
 
+
+	/// <summary>The first run's start-up wizard (MainClass opens it instead of the default item); its Finish ends the first run.</summary>
+	public void LaunchStartUpWizard()
+	{
+		StartUpWizard startUpWizard = StartUpWizard.GetWizard(0);
+		if (startUpWizard != null)
+			DMX.Panes.GeneralSettingWizard.StartWizard(startUpWizard, 0, new Wizard.WizardFinishHandler(FinishStartUpWizard));
+	}
 
 	protected override bool IsRegisterd()
 	{

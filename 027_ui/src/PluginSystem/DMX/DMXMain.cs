@@ -324,6 +324,10 @@ public class MainClass
 			{
 				this.graphics.DisplayDefaultItem(null);
 			}
+			else
+			{
+				this.graphics.LaunchStartUpWizard();
+			}
 
 			if (!VersionCheck.WMPVersionCheck())
 			{

@@ -49,12 +49,20 @@ namespace DMX.Panes
 				{
 					DMXApp.theApp.View.RaiseRemoteControlEvent(DMXApp.theApp.View.CurrentPane, RemoteKeys.PgmDown);
 				}
+				StartWizard(startUpWizard, Assembly, new CommonUIManaged.UIObjects.Wizard.WizardFinishHandler(this.FinishStartUpWizard));
+			}
+		}
+
+		/// <summary>Starts the opened start-up wizard at its first step (also the first run's, DMXApp.LaunchStartUpWizard); onFinished ends it.</summary>
+		public static void StartWizard(VelmeNix.Panes.StartUpWizard startUpWizard, int Assembly, CommonUIManaged.UIObjects.Wizard.WizardFinishHandler onFinished)
+		{
+			{
 				//create a new wizard session
 				VelmeNix.Panes.StartUpSession session = new VelmeNix.Panes.StartUpSession();
 				startUpWizard.SetSession(session);
 				//prepare for entering this wizard
 				DMXApp.theDMXApp.PrepareForStartUpWizard();
-				startUpWizard.OnWizardFinished += new CommonUIManaged.UIObjects.Wizard.WizardFinishHandler(this.FinishStartUpWizard);
+				startUpWizard.OnWizardFinished += onFinished;
 				//add pages to this wizard
 				System.Collections.Specialized.StringCollection wizardPages = new System.Collections.Specialized.StringCollection();
 				wizardPages.Add("StartUpWizard4.xml");
