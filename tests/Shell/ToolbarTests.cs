@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using CommonUIManaged;
 using CommonUIManaged.HTML_SDK;
 using CommonUIManaged.Utility;
+using CommonUIManaged.Engine;
 using VelmeNix.App;
 using VelmeNix.Controls;
 using VelmeNix.Panes;
@@ -126,9 +127,35 @@ namespace Program.Tests.Shell
 				SettingsPane settings = (SettingsPane)dmx.App.View.CurrentPane;
 				settings.SettingsList.RaiseClickEvent(settings.SettingsList["0"], EventArgs.Empty);
 				Assert.IsType<DMX.Panes.GeneralSettingApp>(dmx.App.View.CurrentPane);
-				dmx.App.View.FireTransPaneButtonEvents("toolbar.back");
+				TransPane toolbar = ((DMXView)dmx.App.View).TransPane;
+				Assert.True(toolbar["toolbar.back"].Enabled);	// the Back history holds a step
+				toolbar.RaiseClickEvent(toolbar["toolbar.back"], EventArgs.Empty);
 				Assert.Same(settings, dmx.App.View.CurrentPane);
 			}
+		}
+
+		[Fact]
+		public void NextOnTheToolbarGoesForwardToThePageABrowserCameBackFrom()
+		{
+			string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dmx-next-" + Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(dir);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "a.htm"), "<html><head><title>A</title></head></html>");
+			System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "b.htm"), "<html><head><title>B</title></head></html>");
+			using (DMXStart dmx = new DMXStart())
+			{
+				TransPane toolbar = ((DMXView)dmx.App.View).TransPane;
+				CommonUIManaged.UIObjects.BrowserPane pane = (CommonUIManaged.UIObjects.BrowserPane)dmx.App.View.SetActivePane("Browser.xml");
+				pane.BrowseTo(System.IO.Path.Combine(dir, "a.htm"));
+				pane.BrowseTo(System.IO.Path.Combine(dir, "b.htm"));
+				Assert.False(toolbar["toolbar.next"].Enabled);
+				pane.HandleChar((uint)ResourceManager.ButtonChar.DMX_BACK);
+				Assert.True(toolbar["toolbar.next"].Enabled);	// a page to go forward to
+
+				toolbar.RaiseClickEvent(toolbar["toolbar.next"], EventArgs.Empty);
+				Assert.Equal("B", ((AxSHDocVw.AxWebBrowser)pane.EmbeddedBrowser).LocationName);
+				Assert.False(toolbar["toolbar.next"].Enabled);
+			}
+			System.IO.Directory.Delete(dir, true);
 		}
 
 		[Fact]

@@ -1309,6 +1309,7 @@ namespace VelmeNix.App
             {
                 case (int)Command.Next :
                     TransPane.SetPlayerButtonStatus("toolbar.nextbutton", enable, true);
+                    TransPane.SetButtonForward(enable);
                     break;
 
                 case (int)Command.PrevPage :

@@ -32,7 +32,10 @@ namespace VelmeNix.Panes
 			if(homebtn != null)
 				homebtn.Visible = bShow;
 			if(backbtn != null)
+			{
 				backbtn.Visible = bShow;
+				backbtn.Enabled = BackManager.theBackManager.GetActionCount() > 0;	// while the Back history holds a step
+			}
 		}
 		/// <summary> 显示下一步按钮 </summary>
 		public void ShowBrowseNavigationBtn(bool bShow)
