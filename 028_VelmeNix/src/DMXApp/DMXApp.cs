@@ -506,6 +506,12 @@ public class DMXApp: CommonUIManaged.D3DApp
 		{
 			D3DApp.theApp.PlaySource.PromptSourceChange();
 		}
+		else if(m.Msg == 0x0319) // WM_APPCOMMAND: the remote's (and the media keys') buttons
+		{
+			View.ProcessRemoteMessages((int)(long)m.LParam);
+			m.Result = (IntPtr)1;
+			return;
+		}
 
 		base.WndProc(ref m);
 	}//=================================================================

@@ -921,9 +921,9 @@ namespace CommonUIManaged.UIObjects
 					e.Handled = true;
 					return;
 				}
-                else if (e.KeyCode.CompareTo(Keys.Space) == 0)
+                else if (e.KeyCode.CompareTo(Keys.Space) == 0 && (!(this.CurrentPane is PlaybackPane) || ShowMessageBoxPane))
 				{
-					// we don't want to handle the space key in playbackpage
+					// we don't want to handle the space key in playbackpage (it goes on to the pane's KeyDown: play/pause)
 					if( !(this.CurrentPane is PlaybackPane) || ShowMessageBoxPane )
 					{
 						RaiseSelectionKeyEvent( ParentPane, e );

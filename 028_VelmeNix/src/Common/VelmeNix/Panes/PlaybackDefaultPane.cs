@@ -526,6 +526,7 @@ namespace VelmeNix
 
         protected override void Destroy()
         {
+            D3DApp.theApp.PlaySource.OnPlaySourceChanged -= new PlaySourceControl.PlayChangeHandler(OnPlaySourceChanged);
             if (m_nVideoPlaybackControl.bReady)
             {
                 m_nVideoPlaybackControl.Destroy();

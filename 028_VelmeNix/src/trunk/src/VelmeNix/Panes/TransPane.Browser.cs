@@ -741,7 +741,7 @@ namespace VelmeNix.Panes
 					{
 						pc.SelectedKey = pSourceInfo.sourceKey;
 						D3DApp.theApp.OpenDialog = false;
-                        
+						ShowDefaultPlaybackPane();
 						pc.UpdateFileList(fileDlg.Result, iSourceId);
 			
 					}
@@ -773,7 +773,7 @@ namespace VelmeNix.Panes
 						{
 							pc.SelectedKey = pSourceInfo.sourceKey;
 							D3DApp.theApp.OpenDialog = false;
-			
+							ShowDefaultPlaybackPane();
 							pc.UpdateFolderPath(folderArr[0],iSourceId);
 						}
 						else
@@ -805,6 +805,13 @@ namespace VelmeNix.Panes
 				pc.SelectedKey	= pSourceInfo.sourceKey;
 				pc.PromptSourceChange();
 			}
+		}
+
+		/// <summary>The opened video plays on the default playback screen: shown (opened anew once closed) over the current pane.</summary>
+		private void ShowDefaultPlaybackPane()
+		{
+			if (!(D3DApp.theApp.View.CurrentPane is PlaybackDefaultPane))
+				D3DApp.theApp.SetActivePane("PlaybackDefaultPane.xml");
 		}
 		#endregion	
 	}
