@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using CommonUIManaged;
 using CommonUIManaged.HTML_SDK;
 using CommonUIManaged.Utility;
+using CommonUIManaged.Engine;
 using VelmeNix.App;
 using VelmeNix.Controls;
 using VelmeNix.Panes;
@@ -59,6 +60,30 @@ namespace Program.Tests.Shell
 		}
 
 		[Fact]
+		public void HelpContentsFromTheHelpMenuOpensTheShippedHelp()
+		{
+			// Mono hands the help file to its help viewer (MONO_HELP_VIEWER, a browser on a desktop): here one that notes what it got
+			string seen = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dmx-help-" + Guid.NewGuid().ToString("N"));
+			System.IO.File.WriteAllText(seen + ".sh", "#!/bin/sh\necho \"$1\" > " + seen + "\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + seen + ".sh").WaitForExit();
+			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", seen + ".sh");
+			using (DMXStart dmx = new DMXStart())
+			{
+				dmx.App.View.FireTransPaneButtonEvents("toolbar.help");
+				MenuControls.FlatPopupMenu menu = MenuControls.FlatPopupMenu.thePopMenu;
+				menu.HideTheMenu();
+				menu.MenuItems.GetAt(1).NotifyClickEvent();	// Help contents
+				Assert.True(dmx.Until(() => System.IO.File.Exists(seen), 5000));
+				string page = System.IO.File.ReadAllText(seen).Trim();
+				Assert.Equal(System.IO.Path.Combine(dmx.InstallDir, "Help", "index.htm"), page);
+				Assert.Contains("Help contents", System.IO.File.ReadAllText(page));
+			}
+			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", null);
+			System.IO.File.Delete(seen);
+			System.IO.File.Delete(seen + ".sh");
+		}
+
+		[Fact]
 		public void ControlPanePauseAndStopActOnAPlayingVideo()
 		{
 			string wav = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dmx-open-file.wav");	// the player reads a WAV's length from its header
@@ -102,9 +127,35 @@ namespace Program.Tests.Shell
 				SettingsPane settings = (SettingsPane)dmx.App.View.CurrentPane;
 				settings.SettingsList.RaiseClickEvent(settings.SettingsList["0"], EventArgs.Empty);
 				Assert.IsType<DMX.Panes.GeneralSettingApp>(dmx.App.View.CurrentPane);
-				dmx.App.View.FireTransPaneButtonEvents("toolbar.back");
+				TransPane toolbar = ((DMXView)dmx.App.View).TransPane;
+				Assert.True(toolbar["toolbar.back"].Enabled);	// the Back history holds a step
+				toolbar.RaiseClickEvent(toolbar["toolbar.back"], EventArgs.Empty);
 				Assert.Same(settings, dmx.App.View.CurrentPane);
 			}
+		}
+
+		[Fact]
+		public void NextOnTheToolbarGoesForwardToThePageABrowserCameBackFrom()
+		{
+			string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dmx-next-" + Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(dir);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "a.htm"), "<html><head><title>A</title></head></html>");
+			System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "b.htm"), "<html><head><title>B</title></head></html>");
+			using (DMXStart dmx = new DMXStart())
+			{
+				TransPane toolbar = ((DMXView)dmx.App.View).TransPane;
+				CommonUIManaged.UIObjects.BrowserPane pane = (CommonUIManaged.UIObjects.BrowserPane)dmx.App.View.SetActivePane("Browser.xml");
+				pane.BrowseTo(System.IO.Path.Combine(dir, "a.htm"));
+				pane.BrowseTo(System.IO.Path.Combine(dir, "b.htm"));
+				Assert.False(toolbar["toolbar.next"].Enabled);
+				pane.HandleChar((uint)ResourceManager.ButtonChar.DMX_BACK);
+				Assert.True(toolbar["toolbar.next"].Enabled);	// a page to go forward to
+
+				toolbar.RaiseClickEvent(toolbar["toolbar.next"], EventArgs.Empty);
+				Assert.Equal("B", ((AxSHDocVw.AxWebBrowser)pane.EmbeddedBrowser).LocationName);
+				Assert.False(toolbar["toolbar.next"].Enabled);
+			}
+			System.IO.Directory.Delete(dir, true);
 		}
 
 		[Fact]

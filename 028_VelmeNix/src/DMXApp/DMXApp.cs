@@ -314,6 +314,14 @@ public class DMXApp: CommonUIManaged.D3DApp
 				"folder.jpg",CommonUIManaged.Engine.Category.CategoryID.General);
 			scatGeneral.AddSettingItem(settingitemGeneralLocation);
 		}
+
+		//General.Wizard
+		string sGeneralWizard = ResourceManager.theResourceManager.GetString((int)CommonUIManaged.Engine.Category.CategoryID.General,"settings.general.wizard");
+		SettingItem settingitemGeneralWizard = new SettingItem(0,"GeneralSettingWizard.xml",
+			sGeneralWizard,
+			null,
+			"folder.jpg",CommonUIManaged.Engine.Category.CategoryID.General);
+		scatGeneral.AddSettingItem(settingitemGeneralWizard);
 		DMXPluginApp.Settings.Add(scatGeneral);
 
 
@@ -498,6 +506,12 @@ public class DMXApp: CommonUIManaged.D3DApp
 		{
 			D3DApp.theApp.PlaySource.PromptSourceChange();
 		}
+		else if(m.Msg == 0x0319) // WM_APPCOMMAND: the remote's (and the media keys') buttons
+		{
+			View.ProcessRemoteMessages((int)(long)m.LParam);
+			m.Result = (IntPtr)1;
+			return;
+		}
 
 		base.WndProc(ref m);
 	}//=================================================================
@@ -526,6 +540,14 @@ public class DMXApp: CommonUIManaged.D3DApp
 		this.bBlockF1Key = true;
 	}
 
+
+	/// <summary>The first run's start-up wizard (MainClass opens it instead of the default item); its Finish ends the first run.</summary>
+	public void LaunchStartUpWizard()
+	{
+		StartUpWizard startUpWizard = StartUpWizard.GetWizard(0);
+		if (startUpWizard != null)
+			DMX.Panes.GeneralSettingWizard.StartWizard(startUpWizard, 0, new Wizard.WizardFinishHandler(FinishStartUpWizard));
+	}
 
 	protected override bool IsRegisterd()
 	{

@@ -1328,6 +1328,7 @@ namespace VelmeNix.App
             {
                 case (int)Command.Next :
                     TransPane.SetPlayerButtonStatus("toolbar.nextbutton", enable, true);
+                    TransPane.SetButtonForward(enable);
                     break;
 
                 case (int)Command.PrevPage :

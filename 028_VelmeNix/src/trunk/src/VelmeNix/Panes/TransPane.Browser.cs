@@ -32,7 +32,10 @@ namespace VelmeNix.Panes
 			if(homebtn != null)
 				homebtn.Visible = bShow;
 			if(backbtn != null)
+			{
 				backbtn.Visible = bShow;
+				backbtn.Enabled = BackManager.theBackManager.GetActionCount() > 0;	// while the Back history holds a step
+			}
 		}
 		/// <summary> 显示下一步按钮 </summary>
 		public void ShowBrowseNavigationBtn(bool bShow)
@@ -738,7 +741,7 @@ namespace VelmeNix.Panes
 					{
 						pc.SelectedKey = pSourceInfo.sourceKey;
 						D3DApp.theApp.OpenDialog = false;
-                        
+						ShowDefaultPlaybackPane();
 						pc.UpdateFileList(fileDlg.Result, iSourceId);
 			
 					}
@@ -770,7 +773,7 @@ namespace VelmeNix.Panes
 						{
 							pc.SelectedKey = pSourceInfo.sourceKey;
 							D3DApp.theApp.OpenDialog = false;
-			
+							ShowDefaultPlaybackPane();
 							pc.UpdateFolderPath(folderArr[0],iSourceId);
 						}
 						else
@@ -802,6 +805,13 @@ namespace VelmeNix.Panes
 				pc.SelectedKey	= pSourceInfo.sourceKey;
 				pc.PromptSourceChange();
 			}
+		}
+
+		/// <summary>The opened video plays on the default playback screen: shown (opened anew once closed) over the current pane.</summary>
+		private void ShowDefaultPlaybackPane()
+		{
+			if (!(D3DApp.theApp.View.CurrentPane is PlaybackDefaultPane))
+				D3DApp.theApp.SetActivePane("PlaybackDefaultPane.xml");
 		}
 		#endregion	
 	}
