@@ -18,14 +18,15 @@ namespace Program.Tests.Player
 
 		static int Position { get { return D3DApp.theApp.player.MediaPosition; } }
 
-		// the video file chosen in the toolbar's Open (TransPane: the file source selected and given the file) plays in the
-		// home screen's default playback pane; returns the control pane
+		// the video file chosen in the toolbar's Open (TransPane: the playback screen shown, the file source selected and given
+		// the file) plays in the default playback pane; returns the control pane
 		static ControlPane Play(DMXStart dmx)
 		{
 			string file = Path.Combine(Path.GetTempPath(), "clip-" + Guid.NewGuid().ToString("N") + ".mpg");
 			byte[] mpg = new byte[150 * 50];   // 150 s: MPEG sequence header rate 400 bit/s
 			new byte[] { 0, 0, 1, 0xB3, 0x2D, 0x01, 0xE0, 0x23, 0, 0, 0x40 }.CopyTo(mpg, 0);
 			File.WriteAllBytes(file, mpg);
+			D3DApp.theApp.SetActivePane("PlaybackDefaultPane.xml");	// as TransPane's Open shows the playback screen first
 			PlaySourceControl source = D3DApp.theApp.PlaySource;
 			source.SelectedKey = PlaySourceControl.FileKey;
 			source.UpdateFileList(new[] { file }, source.GetSourceInfoByKey(PlaySourceControl.FileKey).id);
