@@ -20,9 +20,9 @@ namespace CommonUIManaged.PlugIn {
             None = NONE, Nothing = NONE, Unknown = NONE, Reserved_Not_Set = NONE,
             Acquire = ACQUIRE, PlayAll = PLAYALL, Edit = EDIT, vb_Edit = EDIT, Export = EXPORT, Reserved = RESERVED,
             Settings = SETTINGS, Help = HELP, Services = SERVICES, Advanced = ADVANCED_EDIT,
-            Play = 11, PLAY = Play, vb_Play = Play, PERFORM = Play,
-            View = 12, Show = 13, Go = 14, Create = 15, New = 16, Open = 17, OpenWith = 18, Select = 19,
-            Organize = 20, Print = 21, Primary = ACQUIRE, Update = 23, Delete = 24, Convert = 25, Burn = 26, Generic = 27, Other = 28,
+            Play = PLAYALL, PLAY = Play, vb_Play = Play, Select = PLAYALL, PERFORM = CDRIPSHORTCUT, View = CDRIPSHORTCUT,
+            Show = 13, Go = 14, Create = 15, New = 16, Open = 17, OpenWith = 18,
+            Organize = EXPORT, Print = RESERVED, Primary = ACQUIRE, Update = ACQUIRE, Delete = 24, Convert = 25, Burn = 26, Generic = 27, Other = 28,
             Music = 29, Pictures = 30, Movies = 31, Applications = 32, Extras = 33,
         }
 

@@ -35,6 +35,7 @@ namespace VelmeNix.Panes
         protected VerbButton m_settings = null;
         protected VerbButton m_help = null;
         protected VerbButton m_services = null;
+        protected NounToolbar m_nouns = null;
 
         public VerbAndNounPane( UIObject parent, XmlNode node, int iAssembly ):base( parent, node, iAssembly )
         {
@@ -55,6 +56,7 @@ namespace VelmeNix.Panes
             m_settings = this[ "settings.button" ] as VerbButton;
             m_help = this[ "help.button" ] as VerbButton;
             m_services = this[ "services.button" ] as VerbButton;
+            m_nouns = this[ "noun.toolbar" ] as NounToolbar;
 
             RegisterButtons();
             MapVerbs();
@@ -98,6 +100,10 @@ namespace VelmeNix.Panes
             if ( m_services != null )
             {
                 m_services.CategoryID = m_ID;
+            }
+            if ( m_nouns != null )
+            {
+                m_nouns.CategoryID = m_ID;
             }
 
         }

@@ -120,6 +120,11 @@ namespace VelmeNix.Controls
                     else
                     {
                         EventButton eb = (EventButton)this.CreateChild( "event.button" );
+                        m_children.Remove( eb.ID );
+                        eb.ID = m_eventButtons.Count.ToString();
+                        m_children.Add( eb.ID, eb );
+                        eb.MouseEnter += new EventHandler( OnItemMouseEnter );
+                        eb.Click += new EventHandler( OnClick );
 
                         // switch between instances for plugs!
                         if ( key.SelectionText != null )
@@ -144,6 +149,8 @@ namespace VelmeNix.Controls
 
                     iPluginIndex++;
                 }
+                m_iTotalButtons = m_eventButtons.Count;
+                RefreshThumb();
 			}
 		}
 		public int FirstVisibleButton

@@ -110,6 +110,21 @@ namespace VelmeNix.Controls
 
 		}
 
+		protected override void OnMouseEnter( object sender, EventArgs e )
+		{
+			MouseEventArgs m = e as MouseEventArgs;
+			UIObject hit = m == null ? null : DeeplyFindObjectHit( new System.Drawing.Point( m.X, m.Y ) );
+			if( hit != null && hit != this )
+				RaiseMouseEnterEvent( hit, e );
+		}
+
+		protected override void OnMouseDown( object sender, MouseEventArgs e )
+		{
+			UIObject hit = DeeplyFindObjectHit( new System.Drawing.Point( e.X, e.Y ) );
+			if( hit != null && hit != this )
+				RaiseMouseDownEvent( hit, e );
+		}
+
 		protected void MoveRightClick( object sender, EventArgs e ) 
 		{
             if (m_eventList != null)
