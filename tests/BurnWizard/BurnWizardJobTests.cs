@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.PlugIn;
@@ -78,27 +79,25 @@ namespace Program.Tests.BurnWizardPlugin
 			return null;
 		}
 
-		// Video DVD: the wizard opens on the selected movie; the review page's Next activates the decoders
-		// (SARWrapper, a licence call): not activated, the wizard stays there and nothing is burnt.
+		// Video DVD from My Videos' Export button: the wizard opens on the movie chosen there; the review page's Next activates the
+		// decoders (SARWrapper, a licence call): not activated, the wizard stays there and nothing is burnt.
 		[Fact]
-		public void BurnVideosOpensTheWizardAndStopsWhereTheDecodersAreNotActivated()
+		public void ExportInMyVideosOpensTheBurnWizardOnTheChosenMovieAndStopsWhereTheDecodersAreNotActivated()
 		{
+			Program.Tests.Videos.VideoPlugins.Resolve();
+			string movies = Program.Tests.Videos.VideoPlugins.Folder("holiday.mpg", "other.mpg");
 			InDMX(dmx =>
 			{
-				DMXPlugInDll burn = AddBurnPlugin(dmx);
-				string movie = Path.Combine(m_Root, "holiday.mpg");
-				File.WriteAllText(movie, "mpeg");
+				AddBurnPlugin(dmx);
 				SettingArgu.GeneralSetting_VideoDisc_DiscType = (int)BurnOptions.DISC_TYPE.DVD;
 				SettingArgu.GeneralSetting_VideoDisc_DiscDriver = "Drive E";
-				dmx.App.CurrentState.ClearFileList();
-				dmx.App.CurrentState.AddFileItem(movie);
-
-				LocationKey button = BurnButton(dmx, burn, Category.CategoryID.Video, "burn.videos.button.text");
-				Assert.NotNull(button);
-				dmx.Plugins.LoadPlugin(burn, button, null);
+				MyVideos.Panes.MyVideosPane pane = Program.Tests.Videos.VideoPlugins.OpenMyVideos(dmx, movies);
+				Program.Tests.Videos.VideoPlugins.ClickThumb(pane.VideoList, "holiday.mpg");
+				pane.RaiseClickEvent(pane["export.button"], EventArgs.Empty);	// Export: the burn plug-in's one answer on My Videos
 				dmx.Pump();
 
 				Wizard wizard = Assert.IsType<global::BurnWizard.BurnWizard>(dmx.App.View.CurrentPane);
+				Assert.Equal(new[] { Path.Combine(movies, "holiday.mpg") }, dmx.App.CurrentState.DMXFileListStrings().Cast<string>());
 				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 				WizardPage review = wizard.TestCurrentPage;
 				Assert.IsType<global::BurnWizard.Videos.ReviewSelectionPage>(review);
@@ -107,6 +106,7 @@ namespace Program.Tests.BurnWizardPlugin
 				Assert.Same(review, wizard.TestCurrentPage);
 				Assert.False(Directory.Exists(Path.Combine(m_Root, "Devices", "E", "disc")));
 			});
+			Directory.Delete(movies, true);
 		}
 
 		// Pictures: the slideshow-burning feature answer comes from the licence (refused here): no Burn button.
@@ -122,16 +122,18 @@ namespace Program.Tests.BurnWizardPlugin
 			});
 		}
 
-		// Audio DVD (DVD jukebox): the button is offered, but pressed, its licence answer (refused here) sends DMX to the upgrade page instead of the wizard.
+		// Audio DVD (DVD jukebox): My Music's Export button lists it beside the music CD in the export menu, but chosen, its licence
+		// answer (refused here) sends DMX to the upgrade page instead of the wizard.
 		[Fact]
 		public void BurnAudioDVDIsRefusedWithoutTheJukeboxLicence()
 		{
 			InDMX(dmx =>
 			{
-				DMXPlugInDll burn = AddBurnPlugin(dmx);
-				LocationKey button = BurnButton(dmx, burn, Category.CategoryID.Music, "burn.audio.dvd");
-				Assert.NotNull(button);
-				dmx.Plugins.LoadPlugin(burn, button, null);
+				AddBurnPlugin(dmx);
+				MyMusic.Plugin.MyMusicPane pane = Program.Tests.Music.MusicPluginJobTests.OpenMyMusic(dmx);
+				pane.RaiseClickEvent(pane["export.button"], EventArgs.Empty);
+				dmx.Pump();
+				DMXStart.ClickItem(dmx.App.View.CurrentPane["plugin.list"], "Burn a DVD jukebox");
 				dmx.Pump();
 				Assert.IsType<BrowserPane>(dmx.App.View.CurrentPane);
 			});

@@ -70,18 +70,12 @@ namespace Program.Tests.Music
 		{
 			using (DMXStart dmx = new DMXStart())
 			{
+				Plugin(dmx, typeof(CDRip.CDRipPlugin), "Copy from CD", LocationKey.Verb.Reserved_Not_Set);
 				MyMusic.Plugin.MyMusicPane pane = OpenMyMusic(dmx);
-				DMXPlugInDll rip = Plugin(dmx, typeof(CDRip.CDRipPlugin), "Copy from CD", LocationKey.Verb.Reserved_Not_Set);
-				ArrayList keys;
-				ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Music, LocationKey.Verb.View, out keys, pane);
-				int i = plugins.IndexOf(rip);
-				Assert.True(i >= 0);
-				LocationKey button = (LocationKey)keys[i];
-				Assert.NotNull(button.PluginLoad);
-				dmx.Plugins.LoadPlugin(rip, button, null);
+				pane.RaiseClickEvent(pane["cdrip.shortcut.button"], EventArgs.Empty);	// its one answer, Copy from CD: no menu
 				dmx.Pump();
 				Assert.False(D3DApp.theApp.IsRippingCDEnabled);
-				Assert.False(dmx.App.View.CurrentPane is CommonUIManaged.UIObjects.Wizard);	// the licence answer sends it to the upgrade page instead of the wizard
+				Assert.IsType<BrowserPane>(dmx.App.View.CurrentPane);	// the licence answer sends it to the upgrade page instead of the wizard
 			}
 		}
 
@@ -101,10 +95,7 @@ namespace Program.Tests.Music
 				using (Boxes boxes = new Boxes(DialogResult.OK))
 				{
 					MyMusic.Plugin.MyMusicPane home = OpenMyMusic(dmx);
-					ArrayList keys;
-					ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Music, LocationKey.Verb.Update, out keys, home);
-					LocationKey update = keys.Cast<LocationKey>().First(k => k.PluginLoad != null);
-					dmx.Plugins.LoadPlugin((DMXPlugInDll)plugins[keys.IndexOf(update)], update, null);
+					home.RaiseClickEvent(home["acquire.button"], EventArgs.Empty);	// Import: My Music's library search answers it
 					MyMusic.Plugin.UpdateLibraryPane pane = Assert.IsType<MyMusic.Plugin.UpdateLibraryPane>(dmx.App.View.CurrentPane);
 					// MusicPane.UpdateLibrary scans the fixed drives but the Windows folder, which it names from the System folder:
 					// Mono has none ("" throws in Path.GetDirectoryName), so the program shows the error and the search gets no
@@ -164,15 +155,13 @@ namespace Program.Tests.Music
 					try
 					{
 						// the album's tracks chosen in My Music (with none chosen, Upload says so in a box and stops)
+						Plugin(dmx, typeof(UploadMp3Device.UploadMp3DevicePlugin), "Upload to device", LocationKey.Verb.Reserved_Not_Set);
 						MyMusic.Plugin.TrackPane tracks = OpenAlbum(dmx, OpenMyMusic(dmx), album);
 						tracks["select.all.button"].RaiseClickEvent(tracks["select.all.button"], EventArgs.Empty);
 						Assert.Equal(3, tracks.GetSelectedTracks().Count);
 
-						// Upload, the button the plug-in adds to the pane's noun bar (EventList asks with no verb)
-						DMXPlugInDll upload = Plugin(dmx, typeof(UploadMp3Device.UploadMp3DevicePlugin), "Upload to device", LocationKey.Verb.Reserved_Not_Set);
-						ArrayList keys;
-						ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Music, LocationKey.Verb.Nothing, out keys, tracks);
-						dmx.Plugins.LoadPlugin(upload, (LocationKey)keys[plugins.IndexOf(upload)], null);
+						// Upload, the button the plug-in adds to the pane's noun toolbar (its EventList asks with no verb)
+						DMXStart.ClickItem(tracks["noun.toolbar"]["event.list"], "Upload to MP3 device");
 						Wizard wizard = Assert.IsAssignableFrom<Wizard>(dmx.App.View.CurrentPane);
 						Assert.IsType<UploadMp3Device.ConnectionPage>(wizard.TestCurrentPage);
 						Assert.True(wizard.TestCurrentPage.NextEnabled);	// the player is there
@@ -193,7 +182,7 @@ namespace Program.Tests.Music
 						// Finish, then Upload again: the connected player's View tracks lists what is on it
 						wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 						Assert.Same(tracks, dmx.App.View.CurrentPane);
-						dmx.Plugins.LoadPlugin(upload, (LocationKey)keys[plugins.IndexOf(upload)], null);
+						DMXStart.ClickItem(tracks["noun.toolbar"]["event.list"], "Upload to MP3 device");
 						wizard = Assert.IsAssignableFrom<Wizard>(dmx.App.View.CurrentPane);
 						wizard.TestCurrentPage.RaiseClickEvent(wizard.TestCurrentPage["connect"], EventArgs.Empty);
 						WizardPage view = Assert.IsType<UploadMp3Device.ViewTracksPage>(wizard.TestCurrentPage);

@@ -192,7 +192,7 @@ namespace Program.Tests.Pictures
 					MyPictures.MyPicturesPane pane = Open(dmx);
 					var experience = D3DApp.theApp.CurrentState.DMXExperience;
 					Stopwatch watch = Stopwatch.StartNew();
-					pane.OnPlay(null, EventArgs.Empty);	// nothing chosen: the whole folder
+					pane.RaiseClickEvent(pane["play.button"], EventArgs.Empty);	// Play (the plug-in's slideshow), nothing chosen: the whole folder
 					SlideShowPane show = Assert.IsAssignableFrom<SlideShowPane>(D3DApp.theApp.CurrentPane);
 					Assert.Equal(3, ((SlidePlayer)show["slide.player"]).SlideCount());
 

@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Program.Tests.Pictures
 {
-	/// <summary>My Pictures' Print verb starts the print wizard plug-in (both added from just behind the licence check).</summary>
+	/// <summary>My Pictures' Print button starts the print wizard plug-in (both added from just behind the licence check).</summary>
 	[Collection("DMX engine")]
 	public class PrintWizardJobTests : PicturesHomeFolder
 	{
@@ -26,7 +26,7 @@ namespace Program.Tests.Pictures
 
 		private string[] m_chosen;
 
-		// My Pictures' Print verb on photo1 and photo3: the print wizard at its first page
+		// My Pictures' Print button on photo1 and photo3: the print wizard at its first page
 		private Wizard OpenWizard(DMXStart dmx)
 		{
 			// with no printer the wizard's first page says so in a modal box: fail instead of waiting on it
@@ -34,7 +34,7 @@ namespace Program.Tests.Pictures
 			SettingArgu.PictureSetting_General_HomeDirectory = m_home;
 			dmx.AddPluginBehindLicenceCheck(MyPicturesJobTests.Descriptor(dmx, "MyPictures", "MyPictures.MyPicturesPlugIn"), Category.CategoryID.Pictures, LocationKey.Verb.Services);
 			DMXPlugInDll print = MyPicturesJobTests.Descriptor(dmx, "PrintWizard", "PrintWizard.PrintWizardPlugin");
-			dmx.AddPluginBehindLicenceCheck(print, Category.CategoryID.Pictures, LocationKey.Verb.Print);
+			dmx.AddPluginBehindLicenceCheck(print, Category.CategoryID.Pictures, LocationKey.Verb.Create);
 			dmx.Plugins.LoadPluginDllOfType("MyPictures.MyPicturesPlugIn", "");
 			dmx.Pump();
 			MyPictures.MyPicturesPane pane = (MyPictures.MyPicturesPane)D3DApp.theApp.CurrentPane;
@@ -43,19 +43,13 @@ namespace Program.Tests.Pictures
 			StringCollection selected = new StringCollection();
 			selected.AddRange(m_chosen);
 			pane.SelectedThumbList = selected;
-			pane.SetupSelectedFileList();
-
-			ArrayList keys;
-			ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Pictures, LocationKey.Verb.Print, out keys, pane);
-			int at = plugins.IndexOf(print);
-			Assert.True(at >= 0);
-			dmx.Plugins.LoadPlugin(print, (LocationKey)keys[at], "");
+			pane.RaiseClickEvent(pane["reserved.button"], EventArgs.Empty);	// Print, the button the print wizard answers
 			dmx.Pump();
 			return D3DApp.theApp.CurrentPane as Wizard;
 		}
 
 		[Fact]
-		public void PrintVerbOpensTheWizardOnTheChosenPictures()
+		public void PrintButtonOpensTheWizardOnTheChosenPictures()
 		{
 			using (DMXStart dmx = new DMXStart())
 			{

@@ -59,11 +59,7 @@ namespace Program.Tests.Pictures
 				dmx.Pump();
 				MyPictures.MyPicturesPane pane = (MyPictures.MyPicturesPane)D3DApp.theApp.CurrentPane;
 
-				ArrayList keys;
-				ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.Pictures, LocationKey.Verb.Acquire, out keys, pane);	// as the pane's acquire button asks
-				int at = plugins.IndexOf(wia);
-				Assert.True(at >= 0);
-				dmx.Plugins.LoadPlugin(wia, (LocationKey)keys[at], "");
+				pane.RaiseClickEvent(pane["acquire.button"], EventArgs.Empty);	// Import: WIA import answers it alone
 				dmx.Pump();
 				Wizard wizard = (Wizard)D3DApp.theApp.CurrentPane;
 				Assert.IsType<WIAImport.SelectPicturesPage>(wizard.TestCurrentPage);

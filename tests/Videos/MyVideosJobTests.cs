@@ -97,10 +97,7 @@ namespace Program.Tests.Videos
 			{
 				MyVideosPane pane = VideoPlugins.OpenMyVideos(dmx, movies);
 				// the import noun the pane's toolbar lists (EventList: the category's plug-ins for no verb), clicked
-				ArrayList keys;
-				ArrayList plugins = dmx.Plugins.CheckForHandlingPlugins(Category.CategoryID.FileImportMovie, LocationKey.Verb.None, out keys, pane);
-				int at = plugins.Cast<DMXPlugInDll>().ToList().FindIndex(p => p.Type == "FileImport.FileImportPlugin" && ((LocationKey)keys[plugins.IndexOf(p)]).Handled);
-				dmx.Plugins.LoadPlugin((DMXPlugInDll)plugins[at], (LocationKey)keys[at], null);
+				DMXStart.ClickItem(pane["noun.toolbar"]["event.list"], "Import video files");
 				dmx.Pump();
 
 				Wizard wizard = Assert.IsType<Wizard>(D3DApp.theApp.CurrentPane);
