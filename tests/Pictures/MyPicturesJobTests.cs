@@ -177,8 +177,55 @@ namespace Program.Tests.Pictures
 			}
 		}
 
+		// the thumb of My Pictures' list that shows the picture, double-clicked as the user does (its first click chooses it)
+		private static void DoubleClick(MyPictures.MyPicturesPane pane, string name)
+		{
+			CommonUIManaged.UIObjects.ListBoxWS list = (CommonUIManaged.UIObjects.ListBoxWS)pane["file.list"];
+			for (int i = 0; i < list.Count; i++)
+			{
+				CommonUIManaged.UIObjects.ThumbButton thumb = list[i] as CommonUIManaged.UIObjects.ThumbButton;
+				if (thumb != null && thumb.FileInfo != null && thumb.FileInfo.Name == name)
+				{
+					thumb.RaiseClickEvent(thumb, EventArgs.Empty);
+					thumb.RaiseDoubleClickEvent(thumb, EventArgs.Empty);
+				}
+			}
+		}
+
 		[Fact]
-		public void SlideshowShowsThePicturesOneAfterAnotherForTheSetDuration()
+		public void DoubleClickShowsThatPicturePausedTheArrowsTurnAndBackOrEscapeLeave()
+		{
+			using (BoxGuard boxes = new BoxGuard())
+			using (DMXStart dmx = new DMXStart())
+			{
+				MyPictures.MyPicturesPane pane = Open(dmx);
+				VelmeNix.App.DMXView view = (VelmeNix.App.DMXView)D3DApp.theApp.View;
+				var experience = D3DApp.theApp.CurrentState.DMXExperience;
+				DoubleClick(pane, "photo2.jpg");
+				Assert.IsAssignableFrom<SlideShowPane>(D3DApp.theApp.CurrentPane);
+				// the slides from the clicked one on (photo2, photo3, photo1), held on the first: Play, Stop and the skips answer
+				Assert.True(Until(dmx, () => view.ControlPane["transport.stop"].Enabled, 2000));
+				Assert.Equal(1 / 3.0, experience.SlideShowProcess, 3);
+				Assert.True(view.ControlPane["transport.play"].Visible && view.ControlPane["transport.trackfwd"].Enabled);
+				view.OnFormsKeyDown(D3DApp.theApp, new KeyEventArgs(Keys.Right));
+				Assert.True(Until(dmx, () => experience.SlideShowProcess > 0.5, 1000));
+				view.ControlPane["transport.trackback"].RaiseClickEvent(view.ControlPane["transport.trackback"], EventArgs.Empty);
+				Assert.True(Until(dmx, () => experience.SlideShowProcess < 0.5, 1000));
+
+				Assert.True(view.TransPane["toolbar.back"].Enabled);
+				view.TransPane["toolbar.back"].RaiseClickEvent(view.TransPane["toolbar.back"], EventArgs.Empty);
+				Assert.Same(pane, D3DApp.theApp.CurrentPane);
+				DoubleClick(pane, "photo1.jpg");
+				view.OnFormsKeyDown(D3DApp.theApp, new KeyEventArgs(Keys.Escape));
+				Assert.Same(pane, D3DApp.theApp.CurrentPane);
+				Assert.Null(D3DApp.theApp.player);
+				Assert.True(Until(dmx, () => !view.ControlPane["transport.stop"].Enabled, 1000));
+				Assert.Null(boxes.Shown);
+			}
+		}
+
+		[Fact]
+		public void SlideshowOfTheChosenPicturesShowsEachForTheSetDurationAndLeavesAtTheEnd()
 		{
 			int duration = SettingArgu.PictureSetting_SlideShow_Duration;
 			string transition = SettingArgu.PictureSetting_SlideShow_Transition;
@@ -189,19 +236,20 @@ namespace Program.Tests.Pictures
 				{
 					SettingArgu.PictureSetting_SlideShow_Duration = 1;
 					SettingArgu.PictureSetting_SlideShow_Transition = "transition.none";
-					MyPictures.MyPicturesPane pane = Open(dmx);
+					MyPictures.MyPicturesPane pane = Open(dmx, "photo1.jpg", "photo3.jpg");
 					var experience = D3DApp.theApp.CurrentState.DMXExperience;
 					Stopwatch watch = Stopwatch.StartNew();
-					pane.RaiseClickEvent(pane["play.button"], EventArgs.Empty);	// Play (the plug-in's slideshow), nothing chosen: the whole folder
+					pane.RaiseClickEvent(pane["play.button"], EventArgs.Empty);	// Play (the plug-in's slideshow) of the chosen two
 					SlideShowPane show = Assert.IsAssignableFrom<SlideShowPane>(D3DApp.theApp.CurrentPane);
-					Assert.Equal(3, ((SlidePlayer)show["slide.player"]).SlideCount());
+					Assert.Equal(2, ((SlidePlayer)show["slide.player"]).SlideCount());
 
 					Assert.True(Until(dmx, () => experience.SlideShowProcess > 0, 1000));
-					Assert.Equal(1 / 3.0, experience.SlideShowProcess, 3);
+					Assert.Equal(0.5, experience.SlideShowProcess, 3);
 					// the next picture after the set second and the transition's two (SettingArgu's TransitionDuration)
 					Assert.True(Until(dmx, () => experience.SlideShowProcess > 0.5, 6000));
 					Assert.InRange(watch.ElapsedMilliseconds, 2800, 5000);
-					Assert.Equal(2 / 3.0, experience.SlideShowProcess, 3);
+					Assert.True(Until(dmx, () => D3DApp.theApp.CurrentPane == pane, 5000));	// the end of the slides leaves the screen
+					Assert.InRange(watch.ElapsedMilliseconds, 5800, 9000);
 					Assert.Null(boxes.Shown);
 				}
 			}
@@ -209,6 +257,25 @@ namespace Program.Tests.Pictures
 			{
 				SettingArgu.PictureSetting_SlideShow_Duration = duration;
 				SettingArgu.PictureSetting_SlideShow_Transition = transition;
+			}
+		}
+
+		[Fact]
+		public void TransportStopEndsTheSlideshow()
+		{
+			using (BoxGuard boxes = new BoxGuard())
+			using (DMXStart dmx = new DMXStart())
+			{
+				MyPictures.MyPicturesPane pane = Open(dmx, "photo1.jpg", "photo3.jpg");
+				VelmeNix.App.DMXView view = (VelmeNix.App.DMXView)D3DApp.theApp.View;
+				pane.RaiseClickEvent(pane["play.button"], EventArgs.Empty);
+				Assert.True(Until(dmx, () => view.ControlPane["transport.stop"].Enabled && view.ControlPane["transport.pause"].Visible, 2000));
+				view.ControlPane["transport.stop"].RaiseClickEvent(view.ControlPane["transport.stop"], EventArgs.Empty);
+
+				Assert.Same(pane, D3DApp.theApp.CurrentPane);
+				Assert.Null(D3DApp.theApp.player);
+				Assert.Equal(-1, D3DApp.theApp.CurrentState.DMXExperience.SlideShowProcess);
+				Assert.Null(boxes.Shown);
 			}
 		}
 	}

@@ -34,6 +34,10 @@ namespace CommonUIManaged
 					if (!string.IsNullOrEmpty(LaunchOnExitExe))
 						Process.Start(LaunchOnExitExe, LaunchOnExitExeCmd ?? "");
 					return;
+				case 1026:	// a pane's blocked action may go on now (PlayerBase.Notify: the player has ended)
+					if (EventBlockPaneAction != null)
+						EventBlockPaneAction(this, EventArgs.Empty);
+					break;
 			}
 			AutoRunHandler.AutoRunHandler autoRun = AutoRunHandler.AutoRunHandler.GetHandler();
 			if (autoRun != null && m.Msg == autoRun.Message)

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Windows.Forms;
 using System.Xml;
 using CommonUIManaged.Engine;
 
@@ -7,12 +8,14 @@ namespace CommonUIManaged.UIObjects
 {
 	/// <summary>
 	/// The slideshow screen: its "slide.player" (SlidePlayer) shows the slides the caller adds, with the caller's
-	/// background track if any; it can follow the user as the Slide follow-me pane.
+	/// background track if any; it can follow the user as the Slide follow-me pane once enabled. Like the video
+	/// playback screen (VideoPlaybackPane answers no follow-me) it is a screen of the Back history: Back, Escape and
+	/// Stop leave it, and so does the end of the slides. The transport and the arrows answer the slides.
 	/// </summary>
 	public class SlideShowPane : PlaybackPane, IDMXFollowMe
 	{
 		protected SlidePlayer m_player;
-		private bool m_bFollowMeEnabled = true;
+		private bool m_bFollowMeEnabled = false;
 		private bool m_bFollowMeMode = false;
 		private Rectangle m_rectFollowMe;
 		private Pane _caller;
@@ -28,6 +31,78 @@ namespace CommonUIManaged.UIObjects
 		{
 			base.Loaded();
 			m_player = this["slide.player"] as SlidePlayer;
+			D3DApp.theApp.EventBlockPaneAction += new EventHandler(OnEventBlockPaneAction);
+			D3DApp.theApp.CurrentState.DMXExperience.StateChanged += new HTML_SDK.Experience.StateChangedHandler(OnSlideStateChanged);
+		}
+
+		// the player tells of the end of the slides (PlayerBase.Notify): the screen goes
+		private void OnEventBlockPaneAction(object sender, EventArgs e)
+		{
+			if (m_player != null && m_player.SlideShowEnd && D3DApp.theApp.View.CurrentPane == this)
+				OnStop(this, EventArgs.Empty);
+		}
+
+		// the control pane's transport follows the slides, as a video player's user operations set it (BasicPlayer.OnUOPS)
+		private void OnSlideStateChanged(object sender, HTML_SDK.StateChangedEventArgs e)
+		{
+			if (m_player != null && D3DApp.theApp.player == m_player && (e.State == HTML_SDK.Experience.State.Playing || e.State == HTML_SDK.Experience.State.Paused))
+				UpdateTransport(true, e.State == HTML_SDK.Experience.State.Playing);
+		}
+
+		private void UpdateTransport(bool bShowing, bool bPlaying)
+		{
+			uops_parser parser = new uops_parser();
+			parser.play(!bShowing && D3DApp.theApp.View.CurrentPane.GetControlPanePlayButtonState() == ButtonState.Disabled);
+			parser.pause(!bPlaying);
+			parser.stop(!bShowing);
+			parser.next(!bShowing);
+			parser.prev(!bShowing);
+			ToolbarButtonState.theToolbarButtonState.UpdateParser(parser);
+			D3DApp.PostMessage(D3DApp.theApp.Handle, 1046, 0, 0);
+		}
+
+		public override void OnLeftArrow(object sender, KeyEventArgs e)
+		{
+			if (m_player != null) m_player.Left();
+			e.Handled = true;
+		}
+
+		public override void OnRightArrow(object sender, KeyEventArgs e)
+		{
+			if (m_player != null) m_player.Right();
+			e.Handled = true;
+		}
+
+		public override void OnUpArrow(object sender, KeyEventArgs e)
+		{
+			if (m_player != null) m_player.Up();
+			e.Handled = true;
+		}
+
+		public override void OnDownArrow(object sender, KeyEventArgs e)
+		{
+			if (m_player != null) m_player.Down();
+			e.Handled = true;
+		}
+
+		public override void OnKeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Escape && m_player != null)
+			{
+				OnStop(sender, EventArgs.Empty);
+				return;
+			}
+			base.OnKeyDown(sender, e);
+		}
+
+		public override void OnNextTrack(object sender, EventArgs e)
+		{
+			if (m_player != null) m_player.NextSlide();
+		}
+
+		public override void OnPrevTrack(object sender, EventArgs e)
+		{
+			if (m_player != null) m_player.PreviousSlide();
 		}
 
 		/// <summary>The user's own music goes on under the slides.</summary>
@@ -110,6 +185,9 @@ namespace CommonUIManaged.UIObjects
 
 		protected override void Destroy()
 		{
+			D3DApp.theApp.EventBlockPaneAction -= new EventHandler(OnEventBlockPaneAction);
+			D3DApp.theApp.CurrentState.DMXExperience.StateChanged -= new HTML_SDK.Experience.StateChangedHandler(OnSlideStateChanged);
+			UpdateTransport(false, false);	// the screen shown again answers Play
 			DMXFollowMeManager.theManager.Remove(this);
 			if (m_bBackgroundTrack && D3DApp.AudioPlayer != null)
 				D3DApp.AudioPlayer.Stop();
