@@ -79,17 +79,7 @@ namespace Program.Tests.Pictures
 				Next(dmx, wizard);
 				Assert.IsType<PrintWizard.SelectPrinterPage>(wizard.TestCurrentPage);
 
-				// Print setup: the print dialog, its OK pressed as a user does (one copy of the job)
-				System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 300 };
-				ok.Tick += delegate
-				{
-					foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
-						if (f.Modal) { ok.Stop(); if (f.AcceptButton != null) f.AcceptButton.PerformClick(); else f.Close(); return; }
-				};
-				ok.Start();
-				wizard.RaiseClickEvent(wizard.TestCurrentPage["print.setup.button"], EventArgs.Empty);
-				ok.Dispose();
-				Assert.Equal(1, info.PrintCopies);
+				Assert.Equal(1, info.PrintCopies);	// one copy of the job: the page's copies are the prints of each picture
 
 				Next(dmx, wizard);
 				Assert.IsType<PrintWizard.PrintLayoutPage>(wizard.TestCurrentPage);

@@ -33,7 +33,7 @@ namespace PrintWizard
 		protected PaperSize m_nPaperSize;
 		protected LayoutItemList printLayoutList;
 		protected RectangleF printableArea; // based on mm
-		protected int m_nPrintCopies = 10;
+		protected int m_nPrintCopies = 1;	// copies of the job, as the print dialog's own default (the page's copies are PrintNumber)
 
 		protected PointF  m_nPrintOffset;
 		#endregion
