@@ -90,9 +90,9 @@ namespace Program.Tests.Videos
 		}
 
 		[Fact]
-		public void ImportCopiesTheVideosIntoMyVideos()
+		public void ImportCopiesTheVideosIntoMyVideosAndPlaysThem()
 		{
-			string movies = VideoPlugins.Folder("a.avi"), src = VideoPlugins.Folder("a.avi", "notes.txt");
+			string movies = VideoPlugins.Folder("a.avi"), src = VideoPlugins.Folder("a.avi", "b.avi", "notes.txt");
 			using (DMXStart dmx = new DMXStart())
 			{
 				MyVideosPane pane = VideoPlugins.OpenMyVideos(dmx, movies);
@@ -107,13 +107,12 @@ namespace Program.Tests.Videos
 				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 				for (DateTime end = DateTime.Now.AddSeconds(10); !wizard.TestCurrentPage.ExtraAction && DateTime.Now < end; )
 					Application.DoEvents();	// the copy runs on the session's thread; its last step offers to play, checked
-				((ButtonGroup)wizard.TestCurrentPage["return"]).ChildItemClick("return.directly");	// back to My Videos without playing
-				Assert.False(wizard.TestCurrentPage.ExtraAction);
-				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
-				dmx.Pump();
+				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);	// Finish, "Play" as it stands
+				Assert.True(dmx.Until(() => D3DApp.theApp.CurrentPane is VideoPlaybackPane, 2000));
 
-				Assert.Equal(new[] { "Copy of a.avi", "a.avi" }, Directory.GetFiles(movies).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal));
-				Assert.Same(pane, D3DApp.theApp.CurrentPane);
+				Assert.Equal(new[] { "Copy of a.avi", "a.avi", "b.avi" }, Directory.GetFiles(movies).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal));
+				BasicPlayer player = (BasicPlayer)D3DApp.theApp.CurrentPane["video.player"];
+				Assert.Equal(Path.Combine(movies, "Copy of a.avi"), player.Path.Replace('\\', '/'));	// the imported videos, the first playing (the copy names its folder Windows' way)
 			}
 		}
 
