@@ -117,6 +117,26 @@ namespace Program.Tests.Videos
 		}
 
 		[Fact]
+		public void UpFromAFolderComesBackToTheTopWithoutAParentButton()
+		{
+			string movies = VideoPlugins.Folder("a.avi");
+			Directory.CreateDirectory(Path.Combine(movies, "clips"));
+			using (DMXStart dmx = new DMXStart())
+			{
+				// the folder named Windows' way, as the program's own default makes it (Personal + "\\" + "My Videos")
+				MyVideosPane pane = VideoPlugins.OpenMyVideos(dmx, Path.GetDirectoryName(movies) + "\\" + Path.GetFileName(movies));
+				Func<string, ThumbButton> item = type => Enumerable.Range(0, pane.VideoList.Count).Select(i => pane.VideoList[i] as ThumbButton).FirstOrDefault(b => b != null && b.Type == type);
+				Assert.Null(item("parent"));
+				item("direct").RaiseClickEvent(item("direct"), EventArgs.Empty);	// into clips
+				item("parent").RaiseClickEvent(item("parent"), EventArgs.Empty);	// and up again
+				dmx.Pump();
+
+				Assert.Null(item("parent"));
+				Assert.Equal(new[] { "a.avi" }, VideoPlugins.Shown(pane.VideoList));
+			}
+		}
+
+		[Fact]
 		public void DoubleClickPlaysTheVideo()
 		{
 			string movies = VideoPlugins.Folder("a.avi", "b.avi");

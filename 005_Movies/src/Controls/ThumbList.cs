@@ -35,7 +35,7 @@ namespace MyVideos.Controls
         public ThumbList(UIObject parent, XmlNode node, int iAssembly)
             : base(parent, node, iAssembly)
         {
-            HomePath = SettingArgu.MovieSetting_General_HomeDirectory;
+            HomePath = new DirectoryInfo(SettingArgu.MovieSetting_General_HomeDirectory).FullName;	// as MyVideosPane names it
             drivelist = new ListDictionary(new StringComparer());
             DirectoryInfo di = new DirectoryInfo(HomePath);
             if (!di.Exists)

@@ -127,7 +127,8 @@ namespace MyVideos.Panes
 
         public override void Loaded()
         {
-            HomeDirectory = CommonUIManaged.Utility.SettingArgu.MovieSetting_General_HomeDirectory;
+            // the folder as the file system names it: the list's paths (a folder's parent) compare with it
+            HomeDirectory = new System.IO.DirectoryInfo(CommonUIManaged.Utility.SettingArgu.MovieSetting_General_HomeDirectory).FullName;
 
             this.RegistryPath = "SoftWare\\Sonic\\DMX\\3.0\\Movie";
 
