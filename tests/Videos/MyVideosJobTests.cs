@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.PlugIn;
+using CommonUIManaged.Utility;
 using VelmeNix.Plugin;
 using CommonUIManaged.UIObjects;
 using MyVideos.Panes;
@@ -133,6 +134,28 @@ namespace Program.Tests.Videos
 
 				Assert.Null(item("parent"));
 				Assert.Equal(new[] { "a.avi" }, VideoPlugins.Shown(pane.VideoList));
+			}
+		}
+
+		[Fact]
+		public void SettingsListTheVideosFolderPage()
+		{
+			string movies = VideoPlugins.Folder("a.avi");
+			SettingArgu.MovieSetting_General_HomeDirectory = movies;
+			using (DMXStart dmx = new DMXStart())
+			{
+				// My Videos from its descriptor (Plugins\MyVideos.dmx: its settings load before the plug-in), behind the licence check
+				bool added = false;
+				DMXPlugInDll plugIn = (DMXPlugInDll)dmx.Plugins.CreatePluginFromDMXFile(dmx.InstallDir + "Plugins\\MyVideos.dmx", "MyVideos.dmx", ref added);
+				dmx.AddPluginBehindLicenceCheck(plugIn, Category.CategoryID.Movies, LocationKey.Verb.View);
+				((VelmeNix.App.DMXView)dmx.App.View).LaunchSettings();
+				VelmeNix.Panes.SettingsPane settings = Assert.IsType<VelmeNix.Panes.SettingsPane>(D3DApp.theApp.CurrentPane);
+				UIObject videos = settings.SettingCatList.Children.Values.OfType<CommonUIManaged.UIObjects.Button>().Single(b => b.Name == "My Videos");
+				settings.SettingCatList.RaiseClickEvent(videos, EventArgs.Empty);
+				settings.SettingsList.RaiseClickEvent(settings.SettingsList["0"], EventArgs.Empty);
+
+				VideosSettingPane page = Assert.IsType<VideosSettingPane>(D3DApp.theApp.CurrentPane);
+				Assert.Equal(movies, ((Text)page["pathinfo"]).Name);
 			}
 		}
 
