@@ -419,7 +419,7 @@ namespace VelmeNix.Panes
                 wb.SetFocus();
 			}
 
-			if (D3DApp.theApp.player != null)
+			if (D3DApp.theApp.player is BasicPlayer)	// the overlay is a video player's (the slides' player has none)
 			{
 				string str = (SettingArgu.bDVDAutoRepeatEnable)? ResourceManager.theResourceManager.GetString(Assembly, "title.repeat.on"): ResourceManager.theResourceManager.GetString(Assembly, "title.repeat.off");
 				(D3DApp.theApp.player as BasicPlayer).ShowOverlay( str);
@@ -604,7 +604,7 @@ namespace VelmeNix.Panes
 		
 				if (bOldMuteState != isMute)
 				{
-                    if (D3DApp.theApp.player != null)
+                    if (D3DApp.theApp.player is BasicPlayer)	// the overlay is a video player's (the slides' player has none)
                     {
                         bOldMuteState = isMute;
                         string str = (isMute == true) ? ResourceManager.theResourceManager.GetString(Assembly, "tips.controlpane.muteoff.title") : ResourceManager.theResourceManager.GetString(Assembly, "tips.controlpane.muteon.title");

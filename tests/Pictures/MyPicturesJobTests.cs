@@ -270,7 +270,13 @@ namespace Program.Tests.Pictures
 				VelmeNix.App.DMXView view = (VelmeNix.App.DMXView)D3DApp.theApp.View;
 				pane.RaiseClickEvent(pane["play.button"], EventArgs.Empty);
 				Assert.True(Until(dmx, () => view.ControlPane["transport.stop"].Enabled && view.ControlPane["transport.pause"].Visible, 2000));
-				view.ControlPane["transport.stop"].RaiseClickEvent(view.ControlPane["transport.stop"], EventArgs.Empty);
+				Action<string> click = id => view.ControlPane[id].RaiseClickEvent(view.ControlPane[id], EventArgs.Empty);
+				foreach (string id in new[] { "transport.muteoff", "transport.muteon", "transport.loop", "transport.loopon" })
+				{
+					click(id);	// Mute and Loop go on as the slides show (the player's overlay is a video player's)
+					dmx.Pump();
+				}
+				click("transport.stop");
 
 				Assert.Same(pane, D3DApp.theApp.CurrentPane);
 				Assert.Null(D3DApp.theApp.player);
