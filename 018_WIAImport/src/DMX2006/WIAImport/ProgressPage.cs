@@ -48,6 +48,12 @@ namespace WIAImport
 
 			NextEnabled = false;
 			BackEnabled = false;
+		}
+
+		// the transfer starts once the wizard has numbered this step: its end moves the step on (ChangeToFinalUI)
+		public override void ReceiveSession(WizardSession session)
+		{
+			base.ReceiveSession(session);
 			WIAImportPlugin.WIAPlugin.TheWIATHREAD.TransferActive();
 		}
 
