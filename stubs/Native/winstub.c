@@ -495,22 +495,66 @@ EXPORT intptr_t SendMessage(void *window, uint32_t msg, uint32_t wParam, uint32_
 	return r ? *(intptr_t *)mono.unbox(r) : 0;
 }
 
-/* ShowWindow: hides (SW_HIDE) or shows the WinForms window through XplatUI; returns whether it was visible before. */
+/* A method of a System.Windows.Forms class (looked up once by its caller), for ShowWindow and ReleaseCapture. */
+static void *swf_method(const char *klass, const char *name, int params)
+{
+	void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+	void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+	void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+	void *image = image_loaded ? image_loaded("System.Windows.Forms") : NULL;
+	void *c = image && class_from_name ? class_from_name(image, "System.Windows.Forms", klass) : NULL;
+	return c && method_from_name ? method_from_name(c, name, params) : NULL;
+}
+
+/* ShowWindow: hides (SW_HIDE) or shows the window; a WinForms control's own Visible follows, as WinForms keeps it in step
+ * with its window on Windows (other windows through XplatUI). Returns whether it was visible before. */
 EXPORT BOOL ShowWindow(void *window, int32_t cmd)
 {
-	MonoObject *exc = NULL, *r;
+	static void *fromhandle, *setvisible;
+	MonoObject *exc = NULL, *r, *control;
 	uint8_t visible = cmd != 0, activate = cmd == 1 || cmd == 3 || cmd == 5 || cmd == 9;
-	void *one[1] = {&window}, *three[3] = {&window, &visible, &activate};
+	void *one[1] = {&window}, *three[3] = {&window, &visible, &activate}, *flag[1] = {&visible};
 	BOOL was;
 	if (!mono_ready() || !mono.setvisible || !mono.isvisible || !window) {
 		set_error(ERROR_INVALID_WINDOW_HANDLE);
 		return 0;
 	}
+	if (!fromhandle) {
+		fromhandle = swf_method("Control", "FromHandle", 1);
+		setvisible = swf_method("Control", "set_Visible", 1);
+	}
 	r = mono.invoke(mono.isvisible, NULL, one, &exc);
 	was = (!exc && r) ? *(uint8_t *)mono.unbox(r) != 0 : 0;
 	exc = NULL;
-	mono.invoke(mono.setvisible, NULL, three, &exc);
+	control = fromhandle && setvisible ? mono.invoke(fromhandle, NULL, one, &exc) : NULL;
+	if (control && !exc)
+		mono.invoke(setvisible, control, flag, &exc);
+	else
+		mono.invoke(mono.setvisible, NULL, three, &exc);
 	return was;
+}
+
+/* ReleaseCapture: the window holding the mouse (XplatUI's grab) lets it go. */
+EXPORT BOOL ReleaseCapture(void)
+{
+	static void *grabinfo, *ungrab;
+	MonoObject *exc = NULL;
+	void *window = NULL;
+	uint8_t confined = 0;
+	int32_t area[4];
+	void *out[3] = {&window, &confined, area}, *one[1] = {&window};
+	if (!mono_ready())
+		return 0;
+	if (!grabinfo) {
+		grabinfo = swf_method("XplatUI", "GrabInfo", 3);
+		ungrab = swf_method("XplatUI", "UngrabWindow", 1);
+	}
+	if (!grabinfo || !ungrab)
+		return 0;
+	mono.invoke(grabinfo, NULL, out, &exc);
+	if (!exc && window)
+		mono.invoke(ungrab, NULL, one, &exc);
+	return !exc;
 }
 
 /* The AVC parts declare these with pointer-sized wParam/lParam (EntryPoint "SendMessageA"/"PostMessageA"). */

@@ -55,6 +55,10 @@ namespace Program.Tests.Browser
 				pane.BrowseTo(page);
 				AxWebBrowser browser = (AxWebBrowser)pane.EmbeddedBrowser;
 				Assert.Equal("Burning a disc", browser.LocationName);
+				pane.Visible = false;	// the pane hides and shows its browser window (ShowWindow): the control's Visible follows
+				Assert.False(browser.Visible);
+				pane.Visible = true;
+				Assert.True(browser.Visible);
 
 				mshtml.IHTMLElement2 body = (mshtml.IHTMLElement2)((mshtml.IHTMLDocument2)browser.Document).body;
 				Assert.Equal(0, body.scrollTop);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -55,6 +56,29 @@ namespace Program.Tests.Engine
 		}
 
 		[Fact]
+		public void EscapeAnswersNoInABoxWithoutCancel()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> { { "Home.xml", HomeXml } }))
+			{
+				skin.Start().SetActivePane("Home.xml");
+				Timer escape = new Timer();
+				escape.Interval = 50;
+				escape.Tick += delegate
+				{
+					MessageBoxEx box = Application.OpenForms.OfType<MessageBoxEx>().FirstOrDefault();
+					if (box == null)
+						return;
+					escape.Stop();
+					typeof(Form).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Escape) });
+				};
+				escape.Start();
+
+				// My Pictures' delete box: OK "Yes", Yes "Yes, don't ask again", No
+				Assert.Equal(DialogResult.No, MessageBox.Show("Delete it?", "Title", MessageBox.DMXMessageBoxButtons.OKYesNo, 0));
+			}
+		}
+
+		[Fact]
 		public void ComboBoxStepsOverGrayedChoices()
 		{
 			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {
@@ -75,7 +99,8 @@ namespace Program.Tests.Engine
 				int changes = 0;
 				combo.SelectionChanged += delegate { changes++; };
 
-				TestSkin.Click(combo["plus.button"]);
+				Rectangle plus = combo["plus.button"].ItemRect;	// by mouse, as by the Right key
+				app.ClickAt(new Point(plus.X + plus.Width / 2, plus.Y + plus.Height / 2));
 				Assert.Equal(2, combo.SelectedIndex);
 				Assert.Equal("1080p", ((Text)combo["combo.text"]).Name);
 

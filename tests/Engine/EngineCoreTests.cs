@@ -97,6 +97,30 @@ namespace Program.Tests.Engine
 		}
 
 		[Fact]
+		public void DisabledButtonGivesUpTheFocusAndAnswersNeitherEnterNorClick()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> { { "Home.xml", HomeXml } }))
+			{
+				TestSkin.App app = skin.Start();
+				Pane home = app.SetActivePane("Home.xml");
+				Button ok = (Button)home["ok.button"], other = (Button)home["other.button"];
+				int okClicks = 0, otherClicks = 0;
+				ok.Click += delegate { okClicks++; };
+				other.Click += delegate { otherClicks++; };
+				Assert.True(ok.HasFocus);
+
+				ok.Enabled = false;
+				Assert.False(ok.HasFocus);
+				Assert.True(other.HasFocus);
+				app.View.OnFormsKeyDown(app, new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Enter));
+				Rectangle r = ok.ItemRect;
+				app.ClickAt(new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+				Assert.Equal(0, okClicks);
+				Assert.Equal(1, otherClicks);
+			}
+		}
+
+		[Fact]
 		public void BackReturnsToThePreviousPane()
 		{
 			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {

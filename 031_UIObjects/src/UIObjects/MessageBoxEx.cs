@@ -126,12 +126,27 @@ namespace CommonUIManaged.UIObjects
 			return m_buttons.Controls.Count > 0 ? m_buttons.Controls[0] as EventLabel : null;
 		}
 
-		/// <summary>Left/Right move between the buttons, Enter presses the focused one, Escape cancels.</summary>
+		/// <summary>Escape answers only what the box offers: Cancel, else No, else OK when it stands alone; else nothing.</summary>
+		private DialogResult EscapeResult()
+		{
+			DialogResult answer = DialogResult.None;
+			foreach (Control c in m_buttons.Controls)
+			{
+				DialogResult r = ((EventLabel)c).DialogResultValue;
+				if (r == DialogResult.Cancel || (r == DialogResult.No && answer != DialogResult.Cancel))
+					answer = r;
+			}
+			if (answer == DialogResult.None && m_buttons.Controls.Count == 1 && AnyButton().DialogResultValue == DialogResult.OK)
+				answer = DialogResult.OK;
+			return answer;
+		}
+
+		/// <summary>Left/Right move between the buttons, Enter presses the focused one, Escape answers as the box offers.</summary>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			EventLabel any = AnyButton();
 			if (e.KeyCode == Keys.Escape)
-				m_result = DialogResult.Cancel;
+				m_result = EscapeResult();
 			else if (any != null && (e.KeyCode == Keys.Left || e.KeyCode == Keys.Right))
 				any.SwitchToNextLabel(e.KeyCode == Keys.Left);
 			else if (any != null && e.KeyCode == Keys.Enter)

@@ -347,7 +347,10 @@ namespace CommonUIManaged.UIObjects
 			{
 				m_visible = value;
 				if (value && mResizeSkipped && ResourceManager.theResourceManager != null && ResourceManager.theResourceManager.ResizeEngine != null)
+				{
 					ResizeRelative(ResourceManager.theResourceManager.ResizeEngine);
+					AcquireUIResource();	// as after a window resize: the pictures are drawn at their new places
+				}
 			}
 		}
 
@@ -866,7 +869,7 @@ namespace CommonUIManaged.UIObjects
 
 		public void RaiseSelectionKeyEvent(UIObject target, KeyEventArgs e)
 		{
-			if (!target.m_bNavigationMessages)
+			if (!target.m_bNavigationMessages || !target.Enabled)	// a disabled control does not answer Enter
 				return;
 			target.OnSelectionKey(target, e);
 			if (target.SelectionKey != null)

@@ -244,8 +244,8 @@ namespace CommonUIManaged.UIObjects
 		}
 		public override void KillFocus()
 		{
-			// Abort the method if we are not enable
-			if (!Enabled)
+			// Abort the method if we are not enable (a button disabled while it has the focus gives it up)
+			if (!Enabled && !HasFocus)
 				return;
 			
 			// Accessibility support

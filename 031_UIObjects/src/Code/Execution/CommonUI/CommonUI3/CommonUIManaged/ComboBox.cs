@@ -158,6 +158,14 @@ namespace CommonUIManaged.UIObjects
 			}
 		}
 
+		// the mouse goes on to the minus/plus button under it (the button captures it till it is released)
+		protected override void OnMouseDown(object sender, MouseEventArgs e)
+		{
+			UIObject hit = FindObjectHit(new System.Drawing.Point(e.X, e.Y));
+			if (hit != null && hit != this)
+				RaiseMouseDownEvent(hit, e);
+		}
+
 		public override void OnLeftArrow(object sender, KeyEventArgs e)
 		{
 			OnMinusClick(this, e);
