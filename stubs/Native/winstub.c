@@ -507,11 +507,12 @@ static void *swf_method(const char *klass, const char *name, int params)
 }
 
 /* ShowWindow: hides (SW_HIDE) or shows the window; a WinForms control's own Visible follows, as WinForms keeps it in step
- * with its window on Windows (other windows through XplatUI). Returns whether it was visible before. */
+ * with its window on Windows (other windows through XplatUI), and a hidden control's keyboard focus goes to its parent,
+ * as Windows moves it. Returns whether it was visible before. */
 EXPORT BOOL ShowWindow(void *window, int32_t cmd)
 {
-	static void *fromhandle, *setvisible;
-	MonoObject *exc = NULL, *r, *control;
+	static void *fromhandle, *setvisible, *focused, *parent, *focus;
+	MonoObject *exc = NULL, *r, *control, *had = NULL;
 	uint8_t visible = cmd != 0, activate = cmd == 1 || cmd == 3 || cmd == 5 || cmd == 9;
 	void *one[1] = {&window}, *three[3] = {&window, &visible, &activate}, *flag[1] = {&visible};
 	BOOL was;
@@ -522,14 +523,21 @@ EXPORT BOOL ShowWindow(void *window, int32_t cmd)
 	if (!fromhandle) {
 		fromhandle = swf_method("Control", "FromHandle", 1);
 		setvisible = swf_method("Control", "set_Visible", 1);
+		focused = swf_method("Control", "get_Focused", 0);
+		parent = swf_method("Control", "get_Parent", 0);
+		focus = swf_method("Control", "Focus", 0);
 	}
 	r = mono.invoke(mono.isvisible, NULL, one, &exc);
 	was = (!exc && r) ? *(uint8_t *)mono.unbox(r) != 0 : 0;
 	exc = NULL;
 	control = fromhandle && setvisible ? mono.invoke(fromhandle, NULL, one, &exc) : NULL;
-	if (control && !exc)
+	if (control && !exc) {
+		if (!visible && focused && parent && focus)
+			had = mono.invoke(focused, control, NULL, &exc);
 		mono.invoke(setvisible, control, flag, &exc);
-	else
+		if (had && !exc && *(uint8_t *)mono.unbox(had) && (r = mono.invoke(parent, control, NULL, &exc)) && !exc)
+			mono.invoke(focus, r, NULL, &exc);
+	} else
 		mono.invoke(mono.setvisible, NULL, three, &exc);
 	return was;
 }
