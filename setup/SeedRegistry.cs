@@ -1,5 +1,5 @@
 // Install step of the start command (run script) and of the in-process start harness (tests): writes the installer's
-// registry values from a shipped .reg file (REGEDIT4 text). Not part of the program.
+// registry values from a shipped .reg file (REGEDIT4 text), and makes the user's folders Windows always has. Not part of the program.
 using System;
 using System.IO;
 using Microsoft.Win32;
@@ -42,8 +42,16 @@ public static class SeedRegistry
 			key.Close();
 	}
 
+	/// <summary>Makes the user's folders Windows always has and the program lists (Desktop, Music, Pictures, Videos), where Mono puts them.</summary>
+	public static void MakeUserFolders()
+	{
+		foreach (Environment.SpecialFolder folder in new[] { Environment.SpecialFolder.Desktop, Environment.SpecialFolder.MyMusic, Environment.SpecialFolder.MyPictures, Environment.SpecialFolder.MyVideos })
+			Directory.CreateDirectory(Environment.GetFolderPath(folder));
+	}
+
 	public static void Main(string[] args)
 	{
 		Import(args[0], args[1]);
+		MakeUserFolders();
 	}
 }
