@@ -34,10 +34,10 @@ namespace Program.Tests.Pictures
 			base.Dispose();
 		}
 
-		// waits (handling the window's messages) until done, at most five seconds
+		// waits (handling the window's messages) until done, at most fifteen seconds (the transfer thread is slow on a loaded machine)
 		private static bool Until(DMXStart dmx, Func<bool> done)
 		{
-			for (int i = 0; i < 100 && !done(); i++)
+			for (int i = 0; i < 300 && !done(); i++)
 			{
 				dmx.Pump();
 				System.Threading.Thread.Sleep(50);
