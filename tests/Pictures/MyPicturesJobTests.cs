@@ -132,6 +132,51 @@ namespace Program.Tests.Pictures
 		}
 
 		[Fact]
+		public void FolderChosenOnThePicturesSettingsPageIsTheOneMyPicturesShows()
+		{
+			string trip = Path.Combine(m_home, "Trip");
+			Directory.CreateDirectory(trip);
+			File.Copy(Path.Combine(m_home, "photo1.jpg"), Path.Combine(trip, "beach.jpg"), true);
+			System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+			using (BoxGuard boxes = new BoxGuard())
+			using (DMXStart dmx = new DMXStart())
+			{
+				MyPictures.MyPicturesPane pane = Open(dmx);
+				pane.RaiseClickEvent(pane["settings.button"], EventArgs.Empty);	// Settings: the plug-in's settings category
+				VelmeNix.Panes.SettingsPane settings = Assert.IsType<VelmeNix.Panes.SettingsPane>(D3DApp.theApp.CurrentPane);
+				settings.SettingsList.RaiseClickEvent(settings.SettingsList["0"], EventArgs.Empty);	// its folder page
+				MyPictures.PictureSettingGeneral page = Assert.IsType<MyPictures.PictureSettingGeneral>(D3DApp.theApp.CurrentPane);
+				Assert.Equal(m_home, ((CommonUIManaged.UIObjects.Text)page["pathinfo"]).Name);
+
+				// Browse: the folder picker (its own message loop) on the home folder; the user opens Trip, then OK
+				user.Tick += delegate
+				{
+					CommonUIManaged.UIObjects.UIObject picker = D3DApp.theApp.CurrentPane;
+					if (picker == null || picker.ID != "file.selector")
+						return;
+					user.Stop();
+					CommonUIManaged.UIObjects.UIObject browser = picker["file.browser"];
+					foreach (object child in browser.Children.Values)
+						if (child is CommonUIManaged.UIObjects.ThumbButton && ((CommonUIManaged.UIObjects.ThumbButton)child).Name == "Trip")
+							browser.RaiseClickEvent((CommonUIManaged.UIObjects.ThumbButton)child, EventArgs.Empty);
+					picker.RaiseClickEvent(picker["ok.button"], EventArgs.Empty);
+				};
+				user.Start();
+				page.RaiseClickEvent(page["select.button"], EventArgs.Empty);
+				page.RaiseClickEvent(page["ok.button"], EventArgs.Empty);
+				Assert.Equal(trip, SettingArgu.PictureSetting_General_HomeDirectory);
+
+				((VelmeNix.App.DMXView)dmx.App.View).ShowHomePane();	// Home, then My Pictures again
+				dmx.Plugins.LoadPluginDllOfType("MyPictures.MyPicturesPlugIn", "");
+				dmx.Pump();
+				VelmeNix.Controls.DMXThumbList list = (VelmeNix.Controls.DMXThumbList)D3DApp.theApp.CurrentPane["file.list"];
+				Assert.Equal(new[] { Path.Combine(trip, "beach.jpg") }, list.GetAllThumbInFolder().Cast<string>());
+				Assert.Null(boxes.Shown);
+			}
+			user.Dispose();
+		}
+
+		[Fact]
 		public void RotateRightResavesThePictureTurned()
 		{
 			using (BoxGuard boxes = new BoxGuard())

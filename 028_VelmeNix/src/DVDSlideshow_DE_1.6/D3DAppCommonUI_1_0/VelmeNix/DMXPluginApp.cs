@@ -1376,6 +1376,7 @@ namespace VelmeNix.Plugin
 				{
 					string catName = cat.Name;
 					SettingCategory currentSettingCat = new SettingCategory(catName);
+					currentSettingCat.CategoryID = cat.CatID;	// SettingsPane finds a plug-in's category by it (OnPicturesClick, OnMoviesClick)
 
 					foreach(DMXPlugInDll pluginDll in cat.Plugins)
 					{
