@@ -122,6 +122,7 @@ namespace CommonUIManaged.UIObjects {
 
 		public override void AcquireUIResource()
 		{
+			base.AcquireUIResource();	// its pictures (state art, the thumb) get their textures as other buttons' do
 			Bitmap thumb;
 
 			thumb = this["thumb"] as Bitmap ;
