@@ -93,6 +93,7 @@ namespace PrintWizard.Controls
                     }
                 }
             }
+            base.AcquireUIResource();	// the other pictures of the button/pane get their textures too
         }
     }
 }

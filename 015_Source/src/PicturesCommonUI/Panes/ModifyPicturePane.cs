@@ -174,6 +174,7 @@ namespace MyPictures
                     }
                 }
             }
+            base.AcquireUIResource();	// the other pictures of the button/pane get their textures too
         }
 
         private Bitmap LoadCurrentBitmap()

@@ -93,6 +93,7 @@ namespace MyMusic.Controls
                     list.GetBtnResource(this);
                 }
             }
+            base.AcquireUIResource();	// the other pictures of the button/pane get their textures too
         }
 
 	}

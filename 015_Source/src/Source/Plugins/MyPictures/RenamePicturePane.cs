@@ -31,6 +31,7 @@ namespace MyPictures {
             m_srcBitmap.Dispose();
           }
         }
+      base.AcquireUIResource();	// the other pictures of the button/pane get their textures too
     }
 
     private DirectUITexture LoadTexture(Bitmap bmp, Rectangle oldThumbRect) {

@@ -122,7 +122,6 @@ namespace CommonUIManaged.UIObjects {
 
 		public override void AcquireUIResource()
 		{
-			base.AcquireUIResource();	// its pictures (state art, the thumb) get their textures as other buttons' do
 			Bitmap thumb;
 
 			thumb = this["thumb"] as Bitmap ;
@@ -169,6 +168,7 @@ namespace CommonUIManaged.UIObjects {
 					}
 				}
 			}
+			base.AcquireUIResource();	// the other pictures of the button/pane get their textures too
 		}
 
 
