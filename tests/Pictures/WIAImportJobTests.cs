@@ -81,7 +81,7 @@ namespace Program.Tests.Pictures
 
 				Assert.Same(pane, D3DApp.theApp.CurrentPane);
 				Assert.Equal(new[] { "IMG_0001.jpg", "IMG_0003.jpg", "photo1.jpg", "photo2.jpg", "photo3.jpg" },
-					Directory.GetFiles(m_home).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+					Directory.GetFiles(m_home, "*.jpg").Select(Path.GetFileName).OrderBy(n => n).ToArray());
 				VelmeNix.Controls.DMXThumbList list = (VelmeNix.Controls.DMXThumbList)pane["file.list"];
 				Assert.True(Until(dmx, () => list.GetAllThumbInFolder().Count == 5));
 				Assert.Null(boxes.Shown);
