@@ -168,6 +168,7 @@ namespace CommonUIManaged.UIObjects {
 					}
 				}
 			}
+			base.AcquireUIResource();	// the other pictures of the button/pane get their textures too
 		}
 
 
