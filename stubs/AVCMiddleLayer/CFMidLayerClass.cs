@@ -1,7 +1,10 @@
 // Stand-in for the CFMidLayer coclass of the AVC middle layer COM server (AVCMiddleLayer.dll, not available here).
 // It "converts" plainly: each queued file is copied into the target folder (simple/folder mode) or into the root of the
-// chosen device (device mode: a removable drive), reporting progress, finished, not-enough-space and errors through the
-// _IFMidLayerEvents events from a worker thread, as the server does. Formats: it only copies, so its one format is "Original".
+// chosen device (device mode), reporting progress, finished, not-enough-space and errors through the _IFMidLayerEvents
+// events from a worker thread, as the server does; audio files go to the audio target folder. A device is a folder under
+// %APPDATA%/AVCMiddleLayer/Devices (its path is its ID, its name the device's name): a folder appearing there raises
+// OnFMLDeviceConnect, one going OnFMLDeviceDisconnect (the device stays listed, offline, until DeleteOfflineDevice).
+// Formats: it only copies, so its one format is "Original".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,7 +35,8 @@ namespace AVCMiddleLayer
 		readonly object m_Lock = new object();
 		readonly List<string> m_Tasks = new List<string>();
 		List<string> m_OKSrc = new List<string>(), m_OKDst = new List<string>(), m_Failed = new List<string>();
-		readonly List<string> m_DeletedDevices = new List<string>();
+		readonly List<string> m_Devices = new List<string>(), m_Connected = new List<string>();
+		readonly Timer m_DeviceWatch;
 		readonly Dictionary<int, int[]> m_ExtraSettings = new Dictionary<int, int[]>();
 		FML_MODE m_Mode = FML_MODE.FM_SIMPLE;
 		string m_TargetFolder = DefaultFolder(Environment.SpecialFolder.MyVideos);
@@ -44,6 +48,16 @@ namespace AVCMiddleLayer
 		Thread m_Worker;
 		volatile bool m_Stop;
 		volatile bool m_SelfOnFinish = true;
+		bool m_Busy;
+
+		static readonly string DeviceRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Path.Combine("AVCMiddleLayer", "Devices"));
+		static readonly string[] AudioExtensions = { ".mp3", ".wma", ".wav", ".m4a", ".aac", ".ogg", ".flac" };
+
+		public CFMidLayerClass()
+		{
+			WatchDevices(false);
+			m_DeviceWatch = new Timer(o => WatchDevices(true), null, 1000, 1000);
+		}
 
 		static string DefaultFolder(Environment.SpecialFolder f)
 		{
@@ -61,8 +75,9 @@ namespace AVCMiddleLayer
 		{
 			lock (m_Lock)
 			{
-				if (m_Worker != null && m_Worker.IsAlive) return;
+				if (m_Busy) return;
 				if (m_Tasks.Count == 0) return;
+				m_Busy = true;
 				m_Stop = false;
 				m_SelfOnFinish = true;
 				string[] files = m_Tasks.ToArray();
@@ -92,11 +107,12 @@ namespace AVCMiddleLayer
 		void Run(string[] files, FML_MODE mode)
 		{
 			int lMode = mode == FML_MODE.FM_DEVICE ? FMLM_TRANSFER : FMLM_CONVERT;
-			string target = CurrentTarget();
+			string target = CurrentTarget(), audioTarget = mode == FML_MODE.FM_DEVICE ? target : m_AudioTargetFolder;
 			lock (m_Lock) { m_OKSrc = new List<string>(); m_OKDst = new List<string>(); m_Failed = new List<string>(); }
 			bool bStopped = false;
 			try
 			{
+				if (mode == FML_MODE.FM_DEVICE && !Directory.Exists(target)) throw new DirectoryNotFoundException(target);
 				Directory.CreateDirectory(target);
 			}
 			catch (Exception)
@@ -120,10 +136,12 @@ namespace AVCMiddleLayer
 			{
 				if (m_Stop) { bStopped = true; break; }
 				string src = files[i];
-				string dst = Path.Combine(target, Path.GetFileName(src));
+				bool audio = Array.IndexOf(AudioExtensions, Path.GetExtension(src).ToLowerInvariant()) >= 0;
+				string dst = Path.Combine(audio ? audioTarget : target, Path.GetFileName(src));
 				Progress(lMode, i * 100 / files.Length, files.Length, i + 1, start, i, src, dst);
 				try
 				{
+					Directory.CreateDirectory(Path.GetDirectoryName(dst));
 					File.Copy(src, dst, true);
 					lock (m_Lock) { m_OKSrc.Add(src); m_OKDst.Add(dst); }
 				}
@@ -147,7 +165,7 @@ namespace AVCMiddleLayer
 
 		void Finish(int lMode, bool bStopped)
 		{
-			lock (m_Lock) { m_Tasks.Clear(); }
+			lock (m_Lock) { m_Tasks.Clear(); m_Busy = false; }
 			if (!bStopped) DeleteSave();
 			if (bStopped && !m_SelfOnFinish) return;
 			_IFMidLayerEvents_OnFMLFinishedEventHandler h = OnFMLFinished;
@@ -204,42 +222,51 @@ namespace AVCMiddleLayer
 		{
 			m_SelfOnFinish = false;
 			m_Stop = true;
+			m_DeviceWatch.Dispose();
 		}
 
-		// ---- mode and devices (a device is a removable drive; its root is the target) ----
+		// ---- mode and devices (a device is a folder; it is the target) ----
 		public void SetMode(FML_MODE mode) { m_Mode = mode; }
 
-		List<DriveInfo> Devices()
+		// Looks at the device folders: one that appeared is connected (and known from then on), one that went is disconnected.
+		void WatchDevices(bool raise)
 		{
-			List<DriveInfo> list = new List<DriveInfo>();
-			try
+			string[] now = Directory.Exists(DeviceRoot) ? Directory.GetDirectories(DeviceRoot) : new string[0];
+			Array.Sort(now, StringComparer.Ordinal);
+			List<string> connected = new List<string>(), disconnected = new List<string>();
+			lock (m_Lock)
 			{
-				foreach (DriveInfo d in DriveInfo.GetDrives())
-					if (d.DriveType == DriveType.Removable && d.IsReady && !m_DeletedDevices.Contains(d.Name)) list.Add(d);
+				foreach (string d in now)
+					if (!m_Connected.Contains(d)) { m_Connected.Add(d); connected.Add(d); if (!m_Devices.Contains(d)) m_Devices.Add(d); }
+				foreach (string d in m_Connected.ToArray())
+					if (Array.IndexOf(now, d) < 0) { m_Connected.Remove(d); disconnected.Add(d); }
 			}
-			catch (Exception) { }
-			return list;
+			if (!raise) return;
+			foreach (string d in connected) { _IFMidLayerEvents_OnFMLDeviceConnectEventHandler h = OnFMLDeviceConnect; if (h != null) h(d); }
+			foreach (string d in disconnected) { _IFMidLayerEvents_OnFMLDeviceDisconnectEventHandler h = OnFMLDeviceDisconnect; if (h != null) h(d); }
 		}
 
-		public int DevicesCount() { return Devices().Count; }
+		public int DevicesCount() { lock (m_Lock) { return m_Devices.Count; } }
 
 		public void GetDeviceDesc(int lIndex, ref FML_DeviceDesc pDesc)
 		{
-			List<DriveInfo> list = Devices();
-			if (lIndex < 0 || lIndex >= list.Count) { pDesc = new FML_DeviceDesc(); return; }
-			DriveInfo d = list[lIndex];
-			pDesc.bConnected = 1;
-			pDesc.bszDeviceID = d.Name;
-			pDesc.bszDeviceID2 = d.Name;
-			pDesc.bszFriendlyName = d.VolumeLabel.Length > 0 ? d.VolumeLabel : d.Name;
-			pDesc.bszRootMoniker = d.RootDirectory.FullName;
+			lock (m_Lock)
+			{
+				if (lIndex < 0 || lIndex >= m_Devices.Count) { pDesc = new FML_DeviceDesc(); return; }
+				string d = m_Devices[lIndex];
+				pDesc.bConnected = m_Connected.Contains(d) ? 1 : 0;
+				pDesc.bszDeviceID = d;
+				pDesc.bszDeviceID2 = d;
+				pDesc.bszFriendlyName = Path.GetFileName(d);
+				pDesc.bszRootMoniker = d;
+			}
 		}
 
 		public void SetDestDevice(string bszDeviceID) { m_DestDevice = bszDeviceID ?? ""; }
 
 		public void DeleteOfflineDevice(string bstrDeviceID)
 		{
-			if (bstrDeviceID != null && !m_DeletedDevices.Contains(bstrDeviceID)) m_DeletedDevices.Add(bstrDeviceID);
+			lock (m_Lock) { if (!m_Connected.Contains(bstrDeviceID)) m_Devices.Remove(bstrDeviceID); }
 		}
 
 		string CurrentTarget()

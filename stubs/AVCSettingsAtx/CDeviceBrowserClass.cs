@@ -34,6 +34,7 @@ namespace AVCSettingsAtx {
             buttons.Controls.AddRange(new Control[] { cancel, ok, newFolder });
             m_dlg = new Form { Text = bszDlgTitle, Width = 360, Height = 420, StartPosition = FormStartPosition.CenterScreen, AcceptButton = ok, CancelButton = cancel };
             m_dlg.Controls.AddRange(new Control[] { tree, new Label { Text = bszTitle, Dock = DockStyle.Top }, buttons });
+            string picked = "";     // the tree has no selection left once the dialog has closed
             m_dlg.FormClosing += (s, e) => {
                 if (m_dlg.DialogResult != DialogResult.OK) return;
                 if (tree.SelectedNode == null) { e.Cancel = true; return; }
@@ -42,9 +43,10 @@ namespace AVCSettingsAtx {
                     MessageBox.Show(m_dlg, bszReadOnly, bszDlgTitle);
                     e.Cancel = true;
                 }
+                else picked = path;
             };
             DialogResult result = m_dlg.ShowDialog();
-            string chosen = result == DialogResult.OK ? (string)tree.SelectedNode.Tag : "";
+            string chosen = result == DialogResult.OK ? picked : "";
             m_dlg.Dispose();
             m_dlg = null;
             if (chosen.Length > 0) m_strSelectedPath = chosen;
