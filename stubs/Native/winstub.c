@@ -8,14 +8,18 @@
 #include <errno.h>
 #include <fcntl.h>
 #include <limits.h>
+#include <poll.h>
 #include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
+#include <stddef.h>
 #include <string.h>
 #include <strings.h>
 #include <sys/file.h>
+#include <sys/socket.h>
 #include <sys/stat.h>
+#include <sys/un.h>
 #include <time.h>
 #include <unistd.h>
 
@@ -455,9 +459,8 @@ static int mono_ready(void)
 	return mono.post && mono.send;
 }
 
-static MonoObject *call_xplatui(void *method, void *window, uint32_t msg, uint32_t wParam, uint32_t lParam)
+static MonoObject *call_xplatui(void *method, void *window, uint32_t msg, intptr_t wp, intptr_t lp)
 {
-	intptr_t wp = (int32_t)wParam, lp = (int32_t)lParam;
 	int32_t m = (int32_t)msg;
 	void *args[4] = {&window, &m, &wp, &lp};
 	MonoObject *exc = NULL, *result;
@@ -473,26 +476,18 @@ static MonoObject *call_xplatui(void *method, void *window, uint32_t msg, uint32
 	return result;
 }
 
+/* Also to windows of other threads and processes: see "windows of other processes" below. */
+static intptr_t send_message(void *window, uint32_t msg, intptr_t wParam, intptr_t lParam);
+static BOOL post_message(void *window, uint32_t msg, intptr_t wParam, intptr_t lParam);
+
 EXPORT BOOL PostMessage(void *window, uint32_t msg, uint32_t wParam, uint32_t lParam)
 {
-	MonoObject *r;
-	if (!mono_ready()) {
-		set_error(ERROR_INVALID_WINDOW_HANDLE);
-		return 0;
-	}
-	r = call_xplatui(mono.post, window, msg, wParam, lParam);
-	return r ? *(uint8_t *)mono.unbox(r) != 0 : 0;
+	return post_message(window, msg, (int32_t)wParam, (int32_t)lParam);
 }
 
 EXPORT intptr_t SendMessage(void *window, uint32_t msg, uint32_t wParam, uint32_t lParam)
 {
-	MonoObject *r;
-	if (!mono_ready()) {
-		set_error(ERROR_INVALID_WINDOW_HANDLE);
-		return 0;
-	}
-	r = call_xplatui(mono.send, window, msg, wParam, lParam);
-	return r ? *(intptr_t *)mono.unbox(r) : 0;
+	return send_message(window, msg, (int32_t)wParam, (int32_t)lParam);
 }
 
 /* ShowWindow: hides (SW_HIDE) or shows the WinForms window through XplatUI; returns whether it was visible before. */
@@ -516,15 +511,905 @@ EXPORT BOOL ShowWindow(void *window, int32_t cmd)
 /* The AVC parts declare these with pointer-sized wParam/lParam (EntryPoint "SendMessageA"/"PostMessageA"). */
 EXPORT intptr_t SendMessageA(void *window, uint32_t msg, intptr_t wParam, intptr_t lParam)
 {
-	return SendMessage(window, msg, (uint32_t)wParam, (uint32_t)lParam);
+	return send_message(window, msg, wParam, lParam);
 }
 
 EXPORT BOOL PostMessageA(void *window, uint32_t msg, intptr_t wParam, intptr_t lParam)
 {
-	return PostMessage(window, msg, (uint32_t)wParam, (uint32_t)lParam);
+	return post_message(window, msg, wParam, lParam);
 }
 
-/* Registered window messages are numbered in this process as Windows numbers them: 0xC000 up, one number per name. */
+/* Windows are WinForms windows here: the window manager owns their placement, so these change nothing. */
+EXPORT void *GetParent(void *window) { return NULL; }
+EXPORT void *SetParent(void *window, void *parent) { return NULL; }
+EXPORT BOOL MoveWindow(void *window, int x, int y, int width, int height, BOOL repaint) { return 0; }
+EXPORT BOOL EnableWindow(void *window, BOOL enable) { return 0; }
+
+/* ---------------------------------------------------------------- windows of other processes (user32) */
+
+/* The processes of the program share the X display, and Mono's windows are X windows: a window handle is an X window id
+ * that every process on the display knows. So the top-level windows are the root window's children (their names the X
+ * window names), and registered window messages are numbered from the display's atoms (0xC000 + atom), alike in every
+ * process, as Windows numbers them from its global atom table. A message to a window of another process goes to that
+ * process through a local socket: each process that uses window messages listens on the abstract socket
+ * "winstub-<display>-<pid>" (gone with its process); the sender asks each in turn, and the one owning the window
+ * delivers the message on the window's thread and answers its result. A message sent from another thread of the
+ * window's own process is delivered on the window's thread too (Control.Invoke), and returns its answer.
+ * The clipboard: WinForms under Mono keeps clipboard data in the process that set it, so it goes with a sent message:
+ * the sender's formats are set in the receiver before the message is delivered, and what the receiver sets while
+ * handling it comes back and is set in the sender.
+ * Named mutexes (System.Threading.Mutex) are the runtime's, per process: once this library is loaded, creating one asks
+ * the other processes whether they hold the name, and if one does the mutex is reported as already existing. */
+
+typedef unsigned long XID;
+static struct {
+	int tried;
+	void *dpy;
+	XID root;
+	XID (*intern)(void *, const char *, int);
+	char *(*atom_name)(void *, XID);
+	int (*query_tree)(void *, XID, XID *, XID *, XID **, unsigned int *);
+	int (*fetch_name)(void *, XID, char **);
+	int (*class_hint)(void *, XID, char **);
+	int (*free)(void *);
+	void *(*set_handler)(void *);
+} x;
+static pthread_mutex_t x_lock = PTHREAD_MUTEX_INITIALIZER;
+
+/* X errors of our own requests (a window gone meanwhile) are ignored while we make them. */
+static int x_ignore(void *display, void *event) { return 0; }
+
+/* Our own connection to $DISPLAY (used under x_lock); 0 if there is none. */
+static int x_ready(void)
+{
+	if (!x.tried) {
+		void *lib = dlopen("libX11.so.6", RTLD_NOW | RTLD_LOCAL);
+		void *(*open_display)(const char *) = lib ? dlsym(lib, "XOpenDisplay") : NULL;
+		XID (*default_root)(void *) = lib ? dlsym(lib, "XDefaultRootWindow") : NULL;
+		x.tried = 1;
+		if (!open_display || !default_root)
+			return 0;
+		x.intern = dlsym(lib, "XInternAtom");
+		x.atom_name = dlsym(lib, "XGetAtomName");
+		x.query_tree = dlsym(lib, "XQueryTree");
+		x.fetch_name = dlsym(lib, "XFetchName");
+		x.class_hint = dlsym(lib, "XGetClassHint");
+		x.free = dlsym(lib, "XFree");
+		x.set_handler = dlsym(lib, "XSetErrorHandler");
+		if (x.intern && x.atom_name && x.query_tree && x.fetch_name && x.class_hint && x.free && x.set_handler && (x.dpy = open_display(NULL)))
+			x.root = default_root(x.dpy);
+	}
+	return x.dpy != NULL;
+}
+
+/* The top-level windows, topmost first (X lists them bottom to top). */
+static unsigned int top_windows(XID **list)
+{
+	XID root, parent, *children = NULL;
+	unsigned int n = 0, i;
+	*list = NULL;
+	pthread_mutex_lock(&x_lock);
+	if (x_ready()) {
+		void *old = x.set_handler(x_ignore);
+		if (!x.query_tree(x.dpy, x.root, &root, &parent, &children, &n) || !(*list = malloc((n + 1) * sizeof(XID))))
+			n = 0;
+		for (i = 0; i < n; i++)
+			(*list)[i] = children[n - 1 - i];
+		if (children)
+			x.free(children);
+		x.set_handler(old);
+	}
+	pthread_mutex_unlock(&x_lock);
+	return n;
+}
+
+EXPORT void *FindWindow(const char *className, const char *windowName)
+{
+	XID *list, found = 0;
+	unsigned int n = top_windows(&list), i;
+	pthread_mutex_lock(&x_lock);
+	void *old = n ? x.set_handler(x_ignore) : NULL;
+	for (i = 0; i < n && !found; i++) {
+		char *name = NULL, *hint[2] = {NULL, NULL};
+		int match = 1;
+		if (windowName)
+			match = x.fetch_name(x.dpy, list[i], &name) && name && !strcmp(name, windowName);
+		if (match && className)
+			match = x.class_hint(x.dpy, list[i], hint) && hint[1] && !strcmp(hint[1], className);
+		if (match)
+			found = list[i];
+		if (name)
+			x.free(name);
+		if (hint[0])
+			x.free(hint[0]);
+		if (hint[1])
+			x.free(hint[1]);
+	}
+	if (n)
+		x.set_handler(old);
+	pthread_mutex_unlock(&x_lock);
+	free(list);
+	return (void *)found;
+}
+
+typedef BOOL (*WNDENUMPROC)(void *window, void *lParam);
+
+EXPORT BOOL EnumWindows(WNDENUMPROC proc, void *lParam)
+{
+	XID *list;
+	unsigned int n = top_windows(&list), i;
+	for (i = 0; i < n; i++)
+		if (!proc((void *)list[i], lParam)) {
+			free(list);
+			set_error(0);
+			return 0;
+		}
+	free(list);
+	return 1;
+}
+
+/* ---- the WinForms side, through the Mono runtime this library is loaded in */
+
+enum {
+	M_FROMHANDLE, M_INVOKEREQUIRED, M_INVOKE, M_BEGININVOKE, M_HWND, M_HANDLE, M_DELEGATE, M_SETOBJECT, M_NEWDATA,
+	M_SETDATA, M_GETFORMAT, M_FORMATNAME, M_SERIALIZE, M_DESERIALIZE, M_STREAM, M_TOARRAY, M_COUNT, M_ENUMERATOR,
+	M_MOVENEXT, M_KEY, M_VALUE, M_OPENMUTEX, M_CLOSE, M_METHODS
+};
+static const char *const method_names[M_METHODS][2] = {
+	{"System.Windows.Forms", "System.Windows.Forms.Control:FromHandle(intptr)"},
+	{"System.Windows.Forms", "System.Windows.Forms.Control:get_InvokeRequired()"},
+	{"System.Windows.Forms", "System.Windows.Forms.Control:Invoke(System.Delegate,object[])"},
+	{"System.Windows.Forms", "System.Windows.Forms.Control:BeginInvoke(System.Delegate,object[])"},
+	{"System.Windows.Forms", "System.Windows.Forms.Hwnd:ObjectFromWindow(intptr)"},
+	{"System.Windows.Forms", "System.Windows.Forms.Hwnd:get_Handle()"},
+	{"mscorlib", "System.Runtime.InteropServices.Marshal:GetDelegateForFunctionPointer(intptr,System.Type)"},
+	{"System.Windows.Forms", "System.Windows.Forms.Clipboard:SetDataObject(object,bool)"},
+	{"System.Windows.Forms", "System.Windows.Forms.DataObject:.ctor()"},
+	{"System.Windows.Forms", "System.Windows.Forms.DataObject:SetData(string,bool,object)"},
+	{"System.Windows.Forms", "System.Windows.Forms.DataFormats:GetFormat(int)"},
+	{"System.Windows.Forms", "System.Windows.Forms.DataFormats/Format:get_Name()"},
+	{"mscorlib", "System.Runtime.Serialization.Formatters.Binary.BinaryFormatter:Serialize(System.IO.Stream,object)"},
+	{"mscorlib", "System.Runtime.Serialization.Formatters.Binary.BinaryFormatter:Deserialize(System.IO.Stream)"},
+	{"mscorlib", "System.IO.MemoryStream:.ctor(byte[])"},
+	{"mscorlib", "System.IO.MemoryStream:ToArray()"},
+	{"System", "System.Collections.Specialized.ListDictionary:get_Count()"},
+	{"System", "System.Collections.Specialized.ListDictionary:GetEnumerator()"},
+	{"mscorlib", "System.Collections.IEnumerator:MoveNext()"},
+	{"mscorlib", "System.Collections.IDictionaryEnumerator:get_Key()"},
+	{"mscorlib", "System.Collections.IDictionaryEnumerator:get_Value()"},
+	{"mscorlib", "System.Threading.Mutex:TryOpenExisting(string,System.Threading.Mutex&)"},
+	{"mscorlib", "System.Threading.WaitHandle:Close()"},
+};
+static struct {
+	int state; /* 0 not yet, 1 ready, -1 not available */
+	void *domain, *method[M_METHODS], *msg_class, *intptr_class, *byte_class, *object_class, *dataobject_class;
+	void *formatter_class, *stream_class, *x11_vtable, *clipboard_field, *source_field;
+	uint32_t delegate;
+	void *(*attach)(void *);
+	void (*detach)(void *);
+	MonoObject *(*object_new)(void *, void *);
+	void (*object_init)(MonoObject *);
+	MonoObject *(*box)(void *, void *, void *);
+	void *(*array_new)(void *, void *, uintptr_t);
+	char *(*array_addr)(void *, int, uintptr_t);
+	uintptr_t (*array_length)(void *);
+	void (*array_set)(void *, void *, MonoObject *);
+	MonoObject *(*string_new)(void *, const char *);
+	void (*field_get)(MonoObject *, void *, void *);
+	void (*static_get)(void *, void *, void *);
+	void *(*virtual_method)(MonoObject *, void *);
+	MonoObject *(*target)(uint32_t);
+} mw;
+static pthread_mutex_t mw_lock = PTHREAD_MUTEX_INITIALIZER;
+
+static intptr_t deliver(intptr_t context, int32_t m, intptr_t w, intptr_t l);
+
+static int mw_ready(void)
+{
+	pthread_mutex_lock(&mw_lock);
+	if (mw.state == 0 && mono_ready()) {
+		void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+		void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+		void *(*desc_new)(const char *, int) = dlsym(RTLD_DEFAULT, "mono_method_desc_new");
+		void *(*desc_search)(void *, void *) = dlsym(RTLD_DEFAULT, "mono_method_desc_search_in_image");
+		void (*desc_free)(void *) = dlsym(RTLD_DEFAULT, "mono_method_desc_free");
+		void *(*root_domain)(void) = dlsym(RTLD_DEFAULT, "mono_get_root_domain");
+		void *(*field)(void *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_get_field_from_name");
+		void *(*vtable)(void *, void *) = dlsym(RTLD_DEFAULT, "mono_class_vtable");
+		void *(*class_type)(void *) = dlsym(RTLD_DEFAULT, "mono_class_get_type");
+		MonoObject *(*type_object)(void *, void *) = dlsym(RTLD_DEFAULT, "mono_type_get_object");
+		void *(*intptr_class)(void) = dlsym(RTLD_DEFAULT, "mono_get_intptr_class");
+		void *(*byte_class)(void) = dlsym(RTLD_DEFAULT, "mono_get_byte_class");
+		void *(*object_class)(void) = dlsym(RTLD_DEFAULT, "mono_get_object_class");
+		uint32_t (*gchandle)(MonoObject *, int) = dlsym(RTLD_DEFAULT, "mono_gchandle_new");
+		void *swf = image_loaded ? image_loaded("System.Windows.Forms") : NULL, *corlib = swf ? image_loaded("mscorlib") : NULL;
+		int i, ok;
+		mw.attach = dlsym(RTLD_DEFAULT, "mono_thread_attach");
+		mw.detach = dlsym(RTLD_DEFAULT, "mono_thread_detach");
+		mw.object_new = dlsym(RTLD_DEFAULT, "mono_object_new");
+		mw.object_init = dlsym(RTLD_DEFAULT, "mono_runtime_object_init");
+		mw.box = dlsym(RTLD_DEFAULT, "mono_value_box");
+		mw.array_new = dlsym(RTLD_DEFAULT, "mono_array_new");
+		mw.array_addr = dlsym(RTLD_DEFAULT, "mono_array_addr_with_size");
+		mw.array_length = dlsym(RTLD_DEFAULT, "mono_array_length");
+		mw.array_set = dlsym(RTLD_DEFAULT, "mono_gc_wbarrier_set_arrayref");
+		mw.string_new = dlsym(RTLD_DEFAULT, "mono_string_new");
+		mw.field_get = dlsym(RTLD_DEFAULT, "mono_field_get_value");
+		mw.static_get = dlsym(RTLD_DEFAULT, "mono_field_static_get_value");
+		mw.virtual_method = dlsym(RTLD_DEFAULT, "mono_object_get_virtual_method");
+		mw.target = dlsym(RTLD_DEFAULT, "mono_gchandle_get_target");
+		ok = swf && corlib && class_from_name && desc_new && desc_search && desc_free && root_domain && field && vtable && class_type &&
+			type_object && intptr_class && byte_class && object_class && gchandle && mw.attach && mw.detach && mw.object_new &&
+			mw.object_init && mw.box && mw.array_new && mw.array_addr && mw.array_length && mw.array_set && mw.string_new &&
+			mw.field_get && mw.static_get && mw.virtual_method && mw.target;
+		for (i = 0; ok && i < M_METHODS; i++) {
+			void *desc = desc_new(method_names[i][1], 1), *image = image_loaded(method_names[i][0]);
+			mw.method[i] = desc && image ? desc_search(desc, image) : NULL;
+			if (desc)
+				desc_free(desc);
+			ok = mw.method[i] != NULL;
+		}
+		if (ok) {
+			void *x11 = class_from_name(swf, "System.Windows.Forms", "XplatUIX11");
+			void *data = class_from_name(swf, "System.Windows.Forms", "ClipboardData");
+			void *wndproc = class_from_name(swf, "System.Windows.Forms", "XplatUIX11/WndProcDelegate");
+			mw.domain = root_domain();
+			mw.msg_class = class_from_name(swf, "System.Windows.Forms", "Msg");
+			mw.dataobject_class = class_from_name(swf, "System.Windows.Forms", "DataObject");
+			mw.formatter_class = class_from_name(corlib, "System.Runtime.Serialization.Formatters.Binary", "BinaryFormatter");
+			mw.stream_class = class_from_name(corlib, "System.IO", "MemoryStream");
+			mw.intptr_class = intptr_class();
+			mw.byte_class = byte_class();
+			mw.object_class = object_class();
+			mw.x11_vtable = x11 ? vtable(mw.domain, x11) : NULL;
+			mw.clipboard_field = x11 ? field(x11, "Clipboard") : NULL;
+			mw.source_field = data ? field(data, "source_data") : NULL;
+			ok = mw.msg_class && mw.dataobject_class && mw.formatter_class && mw.stream_class && mw.x11_vtable && mw.clipboard_field && mw.source_field && wndproc;
+			if (ok) {
+				/* the delivery on the window's thread: a delegate of WinForms' own WndProcDelegate type over deliver() */
+				void *fn = (void *)deliver, *args[2] = {&fn, type_object(mw.domain, class_type(wndproc))};
+				MonoObject *exc = NULL, *d = mono.invoke(mw.method[M_DELEGATE], NULL, args, &exc);
+				ok = d && !exc;
+				if (ok)
+					mw.delegate = gchandle(d, 0);
+			}
+		}
+		mw.state = ok ? 1 : -1;
+	}
+	pthread_mutex_unlock(&mw_lock);
+	return mw.state == 1;
+}
+
+/* A WinForms/runtime method; *failed is set when it threw. */
+static MonoObject *call(int method, void *obj, void **args, int *failed)
+{
+	MonoObject *exc = NULL, *r = mono.invoke(mw.method[method], obj, args, &exc);
+	if (exc && failed)
+		*failed = 1;
+	return exc ? NULL : r;
+}
+
+/* An interface method on the object's own class. */
+static MonoObject *call_virtual(int method, MonoObject *obj)
+{
+	MonoObject *exc = NULL, *r = mono.invoke(mw.virtual_method(obj, mw.method[method]), obj, NULL, &exc);
+	return exc ? NULL : r;
+}
+
+static MonoObject *new_object(void *klass)
+{
+	MonoObject *o = mw.object_new(mw.domain, klass);
+	if (o)
+		mw.object_init(o);
+	return o;
+}
+
+/* The WinForms window handle of this process for an X window (a top-level window's frame or the window itself), else NULL. */
+static void *local_window(void *window)
+{
+	void *args[1] = {&window};
+	MonoObject *hwnd = window ? call(M_HWND, NULL, args, NULL) : NULL, *h = hwnd ? call(M_HANDLE, hwnd, NULL, NULL) : NULL;
+	return h ? *(void **)mono.unbox(h) : NULL;
+}
+
+static MonoObject *control_of(void *handle)
+{
+	void *args[1] = {&handle};
+	return call(M_FROMHANDLE, NULL, args, NULL);
+}
+
+/* ---- the clipboard of this process as bytes (WinForms' table of format id -> data, serialized), and back */
+
+static pthread_mutex_t clip_lock = PTHREAD_MUTEX_INITIALIZER;
+static unsigned char *clip_seen; /* the clipboard this process last exchanged with another */
+static uint32_t clip_seen_size;
+
+static int same_bytes(const unsigned char *a, uint32_t na, const unsigned char *b, uint32_t nb)
+{
+	return na == nb && (na == 0 || memcmp(a, b, na) == 0);
+}
+
+static unsigned char *clip_get(uint32_t *size)
+{
+	MonoObject *data = NULL, *table = NULL, *count, *stream, *formatter, *array;
+	unsigned char *bytes = NULL;
+	int failed = 0;
+	*size = 0;
+	mw.static_get(mw.x11_vtable, mw.clipboard_field, &data);
+	if (data)
+		mw.field_get(data, mw.source_field, &table);
+	count = table ? call(M_COUNT, table, NULL, NULL) : NULL;
+	if (!count || *(int32_t *)mono.unbox(count) == 0 || !(stream = mw.object_new(mw.domain, mw.stream_class)) || !(formatter = mw.object_new(mw.domain, mw.formatter_class)))
+		return NULL;
+	mw.object_init(stream);
+	mw.object_init(formatter);
+	void *args[2] = {stream, table};
+	call(M_SERIALIZE, formatter, args, &failed);
+	array = failed ? NULL : call(M_TOARRAY, stream, NULL, NULL);
+	if (array && (*size = (uint32_t)mw.array_length(array)) && (bytes = malloc(*size)))
+		memcpy(bytes, mw.array_addr(array, 1, 0), *size);
+	else
+		*size = 0;
+	return bytes;
+}
+
+/* Sets the clipboard of this process to the formats in bytes (as the program sets it: a DataObject, not copied). */
+static void clip_set(const unsigned char *bytes, uint32_t size)
+{
+	void *array = mw.array_new(mw.domain, mw.byte_class, size), *args[3];
+	MonoObject *stream = mw.object_new(mw.domain, mw.stream_class), *formatter = mw.object_new(mw.domain, mw.formatter_class);
+	MonoObject *table, *entries, *object;
+	uint8_t no = 0;
+	int failed = 0;
+	if (!array || !stream || !formatter || !(object = new_object(mw.dataobject_class)))
+		return;
+	memcpy(mw.array_addr(array, 1, 0), bytes, size);
+	args[0] = array;
+	call(M_STREAM, stream, args, &failed);
+	mw.object_init(formatter);
+	args[0] = stream;
+	table = failed ? NULL : call(M_DESERIALIZE, formatter, args, NULL);
+	entries = table ? call(M_ENUMERATOR, table, NULL, NULL) : NULL;
+	while (entries) {
+		MonoObject *more = call_virtual(M_MOVENEXT, entries), *key, *value, *format, *name = NULL;
+		int32_t id;
+		if (!more || !*(uint8_t *)mono.unbox(more))
+			break;
+		key = call_virtual(M_KEY, entries);
+		value = call_virtual(M_VALUE, entries);
+		if (!key)
+			continue;
+		id = *(int32_t *)mono.unbox(key);
+		args[0] = &id;
+		format = call(M_GETFORMAT, NULL, args, NULL);
+		if (format)
+			name = call(M_FORMATNAME, format, NULL, NULL);
+		else if (id > 0) {
+			/* a format this process has not used yet: its name is the display's atom name */
+			char *atom = NULL;
+			pthread_mutex_lock(&x_lock);
+			if (x_ready()) {
+				void *old = x.set_handler(x_ignore);
+				atom = x.atom_name(x.dpy, (XID)id);
+				x.set_handler(old);
+			}
+			if (atom) {
+				name = mw.string_new(mw.domain, atom);
+				x.free(atom);
+			}
+			pthread_mutex_unlock(&x_lock);
+		}
+		if (!name)
+			continue;
+		args[0] = name;
+		args[1] = &no;
+		args[2] = value;
+		call(M_SETDATA, object, args, NULL);
+	}
+	args[0] = object;
+	args[1] = &no;
+	call(M_SETOBJECT, NULL, args, NULL);
+}
+
+/* ---- delivery on the window's thread (called there by Control.Invoke through the WndProcDelegate over deliver()) */
+
+struct delivery {
+	void *handle;
+	uint32_t msg;
+	intptr_t wParam, lParam, result;
+	int post, remote;
+	const unsigned char *clip; /* remote: the sender's clipboard, set here first */
+	uint32_t clip_size;
+	unsigned char *back;       /* remote: the clipboard set while handling the message, for the sender */
+	uint32_t back_size;
+};
+
+static intptr_t deliver(intptr_t context, int32_t m, intptr_t w, intptr_t l)
+{
+	struct delivery *d = (struct delivery *)context;
+	unsigned char *before = NULL, *after;
+	uint32_t before_size = 0, after_size;
+	MonoObject *r;
+	if (d->post) {
+		call_xplatui(mono.post, d->handle, d->msg, d->wParam, d->lParam);
+		free(d);
+		return 0;
+	}
+	if (d->remote) {
+		pthread_mutex_lock(&clip_lock);
+		before = clip_get(&before_size);
+		/* the sender's clipboard, unless it is what this process has (or last exchanged) already */
+		if (d->clip_size && !same_bytes(d->clip, d->clip_size, before, before_size) && !same_bytes(d->clip, d->clip_size, clip_seen, clip_seen_size)) {
+			clip_set(d->clip, d->clip_size);
+			free(before);
+			before = clip_get(&before_size);
+		}
+		pthread_mutex_unlock(&clip_lock);
+	}
+	r = call_xplatui(mono.send, d->handle, d->msg, d->wParam, d->lParam);
+	d->result = r ? *(intptr_t *)mono.unbox(r) : 0;
+	if (d->remote) {
+		pthread_mutex_lock(&clip_lock);
+		after = clip_get(&after_size);
+		if (!same_bytes(before, before_size, after, after_size)) {
+			d->back = after;
+			d->back_size = after_size;
+		} else
+			free(after);
+		free(clip_seen);
+		clip_seen_size = d->back ? d->back_size : d->clip_size;
+		if ((clip_seen = clip_seen_size ? malloc(clip_seen_size) : NULL))
+			memcpy(clip_seen, d->back ? d->back : d->clip, clip_seen_size);
+		pthread_mutex_unlock(&clip_lock);
+		free(before);
+	}
+	return d->result;
+}
+
+/* Runs the delivery on the thread of the control's window: waits for its result, or (post) queues it there. */
+static intptr_t deliver_on(MonoObject *control, struct delivery *d)
+{
+	void *args[2], *ptr = d;
+	int32_t zero = 0;
+	intptr_t none = 0;
+	void *array = mw.array_new(mw.domain, mw.object_class, 4);
+	MonoObject *r;
+	int failed = 0;
+	MonoObject *items[4] = {mw.box(mw.domain, mw.intptr_class, &ptr), mw.box(mw.domain, mw.msg_class, &zero), mw.box(mw.domain, mw.intptr_class, &none), mw.box(mw.domain, mw.intptr_class, &none)};
+	for (int i = 0; i < 4; i++)
+		mw.array_set(array, mw.array_addr(array, sizeof(void *), i), items[i]);
+	args[0] = mw.target(mw.delegate);
+	args[1] = array;
+	r = call(d->post ? M_BEGININVOKE : M_INVOKE, control, args, &failed);
+	if (d->post)
+		return !failed;
+	return r ? *(intptr_t *)mono.unbox(r) : 0;
+}
+
+/* ---- a thread waiting for the answer of another process handles, meanwhile, the messages sent to its windows (as a
+ * thread waiting in SendMessage does on Windows): a message for a window of this process is first offered to the
+ * waiting threads; the one owning the window delivers it, else it goes through the window's message queue. */
+
+struct waiter {
+	int wake[2];
+	struct delivery *offer;
+	int answer; /* 1 delivered, -1 not this thread's window */
+	struct waiter *next;
+};
+static struct waiter *waiters;
+static pthread_mutex_t wait_lock = PTHREAD_MUTEX_INITIALIZER;
+static pthread_cond_t wait_cond = PTHREAD_COND_INITIALIZER;
+
+static int offer_to_waiters(struct delivery *d)
+{
+	struct waiter *w, *tried[16];
+	int n = 0, i, taken = 0;
+	pthread_mutex_lock(&wait_lock);
+	while (!taken && n < 16) {
+		for (w = waiters; w; w = w->next) {
+			for (i = 0; i < n && tried[i] != w; i++)
+				;
+			if (i == n && !w->offer)
+				break;
+		}
+		if (!w)
+			break;
+		tried[n++] = w;
+		w->offer = d;
+		w->answer = 0;
+		if (write(w->wake[1], "", 1) == 1)
+			while (w->answer == 0)
+				pthread_cond_wait(&wait_cond, &wait_lock);
+		taken = w->answer == 1;
+		w->offer = NULL;
+		pthread_cond_broadcast(&wait_cond);
+	}
+	pthread_mutex_unlock(&wait_lock);
+	return taken;
+}
+
+/* On the waiting thread: delivers the offered message if its window is this thread's. */
+static void take_offer(struct waiter *w)
+{
+	struct delivery *d;
+	MonoObject *control, *other;
+	int answer = -1;
+	char c;
+	if (read(w->wake[0], &c, 1) != 1)
+		return;
+	pthread_mutex_lock(&wait_lock);
+	d = w->offer;
+	pthread_mutex_unlock(&wait_lock);
+	if (!d)
+		return;
+	control = control_of(d->handle);
+	other = control ? call(M_INVOKEREQUIRED, control, NULL, NULL) : NULL;
+	if (other && !*(uint8_t *)mono.unbox(other)) {
+		deliver((intptr_t)d, 0, 0, 0);
+		answer = 1;
+	}
+	pthread_mutex_lock(&wait_lock);
+	w->answer = answer;
+	pthread_cond_broadcast(&wait_cond);
+	pthread_mutex_unlock(&wait_lock);
+}
+
+static void wait_begin(struct waiter *w)
+{
+	if (pipe2(w->wake, O_CLOEXEC) != 0) {
+		w->wake[0] = w->wake[1] = -1;
+		return;
+	}
+	pthread_mutex_lock(&wait_lock);
+	w->next = waiters;
+	waiters = w;
+	pthread_mutex_unlock(&wait_lock);
+}
+
+static void wait_end(struct waiter *w)
+{
+	struct waiter **p;
+	if (w->wake[0] < 0)
+		return;
+	pthread_mutex_lock(&wait_lock);
+	for (p = &waiters; *p && *p != w; p = &(*p)->next)
+		;
+	if (*p)
+		*p = w->next;
+	if (w->offer && !w->answer)
+		w->answer = -1;
+	pthread_cond_broadcast(&wait_cond);
+	while (w->offer)
+		pthread_cond_wait(&wait_cond, &wait_lock);
+	pthread_mutex_unlock(&wait_lock);
+	close(w->wake[0]);
+	close(w->wake[1]);
+}
+
+/* Waits for the other process's answer on fd, delivering what is offered meanwhile. */
+static int wait_answer(int fd, struct waiter *w)
+{
+	for (;;) {
+		struct pollfd p[2] = {{fd, POLLIN, 0}, {w ? w->wake[0] : -1, POLLIN, 0}};
+		int n = poll(p, w && w->wake[0] >= 0 ? 2 : 1, -1);
+		if (n < 0 && errno == EINTR)
+			continue;
+		if (n < 0)
+			return 0;
+		if (p[0].revents)
+			return 1;
+		if (p[1].revents & POLLIN)
+			take_offer(w);
+	}
+}
+
+/* ---- other processes: a request on the socket of each in turn, answered by the one owning the window (or the mutex) */
+
+#define IPC_SEND 1
+#define IPC_POST 2
+#define IPC_MUTEX 3
+struct ipc_request { int32_t op, msg; int64_t window, wParam, lParam; uint32_t size; }; /* + size bytes: clipboard or mutex name */
+struct ipc_reply { int32_t handled; int64_t result; uint32_t size; };                 /* + size bytes: clipboard */
+
+static socklen_t ipc_address(long pid, struct sockaddr_un *a)
+{
+	const char *display = getenv("DISPLAY");
+	int n;
+	memset(a, 0, sizeof *a);
+	a->sun_family = AF_UNIX;
+	n = snprintf(a->sun_path + 1, sizeof a->sun_path - 1, "winstub-%s-%ld", display ? display : "", pid);
+	return (socklen_t)(offsetof(struct sockaddr_un, sun_path) + 1 + n);
+}
+
+static int io_all(int fd, void *buf, size_t n, int writing)
+{
+	char *p = buf;
+	while (n > 0) {
+		ssize_t k = writing ? send(fd, p, n, MSG_NOSIGNAL) : recv(fd, p, n, 0);
+		if (k < 0 && errno == EINTR)
+			continue;
+		if (k <= 0)
+			return 0;
+		p += k;
+		n -= (size_t)k;
+	}
+	return 1;
+}
+
+/* The other processes of this display that listen (from the kernel's list of local sockets). */
+static int ipc_peers(long *pids, int max)
+{
+	char line[512], prefix[160];
+	const char *display = getenv("DISPLAY");
+	int n = 0, i;
+	FILE *f = fopen("/proc/net/unix", "r");
+	snprintf(prefix, sizeof prefix, "@winstub-%s-", display ? display : "");
+	while (f && n < max && fgets(line, sizeof line, f)) {
+		char *p = strstr(line, prefix);
+		long pid;
+		if (!p || sscanf(p + strlen(prefix), "%ld", &pid) != 1 || pid == (long)getpid())
+			continue;
+		for (i = 0; i < n && pids[i] != pid; i++)
+			;
+		if (i == n)
+			pids[n++] = pid;
+	}
+	if (f)
+		fclose(f);
+	return n;
+}
+
+/* Asks the other processes in turn; 1 with the reply (and its bytes, malloc'd) of the one that handled it. */
+static int ipc_ask(struct ipc_request *rq, const void *data, struct ipc_reply *rp, unsigned char **back)
+{
+	long pids[64];
+	int n = ipc_peers(pids, 64), i, answered = 0;
+	struct waiter w = {{-1, -1}, NULL, 0, NULL};
+	if (rq->op == IPC_SEND && n > 0)
+		wait_begin(&w);
+	for (i = 0; i < n && !answered; i++) {
+		struct sockaddr_un a;
+		socklen_t len = ipc_address(pids[i], &a);
+		int fd = socket(AF_UNIX, SOCK_STREAM | SOCK_CLOEXEC, 0), ok = 0;
+		*back = NULL;
+		if (fd >= 0 && connect(fd, (struct sockaddr *)&a, len) == 0 && io_all(fd, rq, sizeof *rq, 1) && io_all(fd, (void *)data, rq->size, 1) &&
+			wait_answer(fd, rq->op == IPC_SEND ? &w : NULL) && io_all(fd, rp, sizeof *rp, 0))
+			ok = !rp->size || ((*back = malloc(rp->size)) && io_all(fd, *back, rp->size, 0));
+		if (fd >= 0)
+			close(fd);
+		answered = ok && rp->handled;
+		if (!answered) {
+			free(*back);
+			*back = NULL;
+		}
+	}
+	if (rq->op == IPC_SEND && n > 0)
+		wait_end(&w);
+	return answered;
+}
+
+/* One request from another process, on a thread of its own (attached to the runtime). */
+static void *ipc_serve(void *arg)
+{
+	int fd = (int)(intptr_t)arg;
+	struct ipc_request rq;
+	struct ipc_reply rp = {0, 0, 0};
+	unsigned char *data = NULL, *back = NULL;
+	void *(*attach)(void *) = dlsym(RTLD_DEFAULT, "mono_thread_attach"), *(*root_domain)(void) = dlsym(RTLD_DEFAULT, "mono_get_root_domain");
+	void *thread = NULL;
+	if (io_all(fd, &rq, sizeof rq, 0) && rq.size < (64u << 20) && (data = malloc(rq.size + 1)) && io_all(fd, data, rq.size, 0) && attach && root_domain &&
+		(thread = attach(root_domain())) && mw_ready()) {
+		if (rq.op == IPC_MUTEX) {
+			MonoObject *mutex = NULL;
+			void *args[2];
+			data[rq.size] = 0;
+			args[0] = mw.string_new(mw.domain, (char *)data);
+			args[1] = &mutex;
+			MonoObject *found = call(M_OPENMUTEX, NULL, args, NULL);
+			rp.handled = found && *(uint8_t *)mono.unbox(found);
+			if (mutex)
+				call(M_CLOSE, mutex, NULL, NULL);
+			rp.result = rp.handled;
+		} else {
+			void *handle = local_window((void *)(intptr_t)rq.window);
+			MonoObject *control = handle ? control_of(handle) : NULL;
+			rp.handled = handle != NULL;
+			if (handle && !control && rq.op == IPC_POST)
+				rp.result = call_xplatui(mono.post, handle, (uint32_t)rq.msg, (intptr_t)rq.wParam, (intptr_t)rq.lParam) != NULL;
+			if (control) {
+				struct delivery *d = calloc(1, sizeof *d);
+				if (d) {
+					d->handle = handle;
+					d->msg = (uint32_t)rq.msg;
+					d->wParam = (intptr_t)rq.wParam;
+					d->lParam = (intptr_t)rq.lParam;
+					d->post = rq.op == IPC_POST;
+					d->remote = 1;
+					d->clip = data;
+					d->clip_size = rq.size;
+					rp.result = !d->post && offer_to_waiters(d) ? d->result : deliver_on(control, d);
+					if (!d->post) {
+						back = d->back;
+						rp.size = d->back_size;
+						free(d);
+					}
+				}
+			}
+		}
+	}
+	if (thread)
+		mw.detach(thread);
+	if (io_all(fd, &rp, sizeof rp, 1))
+		io_all(fd, back, rp.size, 1);
+	close(fd);
+	free(data);
+	free(back);
+	return NULL;
+}
+
+static void *ipc_listen(void *arg)
+{
+	int server = (int)(intptr_t)arg;
+	for (;;) {
+		pthread_t t;
+		int fd = accept4(server, NULL, NULL, SOCK_CLOEXEC);
+		if (fd < 0) {
+			if (errno != EINTR)
+				usleep(100000);
+			continue;
+		}
+		if (pthread_create(&t, NULL, ipc_serve, (void *)(intptr_t)fd) == 0)
+			pthread_detach(t);
+		else
+			close(fd);
+	}
+	return NULL;
+}
+
+/* ---- named mutexes: the runtime's creation of a System.Threading.Mutex, asking the other processes first */
+
+static void *(*mutex_create_runtime)(uint8_t, const uint16_t *, int32_t, uint8_t *, void *);
+
+static void *mutex_create(uint8_t owned, const uint16_t *name, int32_t length, uint8_t *created)
+{
+	char error[256] = {0}; /* the runtime's MonoError, left clear */
+	void *handle = mutex_create_runtime(owned, name, length, created, error);
+	if (handle && name && *created) {
+		char utf8[1024];
+		int32_t i;
+		size_t n = 0;
+		struct ipc_request rq = {IPC_MUTEX, 0, 0, 0, 0, 0};
+		struct ipc_reply rp;
+		unsigned char *back = NULL;
+		for (i = 0; i < length && n + 4 < sizeof utf8; i++) {
+			uint16_t c = name[i];
+			if (c < 0x80)
+				utf8[n++] = (char)c;
+			else if (c < 0x800) {
+				utf8[n++] = (char)(0xc0 | c >> 6);
+				utf8[n++] = (char)(0x80 | (c & 0x3f));
+			} else {
+				utf8[n++] = (char)(0xe0 | c >> 12);
+				utf8[n++] = (char)(0x80 | ((c >> 6) & 0x3f));
+				utf8[n++] = (char)(0x80 | (c & 0x3f));
+			}
+		}
+		rq.size = (uint32_t)n;
+		if (ipc_ask(&rq, utf8, &rp, &back))
+			*created = 0;
+		free(back);
+	}
+	return handle;
+}
+
+/* Listens for the other processes' requests, and hooks the runtime's named mutexes (once, at the first window function). */
+static void ipc_init(void)
+{
+	struct sockaddr_un a;
+	socklen_t len = ipc_address((long)getpid(), &a);
+	int server = socket(AF_UNIX, SOCK_STREAM | SOCK_CLOEXEC, 0);
+	pthread_t t;
+	void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+	void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+	void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+	void *(*lookup)(void *) = dlsym(RTLD_DEFAULT, "mono_lookup_internal_call");
+	void (*add)(const char *, const void *) = dlsym(RTLD_DEFAULT, "mono_add_internal_call");
+	void *corlib = image_loaded ? image_loaded("mscorlib") : NULL;
+	void *mutex = corlib && class_from_name ? class_from_name(corlib, "System.Threading", "Mutex") : NULL;
+	void *create = mutex && method_from_name ? method_from_name(mutex, "CreateMutex_icall", 4) : NULL;
+	if (server >= 0 && (bind(server, (struct sockaddr *)&a, len) != 0 || listen(server, 16) != 0 || pthread_create(&t, NULL, ipc_listen, (void *)(intptr_t)server) != 0))
+		close(server);
+	else if (server >= 0)
+		pthread_detach(t);
+	if (create && lookup && add && (mutex_create_runtime = lookup(create)))
+		add("System.Threading.Mutex::CreateMutex_icall", (const void *)mutex_create);
+}
+
+static void ipc_start(void)
+{
+	static pthread_once_t once = PTHREAD_ONCE_INIT;
+	pthread_once(&once, ipc_init);
+}
+
+/* ---- SendMessage / PostMessage */
+
+static intptr_t send_message(void *window, uint32_t msg, intptr_t wParam, intptr_t lParam)
+{
+	void *handle = window;
+	MonoObject *r, *control;
+	if (!mono_ready()) {
+		set_error(ERROR_INVALID_WINDOW_HANDLE);
+		return 0;
+	}
+	ipc_start();
+	if (window && mw_ready()) {
+		if (!(handle = local_window(window))) {
+			struct ipc_request rq = {IPC_SEND, (int32_t)msg, (int64_t)(intptr_t)window, wParam, lParam, 0};
+			struct ipc_reply rp;
+			unsigned char *clip, *back = NULL;
+			int answered;
+			pthread_mutex_lock(&clip_lock);
+			clip = clip_get(&rq.size);
+			pthread_mutex_unlock(&clip_lock);
+			answered = ipc_ask(&rq, clip, &rp, &back);
+			if (answered) {
+				/* what the other process set on the clipboard while handling the message */
+				pthread_mutex_lock(&clip_lock);
+				free(clip_seen);
+				if (rp.size) {
+					clip_set(back, rp.size);
+					clip_seen = back;
+					clip_seen_size = rp.size;
+					back = NULL;
+				} else {
+					clip_seen = clip;
+					clip_seen_size = rq.size;
+					clip = NULL;
+				}
+				pthread_mutex_unlock(&clip_lock);
+			}
+			free(clip);
+			free(back);
+			if (answered)
+				return (intptr_t)rp.result;
+			handle = window; /* no process has it */
+		} else if ((control = control_of(handle))) {
+			MonoObject *other = call(M_INVOKEREQUIRED, control, NULL, NULL);
+			if (other && *(uint8_t *)mono.unbox(other)) {
+				struct delivery d = {handle, msg, wParam, lParam, 0, 0, 0, NULL, 0, NULL, 0};
+				return offer_to_waiters(&d) ? d.result : deliver_on(control, &d);
+			}
+		}
+	}
+	r = call_xplatui(mono.send, handle, msg, wParam, lParam);
+	return r ? *(intptr_t *)mono.unbox(r) : 0;
+}
+
+static BOOL post_message(void *window, uint32_t msg, intptr_t wParam, intptr_t lParam)
+{
+	void *handle = window;
+	MonoObject *r;
+	if (!mono_ready()) {
+		set_error(ERROR_INVALID_WINDOW_HANDLE);
+		return 0;
+	}
+	ipc_start();
+	if (window && mw_ready() && !(handle = local_window(window))) {
+		struct ipc_request rq = {IPC_POST, (int32_t)msg, (int64_t)(intptr_t)window, wParam, lParam, 0};
+		struct ipc_reply rp;
+		unsigned char *back = NULL;
+		if (ipc_ask(&rq, NULL, &rp, &back)) {
+			free(back);
+			return (BOOL)rp.result;
+		}
+		handle = window;
+	}
+	r = call_xplatui(mono.post, handle, msg, wParam, lParam);
+	return r ? *(uint8_t *)mono.unbox(r) != 0 : 0;
+}
+
+/* Registered window messages are numbered from the display's atoms (0xC000 + atom, as Windows numbers them from its
+ * atom table), so every process on the display numbers a name alike; without a display, in this process: 0xC000 up. */
 static char *message_names[0x4000];
 static int message_count;
 static pthread_mutex_t message_lock = PTHREAD_MUTEX_INITIALIZER;
@@ -535,6 +1420,12 @@ EXPORT uint32_t RegisterWindowMessage(const char *name)
 	uint32_t id = 0;
 	if (name == NULL || *name == 0)
 		return 0;
+	ipc_start();
+	pthread_mutex_lock(&x_lock);
+	id = x_ready() ? (uint32_t)x.intern(x.dpy, name, 0) : 0;
+	pthread_mutex_unlock(&x_lock);
+	if (id)
+		return id < 0x4000 ? 0xC000 + id : 0;
 	pthread_mutex_lock(&message_lock);
 	for (i = 0; i < message_count && strcmp(message_names[i], name) != 0; i++)
 		;
@@ -547,15 +1438,6 @@ EXPORT uint32_t RegisterWindowMessage(const char *name)
 	pthread_mutex_unlock(&message_lock);
 	return id;
 }
-
-/* Windows are WinForms windows here: the window manager owns their placement, and there is no native window list to
-   look up or enumerate, so these find nothing and change nothing. */
-EXPORT void *GetParent(void *window) { return NULL; }
-EXPORT void *SetParent(void *window, void *parent) { return NULL; }
-EXPORT BOOL MoveWindow(void *window, int x, int y, int width, int height, BOOL repaint) { return 0; }
-EXPORT BOOL EnableWindow(void *window, BOOL enable) { return 0; }
-EXPORT void *FindWindow(const char *className, const char *windowName) { return NULL; }
-EXPORT BOOL EnumWindows(void *proc, void *lParam) { return 0; }
 
 /* ---------------------------------------------------------------- file versions (version) */
 
