@@ -713,7 +713,7 @@ static int mw_ready(void)
 		void *(*desc_new)(const char *, int) = dlsym(RTLD_DEFAULT, "mono_method_desc_new");
 		void *(*desc_search)(void *, void *) = dlsym(RTLD_DEFAULT, "mono_method_desc_search_in_image");
 		void (*desc_free)(void *) = dlsym(RTLD_DEFAULT, "mono_method_desc_free");
-		void *(*root_domain)(void) = dlsym(RTLD_DEFAULT, "mono_get_root_domain");
+		void *(*current_domain)(void) = dlsym(RTLD_DEFAULT, "mono_domain_get");
 		void *(*field)(void *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_get_field_from_name");
 		void *(*vtable)(void *, void *) = dlsym(RTLD_DEFAULT, "mono_class_vtable");
 		void *(*class_type)(void *) = dlsym(RTLD_DEFAULT, "mono_class_get_type");
@@ -738,7 +738,7 @@ static int mw_ready(void)
 		mw.static_get = dlsym(RTLD_DEFAULT, "mono_field_static_get_value");
 		mw.virtual_method = dlsym(RTLD_DEFAULT, "mono_object_get_virtual_method");
 		mw.target = dlsym(RTLD_DEFAULT, "mono_gchandle_get_target");
-		ok = swf && corlib && class_from_name && desc_new && desc_search && desc_free && root_domain && field && vtable && class_type &&
+		ok = swf && corlib && class_from_name && desc_new && desc_search && desc_free && current_domain && field && vtable && class_type &&
 			type_object && intptr_class && byte_class && object_class && gchandle && mw.attach && mw.detach && mw.object_new &&
 			mw.object_init && mw.box && mw.array_new && mw.array_addr && mw.array_length && mw.array_set && mw.string_new &&
 			mw.field_get && mw.static_get && mw.virtual_method && mw.target;
@@ -753,7 +753,7 @@ static int mw_ready(void)
 			void *x11 = class_from_name(swf, "System.Windows.Forms", "XplatUIX11");
 			void *data = class_from_name(swf, "System.Windows.Forms", "ClipboardData");
 			void *wndproc = class_from_name(swf, "System.Windows.Forms", "XplatUIX11/WndProcDelegate");
-			mw.domain = root_domain();
+			mw.domain = current_domain(); /* the application domain of the windows (a test runner's, say) */
 			mw.msg_class = class_from_name(swf, "System.Windows.Forms", "Msg");
 			mw.dataobject_class = class_from_name(swf, "System.Windows.Forms", "DataObject");
 			mw.formatter_class = class_from_name(corlib, "System.Runtime.Serialization.Formatters.Binary", "BinaryFormatter");
@@ -1103,6 +1103,8 @@ static int wait_answer(int fd, struct waiter *w)
 	}
 }
 
+static void *ipc_domain; /* the application domain that first used the window functions */
+
 /* ---- other processes: a request on the socket of each in turn, answered by the one owning the window (or the mutex) */
 
 #define IPC_SEND 1
@@ -1195,10 +1197,10 @@ static void *ipc_serve(void *arg)
 	struct ipc_request rq;
 	struct ipc_reply rp = {0, 0, 0};
 	unsigned char *data = NULL, *back = NULL;
-	void *(*attach)(void *) = dlsym(RTLD_DEFAULT, "mono_thread_attach"), *(*root_domain)(void) = dlsym(RTLD_DEFAULT, "mono_get_root_domain");
+	void *(*attach)(void *) = dlsym(RTLD_DEFAULT, "mono_thread_attach");
 	void *thread = NULL;
-	if (io_all(fd, &rq, sizeof rq, 0) && rq.size < (64u << 20) && (data = malloc(rq.size + 1)) && io_all(fd, data, rq.size, 0) && attach && root_domain &&
-		(thread = attach(root_domain())) && mw_ready()) {
+	if (io_all(fd, &rq, sizeof rq, 0) && rq.size < (64u << 20) && (data = malloc(rq.size + 1)) && io_all(fd, data, rq.size, 0) && attach && ipc_domain &&
+		(thread = attach(ipc_domain)) && mw_ready()) {
 		if (rq.op == IPC_MUTEX) {
 			MonoObject *mutex = NULL;
 			void *args[2];
@@ -1317,6 +1319,8 @@ static void ipc_init(void)
 	void *corlib = image_loaded ? image_loaded("mscorlib") : NULL;
 	void *mutex = corlib && class_from_name ? class_from_name(corlib, "System.Threading", "Mutex") : NULL;
 	void *create = mutex && method_from_name ? method_from_name(mutex, "CreateMutex_icall", 4) : NULL;
+	void *(*current_domain)(void) = dlsym(RTLD_DEFAULT, "mono_domain_get");
+	ipc_domain = current_domain ? current_domain() : NULL;
 	if (server >= 0 && (bind(server, (struct sockaddr *)&a, len) != 0 || listen(server, 16) != 0 || pthread_create(&t, NULL, ipc_listen, (void *)(intptr_t)server) != 0))
 		close(server);
 	else if (server >= 0)

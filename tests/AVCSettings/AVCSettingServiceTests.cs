@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using AVCSettingService;
 using AVCSettings64;
@@ -133,22 +134,100 @@ namespace Program.Tests.AVCSettings
             finally { Directory.Delete(dir, true); }
         }
 
-        class Browser : AVCSettingsBrowser
+        // Browse... on the page: the service shows the folder dialog (here of a device: its folder); OK with the folder chosen
+        // comes back to the control's event, and the service keeps it as the chosen path's ID
+        [Fact]
+        public void BrowseDialog_OKWithAFolderChosen_ReturnsItsPathToTheControl()
         {
-            public IntPtr Send(string msg)
+            string dir = Path.Combine(Path.GetTempPath(), "avcsettings-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+            user.Tick += (s, e) =>
             {
-                Message m = Message.Create(Handle, RegisterWindowMessage(msg), IntPtr.Zero, IntPtr.Zero);
-                WndProc(ref m);
-                return m.Result;
+                Form dialog = null;
+                foreach (Form f in Application.OpenForms)
+                    if (f.Text == "Choose a folder")
+                        dialog = f;
+                if (dialog == null)
+                    return;
+                TreeView tree = (TreeView)dialog.Controls[0];
+                tree.SelectedNode = tree.Nodes[0];
+                ((Button)dialog.AcceptButton).PerformClick();
+            };
+            try
+            {
+                using (AVCSettingsBrowser control = new AVCSettingsBrowser { Visible = false })
+                using (Service service = new Service(control, BrowserID))
+                {
+                    string chosen = null;
+                    int deviceMode = -1;
+                    control.OnShowBrowserDlg += (mode, path) => { deviceMode = mode; chosen = path; };
+                    user.Start();
+                    service.Method(BrowserID, 2, "AVCHost64SettingsBrowser_Clipboard", "False#Cancel#" + dir + "#Choose a folder#New Folder#OK#Read-only#Folder#");
+                    for (int i = 0; i < 100 && chosen == null; i++) { Application.DoEvents(); Thread.Sleep(50); }
+                    Assert.Equal(dir, chosen);
+                    Assert.Equal(1, deviceMode);
+                    service.Method(BrowserID, 3, null, null);   // METHOD_ID_GETPATHID
+                    Assert.Equal(dir, Answer("AVCHost64Settings_Clipboard"));
+                }
+            }
+            finally
+            {
+                user.Dispose();
+                Directory.Delete(dir, true);
             }
         }
 
-        // the service drops a browser control that does not answer its live check (3 tries, every 3 s)
+        // the service checks from its timer thread (every 3 s, 3 tries) that the control still answers, else drops it
         [Fact]
-        public void BrowserControl_AnswersTheServiceLiveCheck()
+        public void BrowserControl_AnswersTheLiveCheckFromTheServiceTimerThread()
         {
-            using (Browser control = new Browser { Visible = false })
-                Assert.Equal((IntPtr)AVCSettingsBrowser.RegisterWindowMessage("AVCSettings_Check_Live_Browser"), control.Send("AVCSettings_Check_Live_Browser"));
+            using (AVCSettingsBrowser control = new AVCSettingsBrowser { Visible = false })
+            {
+                IntPtr window = control.Handle, answer = IntPtr.Zero;
+                int live = AVCSettingsBrowser.RegisterWindowMessage("AVCSettings_Check_Live_Browser");
+                Thread timer = new Thread(() => answer = AVCSettingsBrowser.SendMessage(window, live, IntPtr.Zero, IntPtr.Zero));
+                timer.Start();
+                while (timer.IsAlive)
+                    Application.DoEvents();
+                Assert.Equal((IntPtr)live, answer);
+            }
+        }
+
+        // windows answering the service's AVCSettings_Init on the display (other processes' too)
+        static int Services()
+        {
+            int init = AVCSettingsProfile.RegisterWindowMessage("AVCSettings_Init"), count = 0;
+            IntPtr none = IntPtr.Zero;
+            AVCSettingsProfile.EnumWindows((IntPtr w, ref IntPtr l) => { count += (int)AVCSettingsProfile.SendMessage(w, init, IntPtr.Zero, IntPtr.Zero) == 10251978 ? 1 : 0; return true; }, ref none);
+            return count;
+        }
+
+        // The settings page's part, in its own process as on Windows: its controls start the service from the installer's
+        // Install Location, find its window, get its answers through the clipboard, and the service ends when they go.
+        [Fact]
+        public void SettingsPageControls_StartTheServiceInAProcessOfItsOwn_CallIt_AndEndIt()
+        {
+            string root = Path.GetDirectoryName(typeof(AVCSettingServiceTests).Assembly.Location);
+            while (!File.Exists(Path.Combine(root, "setup", "AVCGadget.reg")))
+                root = Path.GetDirectoryName(root);
+            SeedRegistry.Import(Path.Combine(root, "setup", "AVCGadget.reg"), Path.Combine(root, "out", "AVCGadget") + Path.DirectorySeparatorChar);
+            using (Form page = new Form())
+            {
+                AVCSettingsProfile profile = new AVCSettingsProfile();
+                AVCSettingsBrowser browser = new AVCSettingsBrowser();
+                page.Controls.AddRange(new Control[] { profile, browser });
+                page.Show();
+                Assert.Equal(1, Services());   // the browser control found the service the profile control started
+                Assert.Contains("H.264", profile.GetVideoTypeList().Split(';'));
+                Assert.Equal("H264_VGA_30", profile.GetVideoProfileName("H.264", 29.97.ToString(), "640x480"));
+                Assert.Equal(64000, profile.GetAudioBitRatebyID("WMA_64_44_M"));
+                Assert.InRange(browser.GetDiskAvailableSpaceKB(root), 1, int.MaxValue);
+                Application.DoEvents();
+            }
+            for (int i = 0; i < 50 && Services() > 0; i++)
+                Thread.Sleep(100);
+            Assert.Equal(0, Services());
         }
 
         // the older profile control (003) reads the gadget's current mode from the user's settings
