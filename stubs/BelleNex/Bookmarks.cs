@@ -104,6 +104,7 @@ namespace BelleNex
 			if (file == null) return;
 			List<string> lines = new List<string>();
 			foreach (BookmarkClass b in all) lines.Add(b.Line());
+			Directory.CreateDirectory(Path.GetDirectoryName(file));	// the application data folder Windows always has
 			File.WriteAllLines(file, lines.ToArray());
 		}
 	}

@@ -3,6 +3,8 @@
 // a media file is played as one title. Titles and chapters are the disc's stream files; a stream's length comes from its
 // size and the bit rate written in its MPEG sequence or AVI/WAV header (no video is decoded). A DVD's parental level comes
 // from the parental management table of VIDEO_TS\VIDEO_TS.IFO, its region mask from byte 0x23 of that file.
+// A drive letter ("F:\") is the device stand-ins' drive folder of that letter (SIMPLEBURNENGINE_DEVICES, else <program
+// folder>\Devices; README "Stand-ins"), its disc in the folder's disc\.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -58,8 +60,7 @@ namespace BelleNex
 		// disc's region mask (VIDEO_TS.IFO byte 0x23: a set bit is a region the disc won't play in); a drive without region plays all.
 		public static bool OutOfRegion(string path)
 		{
-			path = Local(path);
-			string drive = System.IO.Path.Combine(path, "DRIVEREGION"), ts = Sub(path, "VIDEO_TS");
+			string drive = System.IO.Path.Combine(DriveFolder(path) ?? Local(path), "DRIVEREGION"), ts = Sub(Local(path), "VIDEO_TS");
 			string ifo = ts == null ? null : System.IO.Path.Combine(ts, "VIDEO_TS.IFO");
 			if (!File.Exists(drive) || ifo == null || !File.Exists(ifo)) return false;
 			int region = int.Parse(File.ReadAllText(drive).Split(new char[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)[0]);
@@ -72,7 +73,16 @@ namespace BelleNex
 
 		public static string Local(string path)
 		{
-			return path == null ? null : path.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+			string drive = DriveFolder(path);
+			return drive != null ? System.IO.Path.Combine(drive, "disc") : path == null ? null : path.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+		}
+
+		// the drive folder of a drive letter's path ("F:" or "F:\\"); null for any other path
+		static string DriveFolder(string path)
+		{
+			string letter = (path ?? "").TrimEnd('\\', '/'), devices = Environment.GetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES");
+			if (letter.Length != 2 || letter[1] != ':') return null;
+			return System.IO.Path.Combine(string.IsNullOrEmpty(devices) ? System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Devices") : devices, letter.Substring(0, 1));
 		}
 
 		static string Sub(string dir, string name)

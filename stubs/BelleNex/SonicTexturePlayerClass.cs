@@ -237,9 +237,11 @@ namespace BelleNex
 
 		public void Resume() { Play(); }
 
+		// a disc stopped keeps where it stopped as its resume point (Open offers it through bookmark_restart)
 		public void Stop()
 		{
 			if (disc == null) return;
+			SaveBookmark();
 			SetSpeed(0, PLAY_RATE.RateStop, GRAPH_STATE.Graph_Stopped1);
 			SetPosition(0);
 			lastSecond = -1;

@@ -2,6 +2,8 @@
 // A DVD drive is a folder here. The drive's region setting and its remaining changes are kept in a small file in
 // that folder ("DRIVEREGION": "<region> <changes left>"); an RPC-2 drive starts with no region and 5 changes.
 // The disc's region mask is read from VIDEO_TS\VIDEO_TS.IFO (byte 0x23: a set bit is a region the disc won't play in).
+// A drive letter ("F:") is the device stand-ins' drive folder of that letter (SIMPLEBURNENGINE_DEVICES, else <program
+// folder>\Devices), its disc in the folder's disc\; any other folder is both drive and disc.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -23,9 +25,17 @@ namespace DVDDriveControlLib
 
 		private static string Folder(string drive)
 		{
-			if (drive == null || !Directory.Exists(drive.EndsWith(":") ? drive + "\\" : drive))
+			string letter = (drive ?? "").TrimEnd('\\', '/'), devices = Environment.GetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES");
+			string folder = letter.Length == 2 && letter[1] == ':' ? Path.Combine(string.IsNullOrEmpty(devices) ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Devices") : devices, letter.Substring(0, 1)) : drive;
+			if (folder == null || !Directory.Exists(folder))
 				throw new COMException("No such drive: " + drive, unchecked((int)0x80070015));	// ERROR_NOT_READY
-			return drive.EndsWith(":") ? drive + "\\" : drive;
+			return folder;
+		}
+
+		private static string Disc(string drive)
+		{
+			string folder = Folder(drive);
+			return folder == drive ? folder : Path.Combine(folder, "disc");
 		}
 
 		public DVDRegion GetDVDDriveRegion(string drive)
@@ -40,7 +50,7 @@ namespace DVDDriveControlLib
 				region.SystemRegion = uint.Parse(parts[0]);
 				region.ResetCount = uint.Parse(parts[1]);
 			}
-			string ifo = Path.Combine(Path.Combine(folder, "VIDEO_TS"), "VIDEO_TS.IFO");
+			string ifo = Path.Combine(Path.Combine(Disc(drive), "VIDEO_TS"), "VIDEO_TS.IFO");
 			if (File.Exists(ifo))
 			{
 				byte[] head = new byte[0x24];

@@ -3,6 +3,8 @@
 // Here the manager keeps what the player registers (GUID, key, player names, systems parameters) and looks for the
 // enhanced content's start page on the enhanced drive (a folder): InterActual\index.htm or index.html. The aspect is
 // reported as 0 (unknown). Its components are this stand-in itself, so no component install is ever required.
+// A drive letter ("F:\") is the device stand-ins' drive folder of that letter (SIMPLEBURNENGINE_DEVICES, else <program
+// folder>\Devices), its disc in the folder's disc\.
 using System;
 using System.Collections;
 using System.IO;
@@ -47,7 +49,11 @@ namespace IAManagerLib
 			height = 0;
 			width = 0;
 			if (m_drive == null) return;
-			string root = m_drive.EndsWith(":") ? m_drive + "\\" : m_drive;
+			string root = m_drive.TrimEnd('\\', '/'), devices = Environment.GetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES");
+			if (root.Length == 2 && root[1] == ':')
+				root = Path.Combine(Path.Combine(string.IsNullOrEmpty(devices) ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Devices") : devices, root.Substring(0, 1)), "disc");
+			else
+				root = m_drive;
 			foreach (string page in new string[] { "index.htm", "index.html" })
 			{
 				string file = Path.Combine(Path.Combine(root, "InterActual"), page);

@@ -8,7 +8,7 @@ namespace CommonUIManaged.Engine
 	/// <summary>
 	/// The machine's drives as the program lists them (My Computer, disc drives, cameras): their kind,
 	/// name and free space, and the video disc a disc drive holds (a disc's folders tell it: VIDEO_TS is a
-	/// DVD, BDAV a BDAV disc, MPEGAV a video CD).
+	/// DVD, DVD_RTAV a DVD-VR disc, BDAV a BDAV disc, MPEGAV a video CD).
 	/// </summary>
 	public class DriverInfo
 	{
@@ -29,8 +29,9 @@ namespace CommonUIManaged.Engine
 		}
 
 		// The device stand-ins' disc drives (README "Stand-ins"): a folder with device.txt under SIMPLEBURNENGINE_DEVICES (else
-		// <install>\Devices) is the drive of its letter (Devices\F is "F:\"), holding a disc while media.txt is there, in disc\;
-		// the lists of available disc drives take those holding a written disc (a blank one has no disc\).
+		// <install>\Devices) is the drive of its letter (Devices\F is "F:\"), holding a disc while media.txt is there, in disc\
+		// (its volume label: media.txt's label=); the lists of available disc drives take those holding a written disc (a blank
+		// one has no disc\), the list of all disc drives takes every one.
 		private static string StandInDevices
 		{
 			get
@@ -87,11 +88,11 @@ namespace CommonUIManaged.Engine
 				if (TypeOf(drive) == type && (!bReadyOnly || drive.IsReady))
 					result.Add(drive.Name);
 			}
-			if (type == DriveType.CD_DRIVE && bReadyOnly && Directory.Exists(StandInDevices))
+			if (type == DriveType.CD_DRIVE && Directory.Exists(StandInDevices))
 				foreach (string folder in Directory.GetDirectories(StandInDevices))
 				{
 					string letter = Path.GetFileName(folder) + ":\\";
-					if (StandInFolder(letter) != null && Directory.Exists(DiscPath(letter)))
+					if (StandInFolder(letter) != null && (!bReadyOnly || Directory.Exists(DiscPath(letter))))
 						result.Add(letter);
 				}
 			return result;
@@ -108,6 +109,11 @@ namespace CommonUIManaged.Engine
 		public static string GetDriveName(string path)
 		{
 			DriveInfo drive = FindDrive(path);
+			string folder = StandInFolder(path), media = folder == null ? null : Path.Combine(folder, "media.txt");
+			if (media != null)
+				foreach (string line in File.Exists(media) ? File.ReadAllLines(media) : new string[0])
+					if (line.StartsWith("label="))
+						return line.Substring(6).Trim();
 			try
 			{
 				return drive != null && drive.IsReady ? drive.VolumeLabel : "";
@@ -140,6 +146,8 @@ namespace CommonUIManaged.Engine
 				return info;
 			if (Directory.Exists(Path.Combine(path, "VIDEO_TS")))
 				info.videoType = DISC_TYPE.DVD;
+			else if (Directory.Exists(Path.Combine(path, "DVD_RTAV")))
+				info.videoType = DISC_TYPE.DVDVR;
 			else if (Directory.Exists(Path.Combine(path, "BDAV")))
 				info.videoType = DISC_TYPE.BDAV_Disc;
 			else if (Directory.Exists(Path.Combine(path, "MPEGAV")))

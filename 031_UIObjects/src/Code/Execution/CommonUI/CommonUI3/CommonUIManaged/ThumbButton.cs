@@ -122,6 +122,7 @@ namespace CommonUIManaged.UIObjects {
 
 		public override void AcquireUIResource()
 		{
+			base.AcquireUIResource();
 			Bitmap thumb;
 
 			thumb = this["thumb"] as Bitmap ;
