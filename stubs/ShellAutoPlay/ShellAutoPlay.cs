@@ -3,11 +3,18 @@
 // <program folder>\Devices; a drive folder has device.txt, media.txt while a disc is in, the disc's files in disc\).
 // When a disc appears in a drive the shell asks the registered handlers, last registered first, whether to run its
 // AutoPlay: a handler returning S_FALSE (1) takes the disc. Content type as the shell reports it: VIDEO_TS -> DVD movie,
-// Track* files -> audio CD, autorun.inf, pictures/music/video files, a blank disc.
+// Track* files -> audio CD, autorun.inf, pictures/music/video files, a blank disc. The shell hands the drive's root by its
+// letter (Devices\F is "F:\"). Also the system's WM_DEVICECHANGE broadcast to the process's top-level windows while the
+// drives are watched: DBT_DEVICEARRIVAL / DBT_DEVICEREMOVECOMPLETE with the drive's DEV_BROADCAST_VOLUME (DBTF_MEDIA)
+// when a disc comes into or leaves a drive (posted: each letter's structure lives as long as the process).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
+using Form = System.Windows.Forms.Form;
+using Application = System.Windows.Forms.Application;
 
 namespace ShellAutoPlay
 {
@@ -72,12 +79,46 @@ namespace ShellAutoPlay
 				foreach (string drive in now)
 					if (!s_discs.Contains(drive))
 						arrived.Add(drive);
+				if (announce)
+					foreach (string drive in s_discs)
+						if (!now.Contains(drive))
+							Broadcast(drive, DBT_DEVICEREMOVECOMPLETE);
 				s_discs.Clear();
 				s_discs.UnionWith(now);
 			}
 			if (announce)
 				foreach (string drive in arrived)
+				{
+					Broadcast(drive, DBT_DEVICEARRIVAL);
 					Arrive(drive);
+				}
+		}
+
+		private const int WM_DEVICECHANGE = 0x0219, DBT_DEVICEARRIVAL = 0x8000, DBT_DEVICEREMOVECOMPLETE = 0x8004;
+		private static readonly IntPtr[] s_volumes = new IntPtr[26];
+
+		[DllImport("user32.dll")]
+		private static extern bool PostMessageW(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
+		private static void Broadcast(string drive, int eventType)
+		{
+			int unit = char.ToUpperInvariant(Path.GetFileName(drive)[0]) - 'A';
+			if (unit < 0 || unit >= 26)
+				return;
+			if (s_volumes[unit] == IntPtr.Zero)
+			{
+				// DEV_BROADCAST_VOLUME: size, DBT_DEVTYP_VOLUME (2), reserved, unit mask, DBTF_MEDIA (1)
+				IntPtr volume = Marshal.AllocHGlobal(20);
+				Marshal.WriteInt32(volume, 0, 20);
+				Marshal.WriteInt32(volume, 4, 2);
+				Marshal.WriteInt32(volume, 8, 0);
+				Marshal.WriteInt32(volume, 12, 1 << unit);
+				Marshal.WriteInt32(volume, 16, 1);
+				s_volumes[unit] = volume;
+			}
+			foreach (Form window in new List<Form>(Application.OpenForms.Cast<Form>()))
+				if (window.IsHandleCreated && window.TopLevel)
+					PostMessageW(window.Handle, WM_DEVICECHANGE, (IntPtr)eventType, s_volumes[unit]);
 		}
 
 		private static void Arrive(string drive)
@@ -94,7 +135,7 @@ namespace ShellAutoPlay
 			lock (s_handlers)
 				handlers = s_handlers.ToArray();
 			for (int i = handlers.Length - 1; i >= 0; i--)
-				if (handlers[i].AllowAutoPlay(disc + Path.DirectorySeparatorChar, type, label ?? Path.GetFileName(drive), number) == 1)
+				if (handlers[i].AllowAutoPlay(Path.GetFileName(drive) + ":\\", type, label ?? Path.GetFileName(drive), number) == 1)
 					return;
 		}
 

@@ -73,7 +73,7 @@ namespace Program.Tests.Browser
 				BurnEngineTests.MakeWav(disc, "Track01.wav", 0.2);
 				File.WriteAllText(Path.Combine(m_Drive, "media.txt"), "type=CD-ROM\nlabel=SONGS\nserial=4660\n");
 				Assert.True(InterActualTests.WaitFor(() => window.Requests > 0));
-				Assert.Equal(disc + Path.DirectorySeparatorChar, window.Path);
+				Assert.Equal("E:\\", window.Path);		// the drive's root, as the shell hands it
 				Assert.Equal((uint)AutoRunHandler.AutoRunHandler.AutoRunType.AUDIOCD, window.Type);
 				Assert.Equal("SONGS", window.Label);
 				Assert.Equal(4660u, window.Serial);

@@ -39,7 +39,7 @@ namespace Program.Tests.Browser
 			string devices = Path.Combine(Path.GetTempPath(), "launch-" + Guid.NewGuid().ToString("N")), drive = Path.Combine(devices, "E");
 			Directory.CreateDirectory(drive);
 			File.WriteAllText(Path.Combine(drive, "device.txt"), "name=E:\nwrites=\n");
-			string disc = InterActualTests.DiscFolder(drive) + Path.DirectorySeparatorChar;
+			InterActualTests.DiscFolder(drive);
 			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", devices);
 			try
 			{
@@ -47,10 +47,9 @@ namespace Program.Tests.Browser
 				{
 					// as DMXApp.InitializeGraphics tells the AutoPlay handler when the start finds the DVD plug-in
 					AutoRunHandler.AutoRunHandler.GetHandler().bSupportDVD = !dmx.Plugins.bNoDVDPlayer();
-					DVD.DVDPlaybackTests.InsertDisc(disc);	// the drive as the program lists it, with the disc in it
 					File.WriteAllText(Path.Combine(drive, "media.txt"), "type=DVD-ROM\nlabel=HOLIDAY\nserial=4660\n");
 					Assert.True(InterActualTests.WaitFor(() => D3DApp.theApp.CurrentPane is DVDPlayback.DVDMenuPane));
-					Assert.Equal(disc, ((DVDPlayback.Controls.ThumbList)D3DApp.theApp.CurrentPane["dvd.thumbnail.list"]).SelectedDVD);
+					Assert.Equal("E:\\", ((DVDPlayback.Controls.ThumbList)D3DApp.theApp.CurrentPane["dvd.thumbnail.list"]).SelectedDVD);
 				}
 			}
 			finally

@@ -100,6 +100,16 @@ public class DVDMenuPane : VelmeNix.Panes.VerbAndNounPane {
             btn.Click +=new EventHandler ( OnEject );
         }
 
+        btn = this ["play.pc.button"] as Button;
+        if ( btn != null ) {
+            btn.Click +=new EventHandler ( OnPlayPC );
+        }
+
+        btn = this ["settings.button"] as Button;
+        if ( btn != null ) {
+            btn.Click += delegate { OnSetting (); };
+        }
+
         D3DApp.theApp.MediaRemoved += new D3DApp.MediaRemovedHandler(OnMediaChanged);
         D3DApp.theApp.NewMediaArrived += new D3DApp.NewMeidaArrivedHandler(OnMediaChanged);
 

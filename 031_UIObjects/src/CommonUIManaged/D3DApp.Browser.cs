@@ -35,6 +35,8 @@ namespace CommonUIManaged
 						Process.Start(LaunchOnExitExe, LaunchOnExitExeCmd ?? "");
 					return;
 			}
+			if (m.Msg == WM_DEVICECHANGE)
+				DeviceChanged(m);
 			AutoRunHandler.AutoRunHandler autoRun = AutoRunHandler.AutoRunHandler.GetHandler();
 			if (autoRun != null && m.Msg == autoRun.Message)
 				AutoLaunchDVD(autoRun);

@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using CommonUIManaged.Engine;
 
 namespace CommonUIManaged
@@ -37,6 +39,39 @@ namespace CommonUIManaged
 		{
 			if ((autoRun.Type & (uint)AutoRunHandler.AutoRunHandler.AutoRunType.DVDMOVIE) != 0 && !bBlockDVDAutoLaunch)
 				PostMessage(Handle, 1033, IntPtr.Zero, System.Runtime.InteropServices.Marshal.StringToHGlobalUni(autoRun.Path));
+		}
+
+		private const int WM_DEVICECHANGE = 0x0219, DBT_DEVICEARRIVAL = 0x8000, DBT_DEVICEREMOVECOMPLETE = 0x8004, DBT_DEVTYP_VOLUME = 2;
+
+		/// <summary>
+		/// WM_DEVICECHANGE: a disc came into or left the drives of a volume's unit mask (DEV_BROADCAST_VOLUME). Unless the drive
+		/// is busy (SetIgnoreDeviceChangeMsg), the drive list is read again (DriverControl.DriverChanged keeps only the letters
+		/// of Environment.GetLogicalDrives, which under Mono are mount points), the panes are told (a removal waits while the
+		/// open dialog is up: MediaRemove), and the window through 1048 (wParam: arrived; the drive's name, which it frees).
+		/// </summary>
+		private void DeviceChanged(Message m)
+		{
+			int eventType = m.WParam.ToInt32();
+			if ((eventType != DBT_DEVICEARRIVAL && eventType != DBT_DEVICEREMOVECOMPLETE) || m.LParam == IntPtr.Zero || Marshal.ReadInt32(m.LParam, 4) != DBT_DEVTYP_VOLUME)
+				return;
+			int units = Marshal.ReadInt32(m.LParam, 12);
+			for (int unit = 0; unit < 26; unit++)
+			{
+				string drive = (char)('A' + unit) + ":\\";
+				if ((units & (1 << unit)) == 0 || bIgnoreDeivced(drive))
+					continue;
+				DriverControl.InitDriverList();
+				if (eventType == DBT_DEVICEARRIVAL)
+					RaiseNewMediaArrived(drive);
+				else if (OpenDialog)
+				{
+					MediaRemove = true;
+					DriverLetter = drive;
+				}
+				else
+					RaiseMediaRemoved(drive);
+				PostMessage(Handle, 1048, (IntPtr)(eventType == DBT_DEVICEARRIVAL ? 1 : 0), Marshal.StringToHGlobalUni(drive));
+			}
 		}
 
 		/// <summary>The drive whose removal waits until the open dialog closes (MediaRemove).</summary>
