@@ -139,7 +139,7 @@ namespace BelleNex
 			Raise(() => { if (event_domain != null) event_domain((int)SMP_DVD_DOMAIN.DVD_DOMAIN_FIRSTPLAY); });
 			Raise(() => { if (event_uops != null) event_uops(0); });   // a disc folder prohibits no user operation
 			BookmarkClass resume = ResumeMark();
-			if (resume != null)
+			if (resume != null && disc.Type != DISC_TYPE.BDAV_Disc)	// a BDAV directory resumes through IsResumeValid/Resume
 			{
 				USER_ACTION action = USER_ACTION.USER_ACTION_NO;
 				if (event_bookmark_restart != null) event_bookmark_restart(out action);
@@ -439,9 +439,15 @@ namespace BelleNex
 		public uint Monitor { set { } }
 		public PICTURE_CONTROL PictureControl { get; set; }
 
-		// IPlayerBuilder: the one audio renderer of the machine, decoding to stereo PCM
+		// IPlayerBuilder: the one audio renderer of the machine (analogue: no S/PDIF pass-through); the decoder decodes to PCM and
+		// down-mixes to each speaker layout or headphones
+		const int PcmOutputs = (int)(SMP_AUDIO_OUTPUT.TWO_CHANNEL_STEREO | SMP_AUDIO_OUTPUT.TWO_CHANNEL_SUBWOOFER | SMP_AUDIO_OUTPUT.FOUR_SPEAKER
+			| SMP_AUDIO_OUTPUT.FOUR_SPEAKER_SUBWOOFER | SMP_AUDIO_OUTPUT.SIX_SPEAKER | SMP_AUDIO_OUTPUT.EIGHT_SPEAKER | SMP_AUDIO_OUTPUT.HEADPHONES);
 		public string GetAudioRenderName(int index) { return "Default DirectSound Device"; }
-		public int GetAudioCapabilities(SMP_AUDIO_DECODER_CAPABILITY capability) { return (int)SMP_AUDIO_OUTPUT.TWO_CHANNEL_STEREO; }
+		public int GetAudioCapabilities(SMP_AUDIO_DECODER_CAPABILITY capability)
+		{
+			return capability == SMP_AUDIO_DECODER_CAPABILITY.CAPABILITY_OUTPUT || capability == SMP_AUDIO_DECODER_CAPABILITY.CAPABILITY_VALID_OUTPUT ? PcmOutputs : (int)SMP_AUDIO_OUTPUT.TWO_CHANNEL_STEREO;
+		}
 		public int GetDecodeFormatOutput(SMP_AUDIO_DECODER_FORMAT audioFormat) { return (int)SMP_AUDIO_OUTPUT.TWO_CHANNEL_STEREO; }
 		public int AvailableAudioRender { get { return 1; } }
 		public int AudioRender { set { } }

@@ -132,6 +132,10 @@ using Utility = CommonUIManaged.Utility;
 		{
 			
 			InitBookMark();
+			axTexturePlayer.event_domain += new ISonicTexturePlayerEvents_event_domainEventHandler(axTexturePlayer_domain);
+			axTexturePlayer.event_BDAV_PlayListStart += new ISonicTexturePlayerEvents_event_BDAV_PlayListStartEventHandler(axTexturePlayer_event_BDAV_PlayListStart);
+			axTexturePlayer.event_CPRMError += new ISonicTexturePlayerEvents_event_CPRMErrorEventHandler(axTexturePlayer_event_CPRMError);
+			axTexturePlayer.event_SellarelError += new ISonicTexturePlayerEvents_event_SellarelErrorEventHandler(axTexturePlayer_event_RavisentError);
 		}
 
 		public override void SetClosedCaption(bool bShow)
@@ -233,6 +237,7 @@ using Utility = CommonUIManaged.Utility;
 			if (dlgRet == DialogResult.Yes)
 			{
 				m_bReplay = true;
+				D3DApp.theApp.ShowPreviousPane(UIParent);	// the playback pane goes; its Destroy opens the region change
 			}
 			else
 			{
