@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
-using PlayerBase = CommonUIManaged.Engine.PlayerBase;
 using CommonUIManaged.PlugIn;
 using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
@@ -17,11 +16,12 @@ using Xunit;
 namespace Program.Tests.DVD
 {
 	/// <summary>
-	/// DVD playback plug-in jobs from the running DMX (tests/Shell DMXStart), the plug-in added just behind the licence check
-	/// and opened through DMXView.LaunchDVD -> DMXPluginApp.LoadPluginDllOfType. A disc is a folder (BelleNex stand-in).
+	/// DVD playback jobs from the running DMX (tests/Shell DMXStart), the plug-in added just behind the licence check and the
+	/// DVD screen opened as main menu > DVD does (DMXView.LaunchDVD). The drives are stand-in drive folders (README: Devices/
+	/// &lt;letter&gt; with device.txt, media.txt and the disc in disc/), each test's own; the player keeps resume points in DMX.bmk.
 	/// </summary>
 	[Collection("DMX engine")]
-	public class DVDPlaybackTests
+	public class DVDPlaybackTests : IDisposable
 	{
 		// the plug-in assembly lives in Plugins\DVDPlayback\ of the install folder, where DMXPluginApp loads it from
 		static DVDPlaybackTests()
@@ -30,19 +30,58 @@ namespace Program.Tests.DVD
 				: System.Reflection.Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(typeof(DMXPlugInDll).Assembly.Location), "Plugins", "DVDPlayback", "DVDPlayback.dll"));
 		}
 
-		// A DVD folder: one title set whose VOBs (the chapters) each last the given seconds (MPEG header rate 400 bit/s).
-		internal static string Dvd(int chapters, int seconds)
+		readonly string m_devices = Path.Combine(Path.GetTempPath(), "dvd-" + Guid.NewGuid().ToString("N"));
+
+		public DVDPlaybackTests()
 		{
-			string disc = Path.Combine(Path.GetTempPath(), "dvd-" + Guid.NewGuid().ToString("N"));
-			string ts = Path.Combine(disc, "VIDEO_TS");
-			Directory.CreateDirectory(ts);
-			for (int i = 1; i <= chapters; i++)
+			Directory.CreateDirectory(m_devices);
+			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", m_devices);
+			File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DMX.bmk"));
+		}
+
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", null);
+			Directory.Delete(m_devices, true);
+		}
+
+		// A drive folder of the letter ("F:\"); with a disc (media.txt, disc/) when disc is given, which lays the disc out.
+		string Drive(char letter, Action<string> disc)
+		{
+			string drive = Path.Combine(m_devices, letter.ToString());
+			Directory.CreateDirectory(drive);
+			File.WriteAllText(Path.Combine(drive, "device.txt"), "name=" + letter + ":\nwrites=\n");
+			if (disc != null)
+				Insert(letter, disc);
+			return letter + ":\\";
+		}
+
+		void Insert(char letter, Action<string> disc)
+		{
+			string folder = Path.Combine(m_devices, letter.ToString(), "disc");
+			Directory.CreateDirectory(folder);
+			disc(folder);
+			File.WriteAllText(Path.Combine(m_devices, letter.ToString(), "media.txt"), "type=DVD-ROM\n");
+		}
+
+		// Stream files whose MPEG sequence header gives 400 bit/s: 50 bytes a second.
+		internal static void Stream(string file, int seconds)
+		{
+			byte[] data = new byte[seconds * 50];
+			new byte[] { 0, 0, 1, 0xB3, 0x2D, 0x01, 0xE0, 0x23, 0, 0, 0x40 }.CopyTo(data, 0);
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllBytes(file, data);
+		}
+
+		// A DVD: title sets of chapters (a VOB each) of 10 minutes.
+		internal static Action<string> Dvd(int titles, int chapters)
+		{
+			return disc =>
 			{
-				byte[] vob = new byte[seconds * 50];
-				new byte[] { 0, 0, 1, 0xB3, 0x2D, 0x01, 0xE0, 0x23, 0, 0, 0x40 }.CopyTo(vob, 0);
-				File.WriteAllBytes(Path.Combine(ts, "VTS_01_" + i + ".VOB"), vob);
-			}
-			return disc;
+				for (int t = 1; t <= titles; t++)
+					for (int c = 1; c <= chapters; c++)
+						Stream(Path.Combine(disc, "VIDEO_TS", "VTS_0" + t + "_" + c + ".VOB"), 600);
+			};
 		}
 
 		internal static bool Until(Func<bool> done, int ms)
@@ -71,56 +110,106 @@ namespace Program.Tests.DVD
 			return plugIn;
 		}
 
-		/// <summary>The disc folder shows in the machine's drive list as a drive holding the disc (as DriverChanged adds one).</summary>
-		internal static void InsertDisc(string disc)
+		// main menu > DVD: the DVD screen (signatures name DMX types only: xunit reads them before the resolver is set)
+		static UIObject Open(DMXStart dmx)
 		{
-			D3DApp.theApp.DriverControl.DriverList[disc] = DriverInfo.GetDriveInfo(disc);
+			Plugin(dmx);
+			dmx.App.View.LaunchDVD(null);
+			dmx.Pump();
+			return Assert.IsType<DVDMenuPane>(D3DApp.theApp.CurrentPane);
 		}
 
+		static void Click(UIObject pane, string id)
+		{
+			UIObject button = pane[id];
+			Assert.True(button.Visible && button.Enabled, id);
+			button.RaiseClickEvent(button, EventArgs.Empty);
+		}
+
+		// the disc list's button of the drive
+		static UIObject DiscButton(UIObject menu, string drive)
+		{
+			ThumbList list = (ThumbList)menu["dvd.thumbnail.list"];
+			for (int i = 0; i < list.Count; i++)
+				if (list[i] is DVDButton && ((DVDButton)list[i]).Name.StartsWith(drive))
+					return list[i];
+			return null;
+		}
+
+		static BasicPlayer Player { get { return (BasicPlayer)D3DApp.theApp.player; } }
+
+		static VelmeNix.Panes.VideoDiscPlaybackPane Playing()
+		{
+			Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane && D3DApp.theApp.player != null, 5000), "playing");
+			return (VelmeNix.Panes.VideoDiscPlaybackPane)D3DApp.theApp.CurrentPane;
+		}
 
 		[Fact]
-		public void MenuListsTheDiscAndPlayPlaysItsChapters()
+		public void TheDiscsAreListedAndTheOneClickedPlaysItsChaptersAndTitles()
 		{
-			string disc = Dvd(3, 40);
+			Drive('F', Dvd(1, 3));
+			Drive('G', Dvd(2, 2));
+			Drive('K', null);
 			using (DMXStart dmx = new DMXStart())
 			{
-				Plugin(dmx);
-				InsertDisc(disc);
-				dmx.App.View.LaunchDVD(null);
-				dmx.Pump();
-
-				DVDMenuPane menu = Assert.IsType<DVDMenuPane>(D3DApp.theApp.CurrentPane);
+				UIObject menu = Open(dmx);
 				ThumbList list = (ThumbList)menu["dvd.thumbnail.list"];
-				Assert.Equal(disc, list.SelectedDVD);
-
-				PlayerBase before = D3DApp.theApp.player;
-				menu.OnPlay(null, EventArgs.Empty);
-				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
-				DVDPlaybackPane pane = (DVDPlaybackPane)D3DApp.theApp.CurrentPane;
-				Func<BasicPlayer> player = () => (BasicPlayer)D3DApp.theApp.player;
-				Assert.True(Until(() => player() != before && player().MediaPosition >= 1, 5000));
-				Assert.Equal(1, player().Chapter());
-
+				Assert.Equal(3, list.VisibleChildren.Count);    // F, G and K laid out in the list
+				Assert.Equal("F:\\", list.SelectedDVD);
+				Assert.Null(((DVDButton)DiscButton(menu, "K:\\")).FilePath);   // a drive with no disc plays nothing
+				UIObject g = DiscButton(menu, "G:\\");
+				list.RaiseClickEvent(g, EventArgs.Empty);
+				VelmeNix.Panes.VideoDiscPlaybackPane pane = Playing();
+				Assert.Equal("G:\\", pane.Path);
 				pane.OnNextTrack(null, EventArgs.Empty);
-				Assert.True(Until(() => player().Chapter() == 2, 3000));
+				Assert.True(Until(() => Player.Chapter() == 2, 3000));
+				pane.OnNextTrack(null, EventArgs.Empty);
+				Assert.True(Until(() => Player.DVDTitle() == 2 && Player.Chapter() == 1, 3000), "the second title");
 				pane.OnPrevTrack(null, EventArgs.Empty);
-				Assert.True(Until(() => player().Chapter() == 1, 3000));
+				Assert.True(Until(() => Player.DVDTitle() == 1 && Player.Chapter() == 2, 3000));
 				pane.OnStop(null, EventArgs.Empty);
 			}
 		}
-	
-		// Launches the DVD menu with the disc in the drive list and plays it: the playing pane and its player.
-		internal static VelmeNix.Panes.VideoDiscPlaybackPane PlayFromMenu(DMXStart dmx, string disc)
+
+		[Fact]
+		public void ADiscComingIntoADriveIsListedAndChosenAndLeavingItIsDropped()
 		{
-			Plugin(dmx);
-			InsertDisc(disc);
-			dmx.App.View.LaunchDVD(null);
-			dmx.Pump();
-			DVDMenuPane menu = (DVDMenuPane)D3DApp.theApp.CurrentPane;
-			((ThumbList)menu["dvd.thumbnail.list"]).SelectedDVD = disc;
-			menu.OnPlay(null, EventArgs.Empty);
-			Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
-			return (VelmeNix.Panes.VideoDiscPlaybackPane)D3DApp.theApp.CurrentPane;
+			Drive('F', Dvd(1, 1));
+			Drive('G', null);
+			using (DMXStart dmx = new DMXStart())
+			{
+				UIObject menu = Open(dmx);
+				ThumbList list = (ThumbList)menu["dvd.thumbnail.list"];
+				Insert('G', Dvd(1, 1));                          // the shell's device change reaches the window (WM_DEVICECHANGE)
+				Assert.True(Until(() => list.SelectedDVD == "G:\\", 5000), "arrived");
+				Assert.NotNull(((DVDButton)DiscButton(menu, "G:\\")).FilePath);
+				File.Delete(Path.Combine(m_devices, "G", "media.txt"));
+				Assert.True(Until(() => list.SelectedDVD == "F:\\", 5000), "removed");
+				Assert.Null(((DVDButton)DiscButton(menu, "G:\\")).FilePath);
+			}
+		}
+
+		[Fact]
+		public void StopThenResumeGoesOnWhereItStopped()
+		{
+			Drive('F', Dvd(1, 3));
+			using (DMXStart dmx = new DMXStart())
+			{
+				Click(Open(dmx), "play.movie.button");
+				VelmeNix.Panes.VideoDiscPlaybackPane pane = Playing();
+				pane.OnNextTrack(null, EventArgs.Empty);
+				Assert.True(Until(() => Player.Chapter() == 2, 3000));
+				pane.OnStop(null, EventArgs.Empty);
+				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDMenuPane, 5000));
+				string bookmarks = File.ReadAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DMX.bmk"));
+				Assert.StartsWith("F:\\\t\t0\t1\t", bookmarks);     // the resume point: title 1, chapter 2
+
+				Click(D3DApp.theApp.CurrentPane, "resume.button");
+				Playing();
+				Assert.True(Until(() => Player.MediaPosition > 0, 3000));
+				Assert.Equal(2, Player.Chapter());
+				((DVDPlaybackPane)D3DApp.theApp.CurrentPane).OnStop(null, EventArgs.Empty);
+			}
 		}
 
 		// Answers the next PasswordDialog with the password (OK), or cancels it when null; counts the dialogs answered.
@@ -158,30 +247,6 @@ namespace Program.Tests.DVD
 			}
 		}
 
-		[Fact]
-		public void StopThenResumeGoesOnFromTheBookmark()
-		{
-			string disc = Dvd(2, 60);
-			using (DMXStart dmx = new DMXStart())
-			{
-				VelmeNix.Panes.VideoDiscPlaybackPane pane = PlayFromMenu(dmx, disc);
-				BasicPlayer player = (BasicPlayer)D3DApp.theApp.player;
-				Assert.True(Until(() => player.MediaPosition >= 3, 8000));
-				pane.OnStop(null, EventArgs.Empty);
-				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDMenuPane, 5000));
-				int stopped = player.MediaPosition;
-
-				DVDMenuPane menu = (DVDMenuPane)D3DApp.theApp.CurrentPane;
-				UIObject resume = menu["resume.button"];
-				resume.RaiseClickEvent(resume, EventArgs.Empty);
-				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
-				player = (BasicPlayer)D3DApp.theApp.player;
-				Assert.True(Until(() => player.MediaPosition >= 3, 3000));
-				Assert.True(player.MediaPosition < 3 + 4, "resumed at " + player.MediaPosition + ", stopped at " + stopped);
-				((DVDPlaybackPane)D3DApp.theApp.CurrentPane).OnStop(null, EventArgs.Empty);
-			}
-		}
-
 		// VIDEO_TS.IFO whose parental table lets title set 1 play from the given level up
 		internal static void Rate(string disc, int level)
 		{
@@ -201,8 +266,7 @@ namespace Program.Tests.DVD
 		[Fact]
 		public void ParentalLevelBlocksAHigherRatedDiscUntilThePasswordIsGiven()
 		{
-			string disc = Dvd(1, 60);
-			Rate(disc, 6);
+			Drive('F', disc => { Dvd(1, 1)(disc); Rate(disc, 6); });
 			using (DMXStart dmx = new DMXStart())
 			{
 				int enable = SettingArgu.DVDSetting_ParentControls_Enable, level = SettingArgu.DVDSetting_ParentControls_Level;
@@ -215,7 +279,8 @@ namespace Program.Tests.DVD
 					VelmeNix.Panes.VideoDiscPlaybackPane pane;
 					using (PasswordAnswer cancel = new PasswordAnswer(null))
 					{
-						pane = PlayFromMenu(dmx, disc);
+						Click(Open(dmx), "play.movie.button");
+						pane = Playing();
 						Assert.True(Until(() => cancel.Asked > 0, 5000), "asked");
 						Until(() => false, 1500);
 						Assert.Equal(0, D3DApp.theApp.player.MediaPosition);
@@ -224,7 +289,7 @@ namespace Program.Tests.DVD
 					{
 						pane.OnPlay(null, EventArgs.Empty);
 						Assert.True(Until(() => given.Asked > 0, 5000), "asked again");
-						Assert.True(Until(() => D3DApp.theApp.player.MediaPosition >= 1, 5000), "plays");
+						Assert.True(Until(() => D3DApp.theApp.player.MediaPosition > 0, 5000), "plays");
 					}
 					pane.OnStop(null, EventArgs.Empty);
 				}
@@ -268,92 +333,125 @@ namespace Program.Tests.DVD
 		}
 
 		[Fact]
-		public void RegionChangeSetsTheDrivesRegion()
+		public void ADiscOfAnotherRegionLeadsThroughTheRegionPaneToPlaying()
 		{
-			string disc = Dvd(1, 10);
+			string drive = Drive('J', disc =>
+			{
+				Dvd(1, 1)(disc);
+				byte[] ifo = new byte[0x24];
+				ifo[0x23] = 0xFE;                               // the disc plays in region 1 only
+				File.WriteAllBytes(Path.Combine(disc, "VIDEO_TS", "VIDEO_TS.IFO"), ifo);
+			});
+			new DVDDriveControlLib.DriveControlClass().SetDVDDriveRegion("J:", 2);   // the drive is set to region 2
 			using (DMXStart dmx = new DMXStart())
 			{
-				DMXPlugInDll plugIn = Plugin(dmx);
-				InsertDisc(disc);
-				dmx.App.View.LaunchDVD(null);
-				dmx.Pump();
-				DVDMenuPane menu = (DVDMenuPane)D3DApp.theApp.CurrentPane;
-				ChangeDVDRegionPane pane = (ChangeDVDRegionPane)D3DApp.theApp.SetActivePanePlugin("ChangeDVDRegionPane.xml", plugIn.AssemblyID);
-				pane.Init(menu, disc);
-				dmx.Pump();
-				CommonUIManaged.UIObjects.ComboBox regions = (CommonUIManaged.UIObjects.ComboBox)pane["dvd.region.code.combo"];
-				regions.SelectedIndex = 1;                     // the disc plays in every region: region 2
-				UIObject ok = pane["ok.button"];
-				ok.RaiseClickEvent(ok, EventArgs.Empty);
-				DVDDriveControlLib.DVDRegion region = new DVDDriveControlLib.DriveControlClass().GetDVDDriveRegion(disc);
-				Assert.Equal(2u, region.SystemRegion);
-				Assert.Equal(4u, region.ResetCount);
-				// the pane goes back and plays the disc in the drive's new region
-				Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDPlaybackPane, 5000));
-				((VelmeNix.Panes.VideoDiscPlaybackPane)D3DApp.theApp.CurrentPane).OnStop(null, EventArgs.Empty);
-			}
-		}
-
-		[Fact]
-		public void ADiscOfAnotherRegionDoesNotPlayAndOffersTheRegionChange()
-		{
-			string disc = Dvd(1, 10);
-			byte[] ifo = new byte[0x24];
-			ifo[0x23] = 0xFE;                                  // the disc plays in region 1 only
-			File.WriteAllBytes(Path.Combine(disc, "VIDEO_TS", "VIDEO_TS.IFO"), ifo);
-			new DVDDriveControlLib.DriveControlClass().SetDVDDriveRegion(disc, 2);   // the drive is set to region 2
-			using (DMXStart dmx = new DMXStart())
-			{
-				VelmeNix.Panes.VideoDiscPlaybackPane pane;
-				using (Timer yes = Answer(DialogResult.Yes))   // "This disc is for another region": change the region
+				using (Timer yes = Answer(DialogResult.Yes))   // "This disc is for another region": Change DVD region
 				{
-					pane = PlayFromMenu(dmx, disc);
-					Assert.True(Until(() => !yes.Enabled, 5000), "region error shown");
+					Click(Open(dmx), "play.movie.button");
+					Assert.True(Until(() => D3DApp.theApp.CurrentPane is ChangeDVDRegionPane, 5000), "region pane");
 				}
-				Until(() => false, 1000);
-				Assert.Equal(0, D3DApp.theApp.player.MediaPosition);
-				Assert.True(((DVDPlayer)D3DApp.theApp.player).bReplay);   // on it DVDPlaybackPane.Destroy opens ChangeDVDRegionPane
-				pane.OnStop(null, EventArgs.Empty);
-				Assert.IsType<ChangeDVDRegionPane>(D3DApp.theApp.CurrentPane);   // opened as the playback pane went, it stays
-				Assert.True(BackManager.theBackManager.Back());                   // and Back from it returns to the DVD menu
-				Assert.IsType<DVDMenuPane>(D3DApp.theApp.CurrentPane);
+				ChangeDVDRegionPane pane = (ChangeDVDRegionPane)D3DApp.theApp.CurrentPane;
+				Assert.Equal(0, ((CommonUIManaged.UIObjects.ComboBox)pane["dvd.region.code.combo"]).SelectedIndex);   // region 1, the disc's
+				Click(pane, "ok.button");
+				DVDDriveControlLib.DVDRegion region = new DVDDriveControlLib.DriveControlClass().GetDVDDriveRegion(drive);
+				Assert.Equal(1u, region.SystemRegion);
+				Assert.Equal(3u, region.ResetCount);
+				Playing();
+				Assert.True(Until(() => D3DApp.theApp.player.MediaPosition > 0, 5000), "plays in the drive's new region");
+				((DVDPlaybackPane)D3DApp.theApp.CurrentPane).OnStop(null, EventArgs.Empty);
 			}
 		}
 
 		[Fact]
 		public void AProtectedBDAVDirectoryAsksForItsPIN()
 		{
-			string disc = Path.Combine(Path.GetTempPath(), "bdav-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Path.Combine(disc, "BDAV", "STREAM"));
-			File.WriteAllBytes(Path.Combine(disc, "BDAV", "STREAM", "00001.m2ts"), new byte[192 * 16]);
-			File.WriteAllText(Path.Combine(disc, "BDAV", "PIN"), "2580");
+			Drive('H', disc =>
+			{
+				Stream(Path.Combine(disc, "BDAV", "STREAM", "00001.m2ts"), 600);
+				File.WriteAllText(Path.Combine(disc, "BDAV", "PIN"), "2580");
+			});
 			using (DMXStart dmx = new DMXStart())
 			{
-				VelmeNix.Panes.VideoDiscPlaybackPane pane;
 				using (PasswordAnswer pin = new PasswordAnswer("2580"))
 				{
-					pane = PlayFromMenu(dmx, disc);
+					Click(Open(dmx), "play.movie.button");
+					Playing();
 					Assert.True(Until(() => pin.Asked > 0, 5000));
 				}
-				BelleNex.BDAVDirectory dir = (BelleNex.BDAVDirectory)typeof(DVDPlayer).GetField("m_nCurrentDir",
-					System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(D3DApp.theApp.player);
+				BelleNex.BDAVDirectory dir = ((DVDPlayer)D3DApp.theApp.player).CurrentBDAVDirectory;
 				Assert.True(dir.IsProtected);
 				Assert.True(dir.IsUnlocked);
+				((DVDPlaybackPane)D3DApp.theApp.CurrentPane).OnStop(null, EventArgs.Empty);
+			}
+		}
+
+		// The control pane's Menu during playback (the title menu button).
+		static void Menu(DMXStart dmx)
+		{
+			UIObject menu = ((VelmeNix.App.DMXView)dmx.App.View).ControlPane["transport.menu"];
+			Assert.True(Until(() => menu.Visible && menu.Enabled, 3000), "Menu usable (the disc's user operations)");
+			Click(((VelmeNix.App.DMXView)dmx.App.View).ControlPane, "transport.menu");
+			dmx.Pump();
+		}
+
+		[Fact]
+		public void MenuShowsThePlayListsOfABDAVAndADVDVRDiscAndPlaysTheOneChosen()
+		{
+			Drive('H', disc =>
+			{
+				Stream(Path.Combine(disc, "BDAV", "STREAM", "00001.m2ts"), 600);
+				Stream(Path.Combine(disc, "BDAV", "STREAM", "00002.m2ts"), 600);
+			});
+			Drive('I', disc => Stream(Path.Combine(disc, "DVD_RTAV", "VR_MOVIE.VRO"), 600));
+			using (DMXStart dmx = new DMXStart())
+			{
+				UIObject menu = Open(dmx);
+				foreach (string drive in new string[] { "H:\\", "I:\\" })
+				{
+					((ThumbList)menu["dvd.thumbnail.list"]).RaiseClickEvent(DiscButton(menu, drive), EventArgs.Empty);
+					VelmeNix.Panes.VideoDiscPlaybackPane pane = Playing();
+					Assert.True(Until(() => Player.MediaPosition > 0, 5000), "plays");
+					Menu(dmx);
+					ListBoxWS list = (ListBoxWS)pane["overlay.menu"]["overlay.menu"];
+					Assert.True(list.Visible);
+					Assert.Equal(drive == "H:\\" ? 2 : 1, list.Count - 1);   // the play lists (and the scroll bar)
+					int last = list.Count - 2;
+					list.SelectedIndex = last;
+					list.RaiseClickEvent(list[last], EventArgs.Empty);
+					Assert.True(Until(() => Player.DVDTitle() == last + 1, 3000), "the play list chosen");
+					Assert.False(list.Visible);
+					pane.OnStop(null, EventArgs.Empty);
+					Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDMenuPane, 5000));
+				}
+			}
+		}
+
+		[Fact]
+		public void MenuTakesADVDToItsTitleMenu()
+		{
+			Drive('G', Dvd(2, 1));
+			using (DMXStart dmx = new DMXStart())
+			{
+				Click(Open(dmx), "play.movie.button");
+				VelmeNix.Panes.VideoDiscPlaybackPane pane = Playing();
+				pane.OnNextTrack(null, EventArgs.Empty);
+				Assert.True(Until(() => Player.DVDTitle() == 2, 3000));
+				Menu(dmx);
+				Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DVD_DOMAIN_TITLE && Player.DVDTitle() == 1, 3000), "from the title menu the first title");
 				pane.OnStop(null, EventArgs.Empty);
 			}
 		}
-		// From the DVD menu, the toolbar's Settings opens the DVD category; its playback option page (the fourth).
-		static VelmeNix.Panes.SettingItemPane OpenOptionSettings(DMXStart dmx)   // (a DMX type: xunit reads the signatures before the resolver is set)
+
+		// From the DVD menu, the toolbar's Settings opens the DVD category; a DVD page by its place in the list.
+		static VelmeNix.Panes.SettingItemPane Settings(DMXStart dmx, string page)
 		{
-			Plugin(dmx);
-			dmx.App.View.LaunchDVD(null);
-			dmx.Pump();
+			Open(dmx);
 			((VelmeNix.App.DMXView)dmx.App.View).LaunchSettings();
 			dmx.Pump();
 			VelmeNix.Panes.SettingsPane settings = Assert.IsType<VelmeNix.Panes.SettingsPane>(dmx.App.View.CurrentPane);
-			settings.SettingsList.RaiseClickEvent(settings.SettingsList["3"], EventArgs.Empty);
+			settings.SettingsList.RaiseClickEvent(settings.SettingsList[page], EventArgs.Empty);
 			dmx.Pump();
-			return Assert.IsType<DVDOptionSettingPane>(dmx.App.View.CurrentPane);
+			return (VelmeNix.Panes.SettingItemPane)dmx.App.View.CurrentPane;
 		}
 
 		[Fact]
@@ -365,7 +463,7 @@ namespace Program.Tests.DVD
 			{
 				using (DMXStart dmx = new DMXStart())
 				{
-					VelmeNix.Panes.SettingItemPane page = OpenOptionSettings(dmx);
+					VelmeNix.Panes.SettingItemPane page = Assert.IsType<DVDOptionSettingPane>(Settings(dmx, "3"));
 					UIObject skip = page["dvdoptionsetting.custom.forward.skip.mode.combo"];
 					Assert.Equal(0, ((CommonUIManaged.UIObjects.ComboBox)skip).SelectedIndex);
 					page.RaiseClickEvent(skip["plus.button"], EventArgs.Empty);
@@ -373,39 +471,96 @@ namespace Program.Tests.DVD
 					Assert.IsType<VelmeNix.Panes.SettingsPane>(dmx.App.View.CurrentPane);
 				}
 				using (DMXStart dmx = new DMXStart())
-					Assert.Equal(1, ((CommonUIManaged.UIObjects.ComboBox)OpenOptionSettings(dmx)["dvdoptionsetting.custom.forward.skip.mode.combo"]).SelectedIndex);
+					Assert.Equal(1, ((CommonUIManaged.UIObjects.ComboBox)Settings(dmx, "3")["dvdoptionsetting.custom.forward.skip.mode.combo"]).SelectedIndex);
 			}
 			finally
 			{
 				SettingArgu.DVDSetting_Option_Custom_Forward_Skip = before;
 			}
 		}
+
 		[Fact]
-		public void TheMenuOfADVDVRDiscListsItsPlayListsAndPlaysTheOneChosen()
+		public void TheAudioPageOffersTheSpeakerLayoutsAndOKKeepsTheOneChosen()
 		{
-			string disc = Path.Combine(Path.GetTempPath(), "dvdvr-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Path.Combine(disc, "DVD_RTAV"));
-			byte[] vro = new byte[60 * 50];                   // 60 s: MPEG sequence header rate 400 bit/s
-			new byte[] { 0, 0, 1, 0xB3, 0x2D, 0x01, 0xE0, 0x23, 0, 0, 0x40 }.CopyTo(vro, 0);
-			File.WriteAllBytes(Path.Combine(disc, "DVD_RTAV", "VR_MOVIE.VRO"), vro);
-			using (DMXStart dmx = new DMXStart())
+			int before = SettingArgu.DVDSetting_Audio_Output;
+			SettingArgu.DVDSetting_Audio_Output = (int)BelleNex.SMP_AUDIO_OUTPUT.SMP_AUDIO_OUTPUT_STEREO;
+			try
 			{
-				VelmeNix.Panes.VideoDiscPlaybackPane pane = PlayFromMenu(dmx, disc);
-				Assert.True(Until(() => D3DApp.theApp.player.MediaPosition >= 2, 5000), "plays");
-				pane.OnDVDMenu(null, EventArgs.Empty);
-				ListBoxWS list = (ListBoxWS)pane["overlay.menu"]["overlay.menu"];
-				Assert.True(list.Visible);
-				int playLists = 0;
-				for (int i = 0; i < list.Count; i++)
-					if (list[i] is BDAVMenuButton)
-						playLists++;
-				Assert.Equal(1, playLists);                     // the disc's one play list
-				list.SelectedIndex = 0;
-				list.RaiseClickEvent(list[0], EventArgs.Empty);
-				Assert.True(Until(() => D3DApp.theApp.player.MediaPosition < 2, 3000), "from the play list's start");
-				Assert.False(list.Visible);
-				pane.OnStop(null, EventArgs.Empty);
+				using (DMXStart dmx = new DMXStart())
+				{
+					VelmeNix.Panes.SettingItemPane page = Assert.IsType<DVDAudioSettingPane>(Settings(dmx, "4"));
+					UIObject output = page["dvdauidosetting.audio.output.combo"];
+					output.RaiseRightArrowEvent(output, new KeyEventArgs(Keys.Right));   // ">" (keys: the combo by mouse is the engine's)
+					page.RaiseClickEvent(page["ok.button"], EventArgs.Empty);
+					Assert.Equal((int)BelleNex.SMP_AUDIO_OUTPUT.SMP_AUDIO_OUTPUT_STEREO_LFE, SettingArgu.DVDSetting_Audio_Output);
+				}
+			}
+			finally
+			{
+				SettingArgu.DVDSetting_Audio_Output = before;
 			}
 		}
-}
+
+		[Fact]
+		public void TheParentalPageTurnsControlOnWithTheLevelAndPasswordTyped()
+		{
+			int enable = SettingArgu.DVDSetting_ParentControls_Enable, level = SettingArgu.DVDSetting_ParentControls_Level;
+			string password = SettingArgu.DVDSetting_ParentControls_Password;
+			SettingArgu.DVDSetting_ParentControls_Enable = 1;   // off
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				{
+					VelmeNix.Panes.SettingItemPane page = Assert.IsType<DVDParentalControlSettingPane>(Settings(dmx, "6"));
+					UIObject mode = page["setting.parental.control.mode"];
+					mode.RaiseLeftArrowEvent(mode, new KeyEventArgs(Keys.Left));       // Yes
+					foreach (string id in new string[] { "dvdparentalsetting.enter.password", "dvdparentalsetting.confirm.password" })
+					{
+						page[id].SetFocus();
+						foreach (char c in "2468")
+							page.RaiseKeyPressEvent(page, new KeyPressEventArgs(c));   // to the box with the focus
+					}
+					page.RaiseClickEvent(page["ok.button"], EventArgs.Empty);
+					Assert.Equal(0, SettingArgu.DVDSetting_ParentControls_Enable);
+					Assert.Equal("2468", SettingArgu.DVDSetting_ParentControls_Password);
+				}
+			}
+			finally
+			{
+				SettingArgu.DVDSetting_ParentControls_Enable = enable;
+				SettingArgu.DVDSetting_ParentControls_Level = level;
+				SettingArgu.DVDSetting_ParentControls_Password = password;
+			}
+		}
+
+		[Fact]
+		public void TheDVDScreensSettingsButtonOpensTheDVDSettings()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				bool shown = false;
+				DMXStart.AnswerDialog<VelmeNix.SettingDialog>(d => { shown = true; d.Close(); });
+				Click(Open(dmx), "settings.button");
+				Assert.True(shown);
+			}
+		}
+
+		[Fact]
+		public void PCFeaturesOpensTheEnhancedPagesOfAnInterActualDisc()
+		{
+			Drive('M', disc =>
+			{
+				Dvd(1, 1)(disc);
+				Directory.CreateDirectory(Path.Combine(disc, "InterActual"));
+				File.WriteAllText(Path.Combine(disc, "InterActual", "index.htm"), "<html><head><title>Extras</title></head><body>Bonus</body></html>");
+			});
+			using (DMXStart dmx = new DMXStart())
+			{
+				Click(Open(dmx), "play.pc.button");
+				IAPlaybackPane pane = Assert.IsType<IAPlaybackPane>(D3DApp.theApp.CurrentPane);
+				AxSHDocVw.AxWebBrowser browser = (AxSHDocVw.AxWebBrowser)((BrowserPane)pane["IAPlayer"]).EmbeddedBrowser;
+				Assert.True(Until(() => browser.LocationName == "Extras", 5000), browser.LocationURL);
+			}
+		}
+	}
 }
