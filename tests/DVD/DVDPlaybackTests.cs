@@ -180,11 +180,12 @@ namespace Program.Tests.DVD
 			{
 				UIObject menu = Open(dmx);
 				ThumbList list = (ThumbList)menu["dvd.thumbnail.list"];
+				Until(() => false, 2500);                        // the shell looks at the drives each second: it has seen F's disc
 				Insert('G', Dvd(1, 1));                          // the shell's device change reaches the window (WM_DEVICECHANGE)
-				Assert.True(Until(() => list.SelectedDVD == "G:\\", 5000), "arrived");
+				Assert.True(Until(() => list.SelectedDVD == "G:\\", 15000), "arrived");
 				Assert.NotNull(((DVDButton)DiscButton(menu, "G:\\")).FilePath);
 				File.Delete(Path.Combine(m_devices, "G", "media.txt"));
-				Assert.True(Until(() => list.SelectedDVD == "F:\\", 5000), "removed");
+				Assert.True(Until(() => list.SelectedDVD == "F:\\", 15000), "removed");
 				Assert.Null(((DVDButton)DiscButton(menu, "G:\\")).FilePath);
 			}
 		}
@@ -427,18 +428,28 @@ namespace Program.Tests.DVD
 		}
 
 		[Fact]
-		public void MenuTakesADVDToItsTitleMenu()
+		public void MenuTakesADVDToItsTitleMenuWhereLoopKeepsItsBookmark()
 		{
 			Drive('G', Dvd(2, 1));
-			using (DMXStart dmx = new DMXStart())
+			bool loop = SettingArgu.bDVDAutoRepeatEnable;
+			SettingArgu.bDVDAutoRepeatEnable = true;          // Loop on: the title played from the title menu is bookmarked
+			try
 			{
-				Click(Open(dmx), "play.movie.button");
-				VelmeNix.Panes.VideoDiscPlaybackPane pane = Playing();
-				pane.OnNextTrack(null, EventArgs.Empty);
-				Assert.True(Until(() => Player.DVDTitle() == 2, 3000));
-				Menu(dmx);
-				Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DVD_DOMAIN_TITLE && Player.DVDTitle() == 1, 3000), "from the title menu the first title");
-				pane.OnStop(null, EventArgs.Empty);
+				using (DMXStart dmx = new DMXStart())
+				{
+					Click(Open(dmx), "play.movie.button");
+					VelmeNix.Panes.VideoDiscPlaybackPane pane = Playing();
+					pane.OnNextTrack(null, EventArgs.Empty);
+					Assert.True(Until(() => Player.DVDTitle() == 2, 3000));
+					Menu(dmx);
+					Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DVD_DOMAIN_TITLE && Player.DVDTitle() == 1, 3000), "from the title menu the first title");
+					Assert.Contains("G:\\\tAutoRepeatBookmark\t0\t", File.ReadAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DMX.bmk")));
+					pane.OnStop(null, EventArgs.Empty);
+				}
+			}
+			finally
+			{
+				SettingArgu.bDVDAutoRepeatEnable = loop;
 			}
 		}
 
