@@ -76,6 +76,8 @@ namespace Program.Tests.Videos
 					Application.DoEvents();	// the copy runs on the session's thread; its last step shows the finish choice, play checked
 				Assert.Equal(PlayInstruction, instruction.Name);
 				Assert.Equal(3, wizard.TestCurrentPage.Step);
+				// the copy thread ends just after it shows the finish choice (a Finish while it lives cancels the copy, as the user's would)
+				((System.Threading.Thread)typeof(CopyFromOtherSession).GetField("mThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(session)).Join(5000);
 				TestSkin.Click(wizard["next.button"]);
 
 				Assert.Equal(true, finished);
