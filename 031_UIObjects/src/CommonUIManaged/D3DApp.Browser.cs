@@ -39,6 +39,8 @@ namespace CommonUIManaged
 						EventBlockPaneAction(this, EventArgs.Empty);
 					break;
 			}
+			if (m.Msg == WM_DEVICECHANGE)
+				DeviceChanged(m);
 			AutoRunHandler.AutoRunHandler autoRun = AutoRunHandler.AutoRunHandler.GetHandler();
 			if (autoRun != null && m.Msg == autoRun.Message)
 				AutoLaunchDVD(autoRun);
