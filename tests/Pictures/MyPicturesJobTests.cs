@@ -154,11 +154,12 @@ namespace Program.Tests.Pictures
 					CommonUIManaged.UIObjects.UIObject picker = D3DApp.theApp.CurrentPane;
 					if (picker == null || picker.ID != "file.selector")
 						return;
-					user.Stop();
 					CommonUIManaged.UIObjects.UIObject browser = picker["file.browser"];
-					foreach (object child in browser.Children.Values)
-						if (child is CommonUIManaged.UIObjects.ThumbButton && ((CommonUIManaged.UIObjects.ThumbButton)child).Name == "Trip")
-							browser.RaiseClickEvent((CommonUIManaged.UIObjects.ThumbButton)child, EventArgs.Empty);
+					CommonUIManaged.UIObjects.ThumbButton folder = browser.Children.Values.OfType<CommonUIManaged.UIObjects.ThumbButton>().FirstOrDefault(b => b.Name == "Trip");
+					if (folder == null)
+						return;	// listed once drawn
+					user.Stop();
+					browser.RaiseClickEvent(folder, EventArgs.Empty);
 					picker.RaiseClickEvent(picker["ok.button"], EventArgs.Empty);
 				};
 				user.Start();
@@ -166,7 +167,9 @@ namespace Program.Tests.Pictures
 				page.RaiseClickEvent(page["ok.button"], EventArgs.Empty);
 				Assert.Equal(trip, SettingArgu.PictureSetting_General_HomeDirectory);
 
-				((VelmeNix.App.DMXView)dmx.App.View).ShowHomePane();	// Home, then My Pictures again
+				// Home (whose menu reads the descriptors again: the plug-in comes back from behind the check), then My Pictures
+				dmx.App.View.FireTransPaneButtonEvents("toolbar.home");
+				dmx.AddPluginBehindLicenceCheck(Descriptor(dmx, "MyPictures", "MyPictures.MyPicturesPlugIn"), Category.CategoryID.Pictures, LocationKey.Verb.Services);
 				dmx.Plugins.LoadPluginDllOfType("MyPictures.MyPicturesPlugIn", "");
 				dmx.Pump();
 				VelmeNix.Controls.DMXThumbList list = (VelmeNix.Controls.DMXThumbList)D3DApp.theApp.CurrentPane["file.list"];
@@ -225,7 +228,8 @@ namespace Program.Tests.Pictures
 		// the thumb of My Pictures' list that shows the picture, double-clicked as the user does (its first click chooses it)
 		private static void DoubleClick(MyPictures.MyPicturesPane pane, string name)
 		{
-			CommonUIManaged.UIObjects.ListBoxWS list = (CommonUIManaged.UIObjects.ListBoxWS)pane["file.list"];
+			MyPictures.Controls.ThumbList list = (MyPictures.Controls.ThumbList)pane["file.list"];
+			list.WaiteForRefreshEnd();	// the thumbs are listed on a thread of the list's own (as the user sees them come)
 			for (int i = 0; i < list.Count; i++)
 			{
 				CommonUIManaged.UIObjects.ThumbButton thumb = list[i] as CommonUIManaged.UIObjects.ThumbButton;

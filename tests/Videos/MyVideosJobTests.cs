@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
@@ -108,6 +109,8 @@ namespace Program.Tests.Videos
 				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 				for (DateTime end = DateTime.Now.AddSeconds(10); !wizard.TestCurrentPage.ExtraAction && DateTime.Now < end; )
 					Application.DoEvents();	// the copy runs on the session's thread; its last step offers to play, checked
+				// the copy thread ends just after (a Finish while it lives cancels the copy, as the user's would)
+				((System.Threading.Thread)typeof(FileImport.CopyFromOtherSession).GetField("mThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wizard.Session)).Join(5000);
 				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);	// Finish, "Play" as it stands
 				Assert.True(dmx.Until(() => D3DApp.theApp.CurrentPane is VideoPlaybackPane, 2000));
 
