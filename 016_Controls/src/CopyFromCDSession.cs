@@ -154,7 +154,7 @@ namespace CDRip
             }
 
             string path = this.DestinationDirectory;
-            path = path + "\\" + this.Artist + "\\" + this.Album;
+            path = path + System.IO.Path.DirectorySeparatorChar + this.Artist + System.IO.Path.DirectorySeparatorChar + this.Album;
             return path;
         }
 

@@ -1,9 +1,10 @@
 // Stand-in for the Sonic audio player ActiveX's engine (AudioPlayerLib.SonicAudioPlayerClass). It keeps a media library and
 // named play lists in files under the user's application data folder (AudioPlayerLib\MediaLibrary.txt, Playlists.txt), plays
-// a list of tracks by advancing the position over time (no sound is decoded), and raises the events callers listen to
-// (PlayStateChange, OpenStateChange, CurrentItemChange, TimeEvent, PositionChange, EndOfStream, collection changes) on the
-// thread that made the player. Drive names a folder that stands for the audio CD, or a drive letter: the disc\ folder of the
-// burn stand-in's drive folder of that letter (SIMPLEBURNENGINE_DEVICES, else <program folder>\Devices).
+// a list of tracks (the current play list, the one of no name) by advancing the position over time (no sound is decoded), and
+// raises the events callers listen to (PlayStateChange, OpenStateChange, CurrentItemChange, TimeEvent, PositionChange,
+// EndOfStream, collection changes) on the thread that made the player. Drive names a folder that stands for the audio CD, or
+// a drive letter: the disc\ folder of the burn stand-in's drive folder of that letter (SIMPLEBURNENGINE_DEVICES, else
+// <program folder>\Devices).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -181,8 +182,16 @@ namespace AudioPlayerLib
 			Raise(() => { if (PlaylistCollectionPlaylistAdded != null) PlaylistCollectionPlaylistAdded(szName); });
 		}
 
+		// no name: the current play list, the one being played (tracks chosen while it plays are queued, as callers use it)
 		public void AppendTrackToPlayList(string szName, IWMPMedia lpMedia)
 		{
+			if (szName.Length == 0)
+			{
+				list.Add(lpMedia);
+				order.Add(list.Count - 1);
+				Raise(() => { if (CurrentPlaylistChange != null) CurrentPlaylistChange(WMPPlaylistChangeEventType.wmplcAppend); });
+				return;
+			}
 			List<KeyValuePair<string, string>> all = Playlists();
 			all.Add(new KeyValuePair<string, string>(szName, lpMedia.sourceURL));
 			Save(all);
@@ -191,6 +200,21 @@ namespace AudioPlayerLib
 
 		public void RemoveTrackFromPlayList(string szName, IWMPMedia lpMedia)
 		{
+			if (szName.Length == 0)
+			{
+				int at = list.FindIndex(m => m.get_isIdentical(lpMedia));
+				if (at < 0) return;
+				int step = order.IndexOf(at);
+				bool current = step == index, was = state == Playing;
+				if (current) Stop();
+				list.RemoveAt(at);
+				order.RemoveAt(step);
+				for (int j = 0; j < order.Count; j++) if (order[j] > at) order[j]--;
+				if (step < index || index >= order.Count) index--;
+				Raise(() => { if (CurrentPlaylistChange != null) CurrentPlaylistChange(WMPPlaylistChangeEventType.wmplcDelete); });
+				if (current) { Changed(); if (was && index >= 0) Play(); }	// the next one plays on
+				return;
+			}
 			List<KeyValuePair<string, string>> all = Playlists();
 			int i = all.FindIndex(p => p.Key == szName && string.Equals(p.Value, lpMedia.sourceURL, StringComparison.OrdinalIgnoreCase));
 			if (i < 0) return;

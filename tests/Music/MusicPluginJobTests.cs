@@ -89,6 +89,7 @@ namespace Program.Tests.Music
 				MusicFiles.Mp3(Path.Combine(dir, "sub"), "b1", "Evening", "Ivy Ives", "Inland", "Folk", "1", 17, 80) };
 			string small = MusicFiles.Mp3(dir, "c1", "Jingle", "Cy Cole", "Short Ones", "Pop", "1", 1, 13);	// under the scan's 256000 bytes
 			File.WriteAllText(Path.Combine(dir, "notes.txt"), "not music");
+			System.Diagnostics.Process.Start("ln", "-s .. \"" + Path.Combine(dir, "sub", "up") + "\"").WaitForExit();	// a link back up: not followed
 			try
 			{
 				using (DMXStart dmx = new DMXStart())
@@ -97,9 +98,8 @@ namespace Program.Tests.Music
 					MyMusic.Plugin.MyMusicPane home = OpenMyMusic(dmx);
 					home.RaiseClickEvent(home["acquire.button"], EventArgs.Empty);	// Import: My Music's library search answers it
 					MyMusic.Plugin.UpdateLibraryPane pane = Assert.IsType<MyMusic.Plugin.UpdateLibraryPane>(dmx.App.View.CurrentPane);
-					// MusicPane.UpdateLibrary scans the fixed drives but the Windows folder, which it names from the System folder:
-					// Mono has none ("" throws in Path.GetDirectoryName), so the program shows the error and the search gets no
-					// scope here; it is given the scope a user's drive would hold: the folder made above
+					// MusicPane.UpdateLibrary scans the fixed drives but the Windows folder (here: / whole); the test's scope is
+					// the folder made above, as a user's drive holds it
 					pane.Receive(home, new MediaHandlerImpl(), dir, "", 256000);
 					pane["find.music"].RaiseClickEvent(pane["find.music"], EventArgs.Empty);
 					Assert.True(Until(() => pane["ok.button"].Visible, 20000));
@@ -111,7 +111,8 @@ namespace Program.Tests.Music
 					Assert.Contains("Inland", library.GetAllAlbums().Cast());
 					Assert.DoesNotContain("Short Ones", library.GetAllAlbums().Cast());
 					Assert.Equal(new[] { "Ivy Ives" }, library.GetArtistsForGenre("Folk").Cast());
-					Assert.Equal("Morning", library.GetTracksForArtist("Hal Hart")[0].Title);
+					Assert.Equal("Morning", Assert.Single(library.GetTracksForArtist("Hal Hart").Cast<MediaTrack>()).Title);
+					Assert.Empty(boxes.Shown);
 				}
 			}
 			finally
@@ -130,6 +131,49 @@ namespace Program.Tests.Music
 			cover.RaiseClickEvent(cover, EventArgs.Empty);
 			dmx.Pump();
 			return Assert.IsType<MyMusic.Plugin.TrackPane>(dmx.App.View.CurrentPane);
+		}
+
+		// Tracks chosen in an album while its music plays join the player's current play list, unchosen they leave it
+		// (TrackPane.UpdatePlaylist)
+		[Fact]
+		public void TracksChosenInAnAlbumWhileItPlaysJoinAndLeaveTheCurrentPlayList()
+		{
+			string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "queue-" + Guid.NewGuid().ToString("N"))).FullName;
+			string album = "Queue " + Path.GetFileName(dir).Substring(6, 8);
+			string[] files = {
+				MusicFiles.Mp3(dir, "q1", "One", "Hal Hart", album, "Jazz", "1", 30, 8),
+				MusicFiles.Mp3(dir, "q2", "Two", "Hal Hart", album, "Jazz", "2", 30, 8),
+				MusicFiles.Mp3(dir, "q3", "Three", "Hal Hart", album, "Jazz", "3", 30, 8) };
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				{
+					foreach (string f in files)
+						new MediaHandlerImpl().AddFileToMediaLibrary(f);
+					MyMusic.Plugin.TrackPane tracks = OpenAlbum(dmx, OpenMyMusic(dmx), album);
+					TrackButton[] b = tracks["track.list"].Children.Values.OfType<TrackButton>().OrderBy(x => x.Track.TrackNumber).ToArray();
+					b[0].RaiseClickEvent(b[0], EventArgs.Empty);	// One and Two chosen, played from One
+					b[1].RaiseClickEvent(b[1], EventArgs.Empty);
+					b[0].RaiseDoubleClickEvent(b[0], EventArgs.Empty);
+					Assert.IsType<MyMusic.Plugin.MusicPlaybackPane>(dmx.App.View.CurrentPane);
+					VelmeNix.Panes.TransPane toolbar = ((VelmeNix.App.DMXView)dmx.App.View).TransPane;
+					toolbar.RaiseClickEvent(toolbar["toolbar.back"], EventArgs.Empty);
+					Assert.Same(tracks, dmx.App.View.CurrentPane);
+
+					b[2].RaiseClickEvent(b[2], EventArgs.Empty);	// Three joins the list being played, Two leaves it
+					b[1].RaiseClickEvent(b[1], EventArgs.Empty);
+					Assert.Equal("One", D3DApp.AudioPlayer.CurrentTrack.Title);
+					D3DApp.AudioPlayer.NextTrack();
+					Assert.Equal("Three", D3DApp.AudioPlayer.CurrentTrack.Title);
+					D3DApp.AudioPlayer.Stop();
+					foreach (string f in files)
+						D3DApp.AudioPlayer.RemoveTrackFromMediaLibrary(D3DApp.AudioPlayer.NewMedia(f));
+				}
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
 		}
 
 		[Fact]

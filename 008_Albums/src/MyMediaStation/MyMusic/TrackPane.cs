@@ -27,6 +27,7 @@ namespace MyMusic.Plugin
 			mTrackList = this["track.list"] as TrackList;
 			mTrackList.PlayTrack += new TrackList.PlayTrackHandler(OnPlayTrack);
 			mTrackList.ItemSelectChanged += new EventHandler(OnTrackSelectChanged);
+			mTrackList.TrackButtonSelectChanged += new TrackList.TrackButtonSelectChangeHandler(UpdatePlaylist);
 			mTrackList.Visible = false;
 			mTrackStatus = this["track.status"] as Text;
 			mTrackStatus.Visible = false;

@@ -91,9 +91,9 @@ namespace MyMusic.Plugin
 			if (folder == mExcludeDir)
 				return;
 
-			// 2. Don't search hidden folders, except a drive root
+			// 2. Don't search hidden folders or links (Windows' junctions are hidden; a link may lead back up), except a drive root
 			DirectoryInfo d = new DirectoryInfo(folder);
-			if (FileAttributes.Hidden.Equals(d.Attributes & FileAttributes.Hidden) 
+			if ((FileAttributes.Hidden.Equals(d.Attributes & FileAttributes.Hidden) || FileAttributes.ReparsePoint.Equals(d.Attributes & FileAttributes.ReparsePoint))
 				&& Path.GetPathRoot(folder) != folder)
 			{
 				return;

@@ -434,7 +434,7 @@ namespace MyMusic.Plugin
         {
             UpdateLibraryPane     pane = CommonUIManaged.D3DApp.theApp.SetActivePanePlugin("UpdateLibraryPane.xml", m_assembly) as UpdateLibraryPane;
 
-            string          homeFolder = Path.GetDirectoryName(Environment.GetFolderPath(Environment.SpecialFolder.System));
+            string          homeFolder = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
             
             pane.Receive( this, mMediaHandler, "", homeFolder, 256000);
         }
