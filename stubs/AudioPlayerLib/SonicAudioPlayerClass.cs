@@ -16,7 +16,7 @@ namespace AudioPlayerLib
 	public class SonicAudioPlayerClass : ISonicAudioPlayer, SonicAudioPlayer, ISonicAudioPlayerEvents_Event
 	{
 		// Windows Media Player play states the events report
-		public const int Stopped = 1, Paused = 2, Playing = 3, ScanForward = 4, ScanReverse = 5, MediaEnded = 8, Ready = 10;
+		public const int Stopped = 1, Paused = 2, Playing = 3, ScanForward = 4, ScanReverse = 5, MediaEnded = 8, Transitioning = 9, Ready = 10;
 		static readonly string[] AudioExtensions = { ".mp3", ".wma", ".wav", ".m4a", ".aac", ".ogg", ".flac", ".cda" };
 
 		public event ISonicAudioPlayerEvents_OpenStateChangeEventHandler OpenStateChange;
@@ -350,7 +350,7 @@ namespace AudioPlayerLib
 			bool was = state == Playing;
 			index = next;
 			Changed();
-			if (was) Go(1, Playing);
+			if (was) { Go(0, Transitioning); Go(1, Playing); }	// the next track plays: the state passes through Transitioning
 		}
 
 		void Tick(object o)

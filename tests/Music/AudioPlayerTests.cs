@@ -109,8 +109,9 @@ namespace Program.Tests.Music
 			D3DApp.AudioPlayer.Pause();
 			Pump();
 			Assert.True(D3DApp.AudioPlayer.IsPaused());
-			lock (states)
-				Assert.Equal(new[] { AudioPlayer.AudioPlayerState.Started, AudioPlayer.AudioPlayerState.Play, AudioPlayer.AudioPlayerState.Pause }, states.ToArray());
+			lock (states)	// each track change while playing tells Play again (the mini player shows the new title)
+				Assert.Equal(new[] { AudioPlayer.AudioPlayerState.Started, AudioPlayer.AudioPlayerState.Play, AudioPlayer.AudioPlayerState.Play,
+					AudioPlayer.AudioPlayerState.Play, AudioPlayer.AudioPlayerState.Play, AudioPlayer.AudioPlayerState.Play, AudioPlayer.AudioPlayerState.Pause }, states.ToArray());
 		}
 
 		[Fact]

@@ -111,7 +111,7 @@ namespace Program.Tests.Music
 					Assert.Contains("Inland", library.GetAllAlbums().Cast());
 					Assert.DoesNotContain("Short Ones", library.GetAllAlbums().Cast());
 					Assert.Equal(new[] { "Ivy Ives" }, library.GetArtistsForGenre("Folk").Cast());
-					Assert.Equal("Morning", Assert.Single(library.GetTracksForArtist("Hal Hart").Cast<MediaTrack>()).Title);
+					Assert.Equal("Morning", Assert.Single(library.GetTracksForArtist("Hal Hart").Cast<MediaTrack>(), t => t.FileName.StartsWith(dir)).Title);
 					Assert.Empty(boxes.Shown);
 				}
 			}
@@ -156,6 +156,7 @@ namespace Program.Tests.Music
 					b[1].RaiseClickEvent(b[1], EventArgs.Empty);
 					b[0].RaiseDoubleClickEvent(b[0], EventArgs.Empty);
 					Assert.IsType<MyMusic.Plugin.MusicPlaybackPane>(dmx.App.View.CurrentPane);
+					Assert.True(Until(() => D3DApp.AudioPlayer.IsPlaying(), 2000));
 					VelmeNix.Panes.TransPane toolbar = ((VelmeNix.App.DMXView)dmx.App.View).TransPane;
 					toolbar.RaiseClickEvent(toolbar["toolbar.back"], EventArgs.Empty);
 					Assert.Same(tracks, dmx.App.View.CurrentPane);
@@ -163,15 +164,19 @@ namespace Program.Tests.Music
 					b[2].RaiseClickEvent(b[2], EventArgs.Empty);	// Three joins the list being played, Two leaves it
 					b[1].RaiseClickEvent(b[1], EventArgs.Empty);
 					Assert.Equal("One", D3DApp.AudioPlayer.CurrentTrack.Title);
-					D3DApp.AudioPlayer.NextTrack();
+					VelmeNix.Panes.ControlPane control = ((VelmeNix.App.DMXView)dmx.App.View).ControlPane;
+					control.RaiseClickEvent(control["transport.trackfwd"], EventArgs.Empty);	// >|
 					Assert.Equal("Three", D3DApp.AudioPlayer.CurrentTrack.Title);
+					Until(() => ((Text)dmx.App.View.DMXFollowMePane["track.title"]).Name == "Three", 2000);
+					Assert.Equal("Three", ((Text)dmx.App.View.DMXFollowMePane["track.title"]).Name);	// the mini player's title follows
 					D3DApp.AudioPlayer.Stop();
-					foreach (string f in files)
-						D3DApp.AudioPlayer.RemoveTrackFromMediaLibrary(D3DApp.AudioPlayer.NewMedia(f));
 				}
 			}
 			finally
 			{
+				AudioPlayer player = new AudioPlayer();
+				foreach (string f in files)
+					player.RemoveTrackFromMediaLibrary(player.NewMedia(f));
 				Directory.Delete(dir, true);
 			}
 		}
