@@ -306,7 +306,9 @@ namespace Program.Tests.Music
 					string[] copied = Directory.GetFiles(Path.Combine(Path.Combine(Path.Combine(root, "Music"), "Cy Cole"), Path.GetFileName(root)));
 					Assert.Equal(new[] { "Track 01.mp3", "Track 03.mp3" }, copied.Select(Path.GetFileName).OrderBy(n => n));
 					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);	// Finish: ImportClient.OnCopyDone
-					Assert.Equal(new[] { "One", "Three" }, new MediaHandlerImpl().GetTracksForAlbum(Path.GetFileName(root)).Cast<MediaTrack>().Select(t => t.Title).OrderBy(t => t));
+					MediaTrack[] added = new MediaHandlerImpl().GetTracksForAlbum(Path.GetFileName(root)).Cast<MediaTrack>().OrderBy(t => t.Title).ToArray();
+					Assert.Equal(new[] { "One", "Three" }, added.Select(t => t.Title));
+					Assert.Equal(Path.Combine(root, "Music", "Cy Cole", Path.GetFileName(root), "Track 01.mp3"), added[0].FileName);	// one separator
 					Assert.Empty(boxes.Shown);
 				}
 			}
