@@ -181,6 +181,56 @@ namespace Program.Tests.Music
 			}
 		}
 
+		// My Music's Settings: the General page's music folder chosen in the folder picker, kept by OK and shown again
+		[Fact]
+		public void MusicFolderChosenOnMyMusicsGeneralSettingsPageIsKept()
+		{
+			string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "music-folder-" + Guid.NewGuid().ToString("N"))).FullName;
+			string songs = Directory.CreateDirectory(Path.Combine(root, "Songs")).FullName, before = SettingArgu.MusicSetting_General_HomeDirectory;
+			System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+			try
+			{
+				SettingArgu.MusicSetting_General_HomeDirectory = root;
+				using (DMXStart dmx = new DMXStart())
+				{
+					MyMusic.Plugin.MyMusicPane home = OpenMyMusic(dmx);
+					home.RaiseClickEvent(home["settings.button"], EventArgs.Empty);	// the settings list at My Music's items
+					VelmeNix.Panes.SettingsPane settings = Assert.IsType<VelmeNix.Panes.SettingsPane>(dmx.App.View.CurrentPane);
+					settings.SettingsList.RaiseClickEvent(settings.SettingsList["0"], EventArgs.Empty);
+					MyMusic.MusicSettingGeneral page = Assert.IsType<MyMusic.MusicSettingGeneral>(dmx.App.View.CurrentPane);
+					Assert.Equal(root, ((Text)page["pathinfo"]).Name);
+
+					// the user in the folder picker (its own message loop): opens "Songs", then OK
+					user.Tick += delegate
+					{
+						UIObject picker = dmx.App.View.CurrentPane;
+						if (picker == null || picker.ID != "file.selector")
+							return;
+						user.Stop();
+						UIObject browser = picker["file.browser"];
+						ThumbButton folder = browser.Children.Values.OfType<ThumbButton>().FirstOrDefault(b => b.Name == "Songs");
+						if (folder != null)
+							browser.RaiseClickEvent(folder, EventArgs.Empty);
+						picker.RaiseClickEvent(picker[picker["ok.button"].Enabled ? "ok.button" : "cancel.button"], EventArgs.Empty);
+					};
+					user.Start();
+					page.RaiseClickEvent(page["select.button"], EventArgs.Empty);
+					Assert.Equal(songs, ((Text)page["pathinfo"]).Name);
+					page.RaiseClickEvent(page["ok.button"], EventArgs.Empty);
+					Assert.Equal(songs, SettingArgu.MusicSetting_General_HomeDirectory);
+					Assert.Same(settings, dmx.App.View.CurrentPane);
+					settings.SettingsList.RaiseClickEvent(settings.SettingsList["0"], EventArgs.Empty);
+					Assert.Equal(songs, ((Text)dmx.App.View.CurrentPane["pathinfo"]).Name);
+				}
+			}
+			finally
+			{
+				user.Dispose();
+				SettingArgu.MusicSetting_General_HomeDirectory = before;
+				Directory.Delete(root, true);
+			}
+		}
+
 		[Fact]
 		public void UploadCopiesTheTracksChosenInMyMusicToThePlayer()
 		{
