@@ -330,6 +330,8 @@ namespace AudioPlayerLib
 			if (index >= 0) Go(0, Stopped);
 			lock (sync) { position = 0; since.Reset(); }
 			lastSecond = -1;
+			IWMPMedia m = CurrentTrack;	// back at the start: the time shown goes there too
+			if (m != null) Raise(() => { if (TimeEvent != null) TimeEvent(0, (int)m.duration); });
 		}
 
 		public void FF() { if (index >= 0) Go(5, ScanForward); }
