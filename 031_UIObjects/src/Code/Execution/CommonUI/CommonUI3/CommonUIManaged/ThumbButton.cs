@@ -122,6 +122,7 @@ namespace CommonUIManaged.UIObjects {
 
 		public override void AcquireUIResource()
 		{
+			base.AcquireUIResource();
 			Bitmap thumb;
 
 			thumb = this["thumb"] as Bitmap ;
@@ -168,6 +169,7 @@ namespace CommonUIManaged.UIObjects {
 					}
 				}
 			}
+			base.AcquireUIResource();	// the other pictures of the button/pane get their textures too
 		}
 
 
