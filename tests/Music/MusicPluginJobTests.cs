@@ -345,6 +345,7 @@ namespace Program.Tests.Music
 					Wizard wizard = Assert.IsAssignableFrom<Wizard>(dmx.App.View.CurrentPane);
 					Assert.IsType<CDRip.CopyPreferencePane>(wizard.TestCurrentPage);
 					Assert.Equal("F:\\", ((CommonUIManaged.UIObjects.ComboBox)wizard.TestCurrentPage["source.audio.disc.combox"]).SelectedItemText);
+					Assert.Equal("Preferences - step 1 of 4", ((Text)wizard["subtitle.text"]).Name);	// the page's name and the wizard's count agree
 					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 					WizardPage select = Assert.IsType<CDRip.SelectTrackPane>(wizard.TestCurrentPage);
 					TrackButton[] tracks = select["track.list"].Children.Values.OfType<TrackButton>().OrderBy(b => b.Track.FileName).ToArray();
@@ -354,6 +355,9 @@ namespace Program.Tests.Music
 					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 					WizardPage copying = Assert.IsType<CDRip.CopyingFromCDPane>(wizard.TestCurrentPage);
 					Assert.True(Until(() => copying.NextEnabled, 20000));
+					Assert.Equal(2, copying["copy.list"].Children.Values.OfType<CDRip.Controls.CopyButton>().Count());	// the tracks copied
+					Assert.Equal("Finished - step 4 of 4", ((Text)wizard["subtitle.text"]).Name);
+					Assert.True(copying["return"].Visible);	// play the copied music, or return
 
 					string[] copied = Directory.GetFiles(Path.Combine(Path.Combine(Path.Combine(root, "Music"), "Cy Cole"), Path.GetFileName(root)));
 					Assert.Equal(new[] { "Track 01.mp3", "Track 03.mp3" }, copied.Select(Path.GetFileName).OrderBy(n => n));
