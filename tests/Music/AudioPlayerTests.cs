@@ -16,6 +16,7 @@ namespace Program.Tests.Music
 	/// The music library and playback as My Music uses them: MediaHandlerImpl over D3DApp.AudioPlayer (over the audio player
 	/// stand-in), on MP3 files made here with ID3 tags.
 	/// </summary>
+	[Collection("DMX engine")]	// D3DApp.AudioPlayer is the program's: not while a DMX job test uses it
 	public class AudioPlayerTests : IDisposable
 	{
 		readonly string dir = Path.Combine(Path.GetTempPath(), "music-" + Guid.NewGuid().ToString("N"));

@@ -36,15 +36,14 @@ namespace Program.Tests.Music
 		{
 			Directory.CreateDirectory(root);
 			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", Path.Combine(root, "Devices"));
-			D3DApp.AudioPlayer = new AudioPlayer();
-			selected.AddTrack(D3DApp.AudioPlayer.NewMedia(MusicFiles.Mp3(root, "a1", "Morning", "Ann Arbor", "First Light", "Jazz", "1", 1, 8)));
-			selected.AddTrack(D3DApp.AudioPlayer.NewMedia(MusicFiles.Mp3(root, "a2", "Noon", "Ann Arbor", "First Light", "Jazz", "2", 1, 8)));
-			selected.AddTrack(D3DApp.AudioPlayer.NewMedia(MusicFiles.Mp3(root, "b1", "Evening", "Bo Brook", "Second Wind", "Folk", "1", 1, 80)));
+			AudioPlayer player = new AudioPlayer();	// not the program's (D3DApp.AudioPlayer): the DMX job tests use that one meanwhile
+			selected.AddTrack(player.NewMedia(MusicFiles.Mp3(root, "a1", "Morning", "Ann Arbor", "First Light", "Jazz", "1", 1, 8)));
+			selected.AddTrack(player.NewMedia(MusicFiles.Mp3(root, "a2", "Noon", "Ann Arbor", "First Light", "Jazz", "2", 1, 8)));
+			selected.AddTrack(player.NewMedia(MusicFiles.Mp3(root, "b1", "Evening", "Bo Brook", "Second Wind", "Folk", "1", 1, 80)));
 		}
 
 		public void Dispose()
 		{
-			D3DApp.AudioPlayer = null;
 			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", null);
 			Directory.Delete(root, true);
 		}
