@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.PlugIn;
@@ -79,10 +80,52 @@ namespace Program.Tests.BurnWizardPlugin
 			return null;
 		}
 
-		// Video DVD from My Videos' Export button: the wizard opens on the movie chosen there; the review page's Next activates the
-		// decoders (SARWrapper, a licence call): not activated, the wizard stays there and nothing is burnt.
+		// The pane's Burn (Export) button; where the plug-in offers more than one disc there, the item of its menu.
+		static Wizard ClickBurn(DMXStart dmx, Pane pane, string item)
+		{
+			pane.RaiseClickEvent(pane["export.button"], EventArgs.Empty);
+			dmx.Pump();
+			if (item != null)
+			{
+				DMXStart.ClickItem(dmx.App.View.CurrentPane["plugin.list"], item);
+				dmx.Pump();
+			}
+			return dmx.App.View.CurrentPane as Wizard;
+		}
+
+		// A Burn button's job from just behind the licence answer that refuses it here, as DMXPluginApp.LoadPlugin goes on when
+		// CheckConfig agrees: the button's load on its pane.
+		static Wizard BehindLicence(DMXStart dmx, DMXPlugInDll burn, string load, Pane pane)
+		{
+			burn.ObjectType.InvokeMember(load, BindingFlags.InvokeMethod | BindingFlags.NonPublic | BindingFlags.Instance, null, burn.InstancePtr, new object[] { pane });
+			dmx.Pump();
+			return Assert.IsType<global::BurnWizard.BurnWizard>(dmx.App.View.CurrentPane);
+		}
+
+		static void Next(DMXStart dmx, Wizard wizard)
+		{
+			Assert.True(wizard.TestCurrentPage.NextEnabled, "Next on " + wizard.TestCurrentPage.GetType().FullName);
+			wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+			dmx.Pump();
+		}
+
+		// The rows the page's list draws (titles and items).
+		static string[] Listed(Wizard wizard)
+		{
+			return wizard.TestCurrentPage["review.list"].Children.Values.OfType<UIObject>().Where(i => i.Visible && !(i is ListScr))
+				.Select(i => i is Text ? ((Text)i).Name : ((Button)i).Name).ToArray();
+		}
+
+		static string Said(Wizard wizard)
+		{
+			return ((Text)wizard["instruction.text"]).Name;
+		}
+
+		// Video disc from My Videos' Burn button: the wizard opens on the movie chosen there (the disc settings say DVD, the
+		// first of the menu styles with its preview); the review page's Next activates the decoders (SARWrapper, a licence
+		// call): not activated, the wizard stays there and nothing is burnt.
 		[Fact]
-		public void ExportInMyVideosOpensTheBurnWizardOnTheChosenMovieAndStopsWhereTheDecodersAreNotActivated()
+		public void BurnInMyVideosOpensTheWizardOnTheChosenMovieAndStopsWhereTheDecodersAreNotActivated()
 		{
 			Program.Tests.Videos.VideoPlugins.Resolve();
 			string movies = Program.Tests.Videos.VideoPlugins.Folder("holiday.mpg", "other.mpg");
@@ -93,50 +136,106 @@ namespace Program.Tests.BurnWizardPlugin
 				SettingArgu.GeneralSetting_VideoDisc_DiscDriver = "Drive E";
 				MyVideos.Panes.MyVideosPane pane = Program.Tests.Videos.VideoPlugins.OpenMyVideos(dmx, movies);
 				Program.Tests.Videos.VideoPlugins.ClickThumb(pane.VideoList, "holiday.mpg");
-				pane.RaiseClickEvent(pane["export.button"], EventArgs.Empty);	// Export: the burn plug-in's one answer on My Videos
-				dmx.Pump();
+				Wizard wizard = ClickBurn(dmx, pane, null);	// the burn plug-in's one answer on My Videos
 
-				Wizard wizard = Assert.IsType<global::BurnWizard.BurnWizard>(dmx.App.View.CurrentPane);
-				Assert.Equal(new[] { Path.Combine(movies, "holiday.mpg") }, dmx.App.CurrentState.DMXFileListStrings().Cast<string>());
-				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
-				WizardPage review = wizard.TestCurrentPage;
-				Assert.IsType<global::BurnWizard.Videos.ReviewSelectionPage>(review);
-				Assert.True(review.NextEnabled);
-				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				WizardPage format = Assert.IsType<global::BurnWizard.Videos.MovieDiscFormatPage>(wizard.TestCurrentPage);
+				Assert.Equal("DVD", ((ComboBox)format["options.combobox"]).SelectedItemText);
+				Assert.Equal("Plain", ((ComboBox)format["styles.combobox"]).SelectedItemText);
+				Assert.NotNull(((Bitmap)format["styls.preview.thumb"]).Texture);
+				Next(dmx, wizard);
+				WizardPage review = Assert.IsType<global::BurnWizard.Videos.ReviewSelectionPage>(wizard.TestCurrentPage);
+				Assert.Equal(new[] { "holiday.mpg" }, Listed(wizard));
+				Next(dmx, wizard);
 				Assert.Same(review, wizard.TestCurrentPage);
 				Assert.False(Directory.Exists(Path.Combine(m_Root, "Devices", "E", "disc")));
 			});
 			Directory.Delete(movies, true);
 		}
 
-		// Pictures: the slideshow-burning feature answer comes from the licence (refused here): no Burn button.
+		// Pictures: the slideshow-burning licence (refused here) keeps Burn off My Pictures. Behind it, the slideshow disc of the
+		// two pictures chosen there: their slides, the originals and the menu in the chosen style.
 		[Fact]
-		public void BurnPicturesIsNotOfferedWithoutTheSlideshowBurningLicence()
+		public void PictureDiscOfTheChosenPicturesIsBurntBehindTheSlideshowBurningLicence()
 		{
+			for (int i = 1; i <= 3; i++)
+				using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(64, 48))
+					b.Save(Path.Combine(m_Root, "photo" + i + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+			string disc = Path.Combine(m_Root, "Devices", "E", "disc");
 			InDMX(dmx =>
 			{
 				DMXPlugInDll burn = AddBurnPlugin(dmx);
+				SettingArgu.GeneralSetting_PictureDisc_DiscType = (int)BurnOptions.DISC_TYPE.DVD_WITH_SLIDES;
+				string home = SettingArgu.PictureSetting_General_HomeDirectory;
+				SettingArgu.PictureSetting_General_HomeDirectory = m_Root;
+				dmx.AddPluginBehindLicenceCheck(Program.Tests.Pictures.MyPicturesJobTests.Descriptor(dmx, "MyPictures", "MyPictures.MyPicturesPlugIn"),
+					Category.CategoryID.Pictures, LocationKey.Verb.Services);
+				dmx.Plugins.LoadPluginDllOfType("MyPictures.MyPicturesPlugIn", "");
+				dmx.Pump();
+				MyPictures.MyPicturesPane pane = (MyPictures.MyPicturesPane)D3DApp.theApp.CurrentPane;
+				pane.SelectedThumbList = new System.Collections.Specialized.StringCollection { Path.Combine(m_Root, "photo1.jpg"), Path.Combine(m_Root, "photo2.jpg") };
+				pane.SetupSelectedFileList();
 				Assert.False(D3DApp.theApp.IsSlideshowBurningEnabled);
 				Assert.Null(BurnButton(dmx, burn, Category.CategoryID.Pictures, "button.burn.pictures"));
-				Assert.NotNull(BurnButton(dmx, burn, Category.CategoryID.Music, "burn.music.cd"));
+
+				SettingArgu.PictureSetting_General_HomeDirectory = home;
+				Wizard wizard = BehindLicence(dmx, burn, "BurnPictures", pane);
+				Next(dmx, wizard);
+				Assert.Equal(new[] { "Slideshow 1", "photo1.jpg", "photo2.jpg" }, Listed(wizard));
+				Next(dmx, wizard);
+				Next(dmx, wizard);
+				Burnt(wizard);
+				Assert.Equal("Your slideshow disc is ready. Click Finish to return to My Pictures.", Said(wizard));
+				Assert.Equal(new[] { "SLIDE_001.jpg", "SLIDE_002.jpg" }, Directory.GetFiles(Path.Combine(disc, "VIDEO_TS", "SLIDES"), "*.jpg").Select(Path.GetFileName).OrderBy(n => n));
+				Assert.True(File.Exists(Path.Combine(disc, "PICTURES", "photo2.jpg")));
+				Assert.True(File.Exists(Path.Combine(disc, "VIDEO_TS", "MENU", "menu.png")));
 			});
 		}
 
-		// Audio DVD (DVD jukebox): My Music's Export button lists it beside the music CD in the export menu, but chosen, its licence
-		// answer (refused here) sends DMX to the upgrade page instead of the wizard.
-		[Fact]
-		public void BurnAudioDVDIsRefusedWithoutTheJukeboxLicence()
+		// With the burn plug-in, songs of one album in My Music's library, chosen on its track page (Select all) as the user does;
+		// the library forgets them after the job.
+		void WithSongsChosen(DMXStart dmx, Action<DMXPlugInDll, MyMusic.Plugin.TrackPane, string[]> job)
 		{
-			InDMX(dmx =>
+			DMXPlugInDll burn = AddBurnPlugin(dmx);
+			string album = Path.GetFileName(m_Root);
+			string[] songs = {
+				Program.Tests.Music.MusicFiles.Mp3(m_Root, "a1", "Morning", "Hal Hart", album, "Jazz", "1", 1),
+				Program.Tests.Music.MusicFiles.Mp3(m_Root, "a2", "Noon", "Hal Hart", album, "Jazz", "2", 1) };
+			foreach (string song in songs)
+				new MediaHandlerImpl().AddFileToMediaLibrary(song);
+			try
 			{
-				AddBurnPlugin(dmx);
-				MyMusic.Plugin.MyMusicPane pane = Program.Tests.Music.MusicPluginJobTests.OpenMyMusic(dmx);
-				pane.RaiseClickEvent(pane["export.button"], EventArgs.Empty);
-				dmx.Pump();
-				DMXStart.ClickItem(dmx.App.View.CurrentPane["plugin.list"], "Burn a DVD jukebox");
-				dmx.Pump();
+				MyMusic.Plugin.TrackPane tracks = Program.Tests.Music.MusicPluginJobTests.OpenAlbum(dmx, Program.Tests.Music.MusicPluginJobTests.OpenMyMusic(dmx), album);
+				tracks.RaiseClickEvent(tracks["select.all.button"], EventArgs.Empty);
+				job(burn, tracks, songs);
+			}
+			finally
+			{
+				foreach (string song in songs)
+					D3DApp.AudioPlayer.RemoveTrackFromMediaLibrary(D3DApp.AudioPlayer.NewMedia(song));
+			}
+		}
+
+		// Audio DVD (DVD jukebox): My Music's Burn button lists it beside the music CD in its menu, but chosen, its licence answer
+		// (refused here) sends DMX to the upgrade page instead of the wizard. Behind it, the jukebox of the chosen songs with its menu.
+		[Fact]
+		public void DVDJukeboxIsRefusedWithoutItsLicenceAndBurntBehindIt()
+		{
+			InDMX(dmx => WithSongsChosen(dmx, (burn, tracks, songs) =>
+			{
+				Assert.Null(ClickBurn(dmx, tracks, "Burn a DVD jukebox"));
 				Assert.IsType<BrowserPane>(dmx.App.View.CurrentPane);
-			});
+
+				Wizard wizard = BehindLicence(dmx, burn, "BurnMusicDVD", tracks);
+				Next(dmx, wizard);
+				Assert.Equal(new[] { "Morning", "Noon" }, Listed(wizard));
+				Next(dmx, wizard);
+				Next(dmx, wizard);
+				Burnt(wizard);
+				Assert.Equal("Your DVD jukebox disc is ready. Click Finish to return to My Music.", Said(wizard));
+				string disc = Path.Combine(m_Root, "Devices", "E", "disc", "VIDEO_TS");
+				Assert.Equal(File.ReadAllBytes(songs[1]), File.ReadAllBytes(Path.Combine(disc, "TRACK_02.mp3")));
+				Assert.True(File.Exists(Path.Combine(disc, "MENU", "menu.png")));
+			}));
 		}
 
 		// A music CD as BurnMusicCD opens it for My Music's selected tracks (and their "title||artist||album||file"): the plug-in loaded
@@ -174,25 +273,6 @@ namespace Program.Tests.BurnWizardPlugin
 			return done();
 		}
 
-		[Fact]
-		public void MusicCDWizardBurnsTheSongs()
-		{
-			string one = BurnEngineTests.MakeWav(m_Root, "one.wav", 1), two = BurnEngineTests.MakeWav(m_Root, "two.wav", 1);
-			InDMX(dmx =>
-			{
-				Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + one, "Two||A||X||" + two);
-				for (int i = 0; i < 2; i++)
-				{
-					Assert.True(wizard.TestCurrentPage.NextEnabled, "Next on " + wizard.TestCurrentPage.GetType().FullName);
-					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
-				}
-				Assert.IsAssignableFrom<global::BurnWizard.Controls.BurnFinalPage>(wizard.TestCurrentPage);
-				Assert.True(Until(() => wizard.TestCurrentPage.NextEnabled, 30000), "burn did not end");
-				Assert.True(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track01.wav")));
-				Assert.True(File.Exists(Path.Combine(m_Root, "Devices", "D", "disc", "Track02.wav")));
-			});
-		}
-
 		// The final page as the burn leaves it (the engine's completion sets it up on its own thread).
 		static global::BurnWizard.Controls.BurnFinalPage Burnt(Wizard wizard)
 		{
@@ -200,26 +280,59 @@ namespace Program.Tests.BurnWizardPlugin
 			return Assert.IsAssignableFrom<global::BurnWizard.Controls.BurnFinalPage>(wizard.TestCurrentPage);
 		}
 
-		// An MP3 CD ("MP3 and WMA CD" in My Music's disc settings): the songs' files and the playlist chosen on the options page.
+		// Music CD: My Music's Burn button on the chosen songs, "Burn a music CD" of its menu (the disc settings say Audio CD): the
+		// review page lists them under their artist, the disc gets a track of each, the last page says it is ready.
 		[Fact]
-		public void MP3CDWizardBurnsTheFilesAndPlaylist()
+		public void MusicCDFromMyMusicsBurnButtonHoldsTheChosenSongs()
 		{
-			string[] songs = { Path.Combine(m_Root, "one.mp3"), Path.Combine(m_Root, "two.mp3") };
-			foreach (string song in songs)
-				File.WriteAllBytes(song, new byte[] { 0xFF, 0xFB, 0x90, 0x00, 1, 2, 3 });
+			InDMX(dmx => WithSongsChosen(dmx, (burn, tracks, songs) =>
+			{
+				Wizard wizard = ClickBurn(dmx, tracks, "Burn a music CD");
+				Assert.IsType<global::BurnWizard.Music.MusicDiscFormatPage>(wizard.TestCurrentPage);
+				Next(dmx, wizard);
+				Assert.Equal(new[] { "Hal Hart", "Morning", "Noon" }, Listed(wizard));
+				Next(dmx, wizard);
+				Burnt(wizard);
+				Assert.Equal("Your music CD is ready. Click Finish to return to My Music.", Said(wizard));
+				Assert.Equal(File.ReadAllBytes(songs[1]), File.ReadAllBytes(Path.Combine(m_Root, "Devices", "D", "disc", "Track02.mp3")));
+			}));
+		}
+
+		// MP3 CD ("MP3 and WMA CD" in My Music's disc settings): the songs' files and the play list chosen on the options page.
+		[Fact]
+		public void MP3CDFromMyMusicsBurnButtonHoldsTheFilesAndPlaylist()
+		{
 			string disc = Path.Combine(m_Root, "Devices", "D", "disc");
-			InDMX(dmx =>
+			InDMX(dmx => WithSongsChosen(dmx, (burn, tracks, songs) =>
 			{
 				SettingArgu.GeneralSetting_MusicDisc_DiscType = (int)BurnOptions.DISC_TYPE.MIX;
-				Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + songs[0], "Two||A||X||" + songs[1]);
-				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
-				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				Wizard wizard = ClickBurn(dmx, tracks, "Burn a music CD");
+				Next(dmx, wizard);
+				Next(dmx, wizard);
 				((ComboBox)Assert.IsType<global::BurnWizard.Music.BurnOptionsPage>(wizard.TestCurrentPage)["options.combobox"]).SelectedIndex = 0;
-				wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+				Next(dmx, wizard);
 				Burnt(wizard);
-				Assert.Equal(File.ReadAllBytes(songs[1]), File.ReadAllBytes(Path.Combine(disc, "two.mp3")));
-				Assert.Contains("one.mp3", File.ReadAllText(Path.Combine(disc, "Playlist.m3u")));
-			});
+				Assert.Equal(File.ReadAllBytes(songs[1]), File.ReadAllBytes(Path.Combine(disc, "a2.mp3")));
+				Assert.Contains("a1.mp3", File.ReadAllText(Path.Combine(disc, "Playlist.m3u")));
+			}));
+		}
+
+		// A WMA CD takes WMA files: MP3 songs are refused, each in a box that names it.
+		[Fact]
+		public void WMACDRefusesMP3SongsNamingEach()
+		{
+			string one = Path.Combine(m_Root, "one.mp3"), two = Path.Combine(m_Root, "two.mp3");
+			File.WriteAllBytes(one, new byte[] { 0xFF, 0xFB, 0x90, 0x00, 1, 2, 3 });
+			File.Copy(one, two);
+			using (Program.Tests.Music.Boxes boxes = new Program.Tests.Music.Boxes(System.Windows.Forms.DialogResult.OK))
+				InDMX(dmx =>
+				{
+					SettingArgu.GeneralSetting_MusicDisc_DiscType = (int)BurnOptions.DISC_TYPE.WMA;
+					OpenMusicCD(dmx, "One||A||X||" + one, "Two||A||X||" + two);
+					Assert.Equal(2, boxes.Shown.Count);
+					Assert.Contains(one, boxes.Shown[0]);
+					Assert.Contains(two, boxes.Shown[1]);
+				});
 		}
 
 		// "Burn another copy" and a fresh blank disc in the drive (as the page asks): Next burns the songs again, no erase prompt.

@@ -124,7 +124,7 @@ namespace Program.Tests.Music
 		}
 
 		/// <summary>The tracks of an album in My Music's album view, as a click on its cover opens them.</summary>
-		static MyMusic.Plugin.TrackPane OpenAlbum(DMXStart dmx, MyMusic.Plugin.MyMusicPane home, string album)
+		internal static MyMusic.Plugin.TrackPane OpenAlbum(DMXStart dmx, MyMusic.Plugin.MyMusicPane home, string album)
 		{
 			UIObject cover = home["album.list"].Children.Values.OfType<MyMusic.Controls.AlbumButton>().First(b => b.Name == album);
 			cover.RaiseClickEvent(cover, EventArgs.Empty);
