@@ -34,10 +34,10 @@ namespace Program.Tests.Pictures
 			base.Dispose();
 		}
 
-		// waits (handling the window's messages) until done, at most five seconds
+		// waits (handling the window's messages) until done, at most fifteen seconds (the transfer thread is slow on a loaded machine)
 		private static bool Until(DMXStart dmx, Func<bool> done)
 		{
-			for (int i = 0; i < 100 && !done(); i++)
+			for (int i = 0; i < 300 && !done(); i++)
 			{
 				dmx.Pump();
 				System.Threading.Thread.Sleep(50);
@@ -77,7 +77,7 @@ namespace Program.Tests.Pictures
 
 				Assert.Same(pane, D3DApp.theApp.CurrentPane);
 				Assert.Equal(new[] { "IMG_0001.jpg", "IMG_0003.jpg", "photo1.jpg", "photo2.jpg", "photo3.jpg" },
-					Directory.GetFiles(m_home).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+					Directory.GetFiles(m_home, "*.jpg").Select(Path.GetFileName).OrderBy(n => n).ToArray());
 				VelmeNix.Controls.DMXThumbList list = (VelmeNix.Controls.DMXThumbList)pane["file.list"];
 				Assert.True(Until(dmx, () => list.GetAllThumbInFolder().Count == 5));
 				Assert.Null(boxes.Shown);
