@@ -202,6 +202,10 @@ namespace Program.Tests.BurnWizardPlugin
 				Program.Tests.Music.MusicFiles.Mp3(m_Root, "a2", "Noon", "Hal Hart", album, "Jazz", "2", 1) };
 			foreach (string song in songs)
 				new MediaHandlerImpl().AddFileToMediaLibrary(song);
+			// My Music's one track selection outlives its panes (and the earlier tests' windows): from none, back to none
+			MyMusic.Engine.TrackSelectionManager chosen = (MyMusic.Engine.TrackSelectionManager)typeof(MyMusic.Plugin.MyMusicPane)
+				.GetField("trackSelection", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			chosen.RemoveTracks(chosen.GetTracks());
 			try
 			{
 				MyMusic.Plugin.TrackPane tracks = Program.Tests.Music.MusicPluginJobTests.OpenAlbum(dmx, Program.Tests.Music.MusicPluginJobTests.OpenMyMusic(dmx), album);
@@ -210,6 +214,7 @@ namespace Program.Tests.BurnWizardPlugin
 			}
 			finally
 			{
+				chosen.RemoveTracks(chosen.GetTracks());
 				foreach (string song in songs)
 					D3DApp.AudioPlayer.RemoveTrackFromMediaLibrary(D3DApp.AudioPlayer.NewMedia(song));
 			}
