@@ -20,7 +20,7 @@ namespace AudioPlayerLib
 		public static MediaClass FromFile(string file)
 		{
 			MediaClass m = new MediaClass();
-			m.Attributes["SourceURL"] = file;
+			m.Attributes["SourceURL"] = File.Exists(file) ? Path.GetFullPath(file) : file;	// a file's media carries its full path, as the player's library keeps it
 			m.Attributes["Title"] = Path.GetFileNameWithoutExtension(file);
 			// an audio CD's track (TrackNN.cda, the one CD model of the stand-ins) is reported as "Audio", as My Music and CD rip test
 			string ext = Path.GetExtension(file).TrimStart('.').ToLowerInvariant();

@@ -292,6 +292,12 @@ namespace CommonUIManaged.UIObjects
             set 
             { 
                 m_textureSibling.Texture = value;
+                if (value != null)
+                {
+                    // a picture given after the layout and resource pass: its quad at the bitmap's place
+                    m_textureSibling.SizeToItemRect(m_itemRect);
+                    m_textureSibling.CreateVertexes();
+                }
                 D3DApp.theApp.MouseActivity = true;
             }
         }
