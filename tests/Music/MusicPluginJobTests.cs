@@ -89,6 +89,7 @@ namespace Program.Tests.Music
 				MusicFiles.Mp3(Path.Combine(dir, "sub"), "b1", "Evening", "Ivy Ives", "Inland", "Folk", "1", 17, 80) };
 			string small = MusicFiles.Mp3(dir, "c1", "Jingle", "Cy Cole", "Short Ones", "Pop", "1", 1, 13);	// under the scan's 256000 bytes
 			File.WriteAllText(Path.Combine(dir, "notes.txt"), "not music");
+			System.Diagnostics.Process.Start("ln", "-s .. \"" + Path.Combine(dir, "sub", "up") + "\"").WaitForExit();	// a link back up: not followed
 			try
 			{
 				using (DMXStart dmx = new DMXStart())
@@ -97,9 +98,8 @@ namespace Program.Tests.Music
 					MyMusic.Plugin.MyMusicPane home = OpenMyMusic(dmx);
 					home.RaiseClickEvent(home["acquire.button"], EventArgs.Empty);	// Import: My Music's library search answers it
 					MyMusic.Plugin.UpdateLibraryPane pane = Assert.IsType<MyMusic.Plugin.UpdateLibraryPane>(dmx.App.View.CurrentPane);
-					// MusicPane.UpdateLibrary scans the fixed drives but the Windows folder, which it names from the System folder:
-					// Mono has none ("" throws in Path.GetDirectoryName), so the program shows the error and the search gets no
-					// scope here; it is given the scope a user's drive would hold: the folder made above
+					// MusicPane.UpdateLibrary scans the fixed drives but the Windows folder (here: / whole); the test's scope is
+					// the folder made above, as a user's drive holds it
 					pane.Receive(home, new MediaHandlerImpl(), dir, "", 256000);
 					pane["find.music"].RaiseClickEvent(pane["find.music"], EventArgs.Empty);
 					Assert.True(Until(() => pane["ok.button"].Visible, 20000));
@@ -111,7 +111,8 @@ namespace Program.Tests.Music
 					Assert.Contains("Inland", library.GetAllAlbums().Cast());
 					Assert.DoesNotContain("Short Ones", library.GetAllAlbums().Cast());
 					Assert.Equal(new[] { "Ivy Ives" }, library.GetArtistsForGenre("Folk").Cast());
-					Assert.Equal("Morning", library.GetTracksForArtist("Hal Hart")[0].Title);
+					Assert.Equal("Morning", Assert.Single(library.GetTracksForArtist("Hal Hart").Cast<MediaTrack>(), t => t.FileName.StartsWith(dir)).Title);
+					Assert.Empty(boxes.Shown);
 				}
 			}
 			finally
@@ -130,6 +131,106 @@ namespace Program.Tests.Music
 			cover.RaiseClickEvent(cover, EventArgs.Empty);
 			dmx.Pump();
 			return Assert.IsType<MyMusic.Plugin.TrackPane>(dmx.App.View.CurrentPane);
+		}
+
+		// Tracks chosen in an album while its music plays join the player's current play list, unchosen they leave it
+		// (TrackPane.UpdatePlaylist)
+		[Fact]
+		public void TracksChosenInAnAlbumWhileItPlaysJoinAndLeaveTheCurrentPlayList()
+		{
+			string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "queue-" + Guid.NewGuid().ToString("N"))).FullName;
+			string album = "Queue " + Path.GetFileName(dir).Substring(6, 8);
+			string[] files = {
+				MusicFiles.Mp3(dir, "q1", "One", "Hal Hart", album, "Jazz", "1", 30, 8),
+				MusicFiles.Mp3(dir, "q2", "Two", "Hal Hart", album, "Jazz", "2", 30, 8),
+				MusicFiles.Mp3(dir, "q3", "Three", "Hal Hart", album, "Jazz", "3", 30, 8) };
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				{
+					foreach (string f in files)
+						new MediaHandlerImpl().AddFileToMediaLibrary(f);
+					MyMusic.Plugin.TrackPane tracks = OpenAlbum(dmx, OpenMyMusic(dmx), album);
+					TrackButton[] b = tracks["track.list"].Children.Values.OfType<TrackButton>().OrderBy(x => x.Track.TrackNumber).ToArray();
+					b[0].RaiseClickEvent(b[0], EventArgs.Empty);	// One and Two chosen, played from One
+					b[1].RaiseClickEvent(b[1], EventArgs.Empty);
+					b[0].RaiseDoubleClickEvent(b[0], EventArgs.Empty);
+					Assert.IsType<MyMusic.Plugin.MusicPlaybackPane>(dmx.App.View.CurrentPane);
+					Assert.True(Until(() => D3DApp.AudioPlayer.IsPlaying(), 2000));
+					VelmeNix.Panes.TransPane toolbar = ((VelmeNix.App.DMXView)dmx.App.View).TransPane;
+					toolbar.RaiseClickEvent(toolbar["toolbar.back"], EventArgs.Empty);
+					Assert.Same(tracks, dmx.App.View.CurrentPane);
+
+					b[2].RaiseClickEvent(b[2], EventArgs.Empty);	// Three joins the list being played, Two leaves it
+					b[1].RaiseClickEvent(b[1], EventArgs.Empty);
+					Assert.Equal("One", D3DApp.AudioPlayer.CurrentTrack.Title);
+					VelmeNix.Panes.ControlPane control = ((VelmeNix.App.DMXView)dmx.App.View).ControlPane;
+					control.RaiseClickEvent(control["transport.trackfwd"], EventArgs.Empty);	// >|
+					Assert.Equal("Three", D3DApp.AudioPlayer.CurrentTrack.Title);
+					Until(() => ((Text)dmx.App.View.DMXFollowMePane["track.title"]).Name == "Three", 2000);
+					Assert.Equal("Three", ((Text)dmx.App.View.DMXFollowMePane["track.title"]).Name);	// the mini player's title follows
+					Assert.True(Until(() => control.Time.Name.StartsWith("00:00:01"), 3000), control.Time.Name);
+					control.RaiseClickEvent(control["transport.stop"], EventArgs.Empty);	// stopped: the clock goes back to the start
+					Assert.True(Until(() => control.Time.Name.StartsWith("00:00:00 "), 2000), control.Time.Name);
+				}
+			}
+			finally
+			{
+				AudioPlayer player = new AudioPlayer();
+				foreach (string f in files)
+					player.RemoveTrackFromMediaLibrary(player.NewMedia(f));
+				Directory.Delete(dir, true);
+			}
+		}
+
+		// My Music's Settings: the General page's music folder chosen in the folder picker, kept by OK and shown again
+		[Fact]
+		public void MusicFolderChosenOnMyMusicsGeneralSettingsPageIsKept()
+		{
+			string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "music-folder-" + Guid.NewGuid().ToString("N"))).FullName;
+			string songs = Directory.CreateDirectory(Path.Combine(root, "Songs")).FullName, before = SettingArgu.MusicSetting_General_HomeDirectory;
+			System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+			try
+			{
+				SettingArgu.MusicSetting_General_HomeDirectory = root;
+				using (DMXStart dmx = new DMXStart())
+				{
+					MyMusic.Plugin.MyMusicPane home = OpenMyMusic(dmx);
+					home.RaiseClickEvent(home["settings.button"], EventArgs.Empty);	// the settings list at My Music's items
+					VelmeNix.Panes.SettingsPane settings = Assert.IsType<VelmeNix.Panes.SettingsPane>(dmx.App.View.CurrentPane);
+					settings.SettingsList.RaiseClickEvent(settings.SettingsList["0"], EventArgs.Empty);
+					MyMusic.MusicSettingGeneral page = Assert.IsType<MyMusic.MusicSettingGeneral>(dmx.App.View.CurrentPane);
+					Assert.Equal(root, ((Text)page["pathinfo"]).Name);
+
+					// the user in the folder picker (its own message loop): opens "Songs", then OK
+					user.Tick += delegate
+					{
+						UIObject picker = dmx.App.View.CurrentPane;
+						if (picker == null || picker.ID != "file.selector")
+							return;
+						user.Stop();
+						UIObject browser = picker["file.browser"];
+						ThumbButton folder = browser.Children.Values.OfType<ThumbButton>().FirstOrDefault(b => b.Name == "Songs");
+						if (folder != null)
+							browser.RaiseClickEvent(folder, EventArgs.Empty);
+						picker.RaiseClickEvent(picker[picker["ok.button"].Enabled ? "ok.button" : "cancel.button"], EventArgs.Empty);
+					};
+					user.Start();
+					page.RaiseClickEvent(page["select.button"], EventArgs.Empty);
+					Assert.Equal(songs, ((Text)page["pathinfo"]).Name);
+					page.RaiseClickEvent(page["ok.button"], EventArgs.Empty);
+					Assert.Equal(songs, SettingArgu.MusicSetting_General_HomeDirectory);
+					Assert.Same(settings, dmx.App.View.CurrentPane);
+					settings.SettingsList.RaiseClickEvent(settings.SettingsList["0"], EventArgs.Empty);
+					Assert.Equal(songs, ((Text)dmx.App.View.CurrentPane["pathinfo"]).Name);
+				}
+			}
+			finally
+			{
+				user.Dispose();
+				SettingArgu.MusicSetting_General_HomeDirectory = before;
+				Directory.Delete(root, true);
+			}
 		}
 
 		[Fact]
@@ -244,6 +345,7 @@ namespace Program.Tests.Music
 					Wizard wizard = Assert.IsAssignableFrom<Wizard>(dmx.App.View.CurrentPane);
 					Assert.IsType<CDRip.CopyPreferencePane>(wizard.TestCurrentPage);
 					Assert.Equal("F:\\", ((CommonUIManaged.UIObjects.ComboBox)wizard.TestCurrentPage["source.audio.disc.combox"]).SelectedItemText);
+					Assert.Equal("Preferences - step 1 of 4", ((Text)wizard["subtitle.text"]).Name);	// the page's name and the wizard's count agree
 					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 					WizardPage select = Assert.IsType<CDRip.SelectTrackPane>(wizard.TestCurrentPage);
 					TrackButton[] tracks = select["track.list"].Children.Values.OfType<TrackButton>().OrderBy(b => b.Track.FileName).ToArray();
@@ -253,11 +355,16 @@ namespace Program.Tests.Music
 					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 					WizardPage copying = Assert.IsType<CDRip.CopyingFromCDPane>(wizard.TestCurrentPage);
 					Assert.True(Until(() => copying.NextEnabled, 20000));
+					Assert.Equal(2, copying["copy.list"].Children.Values.OfType<CDRip.Controls.CopyButton>().Count());	// the tracks copied
+					Assert.Equal("Finished - step 4 of 4", ((Text)wizard["subtitle.text"]).Name);
+					Assert.True(copying["return"].Visible);	// play the copied music, or return
 
 					string[] copied = Directory.GetFiles(Path.Combine(Path.Combine(Path.Combine(root, "Music"), "Cy Cole"), Path.GetFileName(root)));
 					Assert.Equal(new[] { "Track 01.mp3", "Track 03.mp3" }, copied.Select(Path.GetFileName).OrderBy(n => n));
 					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);	// Finish: ImportClient.OnCopyDone
-					Assert.Equal(new[] { "One", "Three" }, new MediaHandlerImpl().GetTracksForAlbum(Path.GetFileName(root)).Cast<MediaTrack>().Select(t => t.Title).OrderBy(t => t));
+					MediaTrack[] added = new MediaHandlerImpl().GetTracksForAlbum(Path.GetFileName(root)).Cast<MediaTrack>().OrderBy(t => t.Title).ToArray();
+					Assert.Equal(new[] { "One", "Three" }, added.Select(t => t.Title));
+					Assert.Equal(Path.Combine(root, "Music", "Cy Cole", Path.GetFileName(root), "Track 01.mp3"), added[0].FileName);	// one separator
 					Assert.Empty(boxes.Shown);
 				}
 			}
