@@ -78,5 +78,20 @@ namespace Program.Tests.Shell
 				SettingArgu.PictureSetting_General_HomeDirectory = pictures;
 			}
 		}
+
+		[Fact]
+		public void SettingsOnAScreenTheRemoteOpenedShowsThatScreensSettings()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				dmx.AddPluginBehindLicenceCheck(Pictures.MyPicturesJobTests.Descriptor(dmx, "MyPictures", "MyPictures.MyPicturesPlugIn"), Category.CategoryID.Pictures, LocationKey.Verb.Services);
+				((VelmeNix.App.DMXView)dmx.App.View).LaunchPictures();	// the remote's My Pictures button: a location without a category name
+				dmx.Pump();
+				Pane pictures = dmx.App.View.CurrentPane;
+				pictures.RaiseClickEvent(pictures["settings.button"], System.EventArgs.Empty);
+				SettingsPane settings = Assert.IsType<SettingsPane>(dmx.App.View.CurrentPane);
+				Assert.Equal("Settings > My Pictures", settings.SettingsText.Name);
+			}
+		}
 	}
 }

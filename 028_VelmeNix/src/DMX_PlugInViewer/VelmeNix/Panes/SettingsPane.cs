@@ -256,18 +256,13 @@ namespace VelmeNix.Panes
             switch (catID)
             {
                 case CommonUIManaged.Engine.Category.CategoryID.Photo:
-                    {
-                        m_settingCatList.SelectSettingItem(2);
-                        break;
-                    }
                 case CommonUIManaged.Engine.Category.CategoryID.Movie:
-                    {
-                        m_settingCatList.SelectSettingItem(3);
-                        break;
-                    }
                 case CommonUIManaged.Engine.Category.CategoryID.Music:
                     {
-                        m_settingCatList.SelectSettingItem(1);
+                        // the category of that page where the list has it (the list holds the plug-ins' categories)
+                        for (int i = 0; i < m_settingCatList.Settings.Count; i++)
+                            if ((m_settingCatList.Settings[i] as SettingCategory).CategoryID == catID)
+                                m_settingCatList.SelectSettingItem(i);
                         break;
                     }
             }

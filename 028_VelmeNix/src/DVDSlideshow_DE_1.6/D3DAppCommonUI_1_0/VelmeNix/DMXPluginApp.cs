@@ -1376,6 +1376,7 @@ namespace VelmeNix.Plugin
 				{
 					string catName = cat.Name;
 					SettingCategory currentSettingCat = new SettingCategory(catName);
+					currentSettingCat.CategoryID = cat.CatID;
 
 					foreach(DMXPlugInDll pluginDll in cat.Plugins)
 					{
