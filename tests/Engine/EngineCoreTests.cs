@@ -121,6 +121,31 @@ namespace Program.Tests.Engine
 		}
 
 		[Fact]
+		public void ClickGivesTheFocusToAnEditThatCanTakeItAndTypingGoesThere()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> { { "Home.xml", "<Pane id=\"home\" width=\"640\" height=\"480\">" +
+				"<Button id=\"ok.button\" offsetLeft=\"200\" offsetTop=\"100\" width=\"120\" height=\"40\"/>" +
+				"<Edit id=\"name\" offsetLeft=\"20\" offsetTop=\"200\" width=\"300\" height=\"30\" font=\"normal\" color=\"text.normal\"/>" +
+				"<Edit id=\"locked\" offsetLeft=\"20\" offsetTop=\"300\" width=\"300\" height=\"30\" font=\"normal\" color=\"text.normal\" enabled=\"false\"/></Pane>" } }))
+			{
+				TestSkin.App app = skin.Start();
+				Pane home = app.SetActivePane("Home.xml");
+				Edit name = (Edit)home["name"], locked = (Edit)home["locked"];
+				Assert.True(home["ok.button"].HasFocus);
+
+				app.ClickAt(new Point(30, 310));		// a disabled box takes no focus
+				Assert.True(home["ok.button"].HasFocus);
+				Assert.False(locked.HasFocus);
+
+				app.ClickAt(new Point(30, 210));
+				Assert.True(name.HasFocus);
+				Assert.False(home["ok.button"].HasFocus);
+				app.View.OnFormsKeyPress(app, new System.Windows.Forms.KeyPressEventArgs('x'));
+				Assert.Equal("x", name.Name);
+			}
+		}
+
+		[Fact]
 		public void BackReturnsToThePreviousPane()
 		{
 			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {

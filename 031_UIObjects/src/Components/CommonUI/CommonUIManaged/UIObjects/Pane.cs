@@ -387,11 +387,12 @@ namespace CommonUIManaged.UIObjects
 				RaiseMouseDownEvent(hitItem, e);
 			}
 
-			// move the focus to the item that was hit
+			// move the focus to the item that was hit, as a button takes it on mouse enter (one that can't take it: none)
 			UIObject focusedItem = FindObjectWithFocus(hitItem);
-			if (focusedItem != null && focusedItem != hitItem)
+			if (focusedItem != hitItem && hitItem != this && hitItem.CanReceiveFocus())
 			{
-				focusedItem.KillFocus();
+				if (focusedItem != null)
+					focusedItem.KillFocus();
 				hitItem.SetFocus();
 			}
 			if (m_focusItem == null && hitItem != m_focusItem)
