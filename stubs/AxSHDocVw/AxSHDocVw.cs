@@ -1,5 +1,6 @@
 // Stand-in for AxSHDocVw, the aximp wrapper of Internet Explorer's WebBrowser ActiveX control (AxWebBrowser).
-// Here the web browser is a plain WinForms control that renders nothing (a blank control). Navigate2 reads the page
+// Here the web browser is a plain WinForms control that draws the page's text plainly (wrapped at its width, scrolled by
+// the body's scrollTop; no layout, pictures or styles). Navigate2 reads the page
 // text of a file: URL or a local path (there is no network: other schemes end in NavigateError), parses the HTML
 // plainly (title, body text and attributes), keeps a back/forward history, and raises the control's events in IE's
 // order: BeforeNavigate2, DownloadBegin, NavigateComplete2, DownloadComplete, CommandStateChange, DocumentComplete.
@@ -177,6 +178,7 @@ namespace AxSHDocVw
 			string text = ReadPage(m_url);
 			if (text != null)
 				m_document = new HtmlPage(this, m_url, text, m_document != null ? m_document.UIHandler : null);
+			Invalidate();
 			m_busy = false;
 			if (DownloadComplete != null) DownloadComplete(this, EventArgs.Empty);
 		}
@@ -212,6 +214,7 @@ namespace AxSHDocVw
 			}
 
 			m_document = new HtmlPage(this, url, text, m_document != null ? m_document.UIHandler : null);
+			Invalidate();
 			m_url = url;
 			if (historyIndex < 0)
 			{
@@ -277,6 +280,17 @@ namespace AxSHDocVw
 			catch (UnauthorizedAccessException) { return null; }
 		}
 
+		/// <summary>Draws the page plainly: its text wrapped at the control's width (as HtmlBody measures it), scrolled by the body's scrollTop.</summary>
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			e.Graphics.Clear(Color.White);
+			if (m_document == null) return;
+			HtmlBody body = (HtmlBody)m_document.body;
+			TextRenderer.DrawText(e.Graphics, body.innerText, Font, new Rectangle(0, -body.scrollTop, ClientSize.Width, body.scrollHeight), Color.Black, TextFormatFlags.WordBreak);
+		}
+
+		protected override void OnResize(EventArgs e) { base.OnResize(e); Invalidate(); }
+
 		// Keys pressed in the browser go to the host's IDocHostUIHandler.TranslateAccelerator, as IE hands them on.
 		protected override bool IsInputKey(Keys keyData) { return true; }
 		protected override void OnKeyDown(KeyEventArgs e) { base.OnKeyDown(e); Translate(0x0100, e); }	// WM_KEYDOWN
@@ -301,7 +315,7 @@ namespace AxSHDocVw
 		}
 	}
 
-	/// <summary>The plain document of a loaded page: its URL, title and body; nothing is laid out or rendered.</summary>
+	/// <summary>The plain document of a loaded page: its URL, title and body; nothing is laid out (the control draws the body's text).</summary>
 	internal class HtmlPage : IHTMLDocument2, IHTMLDocument4, ICustomDoc, IHTMLWindow2
 	{
 		private readonly AxWebBrowser m_browser;
@@ -440,7 +454,7 @@ namespace AxSHDocVw
 		public int scrollTop
 		{
 			get { return m_top; }
-			set { m_top = Math.Max(0, Math.Min(value, scrollHeight - clientHeight)); }
+			set { m_top = Math.Max(0, Math.Min(value, scrollHeight - clientHeight)); m_view.Invalidate(); }
 		}
 		public int scrollLeft
 		{
