@@ -146,6 +146,28 @@ namespace Program.Tests.Engine
 		}
 
 		[Fact]
+		public void ButtonShownLaterIsDrawnWithItsStateArt()
+		{
+			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {
+				{ "Skin.xml", TestSkin.SkinXml.Replace("<Buttons>", "<Buttons><Bitmap id=\"normal\" fillWidth=\"true\" fillHeight=\"true\" image=\"red.square\"/>") },
+				{ "Home.xml", "<Pane id=\"home\" width=\"640\" height=\"480\"><Button id=\"later\" offsetLeft=\"200\" offsetTop=\"100\" width=\"120\" height=\"40\" visible=\"false\"/></Pane>" } }))
+			{
+				TestSkin.App app = skin.Start();
+				UIObject later = app.SetActivePane("Home.xml")["later"];
+				later.Visible = true;
+				D3DApp.GoEvents();
+				string shot = Path.Combine(skin.Dir, "frame.png");
+				using (Surface back = app.theDevice.GetBackBuffer(0, 0, BackBufferType.Mono))
+					SurfaceLoader.Save(shot, ImageFileFormat.Png, back);
+				using (System.Drawing.Bitmap frame = new System.Drawing.Bitmap(shot))
+				{
+					Color c = frame.GetPixel(later.ItemRect.X + 10, later.ItemRect.Y + 10);
+					Assert.True(c.R > 200 && c.G < 50, "button art pixel is " + c);
+				}
+			}
+		}
+
+		[Fact]
 		public void BackReturnsToThePreviousPane()
 		{
 			using (TestSkin skin = new TestSkin(new Dictionary<string, string> {
