@@ -377,6 +377,9 @@ namespace VelmeNix.App
 
 		public override void ShowToolbars()
 		{
+			if(!bShowPanes)
+				return;	// a job in progress hid the toolbar and control pane (SetTransPanVisible): the mouse does not bring them back
+
             m_controlPaneRecF = (RectangleF)controlPane.ItemRect;
             m_transPaneRecF = (RectangleF)transPane.ItemRect;
 
