@@ -252,12 +252,14 @@ namespace BelleNex
 
 		public void Resume() { Play(); }
 
-		// a disc stopped keeps where it stopped as its resume point (Open offers it through bookmark_restart)
+		// a disc stopped keeps where it stopped as its resume point (Open offers it through bookmark_restart), one played to its
+		// end none; stopped, it stands at its start
 		public void Stop()
 		{
 			if (disc == null) return;
-			SaveBookmark();
+			if (state == GRAPH_STATE.Playback_Complete) ClearBookmark(); else SaveBookmark();
 			SetSpeed(0, PLAY_RATE.RateStop, GRAPH_STATE.Graph_Stopped1);
+			title = 0;
 			SetPosition(0);
 			lastSecond = -1;
 			if (timer != null) { timer.Dispose(); timer = null; }

@@ -35,6 +35,13 @@ namespace CommonUIManaged
 						Process.Start(LaunchOnExitExe, LaunchOnExitExeCmd ?? "");
 					return;
 			}
+			if (m.Msg == 1026)	// PlayerBase.Notify, a pane's CleanUp: the panes a blocked action waits on go on, the player cleans up
+			{
+				if (EventBlockPaneAction != null)
+					EventBlockPaneAction(this, EventArgs.Empty);
+				if (player != null)
+					player.FireEvent();
+			}
 			if (m.Msg == WM_DEVICECHANGE)
 				DeviceChanged(m);
 			AutoRunHandler.AutoRunHandler autoRun = AutoRunHandler.AutoRunHandler.GetHandler();

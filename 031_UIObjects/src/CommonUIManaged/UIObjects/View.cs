@@ -1034,6 +1034,13 @@ namespace CommonUIManaged.UIObjects
 
 		private bool _show_model_dialog = false;
 
+		// The view draws its video pane and message box itself, over its children (UIObject.RenderChildren leaves them out);
+		// special to it is a pane drawn already: the follow-me pane.
+		protected new bool IsChildSpecial( UIObject child )
+		{
+			return child == DMXFollowMePane;
+		}
+
 		protected void RenderSpecialChild( Pane pane, Microsoft.DirectX.Direct3D.Device device )
 		{
 			if ( pane != null && !IsChildSpecial( pane ) && pane.Visible == true )

@@ -71,6 +71,7 @@ namespace CommonUIManaged.UIObjects
 		public BasicPlayer(UIObject parent, System.Xml.XmlNode node, int iAssembly) : base(parent, node, iAssembly)
 		{
 			m_bFirstRun = true;
+			m_bFinished = true;		// as Stop leaves it: nothing of a list is left to play
 			m_nNextMovie = -1;
 			rateInfoClass = new RateInfoClass();
 			m_nOverlayTimer = new Timer();
@@ -719,6 +720,13 @@ namespace CommonUIManaged.UIObjects
 		protected virtual void PlayNextMovie()
 		{
 			m_nNextMovie++;
+			if (m_filelist == null)		// a disc (or file) played by its path is its own list: Loop plays it again
+			{
+				m_bFinished = true;
+				m_bFirstRun = true;
+				Play();
+				return;
+			}
 			if (m_nNextMovie >= m_filelist.Length)
 				return;
 			this.Path = m_filelist[m_nNextMovie];
