@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using CommonUIManaged;
@@ -9,6 +10,7 @@ using CommonUIManaged.UIObjects;
 using CommonUIManaged.Utility;
 using DVDPlayback;
 using DVDPlayback.Controls;
+using Microsoft.DirectX.Direct3D;
 using Program.Tests.Shell;
 using VelmeNix.Plugin;
 using Xunit;
@@ -126,6 +128,35 @@ namespace Program.Tests.DVD
 			button.RaiseClickEvent(button, EventArgs.Empty);
 		}
 
+		// A click of the mouse at a point of the window, as the window hands it on (the view reads where the cursor is).
+		static void ClickAt(UIObject o)
+		{
+			Rectangle r = o.ItemRect;
+			Point pt = new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+			Cursor.Position = D3DApp.theApp.PointToScreen(pt);
+			foreach (string m in new string[] { "OnMouseDown", "OnMouseUp" })
+				typeof(Control).GetMethod(m, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(D3DApp.theApp, new object[] { new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0) });
+			D3DApp.GoEvents();
+		}
+
+		// The colour the next frame has at the middle of the object.
+		static Color Drawn(UIObject o)
+		{
+			string shot = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+			D3DApp.theApp.Draw();
+			using (Surface back = D3DApp.theApp.theDevice.GetBackBuffer(0, 0, BackBufferType.Mono))
+				SurfaceLoader.Save(shot, ImageFileFormat.Png, back);
+			using (System.Drawing.Bitmap frame = new System.Drawing.Bitmap(shot))
+				return frame.GetPixel(o.ItemRect.X + o.ItemRect.Width / 2, o.ItemRect.Y + o.ItemRect.Height / 2);
+		}
+
+		static void Key(DMXStart dmx, Keys key)
+		{
+			dmx.App.View.OnFormsKeyDown(null, new KeyEventArgs(key));
+			dmx.Pump();
+		}
+
 		// the disc list's button of the drive
 		static UIObject DiscButton(UIObject menu, string drive)
 		{
@@ -145,7 +176,7 @@ namespace Program.Tests.DVD
 		}
 
 		[Fact]
-		public void TheDiscsAreListedAndTheOneClickedPlaysItsChaptersAndTitles()
+		public void TheDiscsAreListedAndTheOneChosenByKeysPlaysItsChaptersAndTitles()
 		{
 			Drive('F', Dvd(1, 3));
 			Drive('G', Dvd(2, 2));
@@ -157,8 +188,8 @@ namespace Program.Tests.DVD
 				Assert.Equal(3, list.VisibleChildren.Count);    // F, G and K laid out in the list
 				Assert.Equal("F:\\", list.SelectedDVD);
 				Assert.Null(((DVDButton)DiscButton(menu, "K:\\")).FilePath);   // a drive with no disc plays nothing
-				UIObject g = DiscButton(menu, "G:\\");
-				list.RaiseClickEvent(g, EventArgs.Empty);
+				Key(dmx, Keys.Right);                            // the keys start on the chosen disc: to G, and Enter plays it
+				Key(dmx, Keys.Enter);
 				VelmeNix.Panes.VideoDiscPlaybackPane pane = Playing();
 				Assert.Equal("G:\\", pane.Path);
 				pane.OnNextTrack(null, EventArgs.Empty);
@@ -262,6 +293,40 @@ namespace Program.Tests.DVD
 				ifo[at] = ifo[at + 1] = 0xFF;
 			}
 			File.WriteAllBytes(Path.Combine(disc, "VIDEO_TS", "VIDEO_TS.IFO"), ifo);
+		}
+
+		[Fact]
+		public void ADiscPlayedToItsEndStaysThereAndLoopPlaysItAgain()
+		{
+			Drive('F', disc => Stream(Path.Combine(disc, "VIDEO_TS", "VTS_01_1.VOB"), 2));
+			bool loop = SettingArgu.bDVDAutoRepeatEnable;
+			SettingArgu.bDVDAutoRepeatEnable = false;
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				{
+					Click(Open(dmx), "play.movie.button");
+					VelmeNix.Panes.VideoDiscPlaybackPane pane = Playing();
+					BasicPlayer player = Player;
+					UIObject controls = ((VelmeNix.App.DMXView)dmx.App.View).ControlPane;
+					Assert.True(Until(() => player.MediaPosition >= 2000 && controls["transport.play"].Visible && D3DApp.theApp.CurrentState.DMXExperience.PlayState == DMXPlayState.Idle, 5000), "at its end");
+					Assert.Same(pane, D3DApp.theApp.CurrentPane);
+					UIObject loopOff = controls["transport.loop"];          // shown for the disc (hidden at start), its art drawn
+					Assert.True(loopOff.Visible && ((CommonUIManaged.UIObjects.Bitmap)loopOff["normal"]).Texture != null);
+					ClickAt(loopOff);
+					Assert.True(SettingArgu.bDVDAutoRepeatEnable);
+					ClickAt(controls["transport.play"]);
+					Assert.True(Until(() => player.MediaPosition >= 1500, 4000));
+					Assert.True(Until(() => player.MediaPosition < 1000 && D3DApp.theApp.CurrentState.DMXExperience.PlayState == DMXPlayState.Playing, 4000), "again");
+					ClickAt(controls["transport.pause"]);
+					Assert.True(Until(() => D3DApp.theApp.CurrentState.DMXExperience.PlayState == DMXPlayState.Paused, 3000));
+					pane.OnStop(null, EventArgs.Empty);
+				}
+			}
+			finally
+			{
+				SettingArgu.bDVDAutoRepeatEnable = loop;
+			}
 		}
 
 		[Fact]
@@ -417,10 +482,11 @@ namespace Program.Tests.DVD
 					Assert.True(list.Visible);
 					Assert.Equal(drive == "H:\\" ? 2 : 1, list.Count - 1);   // the play lists (and the scroll bar)
 					int last = list.Count - 2;
-					list.SelectedIndex = last;
-					list.RaiseClickEvent(list[last], EventArgs.Empty);
+					Color shown = Drawn(list[last]);                  // drawn over the video, and clicked there
+					ClickAt(list[last]);
 					Assert.True(Until(() => Player.DVDTitle() == last + 1, 3000), "the play list chosen");
 					Assert.False(list.Visible);
+					Assert.NotEqual(shown, Drawn(pane));
 					pane.OnStop(null, EventArgs.Empty);
 					Assert.True(Until(() => D3DApp.theApp.CurrentPane is DVDMenuPane, 5000));
 				}

@@ -416,6 +416,7 @@ public class DVDMenuPane : VelmeNix.Panes.VerbAndNounPane {
         SetDefaultDVD ();
         base.ShowPane ();
         UpdateState ();
+        m_nList.SetFocus ();    // the first of the layout takes the keys, filled now (OnActivate found it empty)
 
         if ( AutoPlay () ) {
         }

@@ -220,6 +220,7 @@ namespace DVDPlayback.Controls
             }
             selectstring.Add(button.FilePath);
             SetItemSelectState(button);
+            SwapSelection(System.Convert.ToInt32(button.ID));    // the list's current item (the one the keys start from)
             m_nSelectedDVD = button.FilePath;
 
             m_bSupportResume = (button.VideoType == DISC_TYPE.DVD);//the thumb list support resume only when the selected DVD item is VIDEO
