@@ -3,7 +3,7 @@
 // PrevPGS/PlayMovie/MediaPosition move state and position over time, and the events callers listen to (state, time, title,
 // chapter, domain, rate, uops, bookmark_restart, error) are raised when those change, on the thread that made the player.
 // Time and MediaPosition are in milliseconds; the uops (permissions) event follows each state change.
-// SaveBookmark/GetBookmarks keep bookmarks in BookmarkFile. A disc rated above ParentalLevel (Disc.Level) plays only when
+// SaveBookmark/GetBookmarks keep bookmarks in BookmarkFile. A DVD's menu is its list of titles without a picture (see Menu). A disc rated above ParentalLevel (Disc.Level) plays only when
 // the user_action event (error 273) answers USER_ACTION_YES; a DVD out of the drive's region raises error 4 and does not play. No video is decoded: the frame is blank.
 using System;
 using System.Diagnostics;
@@ -63,6 +63,7 @@ namespace BelleNex
 		GRAPH_STATE state = GRAPH_STATE.Uninitialized;
 		PLAY_RATE rate = PLAY_RATE.RateStop;
 		int lastSecond = -1;
+		bool inMenu, menuShown;              // in the DVD's title menu; the menu was shown (its titles end back in it)
 		Timer timer;
 		readonly SynchronizationContext context = SynchronizationContext.Current;
 		readonly object sync = new object(), step = new object();
@@ -136,6 +137,7 @@ namespace BelleNex
 			if (disc != null) return disc.Titles.Count > 0 && !ParentalBlocks();
 			disc = Disc.Open(path);
 			title = chapter = 0;
+			inMenu = menuShown = false;
 			SetPosition(0);
 			lastSecond = -1;
 			if (disc.Titles.Count == 0)
@@ -199,6 +201,7 @@ namespace BelleNex
 			double now = Now;
 			if (now >= t.Length)
 			{
+				if (menuShown && disc.Type == DISC_TYPE.DVD_Disc) { EnterMenu(); return; }
 				if (title + 1 < disc.Titles.Count) { title++; SetPosition(0); Announce(true); return; }
 				SetPosition(t.Length);
 				Announce(false);
@@ -221,6 +224,7 @@ namespace BelleNex
 		void Jump(int titleIndex, double seconds)
 		{
 			if (!Open()) return;
+			if (inMenu) { LeaveMenu(); SetSpeed(1, PLAY_RATE.RatePlay, GRAPH_STATE.Playing); }   // a title chosen from the menu plays
 			bool changed = titleIndex != title;
 			title = Math.Max(0, Math.Min(titleIndex, disc.Titles.Count - 1));
 			SetPosition(Math.Max(0, Math.Min(seconds, Current.Length)));
@@ -240,6 +244,7 @@ namespace BelleNex
 		public void Play()
 		{
 			if (!Open()) return;
+			LeaveMenu();                         // the menu's first button: its first title
 			if (Now >= Current.Length && title + 1 >= disc.Titles.Count) { title = 0; SetPosition(0); }
 			SetSpeed(1, PLAY_RATE.RatePlay, GRAPH_STATE.Playing);
 		}
@@ -260,6 +265,7 @@ namespace BelleNex
 			if (state == GRAPH_STATE.Playback_Complete) ClearBookmark(); else SaveBookmark();
 			SetSpeed(0, PLAY_RATE.RateStop, GRAPH_STATE.Graph_Stopped1);
 			title = 0;
+			inMenu = false;
 			SetPosition(0);
 			lastSecond = -1;
 			if (timer != null) { timer.Dispose(); timer = null; }
@@ -333,12 +339,28 @@ namespace BelleNex
 
 		public void RepeatChapter() { if (Open()) JumpTo(title, Current.Chapters[chapter].Start); }
 
-		// The menu of a disc folder is its list of titles: the title domain starts again at the first title.
+		// The menu of a disc folder is its list of titles, with no picture: the disc waits in it at its first title until a title
+		// is chosen (Play: the first; a jump: where it goes). Once shown, the disc comes back to it at the end of each title.
 		public void Menu(int MenuID)
 		{
 			if (!Open()) return;
+			menuShown = true;
+			EnterMenu();
+		}
+
+		void EnterMenu()
+		{
+			inMenu = false;
 			Raise(() => { if (event_domain != null) event_domain((int)SMP_DVD_DOMAIN.DVD_DOMAIN_VIDEOMANAGERMENU); });
 			JumpTo(0, 0);
+			inMenu = true;
+			SetSpeed(0, PLAY_RATE.RatePause, GRAPH_STATE.Graph_Paused);
+		}
+
+		void LeaveMenu()
+		{
+			if (!inMenu) return;
+			inMenu = false;
 			Raise(() => { if (event_domain != null) event_domain((int)SMP_DVD_DOMAIN.DVD_DOMAIN_TITLE); });
 		}
 

@@ -494,22 +494,28 @@ namespace Program.Tests.DVD
 		}
 
 		[Fact]
-		public void MenuTakesADVDToItsTitleMenuWhereLoopKeepsItsBookmark()
+		public void MenuTakesADVDToItsTitleMenuWhereLoopBookmarksTheTitleChosenAndTheTitleEndsBack()
 		{
-			Drive('G', Dvd(2, 1));
+			Drive('G', disc => { Stream(Path.Combine(disc, "VIDEO_TS", "VTS_01_1.VOB"), 2); Stream(Path.Combine(disc, "VIDEO_TS", "VTS_02_1.VOB"), 600); });
 			bool loop = SettingArgu.bDVDAutoRepeatEnable;
-			SettingArgu.bDVDAutoRepeatEnable = true;          // Loop on: the title played from the title menu is bookmarked
+			SettingArgu.bDVDAutoRepeatEnable = false;
 			try
 			{
 				using (DMXStart dmx = new DMXStart())
 				{
 					Click(Open(dmx), "play.movie.button");
 					VelmeNix.Panes.VideoDiscPlaybackPane pane = Playing();
-					pane.OnNextTrack(null, EventArgs.Empty);
-					Assert.True(Until(() => Player.DVDTitle() == 2, 3000));
+					UIObject controls = ((VelmeNix.App.DMXView)dmx.App.View).ControlPane;
+					Assert.True(Until(() => Player.DVDTitle() == 2, 5000), "the first title runs on into the second");
+					ClickAt(controls["transport.loop"]);     // Loop on: the title played from the title menu is bookmarked
 					Menu(dmx);
-					Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DVD_DOMAIN_TITLE && Player.DVDTitle() == 1, 3000), "from the title menu the first title");
-					Assert.Contains("G:\\\tAutoRepeatBookmark\t0\t", File.ReadAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DMX.bmk")));
+					Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DvdDomain_TitleMenu && controls["transport.play"].Visible, 3000), "in the title menu");
+					ClickAt(controls["transport.play"]);     // its first title
+					Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DVD_DOMAIN_TITLE && Player.DVDTitle() == 1, 3000));
+					string bmk = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DMX.bmk");
+					Assert.True(Until(() => File.Exists(bmk) && File.ReadAllText(bmk).Contains("G:\\\tAutoRepeatBookmark\t0\t"), 3000));
+					// at its end the title goes back to the title menu, where a minute later Loop plays the bookmark
+					Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DvdDomain_TitleMenu, 5000), "back in the title menu");
 					pane.OnStop(null, EventArgs.Empty);
 				}
 			}
