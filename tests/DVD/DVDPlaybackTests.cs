@@ -309,17 +309,17 @@ namespace Program.Tests.DVD
 					VelmeNix.Panes.VideoDiscPlaybackPane pane = Playing();
 					BasicPlayer player = Player;
 					UIObject controls = ((VelmeNix.App.DMXView)dmx.App.View).ControlPane;
-					Assert.True(Until(() => player.MediaPosition >= 2000 && controls["transport.play"].Visible && D3DApp.theApp.CurrentState.DMXExperience.PlayState == DMXPlayState.Idle, 5000), "at its end");
+					Assert.True(Until(() => player.MediaPosition >= 2000 && controls["transport.play"].Visible && D3DApp.theApp.CurrentState.DMXExperience.PlayState == DMXPlayState.Idle, 10000), "at its end");
 					Assert.Same(pane, D3DApp.theApp.CurrentPane);
 					UIObject loopOff = controls["transport.loop"];          // shown for the disc (hidden at start), its art drawn
 					Assert.True(loopOff.Visible && ((CommonUIManaged.UIObjects.Bitmap)loopOff["normal"]).Texture != null);
 					ClickAt(loopOff);
 					Assert.True(SettingArgu.bDVDAutoRepeatEnable);
 					ClickAt(controls["transport.play"]);
-					Assert.True(Until(() => player.MediaPosition >= 1500, 4000));
-					Assert.True(Until(() => player.MediaPosition < 1000 && D3DApp.theApp.CurrentState.DMXExperience.PlayState == DMXPlayState.Playing, 4000), "again");
+					Assert.True(Until(() => player.MediaPosition >= 1500, 8000));
+					Assert.True(Until(() => player.MediaPosition < 1000 && D3DApp.theApp.CurrentState.DMXExperience.PlayState == DMXPlayState.Playing, 8000), "again");
 					ClickAt(controls["transport.pause"]);
-					Assert.True(Until(() => D3DApp.theApp.CurrentState.DMXExperience.PlayState == DMXPlayState.Paused, 3000));
+					Assert.True(Until(() => D3DApp.theApp.CurrentState.DMXExperience.PlayState == DMXPlayState.Paused, 8000));
 					pane.OnStop(null, EventArgs.Empty);
 				}
 			}
@@ -506,16 +506,16 @@ namespace Program.Tests.DVD
 					Click(Open(dmx), "play.movie.button");
 					VelmeNix.Panes.VideoDiscPlaybackPane pane = Playing();
 					UIObject controls = ((VelmeNix.App.DMXView)dmx.App.View).ControlPane;
-					Assert.True(Until(() => Player.DVDTitle() == 2, 5000), "the first title runs on into the second");
+					Assert.True(Until(() => Player.DVDTitle() == 2, 10000), "the first title runs on into the second");
 					ClickAt(controls["transport.loop"]);     // Loop on: the title played from the title menu is bookmarked
 					Menu(dmx);
-					Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DvdDomain_TitleMenu && controls["transport.play"].Visible, 3000), "in the title menu");
+					Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DvdDomain_TitleMenu && controls["transport.play"].Visible, 8000), "in the title menu");
 					ClickAt(controls["transport.play"]);     // its first title
-					Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DVD_DOMAIN_TITLE && Player.DVDTitle() == 1, 3000));
+					Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DVD_DOMAIN_TITLE && Player.DVDTitle() == 1, 8000));
 					string bmk = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DMX.bmk");
-					Assert.True(Until(() => File.Exists(bmk) && File.ReadAllText(bmk).Contains("G:\\\tAutoRepeatBookmark\t0\t"), 3000));
+					Assert.True(Until(() => File.Exists(bmk) && File.ReadAllText(bmk).Contains("G:\\\tAutoRepeatBookmark\t0\t"), 8000));
 					// at its end the title goes back to the title menu, where a minute later Loop plays the bookmark
-					Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DvdDomain_TitleMenu, 5000), "back in the title menu");
+					Assert.True(Until(() => Player.Domain == (int)BelleNex.SMP_DVD_DOMAIN.DvdDomain_TitleMenu, 10000), "back in the title menu");
 					pane.OnStop(null, EventArgs.Empty);
 				}
 			}

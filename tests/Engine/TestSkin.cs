@@ -80,6 +80,8 @@ namespace Program.Tests.Engine
 			if (catMap != null) ((System.Collections.IDictionary)catMap.GetValue(null)).Clear();
 			Window = new App();
 			Window.ClientSize = new Size(640, 480);
+			Window.StartPosition = FormStartPosition.Manual;	// as DMXStart: not cascaded off the screen by earlier tests' windows
+			Window.Location = Point.Empty;
 			Window.Show();
 			Application.DoEvents();
 			if (!Window.InitializeGraphics())
@@ -94,10 +96,16 @@ namespace Program.Tests.Engine
 
 		public void Dispose()
 		{
-			BackManager.theBackManager.BackToLast();
-			if (Window != null)
-				Window.Dispose();
-			Directory.Delete(Dir, true);
+			try
+			{
+				BackManager.theBackManager.BackToLast();
+			}
+			finally	// as DMXStart: no window outlives its test
+			{
+				if (Window != null)
+					Window.Dispose();
+				Directory.Delete(Dir, true);
+			}
 		}
 	}
 }
