@@ -47,10 +47,11 @@ namespace Program.Tests.Shell
 		public void MyPicturesMyVideosAndMyMusicScreensShowEveryButtonInThePaneArea()
 		{
 			string pictures = SettingArgu.PictureSetting_General_HomeDirectory;
+			string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "screens-" + System.Guid.NewGuid().ToString("N"))).FullName;
 			using (DMXStart dmx = new DMXStart())
 			try
 			{
-				SettingArgu.PictureSetting_General_HomeDirectory = System.IO.Path.GetTempPath();
+				SettingArgu.PictureSetting_General_HomeDirectory = folder;	// a folder of its own: the whole temp folder changes under other jobs
 				dmx.AddPluginBehindLicenceCheck(Pictures.MyPicturesJobTests.Descriptor(dmx, "MyPictures", "MyPictures.MyPicturesPlugIn"), Category.CategoryID.Pictures, LocationKey.Verb.Services);
 				dmx.Plugins.LoadPluginDllOfType("MyPictures.MyPicturesPlugIn", "");
 				dmx.Pump();
@@ -76,6 +77,7 @@ namespace Program.Tests.Shell
 			finally
 			{
 				SettingArgu.PictureSetting_General_HomeDirectory = pictures;
+				System.IO.Directory.Delete(folder, true);
 			}
 		}
 
