@@ -705,7 +705,7 @@ EXPORT BOOL EnumWindows(WNDENUMPROC proc, void *lParam)
 enum {
 	M_FROMHANDLE, M_INVOKEREQUIRED, M_INVOKE, M_BEGININVOKE, M_HWND, M_HANDLE, M_DELEGATE, M_SETOBJECT, M_NEWDATA,
 	M_SETDATA, M_GETFORMAT, M_FORMATNAME, M_SERIALIZE, M_DESERIALIZE, M_STREAM, M_TOARRAY, M_COUNT, M_ENUMERATOR,
-	M_MOVENEXT, M_KEY, M_VALUE, M_OPENMUTEX, M_CLOSE, M_METHODS
+	M_MOVENEXT, M_KEY, M_VALUE, M_OPENMUTEX, M_CLOSE, M_ISCOMPLETED, M_ENDINVOKE, M_METHODS
 };
 static const char *const method_names[M_METHODS][2] = {
 	{"System.Windows.Forms", "System.Windows.Forms.Control:FromHandle(intptr)"},
@@ -731,6 +731,8 @@ static const char *const method_names[M_METHODS][2] = {
 	{"mscorlib", "System.Collections.IDictionaryEnumerator:get_Value()"},
 	{"mscorlib", "System.Threading.Mutex:TryOpenExisting(string,System.Threading.Mutex&)"},
 	{"mscorlib", "System.Threading.WaitHandle:Close()"},
+	{"mscorlib", "System.IAsyncResult:get_IsCompleted()"},
+	{"System.Windows.Forms", "System.Windows.Forms.Control:EndInvoke(System.IAsyncResult)"},
 };
 static struct {
 	int state; /* 0 not yet, 1 ready, -1 not available */
@@ -1032,10 +1034,21 @@ static intptr_t deliver_on(MonoObject *control, struct delivery *d)
 		mw.array_set(array, mw.array_addr(array, sizeof(void *), i), items[i]);
 	args[0] = mw.target(mw.delegate);
 	args[1] = array;
-	r = call(d->post ? M_BEGININVOKE : M_INVOKE, control, args, &failed);
+	r = call(M_BEGININVOKE, control, args, &failed);
 	if (d->post)
 		return !failed;
-	return r ? *(intptr_t *)mono.unbox(r) : 0;
+	/* Windows ends a thread's windows with the thread; here a window outlives a thread that no longer takes messages (a
+	 * worker that made it and went idle): after 10 s such a window answers 0, as a window gone would */
+	for (int waited = 0; r && waited < 10000; waited += 10) {
+		MonoObject *done = call_virtual(M_ISCOMPLETED, r);
+		if (done && *(uint8_t *)mono.unbox(done)) {
+			void *end[1] = {r};
+			r = call(M_ENDINVOKE, control, end, NULL);
+			return r ? *(intptr_t *)mono.unbox(r) : 0;
+		}
+		usleep(10000);
+	}
+	return 0;
 }
 
 /* ---- a thread waiting for the answer of another process handles, meanwhile, the messages sent to its windows (as a

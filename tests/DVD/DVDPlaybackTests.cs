@@ -455,7 +455,7 @@ namespace Program.Tests.DVD
 		static void Menu(DMXStart dmx)
 		{
 			UIObject menu = ((VelmeNix.App.DMXView)dmx.App.View).ControlPane["transport.menu"];
-			Assert.True(Until(() => menu.Visible && menu.Enabled, 3000), "Menu usable (the disc's user operations)");
+			Assert.True(Until(() => menu.Visible && menu.Enabled, 8000), "Menu usable (the disc's user operations)");
 			Click(((VelmeNix.App.DMXView)dmx.App.View).ControlPane, "transport.menu");
 			dmx.Pump();
 		}

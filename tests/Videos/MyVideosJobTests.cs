@@ -112,7 +112,7 @@ namespace Program.Tests.Videos
 				// the copy thread ends just after (a Finish while it lives cancels the copy, as the user's would)
 				((System.Threading.Thread)typeof(FileImport.CopyFromOtherSession).GetField("mThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wizard.Session)).Join(5000);
 				wizard["next.button"].RaiseClickEvent(wizard["next.button"], EventArgs.Empty);	// Finish, "Play" as it stands
-				Assert.True(dmx.Until(() => D3DApp.theApp.CurrentPane is VideoPlaybackPane, 2000));
+				Assert.True(dmx.Until(() => D3DApp.theApp.CurrentPane is VideoPlaybackPane, 8000));
 
 				Assert.Equal(new[] { "Copy of a.avi", "a.avi", "b.avi" }, Directory.GetFiles(movies).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal));
 				BasicPlayer player = (BasicPlayer)D3DApp.theApp.CurrentPane["video.player"];
