@@ -48,11 +48,9 @@ namespace ShellAutoPlay
 			lock (s_handlers)
 			{
 				s_handlers.Add(handler);
+				Look(false);	// also when another handler keeps the watch going: what is in the drives now is no arrival
 				if (s_timer == null)
-				{
-					Look(false);
 					s_timer = new Timer(o => Look(true), null, 1000, 1000);
-				}
 			}
 		}
 
