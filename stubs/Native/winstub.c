@@ -586,7 +586,7 @@ EXPORT BOOL EnableWindow(void *window, BOOL enable) { return 0; }
  * process through a local socket: each process that uses window messages listens on the abstract socket
  * "winstub-<display>-<pid>" (gone with its process); the sender asks each in turn, and the one owning the window
  * delivers the message on the window's thread and answers its result. A message sent from another thread of the
- * window's own process is delivered on the window's thread too (Control.Invoke), and returns its answer.
+ * window's own process is delivered on the window's thread too (Control.BeginInvoke), and returns its answer.
  * The clipboard: WinForms under Mono keeps clipboard data in the process that set it, so it goes with a sent message:
  * the sender's formats are set in the receiver before the message is delivered, and what the receiver sets while
  * handling it comes back and is set in the sender.
@@ -703,14 +703,13 @@ EXPORT BOOL EnumWindows(WNDENUMPROC proc, void *lParam)
 /* ---- the WinForms side, through the Mono runtime this library is loaded in */
 
 enum {
-	M_FROMHANDLE, M_INVOKEREQUIRED, M_INVOKE, M_BEGININVOKE, M_HWND, M_HANDLE, M_DELEGATE, M_SETOBJECT, M_NEWDATA,
+	M_FROMHANDLE, M_INVOKEREQUIRED, M_BEGININVOKE, M_HWND, M_HANDLE, M_DELEGATE, M_SETOBJECT, M_NEWDATA,
 	M_SETDATA, M_GETFORMAT, M_FORMATNAME, M_SERIALIZE, M_DESERIALIZE, M_STREAM, M_TOARRAY, M_COUNT, M_ENUMERATOR,
 	M_MOVENEXT, M_KEY, M_VALUE, M_OPENMUTEX, M_CLOSE, M_ISCOMPLETED, M_ENDINVOKE, M_METHODS
 };
 static const char *const method_names[M_METHODS][2] = {
 	{"System.Windows.Forms", "System.Windows.Forms.Control:FromHandle(intptr)"},
 	{"System.Windows.Forms", "System.Windows.Forms.Control:get_InvokeRequired()"},
-	{"System.Windows.Forms", "System.Windows.Forms.Control:Invoke(System.Delegate,object[])"},
 	{"System.Windows.Forms", "System.Windows.Forms.Control:BeginInvoke(System.Delegate,object[])"},
 	{"System.Windows.Forms", "System.Windows.Forms.Hwnd:ObjectFromWindow(intptr)"},
 	{"System.Windows.Forms", "System.Windows.Forms.Hwnd:get_Handle()"},
@@ -965,7 +964,7 @@ static void clip_set(const unsigned char *bytes, uint32_t size)
 	call(M_SETOBJECT, NULL, args, NULL);
 }
 
-/* ---- delivery on the window's thread (called there by Control.Invoke through the WndProcDelegate over deliver()) */
+/* ---- delivery on the window's thread (called there by Control.BeginInvoke through the WndProcDelegate over deliver()) */
 
 struct delivery {
 	void *handle;
