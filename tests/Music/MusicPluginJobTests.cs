@@ -354,10 +354,11 @@ namespace Program.Tests.Music
 					tracks[2].RaiseClickEvent(tracks[2], EventArgs.Empty);
 					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 					WizardPage copying = Assert.IsType<CDRip.CopyingFromCDPane>(wizard.TestCurrentPage);
-					Assert.True(Until(() => copying.NextEnabled, 20000));
+					// the reader ends on its own thread: the finish page is set up, then the session keeps the files copied
+					Assert.True(Until(() => copying["return"].Visible && ((CopySession)wizard.Session).GetCopiedFiles().Count == 2, 20000));
+					Assert.True(copying.NextEnabled);
 					Assert.Equal(2, copying["copy.list"].Children.Values.OfType<CDRip.Controls.CopyButton>().Count());	// the tracks copied
 					Assert.Equal("Finished - step 4 of 4", ((Text)wizard["subtitle.text"]).Name);
-					Assert.True(copying["return"].Visible);	// play the copied music, or return
 
 					string[] copied = Directory.GetFiles(Path.Combine(Path.Combine(Path.Combine(root, "Music"), "Cy Cole"), Path.GetFileName(root)));
 					Assert.Equal(new[] { "Track 01.mp3", "Track 03.mp3" }, copied.Select(Path.GetFileName).OrderBy(n => n));

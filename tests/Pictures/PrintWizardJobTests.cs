@@ -72,6 +72,7 @@ namespace Program.Tests.Pictures
 			string outDir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF"); // cups-pdf's Out
 			Directory.CreateDirectory(outDir);
 			string[] before = Directory.GetFiles(outDir, "*.pdf");
+			string pdf = null;
 			using (DMXStart dmx = new DMXStart())
 			{
 				Wizard wizard = OpenWizard(dmx);
@@ -97,15 +98,16 @@ namespace Program.Tests.Pictures
 					dmx.Pump();
 				}
 				Assert.False(D3DApp.theApp.InProgress, "printing did not finish");
-				Next(dmx, wizard);
-			}
 
-			// the job through CUPS: one PDF, a sheet for each picture holding its two copies
-			string pdf = null;
-			for (int i = 0; i < 600 && pdf == null; i++)
-			{
-				System.Threading.Thread.Sleep(100);
-				pdf = Directory.GetFiles(outDir, "*.pdf").Except(before).FirstOrDefault(f => Run("pdfinfo", f).Contains("Pages:"));
+				// the job through CUPS: one PDF, a sheet for each picture holding its two copies
+				// (Finish only after it, as a user would: Finish aborts the print thread, which hands the job to CUPS after the last page)
+				for (int i = 0; i < 600 && pdf == null; i++)
+				{
+					System.Threading.Thread.Sleep(100);
+					dmx.Pump();
+					pdf = Directory.GetFiles(outDir, "*.pdf").Except(before).FirstOrDefault(f => Run("pdfinfo", f).Contains("Pages:"));
+				}
+				Next(dmx, wizard);
 			}
 			Assert.NotNull(pdf);
 			string[] images = Run("pdfimages", "-list " + pdf).Split('\n').Skip(2).Where(l => l.Trim().Length > 0).ToArray();
