@@ -59,6 +59,29 @@ namespace Program.Tests.Shell
 			}
 		}
 
+		// As a Windows menu: Escape closes it and leaves the screen as it is; so does a click beside it.
+		[Fact]
+		public void TheHelpMenuClosesOnEscapeAndOnAClickBesideIt()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				CommonUIManaged.UIObjects.Pane screen = dmx.App.View.CurrentPane;
+				dmx.App.View.FireTransPaneButtonEvents("toolbar.help");
+				MenuControls.FlatPopupMenu menu = MenuControls.FlatPopupMenu.thePopMenu;
+				Assert.True(menu.Focused);	// the keys go to the menu
+				typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { new KeyEventArgs(Keys.Escape) });
+				Assert.Null(MenuControls.FlatPopupMenu.thePopMenu);
+				Assert.False(dmx.App.Controls.Contains(menu));
+				Assert.Same(screen, dmx.App.View.CurrentPane);
+
+				dmx.App.View.FireTransPaneButtonEvents("toolbar.help");
+				menu = MenuControls.FlatPopupMenu.thePopMenu;
+				typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dmx.App, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 400, 300, 0) });
+				Assert.Null(MenuControls.FlatPopupMenu.thePopMenu);
+				Assert.False(dmx.App.Controls.Contains(menu));
+			}
+		}
+
 		[Fact]
 		public void HelpContentsFromTheHelpMenuOpensTheShippedHelp()
 		{

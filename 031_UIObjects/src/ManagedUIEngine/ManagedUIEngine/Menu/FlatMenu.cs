@@ -120,6 +120,20 @@ namespace MenuControls
 			Visible = true;
 			BringToFront();
 			Invalidate();
+			parent.MouseDown += OnParentMouseDown;	// as a Windows menu: a click beside it closes it,
+			Focus();	// and so does Escape
+		}
+
+		private void OnParentMouseDown(object sender, MouseEventArgs e)
+		{
+			HideTheMenu();
+		}
+
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			base.OnKeyDown(e);
+			if (e.KeyCode == Keys.Escape)
+				HideTheMenu();
 		}
 
 		/// <summary>Opens the sub-menu of the current item beside it.</summary>
@@ -154,8 +168,15 @@ namespace MenuControls
 				popupMenu.HideTheMenu();
 			popupMenu = null;
 			Visible = false;
-			if (Parent != null)
-				Parent.Controls.Remove(this);
+			Control parent = Parent;
+			if (parent != null)
+			{
+				bool focused = ContainsFocus;
+				parent.MouseDown -= OnParentMouseDown;
+				parent.Controls.Remove(this);
+				if (focused)
+					parent.Focus();	// the keys go back to the window
+			}
 		}
 
 		protected virtual void CreatePopupMenu()
