@@ -87,25 +87,28 @@ namespace SimpleBurnEngine
         public PortableAudioPlayerManager()
         {
             Engine.InitializeEngine();
-            Refresh();
         }
 
-        public void Refresh()
+        // The players connected now (one plugged in later is counted, as Windows reports it), in folder name order; the same
+        // folder keeps its PortableAudioPlayer, as DeviceManager.GetDevices keeps the drives'.
+        public List<PortableAudioPlayer> GetPlayers()
         {
-            m_Players.Clear();
             string root = Path.Combine(Engine.GetDeviceFolder(), "Players");
-            if (!Directory.Exists(root))
-                return;
-            string[] folders = Directory.GetDirectories(root);
+            string[] folders = Directory.Exists(root) ? Directory.GetDirectories(root) : new string[0];
             Array.Sort(folders, StringComparer.Ordinal);
-            foreach (string folder in folders)
-                if (File.Exists(Path.Combine(folder, "player.txt")))
-                    m_Players.Add(new PortableAudioPlayer(folder));
+            lock (m_Players)
+            {
+                List<PortableAudioPlayer> known = new List<PortableAudioPlayer>(m_Players);
+                m_Players.Clear();
+                foreach (string folder in folders)
+                    if (File.Exists(Path.Combine(folder, "player.txt")))
+                        m_Players.Add(known.Find(p => p.Folder == folder) ?? new PortableAudioPlayer(folder));
+                return new List<PortableAudioPlayer>(m_Players);
+            }
         }
 
-        public uint GetPlayerCount() { return (uint)m_Players.Count; }
-        public PortableAudioPlayer GetPlayer(uint index) { return index < m_Players.Count ? m_Players[(int)index] : null; }
-        public List<PortableAudioPlayer> GetPlayers() { return new List<PortableAudioPlayer>(m_Players); }
+        public uint GetPlayerCount() { return (uint)GetPlayers().Count; }
+        public PortableAudioPlayer GetPlayer(uint index) { List<PortableAudioPlayer> players = GetPlayers(); return index < players.Count ? players[(int)index] : null; }
         public PortableAudioPlayer GetPlayer() { return m_Player; }
         public void SetPlayer(PortableAudioPlayer player) { m_Player = player; }
         public void SetProgressHandler(ProgressHandler handler) { m_Progress = handler; }

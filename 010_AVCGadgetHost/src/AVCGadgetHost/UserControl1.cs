@@ -219,33 +219,38 @@ namespace AVCGadgetHost
 
 		private void FireOnAvcDeviceDisconnect(string strDeviceID)
 		{
-			OnAvcDeviceDisconnect(strDeviceID);
+			if(OnAvcDeviceDisconnect != null)
+				OnAvcDeviceDisconnect(strDeviceID);
 		}
 
 		private void FireOnAvcDeviceConnect(string strDeviceID)
 		{
-			OnAvcDeviceConnect(strDeviceID);
+			if(OnAvcDeviceConnect != null)
+				OnAvcDeviceConnect(strDeviceID);
 		}
 
 		private void FireOnAvcProgress(long lMode, long lPercent, long nTotal, long nCurrent, long lTimeLeftSecond)
 		{
-			OnAvcProgress(lMode, lPercent, nTotal, nCurrent, lTimeLeftSecond);
+			if(OnAvcProgress != null)
+				OnAvcProgress(lMode, lPercent, nTotal, nCurrent, lTimeLeftSecond);
 		}
 
 		private void FireOnAvcFinished(long lMode)
 		{
 			FireOnAvcFlash();
-			OnAvcFinished(lMode);
+			if(OnAvcFinished != null)
+				OnAvcFinished(lMode);
 		}
 
 		private long FireOnAvcError(long lErrCode)
 		{
-			return OnAvcError(lErrCode);
+			return OnAvcError != null ? OnAvcError(lErrCode) : 0;
 		}
 
 		private void FireOnAvcEvent(long nEvent, string strEvt, long ldata)
 		{
-			OnAvcEvent(nEvent, strEvt, ldata);
+			if(OnAvcEvent != null)
+				OnAvcEvent(nEvent, strEvt, ldata);
 		}
 
 		private void FireOnAvcMouseMove(double x, double y)

@@ -203,21 +203,8 @@ namespace CommonUIManaged
 			// the window first opens at the skin's art size (the size its layouts are drawn for)
 			if (c_bFirstTimeDeviceCreate && !ResourceManager.theResourceManager.ResizeEngine.BasisRect.IsEmpty)
 				ClientSize = ResourceManager.theResourceManager.ResizeEngine.BasisRect.Size;
-			try
-			{
-				m_presentParams = new PresentParameters();
-				m_presentParams.Windowed = true;
-				m_presentParams.SwapEffect = SwapEffect.Discard;
-				m_presentParams.BackBufferFormat = Format.Unknown;
-				m_device = new Device(ScreenIndex, DeviceType.Hardware, this, CreateFlags.SoftwareVertexProcessing, m_presentParams);
-				m_device.DeviceLost += new EventHandler(OnDeviceLost);
-				m_device.DeviceReset += new EventHandler(OnDeviceReset);
-			}
-			catch (Exception e)
-			{
-				ErrorMessageBox.ShowError(e);
+			if (!CreateDevice())
 				return false;
-			}
 			ResizeEngine scaler = ResourceManager.theResourceManager.ResizeEngine;
 			if (scaler.BasisRect.IsEmpty)
 				scaler.BasisRect = ClientRectangle;
@@ -239,6 +226,26 @@ namespace CommonUIManaged
 			return true;
 		}
 
+		private bool CreateDevice()
+		{
+			try
+			{
+				m_presentParams = new PresentParameters();
+				m_presentParams.Windowed = true;
+				m_presentParams.SwapEffect = SwapEffect.Discard;
+				m_presentParams.BackBufferFormat = Format.Unknown;
+				m_device = new Device(ScreenIndex, DeviceType.Hardware, this, CreateFlags.SoftwareVertexProcessing, m_presentParams);
+				m_device.DeviceLost += new EventHandler(OnDeviceLost);
+				m_device.DeviceReset += new EventHandler(OnDeviceReset);
+			}
+			catch (Exception e)
+			{
+				ErrorMessageBox.ShowError(e);
+				return false;
+			}
+			return true;
+		}
+
 		protected virtual View CreateView()
 		{
 			return ResourceManager.theResourceManager[0].CreateObjectFromFile(null, "View.xml") as View;
@@ -247,6 +254,9 @@ namespace CommonUIManaged
 		/// <summary>Draws one frame of the view (its panes, then the message box over them) and shows it.</summary>
 		public void Draw()
 		{
+			// a device released by ReleaseDeviceAndResources (the InterActual page's end) is made again, with the view's resources
+			if (m_device == null && m_view != null && !IsDisposed && CreateDevice())
+				m_view.RecoverResource();
 			if (m_device == null || m_device.Disposed || m_view == null || m_bDeviceLost)
 				return;
 			lock (this)

@@ -164,6 +164,7 @@ namespace CommonUIManaged.UIObjects
                 messageBoxEx.BringDialogForeGround();
                 D3DApp.GoEvents();
             }
+            MessageBox.checkEnabled = messageBoxEx.Checked;
             messageBoxEx.EndDialog();
             D3DApp.theApp.View.ShowMessageBoxFrm = false;
             messageBoxEx.BringAppForeGround();

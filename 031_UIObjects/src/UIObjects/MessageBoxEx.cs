@@ -80,7 +80,9 @@ namespace CommonUIManaged.UIObjects
 			if ((buttons & MessageBox.DMXMessageBoxButtons.Check) != 0)
 			{
 				m_check.Content = MessageBoxExParam.m_doNotShowAgain;
-				m_check.Selected = bCheck;
+				m_check.Selected = false;	// unticked at each box, as MessageBoxPane shows its check
+				m_check.CheckedUpImage = ResourceManager.theResourceManager.GetBitmappedImage(0, "check.mark");	// the skin's tick, left of the text
+				m_check.ImageAlign = ContentAlignment.MiddleLeft;
 				m_check.Visible = true;
 			}
 			// right to left: the last added stands leftmost; the tab order runs left to right
@@ -105,6 +107,7 @@ namespace CommonUIManaged.UIObjects
 				m_timer.Tick += delegate(object sender, EventArgs e) { m_timer.Stop(); m_result = DialogResult.Abort; };
 				m_timer.Start();
 			}
+			D3DApp.theApp.Capture = false;	// a box opened by a click: the click's capture ends, as Windows cancels it (WM_CANCELMODE), so the box takes the next click
 			Show(D3DApp.theApp);
 		}
 

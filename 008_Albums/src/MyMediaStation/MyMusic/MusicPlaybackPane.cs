@@ -171,6 +171,7 @@ namespace MyMusic.Plugin
 		}
 		public override void OnPlay(object sender, EventArgs e)
 		{
+			Play(mTracks, null, IsAudioCD);	// stopped or ended: the pane's tracks again
 		}
 		public override void OnStop(object sender, EventArgs e)
 		{

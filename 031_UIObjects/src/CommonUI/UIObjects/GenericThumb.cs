@@ -44,10 +44,15 @@ namespace CommonUIManaged.UIObjects
 					Size size = image.Size;
 					if (place.Width > 0 && place.Height > 0)
 					{
+						// the picture at its own proportions, centred in the place it is drawn into (as ModifyPicturePane.LoadTexture)
 						float scale = Math.Min((float)place.Width / size.Width, (float)place.Height / size.Height);
 						size = new Size(Math.Max(1, (int)(size.Width * scale)), Math.Max(1, (int)(size.Height * scale)));
+						thumb = new System.Drawing.Bitmap(place.Width, place.Height);
+						using (Graphics g = Graphics.FromImage(thumb))
+							g.DrawImage(image, (place.Width - size.Width) / 2, (place.Height - size.Height) / 2, size.Width, size.Height);
 					}
-					thumb = new System.Drawing.Bitmap(image, size);
+					else
+						thumb = new System.Drawing.Bitmap(image, size);
 				}
 			}
 			if (thumb == null && m_type == FILE_TYPE_SUPPORTED.UNDEFINED && File.Exists(m_path))

@@ -84,7 +84,9 @@ namespace CommonUIManaged.UIObjects
 		public event EventHandler MouseEnter;
 		public event EventHandler MouseLeave;
 		public event EventHandler MouseHover;
-		public event MouseEventHandler MouseDown;
+		private MouseEventHandler m_mouseDown;
+		/// <summary>An object whose MouseDown a caller hooks (a picture) takes mouse messages.</summary>
+		public event MouseEventHandler MouseDown { add { m_mouseDown += value; RegisterForMouseMessages(); } remove { m_mouseDown -= value; } }
 		public event MouseEventHandler MouseUp;
 		public event MouseEventHandler MouseMove;
 		public event MouseEventHandler MouseWheel;
@@ -761,8 +763,8 @@ namespace CommonUIManaged.UIObjects
 			if (!target.m_bMouseMessages)
 				return;
 			target.OnMouseDown(target, e);
-			if (target.MouseDown != null)
-				target.MouseDown(target, e);
+			if (target.m_mouseDown != null)
+				target.m_mouseDown(target, e);
 		}
 
 		public void RaiseMouseUpEvent(UIObject target, MouseEventArgs e)

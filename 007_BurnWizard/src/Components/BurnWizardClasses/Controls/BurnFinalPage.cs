@@ -119,7 +119,7 @@ namespace BurnWizard.Controls
                 mb.SetButtonText(MessageBox.DMXMessageBoxButtons.ButtonOK, btnok);
                 mb.SetButtonText(MessageBox.DMXMessageBoxButtons.ButtonCheck, btndont);
                 System.Windows.Forms.DialogResult result = mb.Show();
-                if (System.Windows.Forms.DialogResult.Yes == result)
+                if (mb.CheckEnable())
                 {
                     SettingArgu.NeedRemindBurning = false;
                 }

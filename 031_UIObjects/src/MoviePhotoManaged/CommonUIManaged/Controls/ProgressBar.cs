@@ -108,7 +108,7 @@ namespace CommonUIManaged.UIObjects
 			
 			Int16 iWidth = Convert.ToInt16(dblWidth + 0.5);
 
-			rectProgress.X = -(m_rectProgress.Width - iWidth-shield);
+			rectProgress.X = OriginalRect.X - (m_rectProgress.Width - iWidth-shield);
 			
 			// update rect
 			m_percentage.UpdateItemRect(rectProgress);

@@ -1,6 +1,8 @@
+using System;
 using System.Xml;
 using System.Drawing;
 using Microsoft.DirectX.Direct3D;
+using CommonUIManaged.Engine;
 
 namespace CommonUIManaged.UIObjects
 {
@@ -65,6 +67,21 @@ namespace CommonUIManaged.UIObjects
 		public void UpdateItemRect(Rectangle rect)
 		{
 			OriginalRect = rect;
+			foreach (UIObject child in ChildList())	// its art (the Bitmap in it) is drawn where it now is
+				child.ResizeRelative(ResourceManager.theResourceManager.ResizeEngine);
+			AcquireUIResource();
+		}
+
+		/// <summary>The bar slides in from the left (ProgressBar.SetPos): its art shows only from its own place in the progress bar on.</summary>
+		public override void RenderChildren(Device device)
+		{
+			Viewport full = device.Viewport;
+			Viewport clip = full;
+			clip.X = UIParent.ItemRect.X + OffsetLeft;
+			clip.Width = Math.Max(0, Math.Min(full.X + full.Width, UIParent.ItemRect.Right) - clip.X);
+			device.Viewport = clip;
+			base.RenderChildren(device);
+			device.Viewport = full;
 		}
 
 	}
