@@ -30,6 +30,7 @@ namespace CommonUIManaged
 		public static bool c_bFirstTimeDeviceCreate = true;
 
 		protected Device m_device;
+		private bool m_bDeviceReleased;
 		protected PresentParameters m_presentParams;
 		protected View m_view;
 		protected bool m_bDialogActived;
@@ -99,7 +100,17 @@ namespace CommonUIManaged
 		#endregion
 
 		#region State
-		public Device theDevice { get { return m_device; } }
+		public Device theDevice
+		{
+			get
+			{
+				// a device released by ReleaseDeviceAndResources (the InterActual page's end) is made again at its next use
+				lock (this)
+					if (m_device == null && m_bDeviceReleased && !IsDisposed)
+						CreateDevice();
+				return m_device;
+			}
+		}
 		public View View { get { return m_view; } }
 		public Pane CurrentPane { get { return m_view != null ? m_view.CurrentPane : null; } }
 		public Timer Timer { get { return m_timer; } }
@@ -254,9 +265,11 @@ namespace CommonUIManaged
 		/// <summary>Draws one frame of the view (its panes, then the message box over them) and shows it.</summary>
 		public void Draw()
 		{
-			// a device released by ReleaseDeviceAndResources (the InterActual page's end) is made again, with the view's resources
-			if (m_device == null && m_view != null && !IsDisposed && CreateDevice())
-				m_view.RecoverResource();
+			if (m_bDeviceReleased && m_view != null && theDevice != null)
+			{
+				m_bDeviceReleased = false;	// the view's resources (and its own panes': DMXView) come back with the device
+				m_view.AttemptRecovery();
+			}
 			if (m_device == null || m_device.Disposed || m_view == null || m_bDeviceLost)
 				return;
 			lock (this)
@@ -320,6 +333,7 @@ namespace CommonUIManaged
 			if (m_device != null)
 				m_device.Dispose();
 			m_device = null;
+			m_bDeviceReleased = true;
 		}
 
 		protected override void OnResize(EventArgs e)
