@@ -362,6 +362,25 @@ namespace Program.Tests.BurnWizardPlugin
 			});
 		}
 
+		// The reminder before a burn ("Burning takes a while", Continue, "Don't show this again"): ticked once, the next burn
+		// goes without it (BurnFinalPage reads the box's tick)
+		[Fact]
+		public void BurnReminderTickedOnceIsNotShownAgain()
+		{
+			string one = BurnEngineTests.MakeWav(m_Root, "one.wav", 1);
+			SettingArgu.NeedRemindBurning = true;
+			using (Program.Tests.Music.Boxes boxes = new Program.Tests.Music.Boxes(System.Windows.Forms.DialogResult.OK, true))
+				InDMX(dmx =>
+				{
+					Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + one);
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+					Burnt(wizard);
+					Assert.Contains("Burning takes a while", Assert.Single(boxes.Shown));
+					Assert.False(SettingArgu.NeedRemindBurning);
+				});
+		}
+
 		// Cancel while the recorder writes (128 KB a second): the burn stops, the wizard goes home, the disc stays blank.
 		[Fact]
 		public void CancelStopsTheBurnAndLeavesTheDiscBlank()

@@ -628,6 +628,39 @@ namespace Program.Tests.DVD
 			}
 		}
 
+		// Back from the enhanced pages (the InterActual player releases the device as it ends): the DVD screen is drawn again;
+		// playing, the control pane's Options menu starts with Eject
+		[Fact]
+		public void BackFromTheEnhancedPagesTheDVDScreenIsDrawnAgain()
+		{
+			Drive('M', disc =>
+			{
+				Dvd(1, 1)(disc);
+				Directory.CreateDirectory(Path.Combine(disc, "InterActual"));
+				File.WriteAllText(Path.Combine(disc, "InterActual", "index.htm"), "<html><body>Bonus</body></html>");
+			});
+			using (DMXStart dmx = new DMXStart())
+			{
+				UIObject menu = Open(dmx), disc = DiscButton(menu, "M");
+				Color before = Drawn(disc);
+				Click(menu, "play.pc.button");
+				Assert.IsType<IAPlaybackPane>(D3DApp.theApp.CurrentPane);
+				VelmeNix.Panes.TransPane toolbar = ((VelmeNix.App.DMXView)dmx.App.View).TransPane;
+				toolbar.RaiseClickEvent(toolbar["toolbar.back"], EventArgs.Empty);
+				dmx.Pump();
+				Assert.Same(menu, D3DApp.theApp.CurrentPane);
+				Assert.Equal(before, Drawn(disc));
+
+				Click(menu, "play.movie.button");
+				Playing();
+				VelmeNix.Panes.ControlPane controls = ((VelmeNix.App.DMXView)dmx.App.View).ControlPane;
+				Assert.True(Until(() => controls["transport.dvdmenu"].Visible, 5000));
+				Click(controls, "transport.dvdmenu");
+				Assert.Equal("Eject", MenuControls.FlatPopupMenu.thePopMenu.MenuItems.GetAt(0).Text);
+				((DVDPlaybackPane)D3DApp.theApp.CurrentPane).OnStop(null, EventArgs.Empty);
+			}
+		}
+
 		[Fact]
 		public void PCFeaturesOpensTheEnhancedPagesOfAnInterActualDisc()
 		{

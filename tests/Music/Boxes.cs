@@ -16,7 +16,8 @@ namespace Program.Tests.Music
 		public readonly List<string> Shown = new List<string>();
 		readonly Timer timer = new Timer();
 
-		public Boxes(DialogResult answer)
+		/// <param name="tick">tick the box's check ("don't show this again") before pressing the button</param>
+		public Boxes(DialogResult answer, bool tick = false)
 		{
 			timer.Interval = 100;
 			timer.Tick += delegate
@@ -32,6 +33,8 @@ namespace Program.Tests.Music
 						if (press == null || !box.Visible)
 							continue;
 						Shown.Add(string.Join(" ", box.Controls.OfType<Label>().Select(l => l.Text).Where(t => t != "")));
+						foreach (CommonUIManaged.UIObjects.CheckBox check in box.Controls.OfType<CommonUIManaged.UIObjects.CheckBox>().Where(c => tick && c.Visible))
+							typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(check, new object[] { EventArgs.Empty });
 						typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
 							.Invoke(press, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
 					}

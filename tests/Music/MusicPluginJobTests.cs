@@ -183,6 +183,50 @@ namespace Program.Tests.Music
 			}
 		}
 
+		// The now-playing pane: the control pane's Play after Stop plays the pane's tracks again (MusicPlaybackPane.OnPlay); back
+		// on the album, a click on the mini player's album art (a Bitmap whose MouseDown it hooks) opens the pane again
+		[Fact]
+		public void NowPlayingPlaysAgainAfterStopAndTheMiniPlayersArtOpensIt()
+		{
+			string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "again-" + Guid.NewGuid().ToString("N"))).FullName;
+			string album = "Again " + Path.GetFileName(dir).Substring(6, 8);
+			string[] files = { MusicFiles.Mp3(dir, "a1", "One", "Hal Hart", album, "Jazz", "1", 30, 8) };
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				{
+					new MediaHandlerImpl().AddFileToMediaLibrary(files[0]);
+					MyMusic.Plugin.TrackPane tracks = OpenAlbum(dmx, OpenMyMusic(dmx), album);
+					TrackButton one = tracks["track.list"].Children.Values.OfType<TrackButton>().Single();
+					one.RaiseDoubleClickEvent(one, EventArgs.Empty);
+					Pane playing = Assert.IsType<MyMusic.Plugin.MusicPlaybackPane>(dmx.App.View.CurrentPane);
+					VelmeNix.Panes.ControlPane control = ((VelmeNix.App.DMXView)dmx.App.View).ControlPane;
+					Assert.True(Until(() => D3DApp.AudioPlayer.IsPlaying(), 2000));
+					control.RaiseClickEvent(control["transport.stop"], EventArgs.Empty);
+					Assert.True(Until(() => !D3DApp.AudioPlayer.IsPlaying() && control["transport.play"].Enabled, 2000));
+					control.RaiseClickEvent(control["transport.play"], EventArgs.Empty);
+					Assert.True(Until(() => D3DApp.AudioPlayer.IsPlaying(), 2000), "Play after Stop");
+
+					dmx.App.View.FireTransPaneButtonEvents("toolbar.back");
+					Assert.Same(tracks, dmx.App.View.CurrentPane);
+					UIObject art = dmx.App.View.DMXFollowMePane["album.art"];
+					Assert.True(Until(() => dmx.App.View.DMXFollowMePane.Visible, 2000), "mini player shown");
+					System.Drawing.Point pt = new System.Drawing.Point(art.ItemRect.X + art.ItemRect.Width / 2, art.ItemRect.Y + art.ItemRect.Height / 2);
+					Cursor.Position = D3DApp.theApp.PointToScreen(pt);
+					foreach (string m in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })	// the click, as the window hands it on
+						typeof(Control).GetMethod(m, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+							.Invoke(D3DApp.theApp, new object[] { new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0) });
+					Assert.True(Until(() => dmx.App.View.CurrentPane is MyMusic.Plugin.MusicPlaybackPane, 5000), "the now-playing pane");
+					control.RaiseClickEvent(control["transport.stop"], EventArgs.Empty);
+				}
+			}
+			finally
+			{
+				new AudioPlayer().RemoveTrackFromMediaLibrary(new AudioPlayer().NewMedia(files[0]));
+				Directory.Delete(dir, true);
+			}
+		}
+
 		// My Music's Settings: the General page's music folder chosen in the folder picker, kept by OK and shown again
 		[Fact]
 		public void MusicFolderChosenOnMyMusicsGeneralSettingsPageIsKept()
@@ -238,8 +282,7 @@ namespace Program.Tests.Music
 		{
 			string root = Path.Combine(Path.GetTempPath(), "upload-" + Guid.NewGuid().ToString("N"));
 			string player = Path.Combine(Path.Combine(Path.Combine(root, "Devices"), "Players"), "Player");
-			Directory.CreateDirectory(player);
-			File.WriteAllText(Path.Combine(player, "player.txt"), "name=Player\ncapacity=10000000\n");
+			Directory.CreateDirectory(root);
 			Environment.SetEnvironmentVariable("SIMPLEBURNENGINE_DEVICES", Path.Combine(root, "Devices"));
 			string album = "Upload " + Path.GetFileName(root).Substring(7, 8);
 			string[] files = {
@@ -265,13 +308,19 @@ namespace Program.Tests.Music
 						DMXStart.ClickItem(tracks["noun.toolbar"]["event.list"], "Upload to MP3 device");
 						Wizard wizard = Assert.IsAssignableFrom<Wizard>(dmx.App.View.CurrentPane);
 						Assert.IsType<UploadMp3Device.ConnectionPage>(wizard.TestCurrentPage);
-						Assert.True(wizard.TestCurrentPage.NextEnabled);	// the player is there
+						Assert.False(wizard.TestCurrentPage.NextEnabled);	// no player yet: plugged in now, Test connection finds it
+						Directory.CreateDirectory(player);
+						File.WriteAllText(Path.Combine(player, "player.txt"), "name=Player\ncapacity=10000000\n");
+						wizard.TestCurrentPage.RaiseClickEvent(wizard.TestCurrentPage["connect"], EventArgs.Empty);
+						Assert.True(wizard.TestCurrentPage.NextEnabled);
 						wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 						Assert.IsType<UploadMp3Device.ArrangeTracksPage>(wizard.TestCurrentPage);
 						Assert.True(wizard.TestCurrentPage.NextEnabled);	// all of them chosen, listed by artist
 						wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
 						WizardPage uploading = Assert.IsType<UploadMp3Device.UploadingPage>(wizard.TestCurrentPage);
 						Assert.True(Until(() => uploading.NextEnabled, 20000));	// Complete: the copy is done
+						UIObject bar = uploading["progress"], fill = bar["progressbar.percentage"]["progressbar.fill"];
+						Assert.Equal(bar.ItemRect.Right, fill.ItemRect.Right);	// the bar filled to its end
 
 						string[] copied = Directory.GetFiles(player, "*.mp3", SearchOption.AllDirectories);
 						Assert.Equal(3, copied.Length);

@@ -105,9 +105,10 @@ namespace CommonUIManaged
 			get
 			{
 				// a device released by ReleaseDeviceAndResources (the InterActual page's end) is made again at its next use
-				lock (this)
-					if (m_device == null && m_bDeviceReleased && !IsDisposed)
-						CreateDevice();
+				if (m_device == null && m_bDeviceReleased && !IsDisposed)
+					lock (this)
+						if (m_device == null)
+							CreateDevice();
 				return m_device;
 			}
 		}

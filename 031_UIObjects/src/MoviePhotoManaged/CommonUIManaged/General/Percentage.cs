@@ -10,6 +10,7 @@ namespace CommonUIManaged.UIObjects
 	{
 		private bool bSetWidthMax = false;
 		private bool bSetHeightMax = false;
+		private volatile bool bMoved = false;
 
 		public Percentage(UIObject parent, XmlNode node, int iAssembly) : base(parent, node, iAssembly)
 		{
@@ -67,14 +68,19 @@ namespace CommonUIManaged.UIObjects
 		public void UpdateItemRect(Rectangle rect)
 		{
 			OriginalRect = rect;
-			foreach (UIObject child in ChildList())	// its art (the Bitmap in it) is drawn where it now is
-				child.ResizeRelative(ResourceManager.theResourceManager.ResizeEngine);
-			AcquireUIResource();
+			bMoved = true;	// its art (the Bitmap in it) is placed there at the next drawing (SetPos comes from the job's thread)
 		}
 
 		/// <summary>The bar slides in from the left (ProgressBar.SetPos): its art shows only from its own place in the progress bar on.</summary>
 		public override void RenderChildren(Device device)
 		{
+			if (bMoved)
+			{
+				bMoved = false;
+				foreach (UIObject child in ChildList())
+					child.ResizeRelative(ResourceManager.theResourceManager.ResizeEngine);
+				AcquireUIResource();
+			}
 			Viewport full = device.Viewport;
 			Viewport clip = full;
 			clip.X = UIParent.ItemRect.X + OffsetLeft;
