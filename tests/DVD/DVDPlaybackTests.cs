@@ -129,7 +129,7 @@ namespace Program.Tests.DVD
 		}
 
 		// A click of the mouse at a point of the window, as the window hands it on (the view reads where the cursor is).
-		static void ClickAt(UIObject o)
+		internal static void ClickAt(UIObject o)
 		{
 			Rectangle r = o.ItemRect;
 			Point pt = new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
@@ -628,17 +628,20 @@ namespace Program.Tests.DVD
 			}
 		}
 
+		// A DVD with enhanced pages: InterActual/index.htm (titled Extras) on the disc
+		static void InterActualDvd(string disc)
+		{
+			Dvd(1, 1)(disc);
+			Directory.CreateDirectory(Path.Combine(disc, "InterActual"));
+			File.WriteAllText(Path.Combine(disc, "InterActual", "index.htm"), "<html><head><title>Extras</title></head><body>Bonus</body></html>");
+		}
+
 		// Back from the enhanced pages (the InterActual player releases the device as it ends): the DVD screen is drawn again;
 		// playing, the control pane's Options menu starts with Eject
 		[Fact]
 		public void BackFromTheEnhancedPagesTheDVDScreenIsDrawnAgain()
 		{
-			Drive('M', disc =>
-			{
-				Dvd(1, 1)(disc);
-				Directory.CreateDirectory(Path.Combine(disc, "InterActual"));
-				File.WriteAllText(Path.Combine(disc, "InterActual", "index.htm"), "<html><body>Bonus</body></html>");
-			});
+			Drive('M', InterActualDvd);
 			using (DMXStart dmx = new DMXStart())
 			{
 				UIObject menu = Open(dmx), disc = DiscButton(menu, "M");
@@ -664,12 +667,7 @@ namespace Program.Tests.DVD
 		[Fact]
 		public void PCFeaturesOpensTheEnhancedPagesOfAnInterActualDisc()
 		{
-			Drive('M', disc =>
-			{
-				Dvd(1, 1)(disc);
-				Directory.CreateDirectory(Path.Combine(disc, "InterActual"));
-				File.WriteAllText(Path.Combine(disc, "InterActual", "index.htm"), "<html><head><title>Extras</title></head><body>Bonus</body></html>");
-			});
+			Drive('M', InterActualDvd);
 			using (DMXStart dmx = new DMXStart())
 			{
 				Click(Open(dmx), "play.pc.button");

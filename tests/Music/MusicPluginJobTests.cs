@@ -199,7 +199,7 @@ namespace Program.Tests.Music
 					MyMusic.Plugin.TrackPane tracks = OpenAlbum(dmx, OpenMyMusic(dmx), album);
 					TrackButton one = tracks["track.list"].Children.Values.OfType<TrackButton>().Single();
 					one.RaiseDoubleClickEvent(one, EventArgs.Empty);
-					Pane playing = Assert.IsType<MyMusic.Plugin.MusicPlaybackPane>(dmx.App.View.CurrentPane);
+					Assert.IsType<MyMusic.Plugin.MusicPlaybackPane>(dmx.App.View.CurrentPane);
 					VelmeNix.Panes.ControlPane control = ((VelmeNix.App.DMXView)dmx.App.View).ControlPane;
 					Assert.True(Until(() => D3DApp.AudioPlayer.IsPlaying(), 2000));
 					control.RaiseClickEvent(control["transport.stop"], EventArgs.Empty);
@@ -211,11 +211,7 @@ namespace Program.Tests.Music
 					Assert.Same(tracks, dmx.App.View.CurrentPane);
 					UIObject art = dmx.App.View.DMXFollowMePane["album.art"];
 					Assert.True(Until(() => dmx.App.View.DMXFollowMePane.Visible, 2000), "mini player shown");
-					System.Drawing.Point pt = new System.Drawing.Point(art.ItemRect.X + art.ItemRect.Width / 2, art.ItemRect.Y + art.ItemRect.Height / 2);
-					Cursor.Position = D3DApp.theApp.PointToScreen(pt);
-					foreach (string m in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })	// the click, as the window hands it on
-						typeof(Control).GetMethod(m, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-							.Invoke(D3DApp.theApp, new object[] { new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0) });
+					Program.Tests.DVD.DVDPlaybackTests.ClickAt(art);
 					Assert.True(Until(() => dmx.App.View.CurrentPane is MyMusic.Plugin.MusicPlaybackPane, 5000), "the now-playing pane");
 					control.RaiseClickEvent(control["transport.stop"], EventArgs.Empty);
 				}
