@@ -225,6 +225,48 @@ namespace Program.Tests.Pictures
 			}
 		}
 
+		// an empty name: the box says so, Enter answers it, and the keys come back to the window: the new name is typed
+		[Fact]
+		public void AfterTheBoxOfAnEmptyNameTheNewNameIsTyped()
+		{
+			using (DMXStart dmx = new DMXStart())
+			using (Timer enter = new Timer { Interval = 100 })
+			{
+				MyPictures.MyPicturesPane pane = Open(dmx, "photo1.jpg");
+				pane.OnEdit(null, EventArgs.Empty);
+				dmx.Pump();
+				MyPictures.ModifyPicturePane edit = (MyPictures.ModifyPicturePane)D3DApp.theApp.CurrentPane;
+				edit.RaiseClickEvent(edit["rename.file"], EventArgs.Empty);
+				dmx.Pump();
+				MyPictures.RenamePicturePane rename = (MyPictures.RenamePicturePane)D3DApp.theApp.CurrentPane;
+				Edit name = (Edit)rename["new.name"];
+				DMXStart.Xdotool("mousemove 400 300");	// over the window, and the box centred on it, on no button
+				name.Name = "";
+				enter.Tick += delegate
+				{
+					if (!Application.OpenForms.OfType<MessageBoxEx>().Any(b => b.Visible))
+						return;
+					enter.Stop();
+					DMXStart.Xdotool("key Return");
+				};
+				enter.Start();
+				try
+				{
+					rename.RaiseClickEvent(rename["ok.button"], EventArgs.Empty);
+					Assert.Equal("photo1", name.Name);	// the box was answered: the name is given back
+					dmx.Pump();	// the box's windows leave the screen
+					DMXStart.Xdotool("type x");
+					Assert.True(Until(dmx, () => name.Name == "photo1x", 3000), "typed after the box: " + name.Name);
+					rename.RaiseClickEvent(rename["ok.button"], EventArgs.Empty);
+					Assert.True(File.Exists(Path.Combine(m_home, "photo1x.jpg")));
+				}
+				finally
+				{
+					DMXStart.Xdotool("mousemove 1023 767");	// off the windows of later tests
+				}
+			}
+		}
+
 		// the thumb of My Pictures' list that shows the picture, double-clicked as the user does (its first click chooses it)
 		private static void DoubleClick(MyPictures.MyPicturesPane pane, string name)
 		{

@@ -349,6 +349,14 @@ namespace CommonUIManaged
 			}
 		}
 
+		/// <summary>A click on the window gives it the keys when it has lost them (after a box), as Windows activates the window clicked.</summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			if (!ContainsFocus)
+				Focus();
+			base.OnMouseDown(e);
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			Draw();

@@ -177,7 +177,10 @@ namespace CommonUIManaged.UIObjects
 		public void BringAppForeGround()
 		{
 			if (D3DApp.theApp != null)
+			{
 				D3DApp.theApp.Activate();
+				D3DApp.theApp.Focus();	// the keys come back to the window: Activate alone leaves them with no one where no window manager hands them on
+			}
 		}
 
 		/// <summary>Lets the waiting caller go: the box closes, as cancelled when no button was pressed.</summary>
