@@ -478,7 +478,9 @@ namespace BelleNex
 		public bool KeyboardSupport { set { } }
 		public bool MouseSupport { set { } }
 		public uint Monitor { set { } }
-		public PICTURE_CONTROL PictureControl { get; set; }
+		// the renderer takes the five picture adjustments (the values given are kept; nothing is drawn, so they change no frame)
+		public PICTURE_CONTROL PictureControl { get; set; } = new PICTURE_CONTROL { Flags = (int)(PICTURE_CONTROL_FLAG.eContrast | PICTURE_CONTROL_FLAG.eBrightness
+			| PICTURE_CONTROL_FLAG.eHue | PICTURE_CONTROL_FLAG.eSaturation | PICTURE_CONTROL_FLAG.eGamma) };
 
 		// IPlayerBuilder: the one audio renderer of the machine (analogue: no S/PDIF pass-through); the decoder decodes to PCM and
 		// down-mixes to each speaker layout or headphones
