@@ -200,19 +200,25 @@ namespace Program.Tests.Pictures
 			}
 		}
 
+		// photo1.jpg chosen, Edit, then its Rename: the rename pane, over the edit pane
+		private MyPictures.RenamePicturePane OpenRename(DMXStart dmx, out MyPictures.ModifyPicturePane edit)
+		{
+			Open(dmx, "photo1.jpg").OnEdit(null, EventArgs.Empty);
+			dmx.Pump();
+			edit = (MyPictures.ModifyPicturePane)D3DApp.theApp.CurrentPane;
+			edit.RaiseClickEvent(edit["rename.file"], EventArgs.Empty);
+			dmx.Pump();
+			return (MyPictures.RenamePicturePane)D3DApp.theApp.CurrentPane;
+		}
+
 		[Fact]
 		public void RenameGivesThePictureTheNewName()
 		{
 			using (BoxGuard boxes = new BoxGuard())
 			using (DMXStart dmx = new DMXStart())
 			{
-				MyPictures.MyPicturesPane pane = Open(dmx, "photo1.jpg");
-				pane.OnEdit(null, EventArgs.Empty);
-				dmx.Pump();
-				MyPictures.ModifyPicturePane edit = (MyPictures.ModifyPicturePane)D3DApp.theApp.CurrentPane;
-				edit.RaiseClickEvent(edit["rename.file"], EventArgs.Empty);
-				dmx.Pump();
-				MyPictures.RenamePicturePane rename = (MyPictures.RenamePicturePane)D3DApp.theApp.CurrentPane;
+				MyPictures.ModifyPicturePane edit;
+				MyPictures.RenamePicturePane rename = OpenRename(dmx, out edit);
 				((Edit)rename["new.name"]).Name = "holiday";
 				rename.RaiseClickEvent(rename["ok.button"], EventArgs.Empty);
 				dmx.Pump();
@@ -232,13 +238,7 @@ namespace Program.Tests.Pictures
 			using (DMXStart dmx = new DMXStart())
 			using (Timer enter = new Timer { Interval = 100 })
 			{
-				MyPictures.MyPicturesPane pane = Open(dmx, "photo1.jpg");
-				pane.OnEdit(null, EventArgs.Empty);
-				dmx.Pump();
-				MyPictures.ModifyPicturePane edit = (MyPictures.ModifyPicturePane)D3DApp.theApp.CurrentPane;
-				edit.RaiseClickEvent(edit["rename.file"], EventArgs.Empty);
-				dmx.Pump();
-				MyPictures.RenamePicturePane rename = (MyPictures.RenamePicturePane)D3DApp.theApp.CurrentPane;
+				MyPictures.RenamePicturePane rename = OpenRename(dmx, out _);
 				Edit name = (Edit)rename["new.name"];
 				DMXStart.Xdotool("mousemove 400 300");	// over the window, and the box centred on it, on no button
 				name.Name = "";
