@@ -676,5 +676,32 @@ namespace Program.Tests.DVD
 				Assert.True(Until(() => browser.LocationName == "Extras", 5000), browser.LocationURL);
 			}
 		}
+
+		// The page holds the keys; left by a real BackSpace, the keys reach the DVD screen again with no click
+		[Fact]
+		public void BackFromTheEnhancedPagesTheKeysReachTheDVDScreen()
+		{
+			Drive('M', InterActualDvd);
+			Drive('N', Dvd(1, 1));
+			using (DMXStart dmx = new DMXStart())
+			{
+				UIObject menu = Open(dmx);
+				Click(menu, "play.pc.button");
+				AxSHDocVw.AxWebBrowser browser = (AxSHDocVw.AxWebBrowser)((BrowserPane)D3DApp.theApp.CurrentPane["IAPlayer"]).EmbeddedBrowser;
+				Assert.True(Until(() => browser.LocationName == "Extras" && browser.ContainsFocus, 5000), "the page has the keys");
+				DMXStart.Xdotool("mousemove 400 300");	// over the window
+				try
+				{
+					DMXStart.Xdotool("key BackSpace");
+					Assert.True(Until(() => D3DApp.theApp.CurrentPane == menu, 5000), "back on the DVD screen");
+					DMXStart.Xdotool("key Right");
+					Assert.True(Until(() => DiscButton(menu, "N").HasFocus, 3000), "Right moves to the next disc");
+				}
+				finally
+				{
+					DMXStart.Xdotool("mousemove 1023 767");	// off the windows of later tests
+				}
+			}
+		}
 	}
 }

@@ -360,8 +360,11 @@ namespace CommonUIManaged.UIObjects
 				}
 
 				// Dispose all browser properties
+				bool hadKeys = axWebBrowser1.ContainsFocus;
 				axWebBrowser1.Dispose();
 				axWebBrowser1 = null;
+				if (hadKeys)
+					D3DApp.theApp.Focus();	// the keys go back to the window, as Windows hands them to the parent of a focused window destroyed
 			}
 
 			if (region != null)
