@@ -141,7 +141,7 @@ namespace Program.Tests.DVD
 		}
 
 		// The colour the next frame has at the middle of the object.
-		static Color Drawn(UIObject o)
+		internal static Color Drawn(UIObject o)
 		{
 			string shot = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
 			D3DApp.theApp.Draw();

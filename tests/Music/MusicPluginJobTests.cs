@@ -223,6 +223,46 @@ namespace Program.Tests.Music
 			}
 		}
 
+		// The now-playing pane's Visualization, then the toolbar's Back: the visualization follows the user and the now-playing
+		// pane is the page again, drawn as before; a track that ends on the visualization also goes back to it
+		// (VisualizationPane.OnStateChanged)
+		[Theory]
+		[InlineData(30, true)]
+		[InlineData(2, false)]
+		public void BackOrTheTracksEndFromTheVisualizationShowsTheNowPlayingPane(int seconds, bool back)
+		{
+			string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "visual-" + Guid.NewGuid().ToString("N"))).FullName;
+			string album = "Visual " + Path.GetFileName(dir).Substring(7, 8);
+			string file = MusicFiles.Mp3(dir, "v1", "One", "Hal Hart", album, "Jazz", "1", seconds, 8);
+			try
+			{
+				using (DMXStart dmx = new DMXStart())
+				{
+					new MediaHandlerImpl().AddFileToMediaLibrary(file);
+					TrackButton one = OpenAlbum(dmx, OpenMyMusic(dmx), album)["track.list"].Children.Values.OfType<TrackButton>().Single();
+					one.RaiseDoubleClickEvent(one, EventArgs.Empty);
+					MyMusic.Plugin.MusicPlaybackPane now = Assert.IsType<MyMusic.Plugin.MusicPlaybackPane>(dmx.App.View.CurrentPane);
+					Assert.True(Until(() => D3DApp.AudioPlayer.IsPlaying(), 2000));
+					System.Drawing.Color import = Program.Tests.DVD.DVDPlaybackTests.Drawn(now["acquire.button"]);
+					now.RaiseClickEvent(now["visualization"], EventArgs.Empty);
+					Assert.IsType<MyMusic.Plugin.VisualizationPane>(dmx.App.View.CurrentPane);
+					if (back)
+					{
+						VelmeNix.Panes.TransPane toolbar = ((VelmeNix.App.DMXView)dmx.App.View).TransPane;
+						toolbar.RaiseClickEvent(toolbar["toolbar.back"], EventArgs.Empty);
+					}
+					Assert.True(Until(() => dmx.App.View.CurrentPane == now, 5000), "the now-playing pane");
+					Assert.Equal(import, Program.Tests.DVD.DVDPlaybackTests.Drawn(now["acquire.button"]));	// shown, and nothing over it
+					D3DApp.AudioPlayer.Stop();
+				}
+			}
+			finally
+			{
+				new AudioPlayer().RemoveTrackFromMediaLibrary(new AudioPlayer().NewMedia(file));
+				Directory.Delete(dir, true);
+			}
+		}
+
 		// My Music's Settings: the General page's music folder chosen in the folder picker, kept by OK and shown again
 		[Fact]
 		public void MusicFolderChosenOnMyMusicsGeneralSettingsPageIsKept()

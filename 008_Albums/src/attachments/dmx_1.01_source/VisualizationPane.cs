@@ -93,6 +93,11 @@ namespace MyMusic.Plugin
 			mPlayHandler = handler;
 			mPlayHandler.AttachClickEvent(new EventHandler(OnVisualizationClicked));
 			m_bIsCD = isCD;
+			if (D3DApp.AudioPlayer != null)
+			{
+				D3DApp.AudioPlayer.OnAudioPlayerStateChanged -= new AudioPlayer.AudioPlayerStateChanged(OnStateChanged);
+				D3DApp.AudioPlayer.OnAudioPlayerStateChanged += new AudioPlayer.AudioPlayerStateChanged(OnStateChanged);
+			}
 
 			((VelmeNix.App.DMXView)D3DApp.theApp.View).SetTransPanVisible(true);
 			

@@ -95,6 +95,13 @@ namespace CommonUIManaged.Engine
 				return;
 			Add(followMe);
 			followMe.SetToFollowMe();
+			if (D3DApp.theApp.View.CurrentPane == followMe.GetAttachedPane())
+			{
+				// the page goes back to the pane that called it, as View.ShowPreviousPane(UIObject) does
+				D3DApp.theApp.View.CurrentPane = followMe.GetCallerPane();
+				D3DApp.theApp.View.CurrentPane.OnActivate();
+				D3DApp.theApp.View.CurrentPane.ShowPane();
+			}
 			if (bShow)
 				D3DApp.theApp.View.DMXFollowMePane = followMe.GetAttachedPane();
 		}
