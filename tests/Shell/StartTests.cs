@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using CommonUIManaged;
 using CommonUIManaged.Engine;
 using CommonUIManaged.UIObjects;
@@ -69,7 +70,8 @@ namespace Program.Tests.Shell
 			{
 				VelmeNix.App.DMXView view = (VelmeNix.App.DMXView)dmx.App.View;
 				Text time = (Text)view.TimePane["time"];
-				Assert.True(dmx.Until(() => time.Name == System.DateTime.Now.ToString("F"), 3000));
+				// the clock shows the time of its last tick: a second or two before the check is still now
+				Assert.True(dmx.Until(() => new[] { 0, -1, -2 }.Any(s => time.Name == System.DateTime.Now.AddSeconds(s).ToString("F")), 3000));
 				Assert.Equal(System.Environment.UserName, ((Text)view.UserPane["User"]).Name);
 				view.LaunchSettings();
 				Assert.True(dmx.Until(() => !view.TimePane.Visible && !view.UserPane.Visible, 2000));
