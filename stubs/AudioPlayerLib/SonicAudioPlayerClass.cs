@@ -83,7 +83,15 @@ namespace AudioPlayerLib
 		static string LibraryFile { get { return Path.Combine(DataFolder, "MediaLibrary.txt"); } }
 		static string PlaylistFile { get { return Path.Combine(DataFolder, "Playlists.txt"); } }
 
-		void Raise(Action a) { if (context != null) context.Post(o => a(), null); else a(); }
+		// events reach the listeners in the order raised: each post runs the oldest one waiting, as Mono's WinForms queue
+		// can reorder posts when it grows (a full ring of 10 copied as it lies)
+		readonly Queue<Action> raised = new Queue<Action>();
+		void Raise(Action a)
+		{
+			if (context == null) { a(); return; }
+			lock (raised) raised.Enqueue(a);
+			context.Post(o => { Action next; lock (raised) next = raised.Dequeue(); next(); }, null);
+		}
 
 		// ---- library and play lists ----
 

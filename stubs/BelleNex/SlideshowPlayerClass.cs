@@ -74,7 +74,15 @@ namespace BelleNex
 			return Math.Max(1, s.SlideDuration) + Math.Max(0, s.TransitionDuration);
 		}
 
-		void Raise(Action a) { if (context != null) context.Post(o => a(), null); else a(); }
+		// events reach the listeners in the order raised: each post runs the oldest one waiting, as Mono's WinForms queue
+		// can reorder posts when it grows (a full ring of 10 copied as it lies)
+		readonly Queue<Action> raised = new Queue<Action>();
+		void Raise(Action a)
+		{
+			if (context == null) { a(); return; }
+			lock (raised) raised.Enqueue(a);
+			context.Post(o => { Action next; lock (raised) next = raised.Dequeue(); next(); }, null);
+		}
 
 		void State(GRAPH_STATE st) { Raise(() => { if (event_state != null) event_state(st); }); }
 

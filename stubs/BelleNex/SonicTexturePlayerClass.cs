@@ -6,6 +6,7 @@
 // SaveBookmark/GetBookmarks keep bookmarks in BookmarkFile. A DVD's menu is its list of titles without a picture (see Menu). A disc rated above ParentalLevel (Disc.Level) plays only when
 // the user_action event (error 273) answers USER_ACTION_YES; a DVD out of the drive's region raises error 4 and does not play. No video is decoded: the frame is blank.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -126,9 +127,14 @@ namespace BelleNex
 			}
 		}
 
+		// events reach the listeners in the order raised: each post runs the oldest one waiting, as Mono's WinForms queue
+		// can reorder posts when it grows (a full ring of 10 copied as it lies)
+		readonly Queue<Action> raised = new Queue<Action>();
 		void Raise(Action a)
 		{
-			if (context != null) context.Post(o => a(), null); else a();
+			if (context == null) { a(); return; }
+			lock (raised) raised.Enqueue(a);
+			context.Post(o => { Action next; lock (raised) next = raised.Dequeue(); next(); }, null);
 		}
 
 		// Opens the disc; false (and the error event) when the path holds nothing to play.

@@ -96,6 +96,9 @@ namespace Program.Tests.Engine
 
 		public void Dispose()
 		{
+			// as DMXStart: the program's end would stop its players with the process; here the next test's window would get their time
+			if (Window != null && Window.player != null)
+				Window.player.Stop();
 			try
 			{
 				BackManager.theBackManager.BackToLast();

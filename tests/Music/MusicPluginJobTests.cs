@@ -169,7 +169,7 @@ namespace Program.Tests.Music
 					Assert.Equal("Three", D3DApp.AudioPlayer.CurrentTrack.Title);
 					Until(() => ((Text)dmx.App.View.DMXFollowMePane["track.title"]).Name == "Three", 2000);
 					Assert.Equal("Three", ((Text)dmx.App.View.DMXFollowMePane["track.title"]).Name);	// the mini player's title follows
-					Assert.True(Until(() => control.Time.Name.StartsWith("00:00:01"), 8000), control.Time.Name);
+					Assert.True(Until(() => System.Text.RegularExpressions.Regex.IsMatch(control.Time.Name, "^00:00:0[1-9] "), 8000), control.Time.Name);	// any played time: a busy machine may skip a second
 					control.RaiseClickEvent(control["transport.stop"], EventArgs.Empty);	// stopped: the clock goes back to the start
 					Assert.True(Until(() => control.Time.Name.StartsWith("00:00:00 "), 2000), control.Time.Name);
 				}

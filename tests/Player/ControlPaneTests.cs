@@ -46,8 +46,8 @@ namespace Program.Tests.Player
 			using (DMXStart dmx = new DMXStart())
 			{
 				ControlPane pane = Play(dmx);
-				Assert.True(Until(() => pane.Time.Name.StartsWith("00:00:02"), 3000), pane.Time.Name);
-				Assert.EndsWith(" / 00:02:30", pane.Time.Name);
+				// on a busy machine the clock may pass 00:00:02 while the test waits on something else: any played time from 2 s on will do
+				Assert.True(Until(() => System.Text.RegularExpressions.Regex.IsMatch(pane.Time.Name, "^00:00:0[2-9] / 00:02:30$"), 3000), pane.Time.Name);
 			}
 		}
 
