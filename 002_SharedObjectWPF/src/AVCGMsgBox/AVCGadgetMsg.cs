@@ -383,6 +383,7 @@ namespace AVCGMsgBox
 
                 //save the icon in this stream
                 icon.Save(iconStream);
+                iconStream.Position = 0;
 
                 bmpImage = new BitmapImage();
                 bmpImage.BeginInit();
