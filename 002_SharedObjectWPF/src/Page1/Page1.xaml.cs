@@ -119,13 +119,13 @@ namespace AVCGadgetWPF
         void m_fMidLayer_OnFMLProgress(int dwMode, int lPercent, int nTotal, int nCurrent, int lTimeLeftSecond, string bszSrcFile, string bszDstFile)
         {
             MainThreadOnFMLProgress(dwMode, lPercent,  nTotal,  nCurrent, lTimeLeftSecond,  bszSrcFile,  bszDstFile);      
-            OnProgress(dwMode, lPercent, nTotal, nCurrent, lTimeLeftSecond);
+            OnProgress?.Invoke(dwMode, lPercent, nTotal, nCurrent, lTimeLeftSecond);
         }
 
         void m_fMidLayer_OnFMLDeviceDisconnect(string bszDeviceID)
         {
             MainThreadOnFMLDeviceDisconnect(bszDeviceID);
-            OnDeviceDisconnect(bszDeviceID);
+            OnDeviceDisconnect?.Invoke(bszDeviceID);
         }
 
         void m_fMidLayer_OnFMLDeviceConnect(string bszDeviceID)
@@ -144,7 +144,7 @@ namespace AVCGadgetWPF
         void m_fMidLayer_OnFMLFinished(int lMode)
         {
             MainThreadOnFMLFinished(lMode);
-            OnFinished(lMode);
+            OnFinished?.Invoke(lMode);
         }
 
         void m_fMidLayer_OnFMLConvertModeChange(int lConvertMode)
