@@ -149,7 +149,9 @@ namespace AVCSettings
         {
             RegistryKey rKey = Registry.CurrentUser.OpenSubKey(m_strKey);
 
-            m_nCurMode = (Int32)rKey.GetValue(m_strValueName);
+            object oValue = (rKey != null) ? rKey.GetValue(m_strValueName) : null;
+            if (oValue != null)
+                m_nCurMode = (Int32)oValue;
 
             return m_nCurMode;
         }
