@@ -273,20 +273,27 @@ namespace MyVideos.Panes
         public void OnDiscDeviceSelectionChanged(object sender, System.EventArgs e)
         {
 
-            ComboBox comboBox = m_children["setting.videodisk.devicecombo"] as ComboBox;
+            ComboBoxWithTips comboBox = m_children["setting.videodisk.devicecombo"] as ComboBoxWithTips;
 
             int index = comboBox.SelectedIndex;
             int iOffset = 0;
             if (!SettingArgu.CanBurnDVD(index))
                 iOffset = 1;
 
-            comboBox = m_children["setting.videodisk.disktype.videocombo"] as ComboBox;
+            comboBox = m_children["setting.videodisk.disktype.videocombo"] as ComboBoxWithTips;
             comboBox.ClearElements();
+            StringCollection titles = new StringCollection();
             for (int i = iOffset; i < PictureStyleString.Count; i++)
             {
                 string temp = ResourceManager.theResourceManager.GetString(base.Assembly, PictureStyleString[i]);
                 comboBox.AddElement(temp);
+
+                titles.Add(PictureStyleStringTips[i]);
             }
+            comboBox.SetTitles(titles);
+
+            index = SettingArgu.GeneralSetting_VideoDisc_DiscType - iOffset;
+            comboBox.SelectedIndex = (index >= 0 && index < comboBox.ElementCount) ? index : 0;
 
         }
         protected override void OnOK(object o, System.EventArgs e)
