@@ -61,6 +61,7 @@ namespace BurnWizard.AudioDVD
 
                 m_trackList.CreateTrackList(trackList);
                 AddAssets(theSelectedList);
+                m_trackList.ItemSelectChanged -= OnSelectionChanged;
                 m_trackList.ItemSelectChanged += OnSelectionChanged;
             }
             NextEnabled = UpdateBitBudget();
