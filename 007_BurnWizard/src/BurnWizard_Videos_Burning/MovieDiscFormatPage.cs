@@ -78,7 +78,7 @@ namespace BurnWizard.Videos
 			}
             
 			// select
-            int index = (int)Options.DiscType;
+            int index = (int)Options.DiscType - (canCDWrite ? 0 : 1);
 			if(index < m_cbOptions.ElementCount &&  index >= 0)
 			{
 				m_cbOptions.SelectedIndex = index;
@@ -98,7 +98,7 @@ namespace BurnWizard.Videos
 		/// </summary>
 		protected void OnDiscFormatChanged(object sender, EventArgs e)
 		{
-			switch (m_cbOptions.SelectedIndex)
+			switch (m_cbOptions.SelectedIndex + (Burner.CanDVD ? 0 : 1))
 			{
 				case 0:
 					Options.DiscType = BurnOptions.DISC_TYPE.DVD;
