@@ -381,6 +381,24 @@ namespace Program.Tests.BurnWizardPlugin
 				});
 		}
 
+		// The reminder answered Cancel: the burn does not start.
+		[Fact]
+		public void BurnReminderCancelledBurnsNothing()
+		{
+			string one = BurnEngineTests.MakeWav(m_Root, "one.wav", 1);
+			SettingArgu.NeedRemindBurning = true;
+			using (Program.Tests.Music.Boxes boxes = new Program.Tests.Music.Boxes(System.Windows.Forms.DialogResult.Cancel))
+				InDMX(dmx =>
+				{
+					Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + one);
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+					Assert.Contains("Burning takes a while", Assert.Single(boxes.Shown));
+					Assert.False(D3DApp.theApp.InProgress);
+					Assert.False(Directory.Exists(Path.Combine(m_Root, "Devices", "D", "disc")));
+				});
+		}
+
 		// Cancel while the recorder writes (128 KB a second): the burn stops, the wizard goes home, the disc stays blank.
 		[Fact]
 		public void CancelStopsTheBurnAndLeavesTheDiscBlank()

@@ -123,6 +123,11 @@ namespace BurnWizard.Controls
                 {
                     SettingArgu.NeedRemindBurning = false;
                 }
+                if (result == System.Windows.Forms.DialogResult.Cancel)
+                {
+                    D3DApp.theApp.InProgress = false;
+                    return;
+                }
             }
 
             ThreadPool.QueueUserWorkItem(new WaitCallback(Burn));
