@@ -399,6 +399,29 @@ namespace Program.Tests.BurnWizardPlugin
 				});
 		}
 
+		// Another copy onto the written disc: the erase prompt answered Cancel keeps the disc as it is and burns nothing.
+		[Fact]
+		public void EraseCancelledKeepsTheWrittenDisc()
+		{
+			string one = BurnEngineTests.MakeWav(m_Root, "one.wav", 1);
+			string disc = Path.Combine(m_Root, "Devices", "D", "disc");
+			BurnEngineTests.MakeDrive(m_Root, "D", "CD", "type=CD-RW;blank=1");
+			using (Program.Tests.Music.Boxes boxes = new Program.Tests.Music.Boxes(System.Windows.Forms.DialogResult.Cancel))
+				InDMX(dmx =>
+				{
+					Wizard wizard = OpenMusicCD(dmx, "One||A||X||" + one);
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+					UIObject another = Burnt(wizard)["another"]["another.burn.button"];
+					another.RaiseClickEvent(another, EventArgs.Empty);
+					File.WriteAllText(Path.Combine(disc, "kept.txt"), "");
+					wizard.RaiseClickEvent(wizard["next.button"], EventArgs.Empty);
+					Assert.Contains("Erase it and burn?", Assert.Single(boxes.Shown));
+					Until(() => !D3DApp.theApp.InProgress, 10000);
+					Assert.True(File.Exists(Path.Combine(disc, "kept.txt")));
+				});
+		}
+
 		// Cancel while the recorder writes (128 KB a second): the burn stops, the wizard goes home, the disc stays blank.
 		[Fact]
 		public void CancelStopsTheBurnAndLeavesTheDiscBlank()

@@ -124,7 +124,7 @@ namespace BurnWizard.Controls
                             title = ResourceManager.theResourceManager.GetString(Assembly, "error.nodisc.caption");
                             text = ResourceManager.theResourceManager.GetString(Assembly, "error.nodisc.content");
                             string disctype = "";
-                            if (Options.IsDVDProject)
+                            if (IsDVDProject)
                             {
                                 disctype = ResourceManager.theResourceManager.GetString(Assembly, "text.dvd");
                             }
@@ -230,7 +230,7 @@ namespace BurnWizard.Controls
                 string prompt = ResourceManager.theResourceManager.GetString(Assembly, "erase.prompt.text");
                 DialogResult result = MessageBox.Show(prompt, warning, MessageBox.DMXMessageBoxButtons.ButtonOKCancel);
 
-                if (result == DialogResult.No)
+                if (result == DialogResult.No || result == DialogResult.Cancel)
                 {
                     return false;
                 }
