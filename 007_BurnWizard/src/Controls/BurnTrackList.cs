@@ -59,6 +59,12 @@ namespace BurnWizard.Controls
 			strList.CopyTo(strArray,0);
 			m_titleList = new StringCollection();
 			m_titleList.AddRange(strArray);
+			m_artistList.Clear();
+			foreach (string s in strArray)
+			{
+				Burner.TrackString trackstring = new Burner.TrackString(s, Burner.TrackString.StringType.TITLE);
+				m_artistList.Add(trackstring.Artist+"||"+trackstring.Title+"||"+trackstring.Album+"||"+trackstring.FileInfo);
+			}
 
 			m_sortedMusicList.Clear();
 			m_sortedMusicList.AddRange(strArray);
