@@ -110,6 +110,7 @@ namespace MyMusic.Plugin
 			}
 			
 			mTracks = tracks;
+			mLastIndex = 0;
 			IsAudioCD = isAudioCD;
 			mTrackList.Receive(mTracks, new NullTrackSelectionManager());
 			mTrackList.Create();
