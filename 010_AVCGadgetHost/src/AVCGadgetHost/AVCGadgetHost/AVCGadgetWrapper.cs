@@ -59,10 +59,10 @@ namespace AVCGadgetHost
         [DispId(16)]
         void OnAvcMouseUpUC(object sender, MouseEventArgs e);
 
-        [DispId(15)]
+        [DispId(21)]
         void OnAvcMouseEnterUC(object sender, EventArgs e);
 
-        [DispId(16)]
+        [DispId(22)]
         void OnAvcMouseLeaveUC(object sender, EventArgs e);
 
         [DispId(17)]
