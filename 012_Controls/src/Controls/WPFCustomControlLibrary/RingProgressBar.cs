@@ -208,7 +208,7 @@ namespace WPFCustomControlLibrary
             //注册依赖属性
             TileSourceProperty = DependencyProperty.Register("TileSource", typeof(ImageSource), typeof(RingProgressBar), new FrameworkPropertyMetadata(default(PropertyChangedCallback)));
             IsShowCountProperty = DependencyProperty.Register("IsShowCount", typeof(bool), typeof(RingProgressBar), new FrameworkPropertyMetadata(DefaultIsShowCount));
-            CountStringProperty = DependencyProperty.Register("CountString", typeof(string), typeof(RingProgressBar), new FrameworkPropertyMetadata(DefaultCountString));
+            CountStringProperty = DependencyProperty.Register("CountString", typeof(string), typeof(RingProgressBar), new FrameworkPropertyMetadata(DefaultCountString, new PropertyChangedCallback(OnCountStringChanged)));
             CountStringChangedEvent = EventManager.RegisterRoutedEvent("CountStringChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<string>), typeof(RingProgressBar));
             TileCountProperty = DependencyProperty.Register("TileCount", typeof(int), typeof(RingProgressBar), new FrameworkPropertyMetadata(DefaultTileCount));
             MinimumProperty = DependencyProperty.Register("Minimum", typeof(decimal), typeof(RingProgressBar), new FrameworkPropertyMetadata(DefaultMinValue));
