@@ -27,7 +27,7 @@ namespace AVCStringLoader
                 RegistryKey subkey = localmachinekey.OpenSubKey(m_strRegLocalPath);
                 if (subkey != null)
                 {
-                    SZLOCATION = subkey.GetValue(m_strRegValueName).ToString();
+                    SZLOCATION = subkey.GetValue(m_strRegValueName, "").ToString();
                 }
 
                 //cannot found in reg, use default value
@@ -177,8 +177,8 @@ namespace AVCStringLoader
             }
 
             RegistryKey PathKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(REG_AVGADGET_KEY);
-            var szpath = PathKey.GetValue(REG_INSTALL_LOCATION).ToString();
-            if (szpath.Substring(szpath.Length - 1, 1) != "\\")
+            var szpath = PathKey != null ? PathKey.GetValue(REG_INSTALL_LOCATION, "").ToString() : "";
+            if (szpath.Length > 0 && szpath.Substring(szpath.Length - 1, 1) != "\\")
             {
                 szpath = szpath + "\\";
             }
