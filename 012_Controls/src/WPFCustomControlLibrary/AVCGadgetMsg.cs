@@ -293,7 +293,7 @@ namespace AVCGMsgBox
             {
                 // if contains 
                 AVCGButton ebtn = (AVCGButton)Enum.Parse(typeof(AVCGButton), btn);
-                if ((m_AVCGBtn & ebtn) == ebtn)
+                if ((m_AVCGBtn & ebtn) == ebtn && ebtn.ToString() == btn)
                 {
                     Button b = GetResource("AlertButton") as Button;
                     if (b != null)
@@ -368,6 +368,7 @@ namespace AVCGMsgBox
             {
                 System.IO.MemoryStream ms = new System.IO.MemoryStream();
                 icon.Save(ms);
+                ms.Position = 0;
 
                 tempIconRes = new BitmapImage();
                 tempIconRes.BeginInit();
