@@ -121,7 +121,7 @@ namespace DVDPlayback
 
                     if (child.ID.Equals("tooltip.title")
                         || child.ID.Equals("tooltip.tip"))
-                        return;
+                        continue;
                     Rectangle rcChild = child.OriginalRect;
 
                     rcChild.X = m_originalRect.X + child.OffsetLeft;
