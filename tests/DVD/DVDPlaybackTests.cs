@@ -537,6 +537,18 @@ namespace Program.Tests.DVD
 			return (VelmeNix.Panes.SettingItemPane)dmx.App.View.CurrentPane;
 		}
 
+		// No disc drive at all: OK on the General page (its drive list empty) goes back to the settings list.
+		[Fact]
+		public void TheGeneralPageTakesOKWithoutADiscDrive()
+		{
+			using (DMXStart dmx = new DMXStart())
+			{
+				VelmeNix.Panes.SettingItemPane page = Assert.IsType<DVDGeneralSettingPane>(Settings(dmx, "0"));
+				page.RaiseClickEvent(page["ok.button"], EventArgs.Empty);
+				Assert.IsType<VelmeNix.Panes.SettingsPane>(dmx.App.View.CurrentPane);
+			}
+		}
+
 		[Fact]
 		public void ASettingChangedOnTheDVDOptionPageIsKeptAfterARestart()
 		{

@@ -115,7 +115,8 @@ namespace DVDPlayback
         protected override void OnOK(object o, EventArgs e)
         {
             SettingArgu.DVDSetting_General_Mouse_Wheel = mouseWheelCombo.SelectedIndex;
-            SettingArgu.GeneralSetting_DVDPlayer_DefaultDriver = (string)DiscDriverString[defaultdriver.SelectedIndex];
+            if (defaultdriver != null && defaultdriver.SelectedIndex >= 0 && defaultdriver.SelectedIndex < DiscDriverString.Count)
+                SettingArgu.GeneralSetting_DVDPlayer_DefaultDriver = (string)DiscDriverString[defaultdriver.SelectedIndex];
             SettingArgu.GeneralSetting_DVDPlayer_InteractualContents = ConvertIndex(interactualCombo.SelectedIndex);
             base.OnOK(o, e);
         }
