@@ -49,6 +49,8 @@ namespace DVDPlayback.Controls
         public override bool Visible { get { return bVisible; } }
 
         System.Threading.Timer stateTimer;
+        SynchronizationContext m_uiContext  = null;
+        object m_timerState                 = null;
         
         public DMXDataGrid(UIObject parent, XmlNode node, int iAssembly) 
                     : base(parent, node, iAssembly)
@@ -210,6 +212,7 @@ namespace DVDPlayback.Controls
             {
                 stateTimer.Dispose();
                 stateTimer      = null;
+                m_timerState    = null;
             }
         }
 
@@ -218,7 +221,9 @@ namespace DVDPlayback.Controls
             // remove old one if there were any
             RemoveStateTimer();
 
+            m_uiContext                     = SynchronizationContext.Current;
             AutoResetEvent autoEvent        = new AutoResetEvent(false);
+            m_timerState                    = autoEvent;
             TimerCallback timerDelegate     = new TimerCallback(TimerProc);
 
             // Create a timer that fires after five seconds.
@@ -227,6 +232,18 @@ namespace DVDPlayback.Controls
 
         private void TimerProc(Object stateInfo)
         {
+            SynchronizationContext ctx = m_uiContext;
+            if (ctx != null)
+                ctx.Post(OnStateTimeout, stateInfo);
+            else
+                OnStateTimeout(stateInfo);
+        }
+
+        private void OnStateTimeout(object stateInfo)
+        {
+            if (stateInfo != m_timerState)
+                return;
+
             // remove time because the timer only needs to get called once
             if (stateTimer != null)
             {
