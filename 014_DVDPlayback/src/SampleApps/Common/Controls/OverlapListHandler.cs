@@ -108,7 +108,7 @@ namespace DVDPlayback.Controls
                 return;
             }
 
-            if (player.Path == null || player.DiskType(player.Path) != BelleNex.DISC_TYPE.DISC_TYPE_DVD_VIDEO)
+            if (player.Path == null || player.DiskType(player.Path) == BelleNex.DISC_TYPE.DISC_TYPE_DVD_VIDEO)
             {
                 return;
             }
