@@ -106,8 +106,11 @@ namespace DVDPlayback
         {
             if (null == mFocusItem || mFocusItem.Equals(mIAPlayer))
             {
-                mFocusItem = mBmpList;
-                mBmpList.SetFocus();
+                if (null != mBmpList)
+                {
+                    mFocusItem = mBmpList;
+                    mBmpList.SetFocus();
+                }
             }
             else if (mFocusItem.Equals(mBmpList))
             {
@@ -152,6 +155,7 @@ namespace DVDPlayback
             mIAPlayer.UpdateImageList -= new BrowserPane.UpdateImageListEvent(OnUpdateImageList);
             mIAPlayer.RemoveImageFromList -= new DVDPlayback.Controls.IAPlayer.RemoveImageFromListEvent(OnRemoveImageFromList);
             CommonUIManaged.D3DApp.theApp.MediaRemoved -= new CommonUIManaged.D3DApp.MediaRemovedHandler(OnMediaRemoved);
+            CommonUIManaged.D3DApp.theApp.IAUpgraded -= new CommonUIManaged.D3DApp.IAEventHandlerAfterUpgrade(OnIAUpgraded);
             CommonUIManaged.D3DApp.theApp.IsIAPlaying = false;
             if (null != UIParent)
             {
