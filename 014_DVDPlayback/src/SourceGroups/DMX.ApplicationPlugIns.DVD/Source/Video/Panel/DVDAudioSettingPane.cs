@@ -343,6 +343,12 @@ namespace DVDPlayback
 				defaultTexture = ResourceManager.theResourceManager.GetTexture(0, id);
 				if (defaultTexture != null)
 				{
+					if (m_bExtraUsage)
+					{
+						settingBitmap.Texture.Release();
+						m_bExtraUsage = false;
+					}
+
 					settingBitmap.Texture = (DirectUITexture)defaultTexture;
 					settingBitmap.ImageName = id;
 
