@@ -272,6 +272,8 @@ namespace MyPictures
                 string fitString = ResourceManager.theResourceManager.GetString(Assembly, PictureStyleString[i]);
                 pictureDropdown.AddElement(fitString);
             }            
+            index = SettingArgu.GeneralSetting_PictureDisc_DiscType - 6 - imageindex;
+            pictureDropdown.SelectedIndex = (index >= 0 && index < pictureDropdown.ElementCount) ? index : 0;
         }
 
         protected override void OnOK(object o, EventArgs e)
@@ -305,7 +307,10 @@ namespace MyPictures
                 //MenuStyle
                 ComboBox menuDropdown = m_children["setting.picdisk.menucombo"] as ComboBox;
                 index = menuDropdown.SelectedIndex;
-                SettingArgu.GeneralSetting_PictureDisc_MenuStyle = MenuStyleString[index];
+                if (MenuStyleString.Count > 0)
+                {
+                    SettingArgu.GeneralSetting_PictureDisc_MenuStyle = MenuStyleString[index];
+                }
                 
             }
 
