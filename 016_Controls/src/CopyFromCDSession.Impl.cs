@@ -29,6 +29,8 @@ namespace CDRip
         #region Protected Method
         protected override void SetDevice(String deviceName)
         {
+            if (String.IsNullOrEmpty(deviceName))
+                return;
             int count  = mReader.DeviceList.Length;
 			for (int i = 0; i < count; ++i)
 			{
