@@ -146,7 +146,7 @@ namespace CDRip
 
         private string CalculateDirPath()
         {
-            char[] pathSymbol = new char[] { '\\', '/', ':', '?', '"', '<', '>', '|' };
+            char[] pathSymbol = new char[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' };
             foreach (char ch in pathSymbol)
             {
                 this.Artist = this.Artist.Replace(ch, '-');
