@@ -103,7 +103,9 @@ namespace PrintWizard
             {
                 if (selectedPrinter != dlgPrint.PrinterSettings.PrinterName)
                 {
-                    m_nPrinterName.SelectedIndex = GetIndexFromPrinterName(dlgPrint.PrinterSettings.PrinterName);
+                    int index = GetIndexFromPrinterName(dlgPrint.PrinterSettings.PrinterName);
+                    if (-1 != index)
+                        m_nPrinterName.SelectedIndex = index;
                 }
                 if (dlgPrint.Document.DefaultPageSettings.Landscape)
                 {
@@ -145,6 +147,10 @@ namespace PrintWizard
             if (PrinterSettings.InstalledPrinters.Count < printer.Length)//some printers are lost
             {
                 PrinterError();
+                return;
+            }
+            if (-1 == m_nPrinterName.SelectedIndex)
+            {
                 return;
             }
             string s = printer[m_nPrinterName.SelectedIndex].ItemText;
