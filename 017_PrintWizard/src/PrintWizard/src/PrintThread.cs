@@ -84,8 +84,12 @@ namespace PrintWizard
 				CommonUIManaged.Engine.CommonUIManagedException error = new CommonUIManagedException(Assemly, "exception.printer.number");
 				ErrorMessageBox.ShowError(error);
 			}
-			catch
+			catch(ThreadAbortException)
 			{}
+			catch(Exception ex)
+			{
+				ErrorMessageBox.ShowError(ex);
+			}
 
 			finally
 			{
