@@ -43,7 +43,7 @@ namespace BelleNex
 			lock(this)
 			{
 				int index = 0;
-				int count = m_aEventSinkHelpers.Count;
+				int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				// Found the sink, so remove it from the sink list
 				while (index < count)
 				{
@@ -90,7 +90,7 @@ namespace BelleNex
 			lock(this)
 			{
 				int index = 0;
-				int count = m_aEventSinkHelpers.Count;
+				int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				// Found the sink, so remove it from the sink list
 				while (index < count)
 				{
@@ -137,7 +137,7 @@ namespace BelleNex
 			lock(this)
 			{
 				int index = 0;
-				int count = m_aEventSinkHelpers.Count;
+				int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				// Found the sink, so remove it from the sink list
 				while (index < count)
 				{
@@ -171,6 +171,21 @@ namespace BelleNex
 
 		public void Dispose()
 		{
+			lock (this)
+			{
+				if (m_ConnectionPoint != null)
+				{
+					int count = m_aEventSinkHelpers.Count;
+					for (int index = 0; index < count; index++)
+					{
+						_IDVDPlayerEvents_SinkHelper sinkHelper = (_IDVDPlayerEvents_SinkHelper)m_aEventSinkHelpers[index];
+						m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+					}
+					Marshal.ReleaseComObject(m_ConnectionPoint);
+					m_ConnectionPoint = null;
+					m_aEventSinkHelpers = null;
+				}
+			}
 			GC.SuppressFinalize(this);
 		}
 	}
