@@ -46,6 +46,10 @@ namespace BelleNex
             Monitor.Enter(this);
             try
             {
+                if (this.m_aEventSinkHelpers == null)
+                {
+                    return;
+                }
                 int count = this.m_aEventSinkHelpers.Count;
                 int num2 = 0;
                 if (0 < count)
@@ -83,6 +87,21 @@ namespace BelleNex
 
         public void Dispose()
         {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint != null)
+                {
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < count; index++)
+                    {
+                        IVideoThumbEvents_SinkHelper helper = (IVideoThumbEvents_SinkHelper)this.m_aEventSinkHelpers[index];
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
             GC.SuppressFinalize(this);
         }
     }
