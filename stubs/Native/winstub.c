@@ -571,6 +571,16 @@ EXPORT BOOL PostMessageA(void *window, uint32_t msg, intptr_t wParam, intptr_t l
 	return post_message(window, msg, wParam, lParam);
 }
 
+/* The answer comes as SendMessageA's does; a window here is never hung, so the time limit and flags change nothing. */
+EXPORT intptr_t SendMessageTimeoutA(void *window, uint32_t msg, intptr_t wParam, intptr_t lParam, uint32_t flags,
+				    uint32_t timeout, intptr_t *result)
+{
+	intptr_t r = send_message(window, msg, wParam, lParam);
+	if (result)
+		*result = r;
+	return 1;
+}
+
 /* Windows are WinForms windows here: the window manager owns their placement, so these change nothing. */
 EXPORT void *GetParent(void *window) { return NULL; }
 EXPORT void *SetParent(void *window, void *parent) { return NULL; }

@@ -85,6 +85,9 @@ namespace AVCHost64
         [DllImport("user32.dll", EntryPoint = "SendMessageA")]
         public static extern IntPtr SendMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
 
+        [DllImport("user32.dll", EntryPoint = "SendMessageTimeoutA")]
+        private static extern IntPtr SendMessageTimeout(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam, uint fuFlags, uint uTimeout, out IntPtr lpdwResult);
+
         [DllImport("user32.dll", EntryPoint = "PostMessageA")]
         public static extern int PostMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
 
@@ -122,7 +125,8 @@ namespace AVCHost64
         public static bool EnumWinPro(IntPtr hWnd, ref IntPtr lParam)
         {
             int msgID = RegisterWindowMessage("AVC_Init");
-            int nResult = (int)SendMessage(hWnd, msgID, IntPtr.Zero, IntPtr.Zero);
+            IntPtr lResult;
+            int nResult = (SendMessageTimeout(hWnd, msgID, IntPtr.Zero, IntPtr.Zero, 0x0002, 500, out lResult) != IntPtr.Zero) ? (int)lResult : 0;
             if (10251978 == nResult)
             {
                 lParam = hWnd;
