@@ -590,7 +590,6 @@ namespace AVCSettingService
 
         private void ReleaseGadget(int nID)
         {
-            m_form = null;
             if (nID == m_nBrowserID)
             {
                 m_browser.CloseBrowserDlg();
@@ -605,6 +604,7 @@ namespace AVCSettingService
 
             if (m_hParentProfile == IntPtr.Zero && m_hParentBrowser == IntPtr.Zero)
             {
+                m_form = null;
                 PostMessage(this.Handle, m_msgUSER_CLOSE, IntPtr.Zero, IntPtr.Zero);
             }
         }
