@@ -97,7 +97,7 @@ namespace DMX.Panes
 			foreach (CultureInfo cul in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
 			{
 				//filter out the Invariant language and neutral cultures ids
-				if ((!cul.IsNeutralCulture) && (127 != cul.LCID))
+				if ((!cul.IsNeutralCulture) && (127 != cul.LCID) && (4096 != cul.LCID))
 				{
 					RegionInfo ri1 = new RegionInfo(cul.LCID);
 					//make sure there's no such a country region name in list
@@ -235,9 +235,9 @@ namespace DMX.Panes
 				accept = false;
 			}
 			int ind = m_country.SelectedIndex;
-			RegionInfo region = m_nCountryList[ind] as RegionInfo;
-			String countrycode = region.TwoLetterISORegionName;
-			String countryname = region.DisplayName;
+			RegionInfo region = (ind >= 0 && ind < m_nCountryList.Count) ? m_nCountryList[ind] as RegionInfo : null;
+			String countrycode = (null != region) ? region.TwoLetterISORegionName : "";
+			String countryname = (null != region) ? region.DisplayName : "";
 			
 			bool subscriber = true;
 			if (m_OptinSelection.SelectedIndex == 1)
@@ -393,7 +393,7 @@ namespace DMX.Panes
 				int i = SelectPath.LastIndexOf(@"\");
 				if (i < SelectPath.Length - 1 && i >= 0)
 				{
-					m_musichomecontent.Name = SelectPath.Substring(i + 1);
+					m_musichomecontent.Name = SelectPath;
 				}
 				else
 				{
@@ -422,7 +422,7 @@ namespace DMX.Panes
 				int i = SelectPath.LastIndexOf(@"\");
 				if (i < SelectPath.Length - 1 && i >= 0)
 				{
-					m_picturehomecontent.Name = SelectPath.Substring(i + 1);
+					m_picturehomecontent.Name = SelectPath;
 				}
 				else
 				{
@@ -451,7 +451,7 @@ namespace DMX.Panes
 				int i = SelectPath.LastIndexOf(@"\");
 				if (i < SelectPath.Length - 1 && i >= 0)
 				{
-					m_moviehomecontent.Name = SelectPath.Substring(i + 1);
+					m_moviehomecontent.Name = SelectPath;
 				}
 				else
 				{
