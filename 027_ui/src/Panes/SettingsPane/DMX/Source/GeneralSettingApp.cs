@@ -326,7 +326,7 @@ namespace DMX.Panes
 						}
 
 						//Startup option register to the system for dmx
-						string fileName = Environment.CurrentDirectory + "\\DMX.exe -sys";
+						string fileName = "\"" + System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DMX.exe") + "\" -sys";
 						runKey_User2.SetValue("DMX",fileName);
 						break;
 					default:
