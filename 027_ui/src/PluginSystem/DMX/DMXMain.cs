@@ -28,7 +28,7 @@ public class MainClass
 	private const int SM_REMOTESESSION = 0x1000;
 	public const int ERROR_ALREADY_EXISTS = 183;
 	public const int ERROR_ACCESS_DENIED = 5; 
-	[DllImport("kernel32.dll")]
+	[DllImport("kernel32.dll", SetLastError=true)]
 	public static extern IntPtr CreateMutex(IntPtr lpMutexAttributes, bool bInitialOwner, string lpName);
 	[DllImport("kernel32.dll")]
 	public static extern bool ReleaseMutex(IntPtr hMutex);
@@ -78,7 +78,7 @@ public class MainClass
 
 		// Create mutex with global context
 		hMutex = CreateMutex(lpMutexAttributes, true, "Global\\OurDMXMutex");
-		int lastErr = GetLastError();
+		int lastErr = Marshal.GetLastWin32Error();
 		if( hMutex == IntPtr.Zero || lastErr == ERROR_ACCESS_DENIED || lastErr == ERROR_ALREADY_EXISTS)
 		{
 			int iLangID = SettingArgu.BuildSetting_InstallLangID;
