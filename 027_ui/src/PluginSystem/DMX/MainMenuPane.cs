@@ -180,10 +180,10 @@ namespace DMX
             {
                 int nRows = list.RowsPerPage;
                 moviePosY = list.OriginalRect.Top + list.CellSize.Height *nRows/ 2;
-                Rectangle rect = new Rectangle(UpBtn.OriginalRect.X, moviePosY - UpBtn.OriginalRect.Height, UpBtn.OriginalRect.Width, UpBtn.OriginalRect.Height);
-                UpBtn.OriginalRect = rect;
-                rect = new Rectangle(DownBtn.OriginalRect.X, moviePosY, DownBtn.OriginalRect.Width, DownBtn.OriginalRect.Height);
-                DownBtn.OriginalRect = rect;
+                if (UpBtn != null)
+                    UpBtn.OriginalRect = new Rectangle(UpBtn.OriginalRect.X, moviePosY - UpBtn.OriginalRect.Height, UpBtn.OriginalRect.Width, UpBtn.OriginalRect.Height);
+                if (DownBtn != null)
+                    DownBtn.OriginalRect = new Rectangle(DownBtn.OriginalRect.X, moviePosY, DownBtn.OriginalRect.Width, DownBtn.OriginalRect.Height);
             }
         }
         public void SetUpDownBtnVisible(bool visible)
