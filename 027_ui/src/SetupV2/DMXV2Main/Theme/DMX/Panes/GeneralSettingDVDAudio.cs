@@ -94,8 +94,12 @@ namespace DMX.Panes
 		/// <param name="e">The event.</param>
 		protected override void OnOK(object o, System.EventArgs e)
 		{
-			int sel = defaultdriver.SelectedIndex;
-			SettingArgu.GeneralSetting_DVDPlayer_DefaultDriver = DiscDriverString[sel];				
+			if (defaultdriver != null)
+			{
+				int sel = defaultdriver.SelectedIndex;
+				if (sel >= 0 && sel < DiscDriverString.Count)
+					SettingArgu.GeneralSetting_DVDPlayer_DefaultDriver = DiscDriverString[sel];
+			}
 
 			base.OnOK(o, e);
 		}
