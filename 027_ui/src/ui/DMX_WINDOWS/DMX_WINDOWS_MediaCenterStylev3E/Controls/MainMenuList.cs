@@ -330,7 +330,7 @@ namespace DMX.Controls
                 bool withupdatemanager = SettingArgu.IsUpdateManagerInstalled;
                 if(!withupdatemanager)
                 {
-                    if (cat.TopLevelPlugins.Count == 1)
+                    if (cat != null && cat.TopLevelPlugins.Count == 1)
                     {
                         PlugInDll plugin = cat.TopLevelPlugins[0] as PlugInDll;
                         if (plugin != null)
