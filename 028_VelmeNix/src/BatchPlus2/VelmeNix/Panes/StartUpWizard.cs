@@ -193,7 +193,7 @@ namespace VelmeNix.Panes
                         {
                             myKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(registryPath);
                         }
-                        String startPath = Environment.CurrentDirectory + "\\DMX.exe -sys";
+                        String startPath = "\"" + System.IO.Path.Combine(Application.StartupPath, "DMX.exe") + "\" -sys";
                         myKey.SetValue("DMX", startPath);
                     }
                     break;
