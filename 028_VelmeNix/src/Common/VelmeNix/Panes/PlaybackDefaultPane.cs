@@ -105,7 +105,7 @@ namespace VelmeNix
         }
         public void ShowPlaylist(int index)
         {
-            if (playlist != null)	// 1056 comes from every BasicPlayer; a list another pane plays (My Videos' Player.xml) is not this pane's
+            if (playlist != null && index >= 0 && index < playlist.Length)	// 1056 comes from every BasicPlayer; a list another pane plays (My Videos' Player.xml) is not this pane's
                 VelmeNix.Panes.TransPane.label.Name = GetVideoName(playlist[index]);
         }
         public void PlayByInfo(PlaySourceControl.Source_INFO info)
@@ -116,6 +116,7 @@ namespace VelmeNix
             }
 
             m_nVideoPlaybackControl.Stop();
+            playlist = null;
 
             ToolTipControl.theTipControl.SetToolTip(
                 ResourceManager.theResourceManager.GetString(Assembly,
