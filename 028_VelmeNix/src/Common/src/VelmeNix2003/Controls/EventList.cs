@@ -427,6 +427,7 @@ namespace VelmeNix.Controls
             }
 
             m_iSelectedIndex = 0;
+            m_iCurrentSelectedIndex = -1;
             m_iFirstButton = 0;
             m_children.Clear();
         }
@@ -506,6 +507,8 @@ namespace VelmeNix.Controls
 
 			public bool ExecuteBack ()
 			{
+				if (mOldIndex >= mList.m_eventButtons.Count)
+					return true;	// the list was rebuilt with fewer buttons since
 				mList.ChangeIndex (mOldIndex);
                 if ( mList.FirstVisibleButton > mList.CurrentSelected )
                 {
