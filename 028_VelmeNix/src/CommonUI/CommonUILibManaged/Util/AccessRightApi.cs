@@ -480,7 +480,7 @@ namespace AccessRightApi
 			finally
 			{
 				if (psidUser != IntPtr.Zero)
-					FreeSid (psidUser);
+					Marshal.FreeHGlobal (psidUser);
 
 				if (pFileSD != IntPtr.Zero)
 					Marshal.FreeHGlobal (pFileSD);
