@@ -53,12 +53,12 @@ namespace VelmeNix.Panes
                         bool BrowserPaneVisible = m_BrowserPane.HelpTextCanBeSeen;
                         m_BrowserPane.Visible = BrowserPaneVisible;
                     }
-                    else
+                    else if ( null != m_BrowserPane )
                     {
                         m_BrowserPane.Visible = value;
                     }
                 }
-                else
+                else if ( null != m_BrowserPane )
                 {
                     m_BrowserPane.Visible = value;
                 }
@@ -288,7 +288,8 @@ namespace VelmeNix.Panes
         /// <param name="bForward"></param>
         public void LoadSingleHelpItem(string link, string name, bool bForward)
         {
-            if ( true == bForward && m_previousLink != link )
+            bool bSetBack = true == bForward && m_previousLink != link;
+            if ( bSetBack )
             {
                 BackManager.theBackManager.Begin();
                 //当前在浏览文件中的话
@@ -346,7 +347,7 @@ namespace VelmeNix.Panes
                 m_BrowserPane.HelpTextCanBeSeen = true;
             }
 
-            if ( true == bForward )
+            if ( bSetBack )
             {
                 BackManager.theBackManager.End();
             }
