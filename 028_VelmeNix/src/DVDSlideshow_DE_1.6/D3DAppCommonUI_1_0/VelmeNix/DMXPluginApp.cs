@@ -1019,6 +1019,10 @@ namespace VelmeNix.Plugin
 								{
 									pMonitor = new EditOpenDVDProcessMonitor(plugin.Location);
 								}
+								else
+								{
+									pMonitor = new ProcessMonitor(plugin.Location);
+								}
 							}
 							else
 							{
