@@ -91,7 +91,7 @@ namespace VelmeNix.Controls
         public DiscPlayer(UIObject parent, XmlNode node, int iAssembly)
             : base(parent, node, iAssembly)
 		{
-            
+            D3DApp.theApp.Volume.OnVolumeMute += new CommonUIManaged.Engine.VolumeControl.VolumeMuteHandler(OnVolumeMute);
 
             InitBookMark();
         }
