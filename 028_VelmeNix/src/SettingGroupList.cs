@@ -323,8 +323,18 @@ namespace VelmeNix.Controls
 			if(m_visibleButtons.Count == 0 )
 				return startIndex ;
 			int GroupIndex = m_GroupHeadList.IndexOf(m_nStartIndex.ToString());
+			int TargetGroup = 0;
+			for(int i = 0 ; i < m_GroupHeadList.Count ; i ++)
+			{
+				if(System.Convert.ToInt32(m_GroupHeadList[i]) <= currentIndex)
+					TargetGroup = i;
+			}
 			
-			if(bPrevDirect )
+			if(bPrevDirect || currentIndex < m_nStartIndex)
+			{
+				startIndex = System.Convert.ToInt32(m_GroupHeadList[TargetGroup]);
+			}
+			else if(bPrevDirect )
 			{
 				if(GroupIndex > 0)
 					startIndex = System.Convert.ToInt32(m_GroupHeadList[ GroupIndex - 1 ]);
@@ -337,6 +347,10 @@ namespace VelmeNix.Controls
 					startIndex = System.Convert.ToInt32(m_GroupHeadList[ GroupIndex + 1 ]);
 				else
 					startIndex = System.Convert.ToInt32(m_GroupHeadList[m_GroupHeadList.Count-1]);
+				// on down a group at a time until the target's whole group shows
+				int nTargetEnd = (TargetGroup < m_GroupHeadList.Count - 1) ? System.Convert.ToInt32(m_GroupHeadList[TargetGroup + 1]) - 1 : ChildrenCount - 1;
+				for(int g = m_GroupHeadList.IndexOf(startIndex.ToString()) ; g < TargetGroup && this[nTargetEnd].OriginalRect.Bottom - this[startIndex].OriginalRect.Top > OriginalRect.Height ; g ++)
+					startIndex = System.Convert.ToInt32(m_GroupHeadList[g + 1]);
 			}
 
 			return startIndex;
