@@ -298,6 +298,8 @@ namespace VelmeNix.Controls
 			int nOffset = 0 ;
 			
 
+			if(bPrevDirect && this[currentIndex].OriginalRect.Top < OriginalRect.Top)
+				return currentIndex;	// moving up onto a row above the view: it becomes the first row
 			if(bPrevDirect)
 			{
 				nOffset = this[currentIndex].OriginalRect.Top - OriginalRect.Top;
@@ -309,7 +311,7 @@ namespace VelmeNix.Controls
 			}
 
 			Rectangle  r = new Rectangle(OriginalRect.X, OriginalRect.Y - nOffset, OriginalRect.Width, OriginalRect.Height);
-			for (int i= 0; i< currentIndex; i++)
+			for (int i= 0; i<= currentIndex; i++)
 			{
 				if (r.Contains( this[i].OriginalRect))
 				{
