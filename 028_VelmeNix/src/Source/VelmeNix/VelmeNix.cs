@@ -200,6 +200,7 @@ namespace VelmeNix
 			mIAPlayer.UpdateImageList  -= new CommonUIManaged.UIObjects.BrowserPane.UpdateImageListEvent(OnUpdateImageList);
             mIAPlayer.RemoveImageFromList   -= new IAPlayer.RemoveImageFromListEvent(OnRemoveImageFromList);
 			D3DApp.theApp.MediaRemoved -= new D3DApp.MediaRemovedHandler(OnMediaRemoved);
+			D3DApp.theApp.IAUpgraded -= new CommonUIManaged.D3DApp.IAEventHandlerAfterUpgrade(OnIAUpgraded);
 			D3DApp.theApp.IsIAPlaying = false;
 
             (D3DApp.theApp.View as VelmeNix.App.DMXView).DefaultPlaybackPane.OnStop(null, null);
