@@ -55,7 +55,11 @@ namespace VelmeNix.App
                 case 1:
                     return ((UIObject)view.MusicFollowMePane).UIAccessObject;
                 case 2:
-                    return ((UIObject)view.TransPane).UIAccessObject;
+                    if (view.TransPane != null && ((UIObject)view.TransPane).Visible)
+                    {
+                        return ((UIObject)view.TransPane).UIAccessObject;
+                    }
+                    return ((UIObject)view.ControlPane).UIAccessObject;
                 case 3:
                     return ((UIObject)view.ControlPane).UIAccessObject;
                 default:
