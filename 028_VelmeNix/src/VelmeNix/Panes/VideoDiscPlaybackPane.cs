@@ -43,7 +43,7 @@ namespace VelmeNix.Panes
 
         public override void OnDVDMenu(object sender, System.EventArgs e)
         {
-            m_player.Menu();
+            if (m_player != null) m_player.Menu();
         }
 
         public override void OnDVDSubtitle(object sender, System.EventArgs e)
