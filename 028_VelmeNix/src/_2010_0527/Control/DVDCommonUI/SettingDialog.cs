@@ -1563,10 +1563,11 @@ namespace VelmeNix
 							comboBox10.Items.Add(m_strAudioRenderList[n]);
 					}
 					int	nIndex = SettingArgu.DVDSetting_Audio_SPDIF_Out;
-					if (nIndex >= m_strAudioRenderList.Count || 
+					if (nIndex < 0 || nIndex >= m_strAudioRenderList.Count || 
 						SettingArgu.DVDSetting_Audio_SPDIF_Out_Name != m_strAudioRenderList[nIndex])
 						nIndex = 0;
-					comboBox10.SelectedIndex = nIndex;
+					if (comboBox10.Items.Count > 0)
+						comboBox10.SelectedIndex = nIndex;
 					break;
 				case SMP_AUDIO_OUTPUT.SMP_AUDIOOUTPUT_HEADPHONE:
 					comboBox10.Items.Add(ResourceManager.theResourceManager.GetString(Assembly, "dvdsetting.audio.type.stereo"));
