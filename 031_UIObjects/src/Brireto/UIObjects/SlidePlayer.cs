@@ -193,7 +193,11 @@ namespace CommonUIManaged.UIObjects
 				if( sf != null )
 				{
 					System.Drawing.Graphics			graphics = sf.GetGraphics();
+					try
+					{
 					IntPtr							hdc = graphics.GetHdc();
+					try
+					{
 					
 					if( hdc != IntPtr.Zero )
 					{
@@ -206,7 +210,17 @@ namespace CommonUIManaged.UIObjects
 						Console.WriteLine( "overlay rect " + rectf.left + " " + rectf.bottom + " " + rectf.right + " " + rectf.top );
 						axSlideShow.OverlaySurface((uint)(int)hdc, (uint)transparencyColor.ToArgb(), rectf, fDiffuse);
 					}
+					}
+					finally
+					{
 					graphics.ReleaseHdc(hdc);
+					}
+					}
+					finally
+					{
+						graphics.Dispose();
+						sf.ReleaseGraphics();
+					}
 				}
 			}
 			catch( Exception exp )
