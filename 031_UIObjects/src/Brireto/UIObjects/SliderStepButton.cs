@@ -107,6 +107,10 @@ namespace CommonUIManaged.UIObjects
         }
         private void TimerProc(Object stateInfo)
 		{
+            D3DApp.theApp.BeginInvoke(new MethodInvoker(OnTimerTick));
+		}
+        private void OnTimerTick()
+		{
             if (m_bOutofRange)
                 return ;
 
