@@ -71,7 +71,7 @@ namespace CommonUIManaged.UIObjects
                     AutoResetEvent autoEvent = new AutoResetEvent(false);
                     TimerCallback timerDelegate = new TimerCallback(TimerProc);
                     stateTimer = new System.Threading.Timer(timerDelegate,
-                                                       autoEvent,
+                                                       SynchronizationContext.Current,
                                                        750,
                                                        50);
                 }
@@ -89,9 +89,15 @@ namespace CommonUIManaged.UIObjects
         }
         private void TimerProc(Object stateInfo)
 		{
-            if (m_bArrivePos)
+            SynchronizationContext context = stateInfo as SynchronizationContext;
+            if (null == context)
                 return ;
-            GrossStep();
+            context.Post(delegate(object state)
+            {
+                if (null == stateTimer || m_bArrivePos)
+                    return ;
+                GrossStep();
+            }, null);
 		}
         protected override void OnMouseMove(object sender, MouseEventArgs e)
         {
