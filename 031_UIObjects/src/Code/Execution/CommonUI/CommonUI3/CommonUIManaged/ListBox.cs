@@ -107,6 +107,7 @@ namespace CommonUIManaged.UIObjects {
                 if (childNode.Value == "fill")
                 {
                     m_cellSize.Height = OriginalRect.Height;
+                    m_nRowsPerPage = 1;
                 }
                 else
                 {
@@ -419,7 +420,7 @@ namespace CommonUIManaged.UIObjects {
 			{
 				SelectUp(false, -1);
 			}
-			else
+			else if (m_selectedItem != null)
 			{
                 m_selectedItem.RaiseUpArrowEvent(m_selectedItem, e);
             }
@@ -435,7 +436,7 @@ namespace CommonUIManaged.UIObjects {
 			{
 				SelectDown(false, -1);
 			}
-			else
+			else if (m_selectedItem != null)
 			{
                 m_selectedItem.RaiseDownArrowEvent(m_selectedItem, e);
             }
@@ -505,7 +506,7 @@ namespace CommonUIManaged.UIObjects {
             }
 
             // reset columns
-            int nNewColumns = m_originalRect.Width / currCellSize.Width;
+            int nNewColumns = (currCellSize.Width > 0) ? m_originalRect.Width / currCellSize.Width : m_nColumns;
             if (nNewColumns == 0) {
                 nNewColumns++;
             }
@@ -599,6 +600,12 @@ namespace CommonUIManaged.UIObjects {
 			}
 			m_nSelectedRow = 0;
 			m_nFirstVisibleRow = 0;
+			m_nSelectedIndex = -1;
+			m_selectedItem = null;
+			if (m_integralHeight)
+			{
+				m_clipRect.Height = 0;
+			}
 
 			m_children.Clear();
 		}
