@@ -635,7 +635,7 @@ namespace CommonUIManaged.UIObjects
 				this.Redraw();
 			else
 			{
-				if (InValidPath(m_currentpath))return;
+				if (m_currentpath != "My Computer" && InValidPath(m_currentpath))return;
 				GenerateDirectoryList();
 				GenerateFileList();
 				Refresh(false);
@@ -656,7 +656,7 @@ namespace CommonUIManaged.UIObjects
 
 		public void Redraw()
 		{
-			if (InValidPath(m_currentpath))return;
+			if (m_currentpath != "My Computer" && InValidPath(m_currentpath))return;
 			GenerateDirectoryList();
 			GenerateFileList();
 			Refresh();
@@ -882,6 +882,11 @@ namespace CommonUIManaged.UIObjects
 			}
 
 			CreateScrbar("List.scrollbar");
+
+			if (m_execObject != null)
+			{
+				m_execObject.Terminate();
+			}
 
 			m_execObject = new DrawThumbThread(m_ButtonList, Assembly, cache, Type);
 
