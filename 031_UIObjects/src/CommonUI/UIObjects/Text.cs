@@ -378,7 +378,7 @@ namespace CommonUIManaged.UIObjects
 		{
 			if(mbCanRender == false) return;
 
-			if(bNeedCal)
+			if(bNeedCal && m_szText != null)
 			{
 				CalRelSize(true);
 				bNeedCal = false;
