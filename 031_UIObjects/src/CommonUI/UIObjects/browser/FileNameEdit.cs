@@ -30,8 +30,8 @@ namespace CommonUIManaged.UIObjects
 			System.Diagnostics.Debug.Assert( Name != null );
 			if ( Name != null ) 
 			{
-				GetExtLength( Name );
-				return Name.Length;
+				int extLength = GetExtLength( Name );
+				return Name.Length - extLength;
 			}
 			return 0;
 		}
