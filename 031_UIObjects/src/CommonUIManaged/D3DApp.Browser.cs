@@ -35,8 +35,6 @@ namespace CommonUIManaged
 						Process.Start(LaunchOnExitExe, LaunchOnExitExeCmd ?? "");
 					return;
 				case 1026:	// a pane's blocked action may go on now (PlayerBase.Notify: the player has ended)
-					if (EventBlockPaneAction != null)
-						EventBlockPaneAction(this, EventArgs.Empty);
 					break;
 			}
 			if (m.Msg == 1026)	// PlayerBase.Notify, a pane's CleanUp: the panes a blocked action waits on go on, the player cleans up
