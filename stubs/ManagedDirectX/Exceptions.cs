@@ -21,6 +21,18 @@ namespace Microsoft.DirectX.Direct3D
 		public DeviceLostException() : base("The device is lost.") { }
 	}
 
+	public class DeviceNotResetException : GraphicsException
+	{
+		public DeviceNotResetException() : base("The device is lost but can be reset.") { }
+	}
+
+	// The HRESULTs that Device.CheckCooperativeLevel hands out.
+	public enum ResultCode
+	{
+		DeviceLost = unchecked((int)0x88760868),
+		DeviceNotReset = unchecked((int)0x88760869)
+	}
+
 	public class InvalidCallException : GraphicsException
 	{
 		public InvalidCallException(string message) : base(message) { }

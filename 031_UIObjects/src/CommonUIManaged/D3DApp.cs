@@ -271,21 +271,44 @@ namespace CommonUIManaged
 				m_bDeviceReleased = false;	// the view's resources (and its own panes': DMXView) come back with the device
 				m_view.AttemptRecovery();
 			}
+			if (m_bDeviceLost && m_device != null && !m_device.Disposed)
+			{
+				lock (this)
+				{
+					int result;
+					if (!m_device.CheckCooperativeLevel(out result) && result == (int)ResultCode.DeviceNotReset)
+					{
+						try { m_device.Reset(m_presentParams); }
+						catch (DeviceLostException) { }
+					}
+				}
+			}
 			if (m_device == null || m_device.Disposed || m_view == null || m_bDeviceLost)
 				return;
 			lock (this)
 			{
-				m_device.Clear(ClearFlags.Target, Color.Black, 1.0f, 0);
-				m_device.BeginScene();
-				m_device.RenderState.AlphaBlendEnable = true;
-				m_device.RenderState.SourceBlend = Blend.SourceAlpha;
-				m_device.RenderState.DestinationBlend = Blend.InvSourceAlpha;
-				m_view.RenderBackground(m_device);
-				m_view.RenderClient(m_device);
-				m_view.RenderChildren(m_device);
-				m_view.RenderMessageBoxPane(m_device);
-				m_device.EndScene();
-				m_device.Present();
+				try
+				{
+					m_device.Clear(ClearFlags.Target, Color.Black, 1.0f, 0);
+					m_device.BeginScene();
+					m_device.RenderState.AlphaBlendEnable = true;
+					m_device.RenderState.SourceBlend = Blend.SourceAlpha;
+					m_device.RenderState.DestinationBlend = Blend.InvSourceAlpha;
+					m_view.RenderBackground(m_device);
+					m_view.RenderClient(m_device);
+					m_view.RenderChildren(m_device);
+					m_view.RenderMessageBoxPane(m_device);
+					m_device.EndScene();
+					m_device.Present();
+				}
+				catch (DeviceLostException)
+				{
+					m_bDeviceLost = true;
+				}
+				catch (DeviceNotResetException)
+				{
+					m_bDeviceLost = true;
+				}
 			}
 		}
 
