@@ -389,6 +389,7 @@ namespace CommonUIManaged.UIObjects
 				StopInternal();
 				bPrepared = false;
 				m_nNextMovie = -1;
+				m_bStopping = false;
 			}
 		}
 		void StopInternal()
