@@ -1538,6 +1538,10 @@ namespace CommonUIManaged.UIObjects
 			}
 			else
 			{
+				if (webbrowser == null)
+				{
+					return;
+				}
 				IHTMLDocument2 doc = (IHTMLDocument2)webbrowser.Document;
 				if (doc == null)
 				{
@@ -1734,9 +1738,10 @@ namespace CommonUIManaged.UIObjects
 			{
 				uint retVal = Win32.CallNextHookEx((uint)D3DApp.theApp.hMessageHook, (uint)code, wParam, lpmsg); 
 
-				if ( code == 3 )	// HC_ACTION
+				if ( code == 0 )	// HC_ACTION
 				{	
 					ShieldWORD ws = (ShieldWORD)Marshal.PtrToStructure(new IntPtr(lpmsg), typeof(ShieldWORD));
+					wParam = (int)ws.wParam;	// the key: the hook's own wParam tells PM_REMOVE from PM_NOREMOVE
 
 					if ((ws.message == (uint)UIMessages.WM_KEYDOWN || 
 						ws.message == (uint)UIMessages.WM_KEYUP ||
@@ -1811,7 +1816,7 @@ namespace CommonUIManaged.UIObjects
 				if (uMsg == (uint)UIMessages.WM_TIMEOUT)
 					return 0;
 
-				int retVal = CallWindowProc((int)OldProc, hwnd, uMsg, wParam, lParam);   
+				int retVal = CallWindowProc(GetProp((IntPtr)hwnd, "Web_Proc"), hwnd, uMsg, wParam, lParam);   
 
 				return retVal;
 			}
