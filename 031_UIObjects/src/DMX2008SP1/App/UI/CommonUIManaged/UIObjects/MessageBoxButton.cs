@@ -262,7 +262,8 @@ namespace CommonUIManaged.UIObjects
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            e.Graphics.DrawImage(Image, e.ClipRectangle);
+            if (Image != null)
+                e.Graphics.DrawImage(Image, e.ClipRectangle);
             e.Graphics.DrawString(Text, txtFont, Brushes.White, e.ClipRectangle, strFormat);
         }
 	}
