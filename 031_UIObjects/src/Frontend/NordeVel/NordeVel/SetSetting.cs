@@ -1012,6 +1012,8 @@ namespace CommonUIManaged.Utility
 				int intReturn = 2;//default of Intel default audio driver
 				string registryPath = @"System\CurrentControlSet\Hardware Profiles\Current\System\CurrentControlSet\Enum\PCI";
 				RegistryKey reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(registryPath,false);
+				if(reg == null)
+					return intReturn;
 				RegistryKey tempKey1,tempKey2;
 				string[] targetKey1;
 				foreach(string targetKey in reg.GetSubKeyNames())
@@ -1048,6 +1050,8 @@ namespace CommonUIManaged.Utility
                 {
                     string registryPath = @"System\CurrentControlSet\Hardware Profiles\Current\System\CurrentControlSet\Enum\PCI";
                     RegistryKey reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(registryPath, true);
+                    if (reg == null)
+                        return;
                     RegistryKey tempKey1, tempKey2, tempKey3, tempKey4;
                     string[] targetKey1;
                     foreach (string targetKey in reg.GetSubKeyNames())
@@ -3425,7 +3429,7 @@ namespace CommonUIManaged.Utility
             set
             {
                 string path = SettingArgu.CurrentRegistryParentPath + "\\General\\MCECompatible";
-                SettingArgu.LMRegOperator.LM_SetRegisterValue(path, "OlOadOnReturnFromMCE", value);
+                SettingArgu.LMRegOperator.LM_SetRegisterValue(path, "OlOadOnReturnFromMCE", value ? 1 : 0);
             }
         }
         #endregion
@@ -3712,6 +3716,9 @@ namespace CommonUIManaged.Utility
 				catch (System.Security.SecurityException)
 				{
 				}
+				catch (UnauthorizedAccessException)
+				{
+				}
 
 			}
 
@@ -3750,6 +3757,10 @@ namespace CommonUIManaged.Utility
 				{
 					return defaultValue;
 				}
+				catch (UnauthorizedAccessException)
+				{
+					return defaultValue;
+				}
 
 			}
 
@@ -3783,6 +3794,10 @@ namespace CommonUIManaged.Utility
 					return value;
 				}
 				catch (System.Security.SecurityException)
+				{
+					return defaultValue;
+				}
+				catch (UnauthorizedAccessException)
 				{
 					return defaultValue;
 				}
