@@ -151,7 +151,8 @@ namespace CommonUIManaged.Engine
 				D3DApp.theApp.View.SetTransPanVisible(false);
 			//Note ::: 이 루틴이 호출된 이전에 두 툴의 비동기화된 처리가 끝났다고 가정함
 			int a = -1;
-			while(a != 0)
+			int tries = 0;
+			while(a != 0 && tries++ < 50)
 			{			
 				DisplayProperty.DEVMODE dAuto;
 				dAuto =  new DisplayProperty.DEVMODE();
@@ -188,7 +189,8 @@ namespace CommonUIManaged.Engine
 						D3DApp.theApp.View.SetTransPanVisible(false);
 					//Note ::: 이 루틴이 호출된 이전에 두 툴의 비동기화된 처리가 끝났다고 가정함
 					int a = -1;
-					while(a != 0)
+					int tries = 0;
+					while(a != 0 && tries++ < 50)
 					{			
 						DisplayProperty.DEVMODE dAuto;
 						dAuto =  new DisplayProperty.DEVMODE();
