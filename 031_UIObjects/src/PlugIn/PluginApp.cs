@@ -60,6 +60,7 @@ namespace CommonUIManaged.PlugIn {
                                     DirectoryInfo dirInfo = new DirectoryInfo(Directory.GetCurrentDirectory()+"\\plugins");
                                     if(dirInfo.Exists) {
                                             foreach(FileInfo file in dirInfo.GetFiles("*.dmx")) {
+                                                try {
                                                 PlugInDll newPlugin = new PlugInDll();
                                                 XmlDocument doc = new XmlDocument();
                                                 doc.Load(file.DirectoryName+"\\"+file.Name);
@@ -162,6 +163,10 @@ namespace CommonUIManaged.PlugIn {
                                                         catPresetCategory.Plugins.Add(newPlugin);
                                                 }
                                                 bFound = true;
+                                                }
+                                                catch(Exception) {
+                                                    // skip a descriptor that cannot be read
+                                                }
                                             }
                                             string strName;
                                             Category category;
@@ -212,8 +217,14 @@ namespace CommonUIManaged.PlugIn {
             bool bIsHigher = false;
             if(strVersionComp != null && strVersionComp != "")
                 if(strVersion != null && strVersion != "") {
-                    if(strVersion.CompareTo(strVersionComp) < 0)
-                        bIsHigher = true;
+                    try {
+                        if(new Version(strVersion) < new Version(strVersionComp))
+                            bIsHigher = true;
+                    }
+                    catch(Exception) {
+                        if(strVersion.CompareTo(strVersionComp) < 0)
+                            bIsHigher = true;
+                    }
                 }
                 else
                     bIsHigher = true;
