@@ -356,7 +356,7 @@ namespace CommonUIManaged.UIObjects
 
 		private void OnEject(object sender, System.EventArgs e)
 		{
-			if(D3DApp.theApp.player != null)
+			if(D3DApp.theApp.player != null && D3DApp.theApp.player is BasicPlayer)
 				(D3DApp.theApp.player as BasicPlayer).ShowOverlay(ResourceManager.theResourceManager.GetString(this.Assembly, "title.eject.button"));
 			string drive = D3DApp.theApp.PlaySource.SelectedKey;
 			int pos = drive.IndexOf("\\");
