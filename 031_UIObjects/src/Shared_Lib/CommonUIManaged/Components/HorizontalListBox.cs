@@ -123,7 +123,7 @@ namespace CommonUIManaged.UIObjects
 					int nColumn = actualColumn - m_nFirstVisibleColumn;
 
 					Rectangle rect = child.OriginalRect;
-					rect.Y = this.m_cellSize.Height*nColumn + this.OriginalRect.Y;
+					rect.X = this.m_cellSize.Width*nColumn + this.OriginalRect.X;
 					child.OriginalRect = rect;
 					child.Visible = this.OriginalRect.Contains(rect);
 					actualI++;
@@ -844,7 +844,7 @@ namespace CommonUIManaged.UIObjects
 			{
 				SelectLeft(false, -1);
 			}
-			else
+			else if (m_selectedItem != null)
 			{
 				m_selectedItem.RaiseLeftArrowEvent( m_selectedItem, e );
 			}
@@ -859,7 +859,7 @@ namespace CommonUIManaged.UIObjects
 			{
 				SelectRight(false,-1);
 			}
-			else
+			else if (m_selectedItem != null)
 			{
 				m_selectedItem.RaiseRightArrowEvent( m_selectedItem, e );
 			}
@@ -994,8 +994,8 @@ namespace CommonUIManaged.UIObjects
 						tmpChild.Visible = true;
 					}
 					Rectangle rect = tmpChild.OriginalRect;
-					rect.X = szIconSize.Width*targetColumn+OriginalRect.X;
-					rect.Y = this.m_cellSize.Height*targetColumnInView+OriginalRect.Y;
+					rect.X = szIconSize.Width*targetColumnInView+OriginalRect.X;
+					rect.Y = this.m_cellSize.Height*nTargetRow+OriginalRect.Y;
 					tmpChild.OriginalRect = rect;
 
 				}
@@ -1166,7 +1166,7 @@ namespace CommonUIManaged.UIObjects
 
 							Rectangle rect		= child.OriginalRect;
 
-							rect.Y				= this.m_cellSize.Height*nColumn+OriginalRect.Y;
+							rect.X				= this.m_cellSize.Width*nColumn+OriginalRect.X;
 							child.OriginalRect	= rect;
 							child.Visible		= this.OriginalRect.Contains(rect);
 							
@@ -1258,7 +1258,7 @@ namespace CommonUIManaged.UIObjects
 						{
 							int nColumn					= actualRow - newFirstVisibleRow;
 							Rectangle rect				= child.OriginalRect;
-							rect.Y						= m_cellSize.Height*nColumn+OriginalRect.Y;
+							rect.X						= m_cellSize.Width*nColumn+OriginalRect.X;
 
 							child.OriginalRect			= rect;
 							child.Visible				= this.OriginalRect.Contains(rect);
