@@ -124,7 +124,10 @@ namespace CommonUIManaged.UIObjects
 					MousePositionX = mouseX;
 				}
 				HorzScrollBar horz=this.UIParent.UIParent as HorzScrollBar;
-				horz.ScrollPos=(this.OriginalRect.Left-movionarea.Left)/horz.PerStepSize;
+				if (horz.PerStepSize != 0)
+				{
+					horz.ScrollPos=(this.OriginalRect.Left-movionarea.Left)/horz.PerStepSize;
+				}
 			}
 		}
 
@@ -303,7 +306,10 @@ namespace CommonUIManaged.UIObjects
 			if (this.m_bStartScroll)
 			{
 				this.m_bStartScroll = false;
-				stateTimer.Dispose();
+				if (stateTimer != null)
+				{
+					stateTimer.Dispose();
+				}
 			}
 		}
 		protected override void OnMouseLeave(object sender, System.EventArgs e)
