@@ -80,7 +80,10 @@ namespace CommonUIManaged.UIObjects
 				}
 
 				attrib = attribs.GetNamedItem("frames");
-				this.m_frameCount = XmlConvert.ToInt32(attrib.Value);
+				if(attrib != null)
+				{
+					this.m_frameCount = XmlConvert.ToInt32(attrib.Value);
+				}
 			}
 			else
 			{
@@ -467,7 +470,7 @@ namespace CommonUIManaged.UIObjects
 			if(this.m_effect == Effect.Fade)
 			{
 				int difference = Math.Abs(this.m_endingAlpha - this.m_startingAlpha);
-				int increments = difference / this.m_frameCount;
+				int increments = this.m_frameCount > 0 ? difference / this.m_frameCount : difference;
 
 				if(this.m_currentFrame == this.m_frameCount)
 				{
@@ -480,6 +483,10 @@ namespace CommonUIManaged.UIObjects
 					if(this.m_bReverse)
 					{
 						this.m_alpha = this.m_startingAlpha - this.m_alpha;
+					}
+					else
+					{
+						this.m_alpha = this.m_startingAlpha + this.m_alpha;
 					}
 				}
 				m_textureSibling.CreateVertexes();
