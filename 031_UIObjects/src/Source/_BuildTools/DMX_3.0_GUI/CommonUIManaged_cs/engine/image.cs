@@ -73,7 +73,8 @@ namespace CommonUIManaged.Engine
 							if (zEntry != null)
 							{
 								MemoryStream mStream = m_zipFile.GetDecompressedFile(zEntry);
-								bmp = Image.FromStream(mStream) as Bitmap;
+								using (Image img = Image.FromStream(mStream))
+									bmp = new Bitmap(img);
 								mStream.Close();
 							}
 						}
