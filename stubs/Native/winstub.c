@@ -1868,6 +1868,14 @@ EXPORT BOOL QueryCd(char driveLetter, char *applicationName)
 	return 0;
 }
 
+/* ---------------------------------------------------------------- device contexts (gdi32) */
+
+/* Mono's device contexts are not GDI ones: no pixels can be copied between them, so nothing is (the copy fails). */
+EXPORT BOOL BitBlt(void *dst, int x, int y, int width, int height, void *src, int xSrc, int ySrc, uint32_t rop)
+{
+	return 0;
+}
+
 /* ---------------------------------------------------------------- system parameters (user32) */
 
 #define SPI_GETSCREENSAVEACTIVE 0x0010

@@ -37,8 +37,24 @@ namespace CommonUIManaged.Utility
 		public static System.IntPtr GenerateThumbnail(Graphics graph, int srcWidth, int srcHeight, int width, int height)
 		{
 			using (System.Drawing.Bitmap page = new System.Drawing.Bitmap(srcWidth, srcHeight, graph))
+			{
+				using (Graphics g = Graphics.FromImage(page))
+				{
+					System.IntPtr srcDc = graph.GetHdc();
+					try
+					{
+						System.IntPtr dstDc = g.GetHdc();
+						try { BitBlt(dstDc, 0, 0, srcWidth, srcHeight, srcDc, 0, 0, 0x00CC0020); }
+						finally { g.ReleaseHdc(dstDc); }
+					}
+					finally { graph.ReleaseHdc(srcDc); }
+				}
 				return Scale(page, width, height);
+			}
 		}
+
+		[System.Runtime.InteropServices.DllImport("gdi32.dll")]
+		private static extern bool BitBlt(System.IntPtr hdcDest, int xDest, int yDest, int w, int h, System.IntPtr hdcSrc, int xSrc, int ySrc, int rop);
 
 		/// <summary>A thumbnail (width x height, an HBITMAP) of an HTML element drawn at srcWidth x srcHeight.</summary>
 		public static System.IntPtr GenerateThumbnail(IHTMLElementRender render, int srcWidth, int srcHeight, int width, int height)
