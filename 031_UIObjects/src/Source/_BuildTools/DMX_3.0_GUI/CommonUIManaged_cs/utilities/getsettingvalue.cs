@@ -426,8 +426,8 @@ namespace CommonUIManaged.Engine
 
 					if (rkSubParentPath != null)
 					{
-						rkSubParentPath.GetValue("timedump");
-						return("true");
+						string str = rkSubParentPath.GetValue("timedump","") as string;
+						if (str != null) return(str);
 					}
 				}
 				catch
