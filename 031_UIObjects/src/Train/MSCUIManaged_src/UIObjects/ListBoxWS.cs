@@ -55,7 +55,10 @@ namespace CommonUIManaged.UIObjects
 			if(cellHgtAttrib != null)
 			{
 				if(cellHgtAttrib.Value == "fill")
+				{
 					m_cellSize.Height = OriginalRect.Height;
+					m_nRowsPerPage = 1;
+				}
 				else
 				{
 					m_cellSize.Height = System.Convert.ToInt32(cellHgtAttrib.Value);
