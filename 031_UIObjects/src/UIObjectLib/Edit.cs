@@ -83,6 +83,14 @@ namespace CommonUIManaged.UIObjects
 					while (bOutofBound(Name))
 						FirstVisibleChar++;
 				}
+				else
+				{
+					int len = (value == null) ? 0 : value.Length;
+					if (CurChar > len)
+						CurChar = len;
+					if (FirstVisibleChar > CurChar)
+						FirstVisibleChar = CurChar;
+				}
 			} 
 		}
 
@@ -128,8 +136,11 @@ namespace CommonUIManaged.UIObjects
 					if (remoteChars == null)
 						return;
 					// if max already input, return 
-					if ( MaxChar > 0 && szText.Length >= MaxChar )
+					if ( m_bTimedOut && MaxChar > 0 && szText.Length >= MaxChar )
+					{
+						m_lastRemoteKeyPressed = '\0';	// a refused press starts no cycle
 						return;
+					}
 
 					if (!m_bTimedOut)
 					{
@@ -174,7 +185,7 @@ namespace CommonUIManaged.UIObjects
 					OnClear(ref szText);
 				}
 				// cannot input too many chars ,ignore the key events
-				else if ( MaxChar <= 0 || szText.Length < MaxChar )
+				else if ( MaxChar <= 0 || szText == null || szText.Length < MaxChar )
 				{
 					if (szText==null || szText=="")
 						szText += e.KeyChar.ToString();
