@@ -42,7 +42,8 @@ namespace CommonUIManaged.UIObjects
 						XmlNode nId = childNode.Attributes.GetNamedItem("id");
                         if (nId != null)
 							strImgId = strImgId + "." + nId.Value;
-                        nImage.Value = strImgId;
+                        if (nImage != null)
+                            nImage.Value = strImgId;
 						UIObject newObj = ResourceManager.theResourceManager[Assembly].ObjectFactory(this, childNode);
 						if (newObj != null)
 						{
