@@ -99,7 +99,7 @@ namespace CommonUIManaged.HTML_SDK
 			PluginGuidMap.Add("798b6732-ebbe-4b81-b424-d93bf91b0aad", "MorePrograms");
 			PluginGuidMap.Add("fd331980-26ab-4bac-889f-188e13001a55", "MusicAlbums");
 			PluginGuidMap.Add("c4a709f2-4c53-4db4-95eb-d190a95fcfcf", "MusicArtists");
-			PluginGuidMap.Add("d69fa617-1035-4875-ac6e-{ca7bdef8c7b4","MyMusic");
+			PluginGuidMap.Add("d69fa617-1035-4875-ac6e-ca7bdef8c7b4","MyMusic");
 			PluginGuidMap.Add("5eaf585f-4273-4ce1-8284-bd60288b88d9", "MusicSongs");
 			PluginGuidMap.Add("3b7ff955-01f6-4f68-9775-4d1216b777b7", "MyPictures");
 			PluginGuidMap.Add("80e2aa59-4c45-493c-9b75-68bb9ec80617", "MyTV");
@@ -328,7 +328,10 @@ namespace CommonUIManaged.HTML_SDK
 			}
 			writer.Close();
 
-			Register(appElement, entElement, catElement, capElement, false, false);
+			if(!Register(appElement, entElement, catElement, capElement, false, false))
+			{
+				return false;
+			}
 			CreateDMX(appElement, entElement);
 			return true;
 		}
@@ -399,15 +402,19 @@ namespace CommonUIManaged.HTML_SDK
 			{
 				catElement["category"] = categoryMap["0"].ToString();
 			}
-			Guid entryId = Guid.NewGuid();
-			entElement["id"] = entryId.ToString();
+			if(entElement["id"] == null)
+			{
+				Guid entryId = Guid.NewGuid();
+				entElement["id"] = entryId.ToString();
+			}
 
 			if(!Register(appElement, entElement, catElement, null, 
 				fUnRegister, fAllUsers))
 			{
 				return 1;
 			}
-			CreateDMX(appElement, entElement);
+			if(!fUnRegister)
+				CreateDMX(appElement, entElement);
 			return 0;
 		}
 
@@ -485,7 +492,7 @@ namespace CommonUIManaged.HTML_SDK
 			registryStr = "Applications";
 			if((registry = extensibility.OpenSubKey(registryStr, true)) == null)
 				registry = extensibility.CreateSubKey(registryStr);
-			if( app["name"] != null)
+			if( app["name"] != null && !fUnregister)
 			{
 				if(CheckRegisterred(registry, app["name"]))
 				{
@@ -851,7 +858,7 @@ namespace CommonUIManaged.HTML_SDK
 
 				if(fUnregister)
 				{
-					regkey.DeleteSubKeyTree(this["id"]);
+					regkey.DeleteSubKeyTree(this["id"], false);
 					return true;
 				}
 
