@@ -1551,7 +1551,7 @@ namespace CommonUIManaged.Engine
                 return null;
             string strTemp = strName;
             int nMaxTitleSize = 35;
-            if (m_szStyleList != null && m_szStyleList.Count > 0 && m_szStyleList[StyleIndex].IndexOf("Thumbnail") >= 0)
+            if (m_szStyleList != null && StyleIndex >= 0 && StyleIndex < m_szStyleList.Count && m_szStyleList[StyleIndex].IndexOf("Thumbnail") >= 0)
                 nMaxTitleSize = 25;
             if (m_bDVD == false)
                 nMaxTitleSize = nMaxTitleSize - 3;
@@ -1828,6 +1828,7 @@ namespace CommonUIManaged.Engine
             m_burnEngine.BurnDevice = null;
             if (m_bCancel)
             {
+                m_bCancel = false;
                 CancelComplete();
                 return;
             }
