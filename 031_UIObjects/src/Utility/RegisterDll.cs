@@ -56,7 +56,7 @@ namespace CommonUIManaged.Utility
 			IntPtr intPtr = new IntPtr();
 			intPtr = LoadLibrary(path);
 			int lasterror = Marshal.GetLastWin32Error();
-			if (intPtr.ToInt32() == 0 && lasterror != 0)
+			if (intPtr == IntPtr.Zero && lasterror != 0)
 			{
 				string errormsg = null;
 				if (D3DApp.theApp != null && ResourceManager.theResourceManager != null)
@@ -78,7 +78,7 @@ namespace CommonUIManaged.Utility
 			string entrypoint = "DllRegisterServer";
 			IntPtr ptrDllRegister = GetProcAddress(intPtr,entrypoint);
 			lasterror = Marshal.GetLastWin32Error();
-			if (ptrDllRegister.ToInt32() == 0 && lasterror !=0 )
+			if (ptrDllRegister == IntPtr.Zero && lasterror !=0 )
 			{
 				string errormsg = null;
 				if (D3DApp.theApp != null && ResourceManager.theResourceManager != null)
@@ -98,6 +98,7 @@ namespace CommonUIManaged.Utility
 			}
 
 			FreeLibrary(intPtr);
+			intPtr = IntPtr.Zero;
 			lasterror = Marshal.GetLastWin32Error();
 
 			try
@@ -123,7 +124,7 @@ namespace CommonUIManaged.Utility
 			}
 			finally
 			{
-				if (intPtr.ToInt32() != 0)
+				if (intPtr != IntPtr.Zero)
 				{
 					FreeLibrary(intPtr);
 				}
