@@ -324,6 +324,8 @@ namespace CommonUIManaged.Engine
 			{
 				// A video doesn't need extra framebuffer thread, but YUV mixing needed the thread showing what renderbuffer we are using
 				renderBlock.WaitOne();	// To prevent multi-thread violation
+				try
+				{
 				
 				if(State != StateMachine.States.PLAYING)
 				{
@@ -386,7 +388,11 @@ namespace CommonUIManaged.Engine
 						}
 					}
 				}
-				renderBlock.ReleaseMutex();
+				}
+				finally
+				{
+					renderBlock.ReleaseMutex();
+				}
 
 			}
 
@@ -440,9 +446,15 @@ namespace CommonUIManaged.Engine
 			DisposeTexture();
 
 			renderBlock.WaitOne();
+			try
+			{
 			// Set texture pointer to free sample.
 			m_textureVal = new Microsoft.DirectX.Direct3D.Texture(lpSurface);
-			renderBlock.ReleaseMutex();
+			}
+			finally
+			{
+				renderBlock.ReleaseMutex();
+			}
 
 			if(D3DApp.theApp.IsDeviceLost() || c_bPlaySuspendedByApp || c_bForceFSE)
 			{
@@ -489,6 +501,8 @@ namespace CommonUIManaged.Engine
 		protected void DisposeTexture()
 		{
 			renderBlock.WaitOne();
+			try
+			{
 			if(m_textureVal != null)
 			{
 				if(m_useYUVMixing)
@@ -503,7 +517,11 @@ namespace CommonUIManaged.Engine
 				}
 				m_textureVal = null;
 			}
-			renderBlock.ReleaseMutex();
+			}
+			finally
+			{
+				renderBlock.ReleaseMutex();
+			}
 		}
 
 		protected void StopRender()
@@ -728,8 +746,14 @@ namespace CommonUIManaged.Engine
 			DisposeTexture();
 
 			renderBlock.WaitOne();
+			try
+			{
 			m_textureVal = TextureLoader.FromFile(device, m_strTempTextrueFile);
-			renderBlock.ReleaseMutex();
+			}
+			finally
+			{
+				renderBlock.ReleaseMutex();
+			}
 
 			return null != m_textureVal;
 		}
