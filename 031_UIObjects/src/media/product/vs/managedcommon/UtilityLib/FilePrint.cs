@@ -66,7 +66,7 @@ namespace CommonUIManaged.Utility
 			
 			int total_lines = 0;
 			System.Drawing.SizeF size;
-			while(count < LinesPerPage && (line = mStreamToPrint.ReadLine()) != null) 
+			while(total_lines < LinesPerPage && (line = mStreamToPrint.ReadLine()) != null) 
 			{
                 size= e.Graphics.MeasureString( line, mPrtFont, e.MarginBounds.Width);
 
