@@ -207,7 +207,7 @@ namespace CommonUIManaged.UIObjects
 			if (!Enabled)
 				return;
 
-			if (Capture && e.Button == System.Windows.Forms.MouseButtons.Left || e.Button == System.Windows.Forms.MouseButtons.Right)
+			if (Capture && (e.Button == System.Windows.Forms.MouseButtons.Left || e.Button == System.Windows.Forms.MouseButtons.Right))
 			{
 				// Release the mouse
 				Capture = false;
