@@ -137,7 +137,8 @@ namespace CommonUIManaged.UIObjects
 		public void ClearCheckMark()
 		{
 			UIObject obj  = m_children[SelectedItemID] as UIObject;
-			obj.Selected = false;
+			if (obj != null)
+				obj.Selected = false;
 		}
 
 
