@@ -63,7 +63,7 @@ namespace CommonUIManaged.UIObjects
 		
 		private CacheStorage mCacheStorage;
 		
-		private bool mThreadStop;
+		private volatile bool mThreadStop;
 	}
 
 
