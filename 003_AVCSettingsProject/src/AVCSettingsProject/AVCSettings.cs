@@ -28,6 +28,9 @@ namespace AVCSettings
         [DllImport("user32.dll", EntryPoint = "SendMessageA")]
         public static extern IntPtr SendMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
 
+        [DllImport("user32.dll", EntryPoint = "SendMessageTimeoutA")]
+        private static extern IntPtr SendMessageTimeout(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam, uint fuFlags, uint uTimeout, out IntPtr lpdwResult);
+
         [DllImport("user32.dll", EntryPoint = "PostMessageA")]
         public static extern int PostMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
 
@@ -69,7 +72,8 @@ namespace AVCSettings
         {
             int msg = RegisterWindowMessage("AVCSettings_Init");
             Int32 nProfileID = 2;
-            int lRes = (int)SendMessage(hWnd, msg, IntPtr.Zero, (IntPtr)nProfileID);
+            IntPtr lResult;
+            int lRes = (SendMessageTimeout(hWnd, msg, IntPtr.Zero, (IntPtr)nProfileID, 0x0002, 500, out lResult) != IntPtr.Zero) ? (int)lResult : 0;
             if (lRes != 0) 
             {
                 if (lRes == m_nResponse)

@@ -88,6 +88,9 @@ namespace AVCSettings64
         [DllImport("user32.dll", EntryPoint = "SendMessageA")]
         public static extern IntPtr SendMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
 
+        [DllImport("user32.dll", EntryPoint = "SendMessageTimeoutA")]
+        private static extern IntPtr SendMessageTimeout(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam, uint fuFlags, uint uTimeout, out IntPtr lpdwResult);
+
         [DllImport("user32.dll", EntryPoint = "PostMessageA")]        
         public static extern int PostMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
 
@@ -108,7 +111,8 @@ namespace AVCSettings64
         {
             int nMsgInitAVCSettings = AVCSettingsBrowser.RegisterWindowMessage("AVCSettings_Init");
             int nCBID = AVCSettingsBrowser.CBID_CLOSE;
-            int nRet = (int)SendMessage(hWnd, nMsgInitAVCSettings, IntPtr.Zero, new System.IntPtr(nCBID));
+            IntPtr lResult;
+            int nRet = (SendMessageTimeout(hWnd, nMsgInitAVCSettings, IntPtr.Zero, new System.IntPtr(nCBID), 0x0002, 500, out lResult) != IntPtr.Zero) ? (int)lResult : 0;
 
 
             if (nRet != 0 && 10251978 == nRet)
