@@ -904,7 +904,7 @@ namespace UIBind
                     return null;
                 }
 
-                return _sIconPath[3 + (int)dtype];
+                return _sIconPath[2 + (int)dtype];
             }
 
         }
