@@ -58,6 +58,7 @@ namespace BurnWizard.Pictures
                 {
                     m_list.TopPath = m_list.CurrentPath;
                     m_list.CreateByFileList(sc);
+                    m_list.ItemSelectChanged -= new EventHandler(OnSelectionChanged);
                     m_list.ItemSelectChanged += new EventHandler(OnSelectionChanged);
                 }
 

@@ -62,6 +62,7 @@ namespace BurnWizard.Videos
 				{
 					m_list.TopPath = m_list.CurrentPath;
 					m_list.CreateByFileList(scExcluded);
+					m_list.ItemSelectChanged -= new EventHandler(OnSelectionChanged);
 					m_list.ItemSelectChanged += new EventHandler(OnSelectionChanged);
 				}
 				

@@ -129,6 +129,7 @@ namespace BurnWizard.Music
 					}
 
 					m_trackList.CreateList(tmpList);
+					m_trackList.ItemSelectChanged -= new System.EventHandler(OnSelectionChanged);
 					m_trackList.ItemSelectChanged += new System.EventHandler(OnSelectionChanged);				
 				}
 				
