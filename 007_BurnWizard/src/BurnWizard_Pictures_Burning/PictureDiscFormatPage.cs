@@ -165,7 +165,7 @@ namespace BurnWizard.Pictures
             }
             
             // select
-            int index = (int)Options.DiscType - (int)BurnOptions.DISC_TYPE.DVD_WITH_SLIDES;
+            int index = (int)Options.DiscType - (int)BurnOptions.DISC_TYPE.DVD_WITH_SLIDES - (cdwrite ? 0 : 2);
 			// if we change the discformat page more than once select the right one
             if( index < m_cbOptions.ElementCount && index >= 0 )
             {
