@@ -70,7 +70,7 @@ namespace BelleNex
 			Monitor.Enter(syncRoot = this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int index = 0;
 				if (0 < count)
 				{
@@ -108,6 +108,21 @@ namespace BelleNex
 
 		public void Dispose()
 		{
+			lock (this)
+			{
+				if (this.m_ConnectionPoint != null)
+				{
+					int count = this.m_aEventSinkHelpers.Count;
+					for (int index = 0; index < count; index++)
+					{
+						_ISlideshowPlayerEvents_SinkHelper helper = (_ISlideshowPlayerEvents_SinkHelper)this.m_aEventSinkHelpers[index];
+						this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+					}
+					Marshal.ReleaseComObject(this.m_ConnectionPoint);
+					this.m_ConnectionPoint = null;
+					this.m_aEventSinkHelpers = null;
+				}
+			}
 			GC.SuppressFinalize(this);
 		}
 
@@ -180,7 +195,7 @@ namespace BelleNex
 			Monitor.Enter(syncRoot = this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int index = 0;
 				if (0 < count)
 				{
@@ -218,6 +233,21 @@ namespace BelleNex
 
 		public void Dispose()
 		{
+			lock (this)
+			{
+				if (this.m_ConnectionPoint != null)
+				{
+					int count = this.m_aEventSinkHelpers.Count;
+					for (int index = 0; index < count; index++)
+					{
+						_IRenderlessVideoControlEvents_SinkHelper helper = (_IRenderlessVideoControlEvents_SinkHelper)this.m_aEventSinkHelpers[index];
+						this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+					}
+					Marshal.ReleaseComObject(this.m_ConnectionPoint);
+					this.m_ConnectionPoint = null;
+					this.m_aEventSinkHelpers = null;
+				}
+			}
 			GC.SuppressFinalize(this);
 		}
 
@@ -299,7 +329,7 @@ namespace BelleNex
 			Monitor.Enter(syncRoot = this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int index = 0;
 				if (0 < count)
 				{
@@ -358,7 +388,7 @@ namespace BelleNex
 			Monitor.Enter(syncRoot = this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int index = 0;
 				if (0 < count)
 				{
@@ -396,6 +426,21 @@ namespace BelleNex
 
 		public void Dispose()
 		{
+			lock (this)
+			{
+				if (this.m_ConnectionPoint != null)
+				{
+					int count = this.m_aEventSinkHelpers.Count;
+					for (int index = 0; index < count; index++)
+					{
+						_IBDAVPlayerEvents_SinkHelper helper = (_IBDAVPlayerEvents_SinkHelper)this.m_aEventSinkHelpers[index];
+						this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+					}
+					Marshal.ReleaseComObject(this.m_ConnectionPoint);
+					this.m_ConnectionPoint = null;
+					this.m_aEventSinkHelpers = null;
+				}
+			}
 			GC.SuppressFinalize(this);
 		}
 
@@ -477,7 +522,7 @@ namespace BelleNex
 			Monitor.Enter(syncRoot = this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int index = 0;
 				if (0 < count)
 				{
@@ -536,7 +581,7 @@ namespace BelleNex
 			Monitor.Enter(syncRoot = this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int index = 0;
 				if (0 < count)
 				{
@@ -574,6 +619,21 @@ namespace BelleNex
 
 		public void Dispose()
 		{
+			lock (this)
+			{
+				if (this.m_ConnectionPoint != null)
+				{
+					int count = this.m_aEventSinkHelpers.Count;
+					for (int index = 0; index < count; index++)
+					{
+						_ISonicPlayerEvents_SinkHelper helper = (_ISonicPlayerEvents_SinkHelper)this.m_aEventSinkHelpers[index];
+						this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+					}
+					Marshal.ReleaseComObject(this.m_ConnectionPoint);
+					this.m_ConnectionPoint = null;
+					this.m_aEventSinkHelpers = null;
+				}
+			}
 			GC.SuppressFinalize(this);
 		}
 
@@ -646,7 +706,7 @@ namespace BelleNex
 			Monitor.Enter(syncRoot = this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int index = 0;
 				if (0 < count)
 				{
@@ -684,6 +744,21 @@ namespace BelleNex
 
 		public void Dispose()
 		{
+			lock (this)
+			{
+				if (this.m_ConnectionPoint != null)
+				{
+					int count = this.m_aEventSinkHelpers.Count;
+					for (int index = 0; index < count; index++)
+					{
+						_IDashVRPlayerEvents_SinkHelper helper = (_IDashVRPlayerEvents_SinkHelper)this.m_aEventSinkHelpers[index];
+						this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+					}
+					Marshal.ReleaseComObject(this.m_ConnectionPoint);
+					this.m_ConnectionPoint = null;
+					this.m_aEventSinkHelpers = null;
+				}
+			}
 			GC.SuppressFinalize(this);
 		}
 
