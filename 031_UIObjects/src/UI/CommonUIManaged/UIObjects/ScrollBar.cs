@@ -275,7 +275,7 @@ namespace CommonUIManaged.UIObjects
 				UIObject uiobj_prev;
 				Rectangle	rectChild, rectPrev;
 
-				if ( m_children.Count>0 )
+				if ( m_children.Count>0 && m_children[strPrevID] is UIObject )
 				{	uiobj_prev = m_children[strPrevID] as UIObject;
 					rectPrev = uiobj_prev.OriginalRect;
 					rectChild = child.OriginalRect;
