@@ -127,7 +127,7 @@ namespace CommonUIManaged.UIObjects
 				return;
 			}
 
-			if (this.Capture && e.Button == System.Windows.Forms.MouseButtons.Left ||e.Button == System.Windows.Forms.MouseButtons.Right)
+			if (this.Capture && (e.Button == System.Windows.Forms.MouseButtons.Left ||e.Button == System.Windows.Forms.MouseButtons.Right))
 			{
 				this.Capture = false;
 
