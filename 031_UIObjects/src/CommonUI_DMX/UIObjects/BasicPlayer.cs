@@ -1493,6 +1493,8 @@ namespace CommonUIManaged.UIObjects
 				{
 					System.Drawing.Graphics graphics = sf.GetGraphics();
 					IntPtr hdcOffscreen = graphics.GetHdc();
+					try
+					{
 					if (hdcOffscreen != IntPtr.Zero)
 					{
 						BelleNex.RECTF rect;
@@ -1516,9 +1518,13 @@ namespace CommonUIManaged.UIObjects
 							rect,
 							fDiffuse);
 					}
+					}
+					finally
+					{
 					graphics.ReleaseHdc(hdcOffscreen);
 					sf.ReleaseGraphics();
 					graphics.Dispose();
+					}
 				}
 			}
 			catch (System.Exception e)
