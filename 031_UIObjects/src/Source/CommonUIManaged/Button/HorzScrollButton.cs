@@ -237,6 +237,10 @@ namespace CommonUIManaged.UIObjects
 		/// <param name="stateInfo"></param>
 		public void DownTimerProc(object stateInfo)
 		{
+			D3DApp.theApp.BeginInvoke(new MethodInvoker(OnDownTimerTick));
+		}
+		private void OnDownTimerTick()
+		{
 			if (this.m_bStartScroll)
 			{
 				HorzScrollButton scrollbutton = m_children["scroll.button"] as HorzScrollButton;
@@ -258,6 +262,10 @@ namespace CommonUIManaged.UIObjects
 		/// </summary>
 		/// <param name="stateInfo"></param>
 		public void UpTimerProc(object stateInfo)
+		{
+			D3DApp.theApp.BeginInvoke(new MethodInvoker(OnUpTimerTick));
+		}
+		private void OnUpTimerTick()
 		{
 			if (this.m_bStartScroll)
 			{

@@ -509,6 +509,10 @@ namespace CommonUIManaged.UIObjects
 		}
 		private void TimerProc(Object stateInfo) 
 		{
+			D3DApp.theApp.BeginInvoke(new MethodInvoker(OnTimerTick));
+		}
+		private void OnTimerTick()
+		{
 			if(m_bStartScroll)
 				StepDownFunc();
 			else
@@ -600,6 +604,10 @@ namespace CommonUIManaged.UIObjects
 			bar.SetScrollPos(bar.ScrollPos-1);	
 		}
 		public void TimerProc(Object stateInfo) 
+		{
+			D3DApp.theApp.BeginInvoke(new MethodInvoker(OnTimerTick));
+		}
+		private void OnTimerTick()
 		{
 			if(m_bStartScroll)
 				StepUpFunc();
@@ -724,6 +732,10 @@ namespace CommonUIManaged.UIObjects
 		}
 		public void DownTimerProc( Object stateInfo) 
 		{
+			D3DApp.theApp.BeginInvoke(new MethodInvoker(OnDownTimerTick));
+		}
+		private void OnDownTimerTick()
+		{
 			if(m_bStartScroll)
 			{
 				ScrollButton bar = m_children["scroll.button"] as ScrollButton;
@@ -741,6 +753,10 @@ namespace CommonUIManaged.UIObjects
 			}
 		}
 		public void UpTimerProc( Object stateInfo) 
+		{
+			D3DApp.theApp.BeginInvoke(new MethodInvoker(OnUpTimerTick));
+		}
+		private void OnUpTimerTick()
 		{
 			if(m_bStartScroll)
 			{
