@@ -141,7 +141,7 @@ namespace DVDPlayback.Controls
                 return;
             }
 
-            // CR 4354 - According to above decision, call IAParse to record the CPE
+            // According to above decision, call IAParse to record the CPE
             if (m_iaImpl.Parser != null)
                 m_iaImpl.Parser.NewWindow2(ref e.ppDisp, ref e.cancel);
         }

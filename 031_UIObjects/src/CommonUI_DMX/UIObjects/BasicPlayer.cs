@@ -385,7 +385,7 @@ namespace CommonUIManaged.UIObjects
 			{
 				m_bFinished = true;
 				m_bStopping = true;
-				m_bFirstRun = true;// fix s0081392, to resolve title menu jump directly to 1st chaper issue
+				m_bFirstRun = true;// to resolve title menu jump directly to 1st chaper issue
 				StopInternal();
 				bPrepared = false;
 				m_nNextMovie = -1;
@@ -694,7 +694,6 @@ namespace CommonUIManaged.UIObjects
 		}
 		void ShowCodecCorruptDialog()
 		{
-			//Fix issue_000931213
 			string strText = ResourceManager.theResourceManager.GetString(this.Assembly, "text.bad.key");
 			MessageBox.Show(strText, "", MessageBox.DMXMessageBoxButtons.OK, (long) 0);
 			D3DApp.theApp.View.CurrentPane.OnStop(null, null);
@@ -1574,7 +1573,7 @@ namespace CommonUIManaged.UIObjects
 			switch (error)
 			{
 				case NS_E_DVRMS:
-					// Fix bug 248.  Reset bStop to false to show dialog.
+					// Reset bStop to false to show dialog.
 					m_bFinished = false;
 					DVRmsErrorDialog(this.Path);
 					// Put bStop back to indicate playback completed
@@ -1603,7 +1602,6 @@ namespace CommonUIManaged.UIObjects
 
 		public void PostPlayerStateChange()
 		{
-			// Fix for bug 244
 			if (D3DApp.theApp.CurrentState.DMXExperience.PlayState ==
 				DMXPlayState.Ended)
 			{
@@ -1646,7 +1644,7 @@ namespace CommonUIManaged.UIObjects
 					break;
 				case BelleNex.GRAPH_STATE.GRAPH_STATE_COMPLETE:
 					{
-						// Configuration for auto repeat mode. Fix bug 251
+						// Configuration for auto repeat mode.
 						if (!m_bFinished)
 						{
 							D3DApp.theApp.CurrentState.DMXExperience.PlayState = DMXPlayState.Ended;
@@ -2380,7 +2378,7 @@ namespace CommonUIManaged.UIObjects
 			return strChannel;
 		}
 		#endregion
-		// fix bug #Code_Red:s0150055:Video_-_Player_-_OSD_chapter_stop_after_minimising_XP for chroma key
+		// the OSD's chapter stops after minimising (XP): for chroma key
 		// call this function to set chroma key
 		void InitOverlay()
 		{

@@ -307,7 +307,7 @@ namespace VelmeNix.Panes
 
 		protected void OnBack(object o, EventArgs e)
 		{
-			//BugZilla #294: Back Button should be disabled when in Split Screen mode
+			//Back Button should be disabled when in Split Screen mode
 			if ( ! D3DApp.theApp.BackEnabled )
 				return ;
 
