@@ -6,7 +6,7 @@ using SimpleBurnEngineManaged;
 namespace CommonUIManaged.Utility
 {
 	// The lists the disc settings panes of My Videos, My Music and My Pictures fill their combo boxes from
-	// (the disc settings themselves are in SetSetting.2.cs).
+	// (the disc settings themselves are in SetSetting.DiscSettings.cs).
 	public partial class SettingArgu
 	{
 		// The recorders the burn engine finds, by the name the wizards select them by (Burner.GetRecordingDevices);
