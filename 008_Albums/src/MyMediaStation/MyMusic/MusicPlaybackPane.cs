@@ -201,8 +201,8 @@ namespace MyMusic.Plugin
 						// If this track selected and is playing track, need to update the display to the "now playing" icon
 						if (state == AudioPlayer.AudioPlayerState.Play) 
 						{
-							TrackButton cheese = mTrackList[i] as TrackButton;
-							cheese.Track = track;
+							TrackButton button = mTrackList[i] as TrackButton;
+							button.Track = track;
 						}
 						break;
 					}
