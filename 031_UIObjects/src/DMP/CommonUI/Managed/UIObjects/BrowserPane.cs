@@ -1740,7 +1740,7 @@ namespace CommonUIManaged.UIObjects
 
 				if ( code == 0 )	// HC_ACTION
 				{	
-					ShieldWORD ws = (ShieldWORD)Marshal.PtrToStructure(new IntPtr(lpmsg), typeof(ShieldWORD));
+					MSG ws = (MSG)Marshal.PtrToStructure(new IntPtr(lpmsg), typeof(MSG));
 					wParam = (int)ws.wParam;	// the key: the hook's own wParam tells PM_REMOVE from PM_NOREMOVE
 
 					if ((ws.message == (uint)UIMessages.WM_KEYDOWN || 

@@ -7,7 +7,7 @@ namespace CommonUIManaged.UIObjects
 {
 	/// <summary>The MSG a WH_GETMESSAGE hook receives (BrowserPane.HookProc reads its message).</summary>
 	[StructLayout(LayoutKind.Sequential)]
-	public struct ShieldWORD
+	public struct MSG
 	{
 		public IntPtr hwnd;
 		public uint message;
