@@ -530,24 +530,24 @@ namespace UIBind
             AddMode(Md);
 
             //改变列表
-            AVCMidLayerInterfacesLib.FML_DeviceDesc mddption = new AVCMidLayerInterfacesLib.FML_DeviceDesc();
+            AVCMidLayerInterfacesLib.FML_DeviceDesc deviceDesc = new AVCMidLayerInterfacesLib.FML_DeviceDesc();
             int deviceCount = _IMiddlelayer.DevicesCount();
             DeviceModeData deviceItem;
             for (int i = 0; i < deviceCount; i++)
             {
-                _IMiddlelayer.GetDeviceDesc(i, ref mddption);
-                if (mddption.bszDeviceID == null)
+                _IMiddlelayer.GetDeviceDesc(i, ref deviceDesc);
+                if (deviceDesc.bszDeviceID == null)
                 {
                     continue;
                 }
-                deviceItem = (DeviceModeData)FindModeBystrID(mddption.bszDeviceID, eMode.M_DEVICE, eDeviceType.DT_INVALID);
+                deviceItem = (DeviceModeData)FindModeBystrID(deviceDesc.bszDeviceID, eMode.M_DEVICE, eDeviceType.DT_INVALID);
                 if (deviceItem != null)
                 {
-                    deviceItem.Update(mddption);
+                    deviceItem.Update(deviceDesc);
                 }
                 else
                 {
-                    deviceItem = new DeviceModeData(mddption);
+                    deviceItem = new DeviceModeData(deviceDesc);
                     AddMode(deviceItem);
                 }
             }

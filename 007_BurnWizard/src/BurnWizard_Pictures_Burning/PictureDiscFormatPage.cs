@@ -147,25 +147,25 @@ namespace BurnWizard.Pictures
         /// </summary>
         protected void AddDiscFormats()
         {
-            bool cdwrite = Burner.CanDVD;
-            bool dvdwrite = true;
+            bool dvdwrite = Burner.CanDVD;
+            bool cdwrite = true;
 
             // dvd & dvd
-            if (cdwrite)
+            if (dvdwrite)
             {
                 m_cbOptions.AddElement(ResourceManager.theResourceManager.GetString(Assembly, "disktype.picture.dvdwitharch"));
                 m_cbOptions.AddElement(ResourceManager.theResourceManager.GetString(Assembly, "disktype.picture.dvd"));
             }
             
             // vcd & vcd
-            if (dvdwrite)
+            if (cdwrite)
             {
                 m_cbOptions.AddElement(ResourceManager.theResourceManager.GetString(Assembly, "disktype.picture.vcdwitharch"));
                 m_cbOptions.AddElement(ResourceManager.theResourceManager.GetString(Assembly, "disktype.picture.vcd"));
             }
             
             // select
-            int index = (int)Options.DiscType - (int)BurnOptions.DISC_TYPE.DVD_WITH_SLIDES - (cdwrite ? 0 : 2);
+            int index = (int)Options.DiscType - (int)BurnOptions.DISC_TYPE.DVD_WITH_SLIDES - (dvdwrite ? 0 : 2);
 			// if we change the discformat page more than once select the right one
             if( index < m_cbOptions.ElementCount && index >= 0 )
             {

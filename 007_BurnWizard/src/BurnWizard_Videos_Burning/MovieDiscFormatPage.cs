@@ -64,21 +64,21 @@ namespace BurnWizard.Videos
 		//adds the disc formats burn option
 		protected void AddDiscFormats()
 		{
-			bool canCDWrite = Burner.CanDVD;
-			bool canDVDWrite = true;
+			bool canDVDWrite = Burner.CanDVD;
+			bool canCDWrite = true;
 			
-			if(canCDWrite)
+			if(canDVDWrite)
 			{
 				m_cbOptions.AddElement(ResourceManager.theResourceManager.GetString( Assembly, "disktype.video.dvd" ));
 			}
 
-			if(canDVDWrite)
+			if(canCDWrite)
 			{
 				m_cbOptions.AddElement(ResourceManager.theResourceManager.GetString( Assembly, "disktype.video.vcd" ));
 			}
             
 			// select
-            int index = (int)Options.DiscType - (canCDWrite ? 0 : 1);
+            int index = (int)Options.DiscType - (canDVDWrite ? 0 : 1);
 			if(index < m_cbOptions.ElementCount &&  index >= 0)
 			{
 				m_cbOptions.SelectedIndex = index;

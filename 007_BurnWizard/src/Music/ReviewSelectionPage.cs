@@ -281,8 +281,8 @@ namespace BurnWizard.Music
 					m_trackList.SortByNumber(m_trackCollection);
 					break;
 				case 3: //randomized
-					System.Random elem = new System.Random();
-					int i = elem.Next(0, 199);
+					System.Random random = new System.Random();
+					int i = random.Next(0, 199);
 					if ((i / 100) == 0)
 					{
 						m_trackList.SortByArtist();

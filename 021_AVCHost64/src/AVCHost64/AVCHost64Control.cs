@@ -198,13 +198,13 @@ namespace AVCHost64
         {
             if (m_hWndOutProc == IntPtr.Zero)
             {
-                bool createdNew = true;
+                bool initiallyOwned = true;
                 bool mutexCreated = false;
-                System.Threading.Mutex instanceMutex = new System.Threading.Mutex(createdNew, "AVCHostService", out mutexCreated);
+                System.Threading.Mutex instanceMutex = new System.Threading.Mutex(initiallyOwned, "AVCHostService", out mutexCreated);
                 if (instanceMutex != null)
                 {
                     instanceMutex.Close();
-                    if (createdNew)
+                    if (initiallyOwned)
                     {
                         if (mutexCreated)
                         {

@@ -66,9 +66,9 @@ namespace UploadMp3Device
 				return;
 			}
 
-			ulong usedSpace = p.GetFreeSpace();
-			mBitBudget.UpdateMediaSize(p.GetTotalSpace() - usedSpace, p.GetTotalSpace(), true);
-			mBitBudget.SetText(mBitBudget.GetSizeText(usedSpace) + ResourceManager.theResourceManager.GetString(Assembly, "Mp3Device.Connected"));
+			ulong freeSpace = p.GetFreeSpace();
+			mBitBudget.UpdateMediaSize(p.GetTotalSpace() - freeSpace, p.GetTotalSpace(), true);
+			mBitBudget.SetText(mBitBudget.GetSizeText(freeSpace) + ResourceManager.theResourceManager.GetString(Assembly, "Mp3Device.Connected"));
 		}
 
 		private void OnArrange(object sender, EventArgs e)

@@ -243,8 +243,8 @@ namespace VelmeNix.Controls
 					leftPoint = volumeWell.OriginalRect.Right - volumeButton.OriginalRect.Width;
 				}
 				double denominator = volumeWell.OriginalRect.Width - volumeButton.OriginalRect.Width;
-				double dejunuse = (leftPoint - volumeWell.OriginalRect.X);
-				int pos = (int)(dejunuse / denominator * 100);
+				double numerator = (leftPoint - volumeWell.OriginalRect.X);
+				int pos = (int)(numerator / denominator * 100);
 				CurrentPos = pos;
 
 

@@ -748,12 +748,12 @@ namespace CommonUIManaged.UIObjects
 							m_ButtonList.Add(button);
 						}
 					}
-					foreach (DirectoryInfo dirt in dvds)
+					foreach (DirectoryInfo dvd in dvds)
 					{
 						button = CreateChild( "dvd.button" ) as ThumbButton;		
 						if(button!=null)
 						{
-							button.DirectoryInfo = dirt;
+							button.DirectoryInfo = dvd;
 							button.Type = "DVD";
 							m_ButtonList.Add(button);
 						}
@@ -851,12 +851,12 @@ namespace CommonUIManaged.UIObjects
 						m_ButtonList.Add(button);
 					}
 				}
-				foreach (DirectoryInfo dirt in dvds)
+				foreach (DirectoryInfo dvd in dvds)
 				{
 					button = CreateChild( "dvd.button" ) as ThumbButton;		
 					if(button!=null)
 					{
-						button.DirectoryInfo = dirt;
+						button.DirectoryInfo = dvd;
 						button.Type = "DVD";
 						m_ButtonList.Add(button);
 					}

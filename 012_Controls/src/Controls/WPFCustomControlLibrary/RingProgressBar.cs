@@ -258,8 +258,8 @@ namespace WPFCustomControlLibrary
                 return;
             }
 
-            decimal tileList = (Maximum - Minimum) / TileCount;//每个颗粒允许的长度
-            int i = (int)((Value - Minimum) / tileList);//计算lamp长度
+            decimal tileLength = (Maximum - Minimum) / TileCount;//每个颗粒允许的长度
+            int i = (int)((Value - Minimum) / tileLength);//计算lamp长度
             if (null == maingrid)
             {
                 return;

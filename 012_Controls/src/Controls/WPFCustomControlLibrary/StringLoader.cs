@@ -23,8 +23,8 @@ namespace AVCStringLoader
             string SZPATH = "";
             if (SZLOCATION == null || SZLOCATION.Length == 0)
             {
-                RegistryKey localmachinekey = Microsoft.Win32.Registry.CurrentUser;
-                RegistryKey subkey = localmachinekey.OpenSubKey(m_strRegLocalPath);
+                RegistryKey currentUserKey = Microsoft.Win32.Registry.CurrentUser;
+                RegistryKey subkey = currentUserKey.OpenSubKey(m_strRegLocalPath);
                 if (subkey != null)
                 {
                     SZLOCATION = subkey.GetValue(m_strRegValueName, "").ToString();

@@ -107,9 +107,9 @@ namespace DVDPlayback.Controls
 		private void PlayAudioFile(string filePath)
 		{
 			StopPlaying();
-			Audio_SlideShowPane browser = CommonUIManaged.D3DApp.theApp.SetActivePanePlugin("SlideShowPane.xml", this.m_nParentPane.Assembly) as Audio_SlideShowPane;
+			Audio_SlideShowPane slideShowPane = CommonUIManaged.D3DApp.theApp.SetActivePanePlugin("SlideShowPane.xml", this.m_nParentPane.Assembly) as Audio_SlideShowPane;
 
-			if (browser == null)
+			if (slideShowPane == null)
 			{
 				return;
 			}
@@ -122,8 +122,8 @@ namespace DVDPlayback.Controls
 
 			if (D3DApp.AudioPlayer != null)
 			{	
-				browser.InitialAudio();
-				IDMXFollowMe followme = browser as IDMXFollowMe;
+				slideShowPane.InitialAudio();
+				IDMXFollowMe followme = slideShowPane as IDMXFollowMe;
 				if (followme != null)
 				{
 					followme.SetCallerPane(this.m_nParentPane);

@@ -38,16 +38,16 @@ namespace MyPictures
         protected override void RegisterButton()
         {
             base.RegisterButton();
-            Button renameButton = this["rotate.left.button"] as Button;
-            if (renameButton != null)
+            Button rotateLeftButton = this["rotate.left.button"] as Button;
+            if (rotateLeftButton != null)
             {
-                renameButton.Click += new EventHandler(OnRotateLeftPicture);
+                rotateLeftButton.Click += new EventHandler(OnRotateLeftPicture);
             }
 
-            Button deleteButton = this["rotate.right.button"] as Button;
-            if (deleteButton != null)
+            Button rotateRightButton = this["rotate.right.button"] as Button;
+            if (rotateRightButton != null)
             {
-                deleteButton.Click += new EventHandler(OnRotateRightPicture);
+                rotateRightButton.Click += new EventHandler(OnRotateRightPicture);
             }
 
         }

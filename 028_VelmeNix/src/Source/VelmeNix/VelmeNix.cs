@@ -454,7 +454,7 @@ namespace VelmeNix
             bool active = mIAPlayer.SubpictureState;
             if (subpictures > 0)
             {
-                int currentAudio = mIAPlayer.CurrentSubpictureIndex;
+                int currentSubpicture = mIAPlayer.CurrentSubpictureIndex;
                 if (CommonUIManaged.UIObjects.ToolbarButtonState.theToolbarButtonState.SubtitleStreamEnable)
                 {
                     for (int i = 0; i < subpictures; i++)
@@ -464,7 +464,7 @@ namespace VelmeNix
                         subItem.Text = mIAPlayer.SubpictureLanguageByIndex(i);
                         subItem.Index = i;
                         subItem.Click += new EventHandler(OnSubtitleChanged);
-                        if (active && currentAudio == i)
+                        if (active && currentSubpicture == i)
                         {
                             subItem.Checked = true;
                         }

@@ -241,14 +241,14 @@ namespace BurnWizard.Controls
             }
 
             // double layer media, need give a warning
-            bool bPhotoPolicy = false;
+            bool bDLLogExists = false;
             string idlFilePath = Environment.CurrentDirectory + "\\dl.log";
             System.IO.FileInfo fi = new System.IO.FileInfo(idlFilePath);
             if (fi.Exists)
             {
-                bPhotoPolicy = true;
+                bDLLogExists = true;
             }
-            if (theBurner.IsMediaDoubleLayer || bPhotoPolicy)
+            if (theBurner.IsMediaDoubleLayer || bDLLogExists)
             {
                 string text = ResourceManager.theResourceManager.GetString(Assembly, "double.layer.warning");
 

@@ -434,9 +434,9 @@ namespace MyMusic.Plugin
         {
             UpdateLibraryPane     pane = CommonUIManaged.D3DApp.theApp.SetActivePanePlugin("UpdateLibraryPane.xml", m_assembly) as UpdateLibraryPane;
 
-            string          homeFolder = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
+            string          windowsFolder = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
             
-            pane.Receive( this, mMediaHandler, "", homeFolder, 256000);
+            pane.Receive( this, mMediaHandler, "", windowsFolder, 256000);
         }
 
         

@@ -280,8 +280,8 @@ namespace VelmeNix.Controls
                 ChangeDVDRegionDialog changeDVDRegionDialog = new ChangeDVDRegionDialog();
                 changeDVDRegionDialog.Init(path);
 
-                CommonDialogEx dlgAbout = new CommonDialogEx(changeDVDRegionDialog);
-                DialogResult changeResult = dlgAbout.ShowDialogEx();
+                CommonDialogEx dialog = new CommonDialogEx(changeDVDRegionDialog);
+                DialogResult changeResult = dialog.ShowDialogEx();
 
                 D3DApp.theApp.View.ShowMessageBoxFrm = false;
 

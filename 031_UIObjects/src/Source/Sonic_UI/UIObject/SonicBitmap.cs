@@ -19,8 +19,8 @@ namespace CommonUIManaged.UIObjects
 			XmlAttributeCollection attribs = node.Attributes;
 
 			// Preload texture at start up or load during render.
-			XmlNode abatement = attribs.GetNamedItem( "preload" );
-			if( abatement != null && abatement.Value == "false" )
+			XmlNode preload = attribs.GetNamedItem( "preload" );
+			if( preload != null && preload.Value == "false" )
 			{
 				m_preload = false;
 			}

@@ -685,21 +685,21 @@ namespace CommonUIManaged.UIObjects
 		}
 		public bool	resetscrollbuttonsize(int Distance, double perstepsize)
 		{
-			ScrollBar constraintrdthis = this.UIParent as ScrollBar;
+			ScrollBar scrollbar = this.UIParent as ScrollBar;
 			double newperstepsize = perstepsize;
 
 			if ( ( (double) Distance * perstepsize ) > (double) OriginalRect.Height )
 			{
-				constraintrdthis.PerStepSize = ((double)OriginalRect.Height - 10.0) / (double) Distance;
-				newperstepsize = constraintrdthis.PerStepSize;
+				scrollbar.PerStepSize = ((double)OriginalRect.Height - 10.0) / (double) Distance;
+				newperstepsize = scrollbar.PerStepSize;
 			}
 			
 			int newheight = (int) ((double)OriginalRect.Height - ((double)Distance * newperstepsize));
 
 			if( newheight < 64)
 			{
-				constraintrdthis = this.UIParent as ScrollBar;
-				newperstepsize = constraintrdthis.PerStepSize = ((double)OriginalRect.Height - 64.0) / (double) Distance;
+				scrollbar = this.UIParent as ScrollBar;
+				newperstepsize = scrollbar.PerStepSize = ((double)OriginalRect.Height - 64.0) / (double) Distance;
 				newheight = 64;
 			}
 

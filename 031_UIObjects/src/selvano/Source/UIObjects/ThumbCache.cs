@@ -114,10 +114,10 @@ namespace CommonUIManaged.UIObjects
 				{					
 					try
 					{
-						object thing = mCacheStorage.GetData(filename);
-						if (thing != null)
+						object data = mCacheStorage.GetData(filename);
+						if (data != null)
 						{
-							img = System.Drawing.Image.FromStream((Stream)thing)as System.Drawing.Bitmap;
+							img = System.Drawing.Image.FromStream((Stream)data)as System.Drawing.Bitmap;
 							if (img == null) //图片数据看来不完整
 								brm = true;
 						}

@@ -99,14 +99,14 @@ namespace MyMusic.View
 			{
 				mTrackStatus.Name = selectedTracks.Count + " " + trackString;
 
-				double totalSize = 0;
+				double totalDuration = 0;
 
 				for(int i = 0; i < selectedTracks.Count; i++)
 				{
-					totalSize += selectedTracks[i].DurationTime;
+					totalDuration += selectedTracks[i].DurationTime;
 				}
 
-				mTrackStatus.Name = mTrackStatus.Name + " - " + (int)totalSize/60 + " " + minString;
+				mTrackStatus.Name = mTrackStatus.Name + " - " + (int)totalDuration/60 + " " + minString;
 				
 				if(mShowSize)
 				{

@@ -691,9 +691,9 @@ namespace VelmeNix.Controls
             string trace = this.m_szID + ": eventlist OnRightArrow";
 
             // This is the button we are going to send the time event to
-            EventButton large = m_children[ m_iSelectedIndex.ToString() ] as EventButton;
+            EventButton evButton = m_children[ m_iSelectedIndex.ToString() ] as EventButton;
 
-            if ( large != null )
+            if ( evButton != null )
             {    
                 bool bMovingViewListBox = MoveRight();
 

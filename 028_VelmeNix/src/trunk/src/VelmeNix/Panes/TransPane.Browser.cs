@@ -728,12 +728,12 @@ namespace VelmeNix.Panes
 					return;
 				}
 				
-				VelmeNix.App.DMXView sssp = D3DApp.theApp.View as VelmeNix.App.DMXView;
+				VelmeNix.App.DMXView dmxView = D3DApp.theApp.View as VelmeNix.App.DMXView;
 
 				if (pSourceInfo.sourceKey == "ZZ1_File") 
 				{
 					//D38673,D38674
-					sssp.DefaultPlaybackPane.Pause();
+					dmxView.DefaultPlaybackPane.Pause();
 					OpenFileDialogEx fileDlg = new OpenFileDialogEx();
 					CommonDialogEx dlg = new CommonDialogEx(fileDlg);
 					D3DApp.theApp.OpenDialog = true;
@@ -753,7 +753,7 @@ namespace VelmeNix.Panes
 							D3DApp.theApp.MediaRemove	= false;
 							D3DApp.theApp.View.RefreshControlPaneState();
 						}
-						sssp.DefaultPlaybackPane.Play();
+						dmxView.DefaultPlaybackPane.Play();
 						D3DApp.theApp.OpenDialog = false;
 					}
 					return;
@@ -762,7 +762,7 @@ namespace VelmeNix.Panes
 				if (pSourceInfo.sourceKey == "ZZ2_Folder") 
 				{
 					//Modify for D38822,D38823,cause : get back the play icon after choosed a directory
-					sssp.DefaultPlaybackPane.Pause();
+					dmxView.DefaultPlaybackPane.Pause();
 					FolderBrowserEx folderDlg = new FolderBrowserEx();
 					CommonDialogEx dlg = new CommonDialogEx(folderDlg);
 					D3DApp.theApp.OpenDialog = true;
@@ -784,7 +784,7 @@ namespace VelmeNix.Panes
 								D3DApp.theApp.MediaRemove	= false;
 								D3DApp.theApp.View.RefreshControlPaneState();
 							}
-							sssp.DefaultPlaybackPane.Play();
+							dmxView.DefaultPlaybackPane.Play();
 							D3DApp.theApp.OpenDialog = false;
 						}
 					}
@@ -796,7 +796,7 @@ namespace VelmeNix.Panes
 							D3DApp.theApp.MediaRemove	= false;
 							D3DApp.theApp.View.RefreshControlPaneState();
 						}
-						sssp.DefaultPlaybackPane.Play();
+						dmxView.DefaultPlaybackPane.Play();
 						D3DApp.theApp.OpenDialog = false;
 					}
 					return;
