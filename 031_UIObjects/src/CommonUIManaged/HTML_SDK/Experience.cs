@@ -228,7 +228,7 @@ namespace CommonUIManaged
 						//May happen when finish to play second content
 						if(D3DApp.AudioPlayer.CurrentTrack != null)
 						{							
-							ExProperty [] audioProperties= new ExProperty[9];
+							ExProperty [] audioProperties= new ExProperty[AUDIO_PROPERTIES_COUNT];
 							ExProperty albumArtist = new ExProperty("AlbumArtist", D3DApp.AudioPlayer.CurrentTrack.AlbumArtist);
 							ExProperty albumTitle = new ExProperty("AlbumTitle", D3DApp.AudioPlayer.CurrentTrack.AlbumTitle);
 							ExProperty label = new ExProperty("Label", D3DApp.AudioPlayer.CurrentTrack.Title);
@@ -257,7 +257,7 @@ namespace CommonUIManaged
 					}
 					else if (m_experienceType == (int)CommonUIManaged.Experience.Type.Video)
 					{
-						ExProperty [] videoProperties= new ExProperty[4];
+						ExProperty [] videoProperties= new ExProperty[VIDEO_PROPERTIES_COUNT];
 
 						string chapterTitle = "";
 						try

@@ -248,7 +248,7 @@ namespace AccessRightApi
 				//存储描述符结构的指针变量  
                 uint dwSDLength = 0;
 				//文件系统安全信息中指定的部分，这里指DACL  
-				int RequestedInformation = 4;
+				int RequestedInformation = DACL_SECURITY_INFORMATION;
 
 				success = GetFileSecurity (lpszFileName, RequestedInformation, pFileSD, 0, ref dwSDLength);
 				// Reallocate memory  
@@ -370,7 +370,7 @@ namespace AccessRightApi
 						if (!EqualSid (psidUser, ptrNewSID))
 						{
 							//Is it the same account, don't copy the old ACE.  
-							if (!AddAce (pNewAcl, ACL_REVISION2, 0xffffffff, pACE, oldACE.Header.AceSize))
+							if (!AddAce (pNewAcl, ACL_REVISION2, MAXDWORD, pACE, oldACE.Header.AceSize))
 							{
 								uint iError = GetLastError ();
 								throw (new Exception ("AddAce() fail. ErrorNo = " + iError.ToString ()));

@@ -15,7 +15,7 @@ namespace CommonUIManaged.UIObjects
 
 		static TimeCal()
 		{
-			TimeCal.mStartList = new long[5];
+			TimeCal.mStartList = new long[mCount];
 		}
 
 		public static int start()
@@ -23,7 +23,7 @@ namespace CommonUIManaged.UIObjects
 			DateTime now = DateTime.Now;
 			long ticks = now.Ticks;
 			int index = 0;
-			while (index < 5)
+			while (index < mCount)
 			{
 				if (TimeCal.mStartList[index] == 0L)
 				{
@@ -31,7 +31,7 @@ namespace CommonUIManaged.UIObjects
 				}
 				index++;
 			}
-			if (index >= 5)
+			if (index >= mCount)
 			{
 				return -1;
 			}
