@@ -68,8 +68,7 @@ namespace AVC.SharedObject
                     Marshal.Copy(data.lpData, rawData, 0, data.cbData);
 
                     MemoryStream stream = new MemoryStream(rawData);
-                    string strTemp = ReadSerializedString(stream);
-                    strData = strTemp;
+                    strData = ReadSerializedString(stream);
                 }
                 if (this.msgHandler != null)
                 {

@@ -65,7 +65,7 @@ namespace MyVideos.Controls
             {
                 if (null != m_txtType)
                 {
-                    return (m_txtType as CommonUIManaged.UIObjects.Text).Name;
+                    return m_txtType.Name;
                 }
                 return null;
             }
@@ -73,7 +73,7 @@ namespace MyVideos.Controls
             {
                 if (null != m_txtType)
                 {
-                    (m_txtType as CommonUIManaged.UIObjects.Text).Name = value;
+                    m_txtType.Name = value;
                 }
             }
         }

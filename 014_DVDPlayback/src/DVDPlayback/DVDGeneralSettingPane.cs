@@ -59,7 +59,7 @@ namespace DVDPlayback
                 for (int i = 0; i < DiscDriverString.Count; i++)
                 {
                     defaultdriver.AddElement(DiscDriverString[i]);
-                    defaultdriver.AddTipsTitleItem(string.Format(tipfmtstr, (string)DiscDriverString[i]));
+                    defaultdriver.AddTipsTitleItem(string.Format(tipfmtstr, DiscDriverString[i]));
                 }
             }
 
@@ -116,7 +116,7 @@ namespace DVDPlayback
         {
             SettingArgu.DVDSetting_General_Mouse_Wheel = mouseWheelCombo.SelectedIndex;
             if (defaultdriver != null && defaultdriver.SelectedIndex >= 0 && defaultdriver.SelectedIndex < DiscDriverString.Count)
-                SettingArgu.GeneralSetting_DVDPlayer_DefaultDriver = (string)DiscDriverString[defaultdriver.SelectedIndex];
+                SettingArgu.GeneralSetting_DVDPlayer_DefaultDriver = DiscDriverString[defaultdriver.SelectedIndex];
             SettingArgu.GeneralSetting_DVDPlayer_InteractualContents = ConvertIndex(interactualCombo.SelectedIndex);
             base.OnOK(o, e);
         }

@@ -59,8 +59,7 @@ namespace FileImport
             }
 
             mSession.SourceFileList = mFileList.GetSelectedStrings();
-            bool bIsDone = IsDestDiskSpaceAvailable();
-            return bIsDone;
+            return IsDestDiskSpaceAvailable();
         }
 
         private bool IsDestDiskSpaceAvailable()

@@ -122,7 +122,7 @@ namespace CommonUIManaged.UIObjects
 					else 
 					{
 						elapsedTime = DateTime.Now.Subtract(m_lastTimeRemoteKeyPressed);
-						m_bTimedOut = (elapsedTime.TotalSeconds >= (double)3.0);//If the delay time is more than 3 seconds, 
+						m_bTimedOut = (elapsedTime.TotalSeconds >= 3.0);//If the delay time is more than 3 seconds, 
 					}
 					
 					m_lastTimeRemoteKeyPressed = DateTime.Now;

@@ -174,7 +174,7 @@ namespace CommonUIManaged.UIObjects
                 m_btnNext.Enabled = false;
                 return;
             }
-            WizardPage step = CreateSubPane((int)m_nCurrentAssembly, m_xmlList[index]) as WizardPage;
+            WizardPage step = CreateSubPane(m_nCurrentAssembly, m_xmlList[index]) as WizardPage;
             if (step != null)
             {
                 step.Step = index + 1;

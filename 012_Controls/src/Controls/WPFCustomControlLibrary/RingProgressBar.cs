@@ -65,7 +65,7 @@ namespace WPFCustomControlLibrary
             {
                 SetValue(TileSourceProperty, value);
 
-                for (int i = 0; i < (int)this.TileCount; i++)
+                for (int i = 0; i < this.TileCount; i++)
                 {
                     Image img = this.GetTemplateChild(ProgressTileName + Convert.ToString(i)) as Image;
                     if (null != img)

@@ -117,7 +117,7 @@ namespace CommonUIManaged.UIObjects
             int imaxNo = sliderbar.SliderMax-sliderbar.SliderMin;
             int iRight = this.OriginalRect.Width - m_nSliderButton.OriginalRect.Width;
             int iNewPos = ipos * iRight / imaxNo + this.OriginalRect.X;
-            m_nSliderButton.OriginalRect = new Rectangle(iNewPos, (int)m_nSliderButton.OriginalRect.Y, (int)m_nSliderButton.OriginalRect.Width, (int)m_nSliderButton.OriginalRect.Height);
+            m_nSliderButton.OriginalRect = new Rectangle(iNewPos, m_nSliderButton.OriginalRect.Y, m_nSliderButton.OriginalRect.Width, m_nSliderButton.OriginalRect.Height);
         }
         System.Threading.Timer stateTimer; 
     }

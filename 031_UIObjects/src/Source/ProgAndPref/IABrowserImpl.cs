@@ -421,7 +421,7 @@ namespace CommonUIManaged.UIObjects
 				
 		private void OnMouseEvent(int x, int y, int nButtonState)
 		{
-            MouseEventArgs e = new MouseEventArgs((MouseButtons) 0, 0, (int) x, (int) y, 0); 
+            MouseEventArgs e = new MouseEventArgs((MouseButtons) 0, 0, x, y, 0); 
 			D3DApp.theApp.View.OnFormsMouseMove(null,e);
         }
 

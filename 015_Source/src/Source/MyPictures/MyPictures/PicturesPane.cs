@@ -247,7 +247,7 @@ namespace MyPictures
 		public void SlideShowSetting()
 		{
 			BackManager.theBackManager.Begin();
-			DMXView MyPicView = ((DMXApp)DMXApp.theDMXApp).View as DMXView;
+			DMXView MyPicView = DMXApp.theDMXApp.View as DMXView;
 			MyPicView.LaunchSettings();
 			SettingsPane pane = MyPicView.CurrentPane as SettingsPane;
 			pane.OnPicturesClick(null, null);
@@ -256,7 +256,7 @@ namespace MyPictures
 
 		public void OnHelp()
 		{
-			DMXView MyPicView = ((DMXApp)DMXApp.theDMXApp).View as DMXView;
+			DMXView MyPicView = DMXApp.theDMXApp.View as DMXView;
 			MyPicView.LaunchHelp();
 			HelpPane pane = MyPicView.CurrentPane as HelpPane;
 			pane.LoadCategoryHelp(CommonUIManaged.Engine.Category.CategoryID.Pictures);
@@ -291,12 +291,12 @@ namespace MyPictures
 			base.SetupSelectedFileList();	
 			
 			StringCollection pictures = SelectedThumbList;
-			((DMXApp)DMXApp.theDMXApp).CurrentState.ClearFileList();
+			DMXApp.theDMXApp.CurrentState.ClearFileList();
 			foreach (string picture in pictures)
 			{
-				((DMXApp)DMXApp.theDMXApp).CurrentState.AddFileItem(picture);
+				DMXApp.theDMXApp.CurrentState.AddFileItem(picture);
 			}
-            ((DMXApp)DMXApp.theDMXApp).CurrentState.WriteDMXFileList();
+            DMXApp.theDMXApp.CurrentState.WriteDMXFileList();
 		}
 
 		protected override void SetDefaultToolTips (out string title, out string tip)
@@ -322,7 +322,7 @@ namespace MyPictures
 			
 			if (m_list.NeedRedraw == true)
 			{
-				SelectedThumbList = ((DMXApp)DMXApp.theDMXApp).CurrentState.DMXFileListStrings();
+				SelectedThumbList = DMXApp.theDMXApp.CurrentState.DMXFileListStrings();
 				m_nViewManager.Reload();
 			}	
 		}

@@ -426,7 +426,7 @@ namespace CommonUIManaged.Utility
                      RegistryKey reg = Registry.LocalMachine.OpenSubKey(registPathBuild);
                      if(reg == null)
                      { 
-                         return (int) 0;
+                         return 0;
                      }
                      object objReg = reg.GetValue("PrefDVDDecoder");
                      if(objReg != null)
@@ -435,7 +435,7 @@ namespace CommonUIManaged.Utility
                          reg.Close();
                          return iNumDVDDecoder;
                      }
-                     return (int) 0;			
+                     return 0;			
                 }
         }
 
@@ -766,7 +766,7 @@ namespace CommonUIManaged.Utility
 
                 // get the default
                 int defaultValue = (D3DApp.theApp.ProjectType == D3DApp.TV_TYPE.PAL) ? 1 : 0;
-                reg.SetValue("prjtype", ((int)defaultValue).ToString());
+                reg.SetValue("prjtype", defaultValue.ToString());
                 reg.Close();
                 return defaultValue;
 			}
@@ -849,7 +849,7 @@ namespace CommonUIManaged.Utility
 					return iReturn;
 				}
                 int defaultValue = (D3DApp.theApp.ProjectType == D3DApp.TV_TYPE.PAL) ? 1 : 0;
-                reg.SetValue("prjtype", ((int)defaultValue).ToString());
+                reg.SetValue("prjtype", defaultValue.ToString());
                 reg.Close();
                 return defaultValue;
 			}
@@ -969,7 +969,7 @@ namespace CommonUIManaged.Utility
 				if( szReturn != null )
 				{
 					reg.Close();
-					return (string)szReturn;
+					return szReturn;
 				}
 				reg.Close();
 				return "";			
@@ -2258,7 +2258,7 @@ namespace CommonUIManaged.Utility
                     {
                         szReturn = (int)regReturn;
                     } 
-                    else szReturn = (int)1;
+                    else szReturn = 1;
                     DVDSetting_Video_Hardware_Acceleration = szReturn;
                 }
 

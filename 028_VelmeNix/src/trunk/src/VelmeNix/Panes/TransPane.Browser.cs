@@ -377,12 +377,12 @@ namespace VelmeNix.Panes
 					// 返回主页，播片中停止
 					if ( D3DApp.theApp.player != null )
 					 {
-						 ((View)D3DApp.theApp.View).RaiseRemoteControlEvent(
+						 D3DApp.theApp.View.RaiseRemoteControlEvent(
 												 D3DApp.theApp.player.UIParent,
 												 RemoteKeys.RemoteKeys_Home);
 					 }
 					else				// 退出其他 pane
-						 ((View)D3DApp.theApp.View).RaiseRemoteControlEvent(_view.CurrentPane, RemoteKeys.RemoteKeys_Home);
+						 D3DApp.theApp.View.RaiseRemoteControlEvent(_view.CurrentPane, RemoteKeys.RemoteKeys_Home);
 				}
 			}
 		}

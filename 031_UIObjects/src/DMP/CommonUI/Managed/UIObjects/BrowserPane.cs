@@ -1108,7 +1108,7 @@ namespace CommonUIManaged.UIObjects
 										bHandled = true;
 										break;
 									default:
-										if ((int)e.KeyChar == (int)250)
+										if ((int)e.KeyChar == 250)
 										{
 											D3DApp.theApp.CurrentState.DMXExperience.PlayRate = (int)DMXExperience.PlaySpeed.FastForward;
 											bHandled = true;

@@ -349,7 +349,7 @@ namespace DVDPlayback
 						m_bExtraUsage = false;
 					}
 
-					settingBitmap.Texture = (DirectUITexture)defaultTexture;
+					settingBitmap.Texture = defaultTexture;
 					settingBitmap.ImageName = id;
 
 					if (!m_bExtraUsage)

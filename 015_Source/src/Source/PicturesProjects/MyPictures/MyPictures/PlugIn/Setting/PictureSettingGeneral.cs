@@ -43,7 +43,7 @@ namespace MyPictures
 			CommonUIManaged.UIObjects.FileFolderSelector10.FileSelectorSetting.DefaultDirectory = this.HomePath;
 			CommonUIManaged.UIObjects.FileFolderSelector10.FileSelectorSetting.SelectorTitle = szDialogTitle;
 
-			((DMXApp)(DMXApp.theDMXApp)).DialogActived = true;
+			DMXApp.theDMXApp.DialogActived = true;
 			CommonUIManaged.UIObjects.FileSelectorResult result = default(CommonUIManaged.UIObjects.FileSelectorResult);
 			CommonUIManaged.UIObjects.FileFolderSelector10.BrowseForFolder(
 				CommonUIManaged.D3DApp.theApp, out result);
@@ -51,7 +51,7 @@ namespace MyPictures
 			{				
 				this.HomePath = result.CurrentFolder;
 			}
-			((DMXApp)(DMXApp.theDMXApp)).DialogActived = false;
+			DMXApp.theDMXApp.DialogActived = false;
 			
 			Environment.CurrentDirectory = path;
 		}
