@@ -208,9 +208,6 @@ namespace BurnWizard.Controls
 					SetItemSelectState(b);
 					m_sortedMusicList.Add(GenerateInfoString(title,artist,album, filename));
 				}
-
-				if(m_artistList.Count < m_titleList.Count) 
-					m_artistList.Add(artist+"||"+title+"||"+album+"||"+filename);
 			}
 			CreateScrbar("List.scrollbar");
 			if (m_selectedList==null)
@@ -327,9 +324,6 @@ namespace BurnWizard.Controls
 					SetItemSelectState(b);
 					m_sortedMusicList.Add(GenerateInfoString(title,artist,album, filename));
 				}
-
-				if(m_artistList.Count < m_titleList.Count) 
-					m_artistList.Add(artist+"||"+title+"||"+album+"||"+filename);
 			}
 			if (m_selectedList==null)
 				m_selectedList=new StringCollection();
