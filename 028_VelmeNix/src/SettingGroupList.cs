@@ -334,13 +334,6 @@ namespace VelmeNix.Controls
 			{
 				startIndex = System.Convert.ToInt32(m_GroupHeadList[TargetGroup]);
 			}
-			else if(bPrevDirect )
-			{
-				if(GroupIndex > 0)
-					startIndex = System.Convert.ToInt32(m_GroupHeadList[ GroupIndex - 1 ]);
-				else
-					startIndex = System.Convert.ToInt32(m_GroupHeadList[0]);
-			}
 			else
 			{
 				if(GroupIndex < m_GroupHeadList.Count - 1)
