@@ -43,8 +43,8 @@ namespace MyVideos.Controls
                 this.m_children.Add(obj.ID, obj);
 
                 obj.Loaded();
+                obj.Visible = true;
             }
-            obj.Visible = true;
         }
         public override void ShowTips()
         {

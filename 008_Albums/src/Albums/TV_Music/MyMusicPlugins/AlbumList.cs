@@ -59,10 +59,10 @@ namespace MyMusic.Controls
             {
                 m_children.Add(o.ID,o);                    
                 o.Loaded();
-            }
 
-            // Make the button visible
-            o.Visible     = true;
+                // Make the button visible
+                o.Visible     = true;
+            }
         }
         /// <summary>
         /// Sets the art of the button
