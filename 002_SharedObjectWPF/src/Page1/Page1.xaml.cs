@@ -113,7 +113,7 @@ namespace AVCGadgetWPF
         int m_fMidLayer_OnFMLError(int lErrCode)
         {
             MainThreadOnFMLError(lErrCode);
-            return (int)OnError(lErrCode);
+            return (int)(OnError?.Invoke(lErrCode) ?? 0);
         }
 
         void m_fMidLayer_OnFMLProgress(int dwMode, int lPercent, int nTotal, int nCurrent, int lTimeLeftSecond, string bszSrcFile, string bszDstFile)
@@ -131,7 +131,7 @@ namespace AVCGadgetWPF
         void m_fMidLayer_OnFMLDeviceConnect(string bszDeviceID)
         {
             MainThreadOnFMLDeviceConnect(bszDeviceID);
-            OnDeviceConnect(bszDeviceID);
+            OnDeviceConnect?.Invoke(bszDeviceID);
         }
 
         private bool bProcess
