@@ -102,7 +102,7 @@ namespace CommonUIManaged.UIObjects
 				NoFileExist(mFullPath);
 				D3DApp.theApp.ShowPreviousPane();
 			}
-			catch(IOException e1)
+			catch (Exception e1) when (e1 is IOException || e1 is ArgumentException || e1 is NotSupportedException || e1 is UnauthorizedAccessException)
 			{
 				ErrorMessageBox.ShowError(e1);
 				mNewNameText = mCurrentName.Name;
