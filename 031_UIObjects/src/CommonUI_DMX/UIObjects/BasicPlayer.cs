@@ -799,7 +799,7 @@ namespace CommonUIManaged.UIObjects
 
 		public virtual void Prev()
 		{
-			if (!IsFirstClip)
+			if (m_filelist != null && !IsFirstClip)	// a disc (or file) played by its path has no clip before it
 				PrevClip();
 		}
 
