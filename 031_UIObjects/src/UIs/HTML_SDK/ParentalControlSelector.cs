@@ -66,7 +66,7 @@ namespace CommonUIManaged.HTML_SDK
 
         public void PromptForParentalControlPin(string pcCallback)
         {
-            bool b = true;
+            bool b = false;    // nothing here asks for a PIN or keeps one for these ratings, so the lock stays
             if (m_dmx != null && m_dmx.CurrentBrowserPane != null)
                 m_dmx.CurrentBrowserPane.ExecuteScriptFunction(pcCallback, new object[] { b });
         }
