@@ -1389,7 +1389,9 @@ static void ipc_init(void)
 	void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
 	void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
 	void *(*lookup)(void *) = dlsym(RTLD_DEFAULT, "mono_lookup_internal_call");
-	void (*add)(const char *, const void *) = dlsym(RTLD_DEFAULT, "mono_add_internal_call");
+	/* registered as the runtime's own (cooperative) call: a foreign one runs in a GC-safe state, and the runtime's
+	 * mutex creation, taking its locks from there, aborts the process when another thread holds them */
+	void (*add)(const char *, const void *) = dlsym(RTLD_DEFAULT, "mono_add_internal_call_internal");
 	void *corlib = image_loaded ? image_loaded("mscorlib") : NULL;
 	void *mutex = corlib && class_from_name ? class_from_name(corlib, "System.Threading", "Mutex") : NULL;
 	void *create = mutex && method_from_name ? method_from_name(mutex, "CreateMutex_icall", 4) : NULL;
